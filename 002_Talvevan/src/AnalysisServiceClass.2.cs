@@ -1,0 +1,12 @@
+namespace Talvevan
+{
+    class AnalysisServiceClass
+    {
+        /// <summary>
+        /// Holds no state, and the constructor does nothing.
+        /// </summary>
+        public AnalysisServiceClass()
+        {
+        }
+    }
+}

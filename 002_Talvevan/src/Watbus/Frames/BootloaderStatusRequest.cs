@@ -1,0 +1,28 @@
+using System;
+
+namespace Talvevan.Watbus.Frames
+{
+    /// <summary>
+    /// Fixed two-byte ADU ending in function code 238, a bootloader-only command. The sender waits
+    /// for a reply.
+    /// </summary>
+    public class BootloaderStatusRequest : WatbusAduFrame
+    {
+        private static byte[] Adu = new byte[]
+        {
+            1,
+            238     // THIS IS A BOOTLOADER COMMAND ONLY
+        };
+
+        //Request
+        public BootloaderStatusRequest() : base(Adu)
+        {
+            LduFrameType = WatbusLduFrame.eLduFrameType.eLDU_FRAME_TYPE_DATA_EXPECTING_REPLY;
+        }
+
+        public override String ToString()
+        {
+            return "Watbus Get Status Request ADU Frame";
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+
+namespace Talvevan.Watbus.Frames
+{
+    /// <summary>
+    /// Fixed two-byte ADU ending in function code 236, a bootloader-only command. The sender waits
+    /// for a reply.
+    /// </summary>
+    public class EraseApplicationRequest : WatbusAduFrame
+    {
+        private static byte[] Adu = new byte[]
+        {
+                1,
+                236     // THIS IS A BOOTLOADER COMMAND ONLY
+        };
+
+        //Request
+        public EraseApplicationRequest() : base(Adu)
+        {
+            LduFrameType = WatbusLduFrame.eLduFrameType.eLDU_FRAME_TYPE_DATA_EXPECTING_REPLY;
+        }
+
+        public override String ToString()
+        {
+            return "Watbus Erase Application Request ADU Frame";
+        }
+    }
+}
