@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using EcMasterDotNet;
-using EcMasterDotNet.unmanagedDLL;
 
 namespace EcMasterDotNet
 {
@@ -50,10 +49,10 @@ namespace EcMasterDotNet
 			// Fields are read at the same packed offsets as the byte-array constructor (0, 2, 6,
 			// 10, 14), with no alignment padding.
 			wSubIndex0 		= *(UInt16 *)pObj;
-			dwVendorID      = (UInt32) *(Int32 *)(((byte *)pObj)+2);
-			dwProductcode 	= (UInt32) *(Int32 *)(((byte *)pObj)+6);
-			dwRevision      = (UInt32) *(Int32 *)(((byte *)pObj)+10);
-			dwSerialnumber  = (UInt32) *(Int32 *)(((byte *)pObj)+14);
+			dwVendorID      = (UInt32)(*(Int32 *)(((byte *)pObj)+2));
+			dwProductcode 	= (UInt32)(*(Int32 *)(((byte *)pObj)+6));
+			dwRevision      = (UInt32)(*(Int32 *)(((byte *)pObj)+10));
+			dwSerialnumber  = (UInt32)(*(Int32 *)(((byte *)pObj)+14));
 		}
 		/// <summary>
 		/// Size of member variables -> has to be converted to unmanaged sizeof operator for interop

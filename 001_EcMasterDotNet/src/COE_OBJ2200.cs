@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using EcMasterDotNet;
-using EcMasterDotNet.unmanagedDLL;
 
 namespace EcMasterDotNet
 {

@@ -1,0 +1,18 @@
+#!/bin/bash
+# Builds everything and starts Dashboard from its output folder, under the current DISPLAY or
+# under xvfb-run when there is none.
+set -e
+cd "$(dirname "$0")"
+if [ -z "$DISPLAY" ]; then
+    exec xvfb-run -a -s "-screen 0 1280x800x24" bash start.sh "$@"
+fi
+export MONO_IOMAP=all
+dotnet build Dashboard.sln -nologo -v q
+cd 002_Talvevan/bin/Debug/net48
+# Mono's libgdiplus lays out text without a lock, and the splash has its own UI thread
+# (Program.cs), so a start can crash at once; it is started again when that happens.
+for try in 1 2 3 4 5; do
+    set +e; mono Dashboard.exe "$@"; rc=$?; set -e
+    [ $rc -eq 134 ] || [ $rc -eq 139 ] || exit $rc
+    echo "start.sh: Mono crashed while starting, starting again" >&2
+done

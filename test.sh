@@ -1,0 +1,13 @@
+#!/bin/bash
+# Builds every project and runs the xunit tests under Mono (under Xvfb when there is no screen).
+set -e
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+dotnet build Dashboard.sln -nologo -v q
+RUNNER="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+cd tests/Talvevan.Tests/bin/Debug/net48
+if [ -n "$DISPLAY" ]; then
+    mono "$RUNNER" Talvevan.Tests.dll -noshadow -parallel none
+else
+    xvfb-run -a -s "-screen 0 1280x800x24" mono "$RUNNER" Talvevan.Tests.dll -noshadow -parallel none
+fi
