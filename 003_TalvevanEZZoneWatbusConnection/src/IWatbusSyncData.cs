@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Talvevan.EZZone.Watbus.Exceptions;
 
 namespace Talvevan.EZZone.Watbus.Connection
 {

@@ -50,7 +50,7 @@ namespace Talvevan.EZZone.Watbus.Connection
                 {
                     // The 3 is passed as this node's own address on the bus, and the two delegates
                     // become the send and receive callbacks.
-                    initStatus = WatbusLink64.WatbusLink_Init((byte)myPortNumber,
+                    initStatus = Link64_Init((byte)myPortNumber,
                                                               3,
                                                               tokenObtainedDel,
                                                               upCallDel);
@@ -65,7 +65,7 @@ namespace Talvevan.EZZone.Watbus.Connection
             {
                 try
                 {
-                    initStatus = WatbusLink32.WatbusLink_Init((byte)myPortNumber,
+                    initStatus = Link32_Init((byte)myPortNumber,
                                                               3,
                                                               tokenObtainedDel,
                                                               upCallDel);
@@ -112,11 +112,11 @@ namespace Talvevan.EZZone.Watbus.Connection
             {
                 if (IntPtr.Size == 8)
                 {
-                    WatbusLink64.WatbusLink_UnInit();
+                    Link64_UnInit();
                 }
                 else
                 {
-                    WatbusLink32.WatbusLink_UnInit();
+                    Link32_UnInit();
                 }
             }
             catch
@@ -295,7 +295,7 @@ namespace Talvevan.EZZone.Watbus.Connection
             else
             {
                 // Convert.ToByte throws OverflowException when the mapped address is outside 0 to
-                // 255, for example AuxiliaryOutput with zone 0, which maps to -1.
+                // 255, for example PC with zone 0, which maps to -1.
                 sendPacketInfo.targetAddress = Convert.ToByte(GetAddress(deviceType, zone));
             }
             sendPacketInfo.aduFrameSize = (ushort)packet.Length;
@@ -458,14 +458,14 @@ namespace Talvevan.EZZone.Watbus.Connection
                 {
                     if (IntPtr.Size == 8)
                     {
-                        WatbusLink64.WatbusLink_SendFrame(PacketLastSent.targetAddress,
+                        Link64_SendFrame(PacketLastSent.targetAddress,
                                                           PacketLastSent.aduFrame,
                             /*aduFrameBytes*/             PacketLastSent.aduFrameSize,
                             /*ExpectingResponse*/         PacketLastSent.expectingReply);
                     }
                     else
                     {
-                        WatbusLink32.WatbusLink_SendFrame(PacketLastSent.targetAddress,
+                        Link32_SendFrame(PacketLastSent.targetAddress,
                                                           PacketLastSent.aduFrame,
                             /*aduFrameBytes*/             PacketLastSent.aduFrameSize,
                             /*ExpectingResponse*/         PacketLastSent.expectingReply);
@@ -975,7 +975,7 @@ namespace Talvevan.EZZone.Watbus.Connection
             foreach (string portName in allPortNames)
             {
                 int outPortNumber = 0;
-                string outPort=portName.Replace("COM", "");
+                string outPort=System.Text.RegularExpressions.Regex.Match(portName, @"\d+$").Value;  // COM3 or /dev/ttyS3
                 // Names with no number after removing COM are skipped.
                 if ((int.TryParse(outPort,out outPortNumber)))
                 {
@@ -1105,20 +1105,20 @@ namespace Talvevan.EZZone.Watbus.Connection
         {
             int address = 0;
 
-            // Each device type occupies its own address range. For zone 1: AuxiliaryOutput gives
-            // 0, Ramper 4, CommunicationsModule 12, and ManagedConnect and any other type 16.
+            // Each device type occupies its own address range. For zone 1: PC gives
+            // 0, RUI 4, CommsCard 12, and Controller and any other type 16.
             switch(deviceType)
             {
-                case DeviceType.CommunicationsModule:
+                case DeviceType.CommsCard:
                     address = zone + 11;
                     break;
-                case DeviceType.AuxiliaryOutput:
+                case DeviceType.PC:
                     address = zone - 1;
                     break;
-                case DeviceType.Ramper:
+                case DeviceType.RUI:
                     address = zone + 3;
                     break;
-                default:                //accounts for DeviceType.ManagedConnect and others
+                default:                //accounts for DeviceType.Controller and others
                     address = zone + 15;
                     break;
             }
@@ -1146,19 +1146,19 @@ namespace Talvevan.EZZone.Watbus.Connection
 
         /// <summary>
         /// This uses the same ranges as GetZone, and any address of 16 or more is reported as
-        /// ManagedConnect.
+        /// Controller.
         /// </summary>
         private DeviceType GetDeviceType(int address)
         {
             DeviceType deviceType;
             if (address <= 3)
-                deviceType = DeviceType.AuxiliaryOutput;
+                deviceType = DeviceType.PC;
             else if (address <= 11)
-                deviceType = DeviceType.Ramper;
+                deviceType = DeviceType.RUI;
             else if (address <= 15)
-                deviceType = DeviceType.CommunicationsModule;
+                deviceType = DeviceType.CommsCard;
             else
-                deviceType = DeviceType.ManagedConnect;
+                deviceType = DeviceType.Controller;
             return deviceType;
         }
         #endregion private internal methods
@@ -1279,12 +1279,20 @@ namespace Talvevan.EZZone.Watbus.Connection
 
         // The delegates
         // byte TokenObtained()
-        private delegate byte TokenObtainedDel();
+        internal delegate byte TokenObtainedDel();
 
 
         // void Upcall(IntPtr adu, byte source, ushort size, int framestatus)
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-        private delegate void UpCallDel(IntPtr adu, byte source, ushort size, int frameStatus);
+        internal delegate void UpCallDel(IntPtr adu, byte source, ushort size, int frameStatus);
+
+        // The driver calls of an open link; Usb gives them to the USB link driver.
+        internal virtual short Link64_Init(byte port, byte node, TokenObtainedDel token, UpCallDel upCall) { return WatbusLink64.WatbusLink_Init(port, node, token, upCall); }
+        internal virtual short Link32_Init(byte port, byte node, TokenObtainedDel token, UpCallDel upCall) { return WatbusLink32.WatbusLink_Init(port, node, token, upCall); }
+        internal virtual short Link64_SendFrame(byte destination, IntPtr adu, ushort size, byte expectingReply) { return WatbusLink64.WatbusLink_SendFrame(destination, adu, size, expectingReply); }
+        internal virtual short Link32_SendFrame(byte destination, IntPtr adu, ushort size, byte expectingReply) { return WatbusLink32.WatbusLink_SendFrame(destination, adu, size, expectingReply); }
+        internal virtual short Link64_UnInit() { return WatbusLink64.WatbusLink_UnInit(); }
+        internal virtual short Link32_UnInit() { return WatbusLink32.WatbusLink_UnInit(); }
 
         #endregion internal classes
     }

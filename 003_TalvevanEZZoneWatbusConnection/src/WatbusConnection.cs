@@ -163,7 +163,7 @@
                 {
                     DiscoverClasses(Type, ZoneId, sDiscoverClassesResponse);
                     SemResponse.WaitOne();
-                    if (SyncStatus.Status != CallbackStatus.Success)
+                    if (SyncStatus.Status != CallbackStatus.CompletedSuccessfully)
                     {
                         throw new ApplicationException(SyncStatus.Message);
                     }
@@ -193,7 +193,7 @@
                 {
                     DiscoverInstances(Type, ZoneId, ClassId, sDiscoverInstancesResponse);
                     SemResponse.WaitOne();
-                    if (SyncStatus.Status != CallbackStatus.Success)
+                    if (SyncStatus.Status != CallbackStatus.CompletedSuccessfully)
                     {
                         throw new ApplicationException(SyncStatus.Message);
                     }
@@ -223,7 +223,7 @@
                 {
                     DiscoverMembers(Type, ZoneId, ClassId, sDiscoverMembersResponse);
                     SemResponse.WaitOne();
-                    if (SyncStatus.Status != CallbackStatus.Success)
+                    if (SyncStatus.Status != CallbackStatus.CompletedSuccessfully)
                     {
                         throw new ApplicationException(SyncStatus.Message);
                     }
@@ -253,7 +253,7 @@
                 {
                     DiscoverName(Type, ZoneId, ClassId, sDiscoverNameResponse);
                     SemResponse.WaitOne();
-                    if (SyncStatus.Status != CallbackStatus.Success)
+                    if (SyncStatus.Status != CallbackStatus.CompletedSuccessfully)
                     {
                         throw new ApplicationException(SyncStatus.Message);
                     }
@@ -284,7 +284,7 @@
 
                 try
                 {
-                    if (ReadType == eReadType.eReadType_Value)
+                    if (ReadType == eReadType.eREAD_TYPE_VALUE_ONLY)
                     {
                         GetValue(Type, ZoneId, ClassId, InstanceId, MemberId, ReadType, TemperatureUnits, new GetSetValueResponse(sGetValueResponse));
                     }
@@ -293,7 +293,7 @@
                         GetValue(Type, ZoneId, ClassId, InstanceId, MemberId, ReadType, TemperatureUnits, new GetAllAttributesResponse(sGetValueResponse));
                     }
                     SemResponse.WaitOne();
-                    if (SyncStatus.Status != CallbackStatus.Success)
+                    if (SyncStatus.Status != CallbackStatus.CompletedSuccessfully)
                     {
                         throw new ApplicationException(SyncStatus.Message);
                     }
@@ -323,7 +323,7 @@
                 {
                     SetValue(Type, ZoneId, ClassId, InstanceId, MemberId, Representation, Value, TemperatureUnits, sGetValueResponse);
                     SemResponse.WaitOne();
-                    if (SyncStatus.Status != CallbackStatus.Success)
+                    if (SyncStatus.Status != CallbackStatus.CompletedSuccessfully)
                     {
                         throw new ApplicationException(SyncStatus.Message);
                     }
@@ -344,7 +344,7 @@
                 {
                     SetValue(Type, ZoneId, ClassId, InstanceId, MemberId, Value, TemperatureUnits, sGetValueResponse);
                     SemResponse.WaitOne();
-                    if (SyncStatus.Status != CallbackStatus.Success)
+                    if (SyncStatus.Status != CallbackStatus.CompletedSuccessfully)
                     {
                         throw new ApplicationException(SyncStatus.Message);
                     }
@@ -365,7 +365,7 @@
                 {
                     SetValue(Type, ZoneId, ClassId, InstanceId, MemberId, Value, TemperatureUnits, sGetValueResponse);
                     SemResponse.WaitOne();
-                    if (SyncStatus.Status != CallbackStatus.Success)
+                    if (SyncStatus.Status != CallbackStatus.CompletedSuccessfully)
                     {
                         throw new ApplicationException(SyncStatus.Message);
                     }
@@ -386,7 +386,7 @@
                 {
                     SetValue(Type, ZoneId, ClassId, InstanceId, MemberId, Value, TemperatureUnits, sGetValueResponse);
                     SemResponse.WaitOne();
-                    if (SyncStatus.Status != CallbackStatus.Success)
+                    if (SyncStatus.Status != CallbackStatus.CompletedSuccessfully)
                     {
                         throw new ApplicationException(SyncStatus.Message);
                     }
@@ -407,7 +407,7 @@
                 {
                     SetValue(Type, ZoneId, ClassId, InstanceId, MemberId, Representation, new List<int>(Value), TemperatureUnits, sGetValueResponse);
                     SemResponse.WaitOne();
-                    if (SyncStatus.Status != CallbackStatus.Success)
+                    if (SyncStatus.Status != CallbackStatus.CompletedSuccessfully)
                     {
                         throw new ApplicationException(SyncStatus.Message);
                     }
@@ -437,7 +437,7 @@
 
                         GetRandomAttributes(Type, ZoneId, _Cmi, Attributes, TemperatureUnits, sGetRandomAttributesResponse);
                         SemResponse.WaitOne();
-                        if (SyncStatus.Status != CallbackStatus.Success)
+                        if (SyncStatus.Status != CallbackStatus.CompletedSuccessfully)
                         {
                             throw new ApplicationException(SyncStatus.Message);
                         }
@@ -573,7 +573,7 @@
                             _MaximumWaitTimeMs = EthernetTimeoutMs;
                             _WatbusConnection.DiscoverDevices(DeviceType.Controller, 1, 17);
                             break;
-                        case InterfaceType.USB:
+                        case InterfaceType.Usb:
                             _MaximumWaitTimeMs = UsbTimeoutMs;
                             _WatbusConnection.DiscoverDevices(DeviceType.Controller, 1, 17);
                             break;
@@ -686,7 +686,7 @@
                     {
                         if (IterateDevice.Equals(RootDevice))
                         {
-                            if ((RootDevice.busInterfaceType == InterfaceType.Ethernet) || ((RootDevice.busInterfaceType == InterfaceType.USB) && (IterateDevice.IsRoot == true)))
+                            if ((RootDevice.busInterfaceType == InterfaceType.Ethernet) || ((RootDevice.busInterfaceType == InterfaceType.Usb) && (IterateDevice.IsRoot == true)))
                             {
                                 IterateConnection.ListOfDevices.Remove(IterateDevice);
                             }
@@ -845,7 +845,7 @@
             }
             private void VerifyDeviceExistence(WatbusAttributes memberAttributes, CallbackStatusInfo statusInfo)
             {
-                if(statusInfo.Status == CallbackStatus.Success && resetting == true)
+                if(statusInfo.Status == CallbackStatus.CompletedSuccessfully && resetting == true)
                 {
                     resetDeviceOnline = true;
                 }
@@ -862,7 +862,7 @@
                 thisDevice.deviceType = deviceType;
                 thisDevice.zone = zone;
 
-                if (statusInfo.Status == CallbackStatus.Success)
+                if (statusInfo.Status == CallbackStatus.CompletedSuccessfully)
                 {
                     thisDevice.hardwareId = (int)memberCollection[1].ValueAsLong;
                     thisDevice.partNumber = memberCollection[9].ValueAsString;
@@ -1240,28 +1240,28 @@
 
             public void GetValue(DeviceType deviceType, int zone, int classId, int instance, int member, GetSetValueResponse myGetValueResponse)
             {
-                GetValue(deviceType, zone, classId, instance, member, eReadType.eReadType_Value, eTemperatureUnits.degC, myGetValueResponse);
+                GetValue(deviceType, zone, classId, instance, member, eReadType.eREAD_TYPE_VALUE_ONLY, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, myGetValueResponse);
             }
             public void GetAllAttributes(DeviceType deviceType, int zone, int classId, int instance, int member, GetAllAttributesResponse myGetAllAttributesResponse)
             {
-                GetValue(deviceType, zone, classId, instance, member, eReadType.eReadType_AllAttributes, eTemperatureUnits.degC, myGetAllAttributesResponse);
+                GetValue(deviceType, zone, classId, instance, member, eReadType.eREAD_TYPE_VALUE_AND_ATTRIBUTES, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, myGetAllAttributesResponse);
             }
 
             public void GetValue(DeviceType Type, int ZoneId, int ClassId, int InstanceId, int MemberId, eTemperatureUnits TemperatureUnits, GetSetValueResponse Response)
             {
-                GetValue(Type, ZoneId, ClassId, InstanceId, MemberId, eReadType.eReadType_Value, TemperatureUnits, Response);
+                GetValue(Type, ZoneId, ClassId, InstanceId, MemberId, eReadType.eREAD_TYPE_VALUE_ONLY, TemperatureUnits, Response);
             }
             public void GetValue(DeviceType Type, int ZoneId, int ClassId, int InstanceId, int MemberId, eTemperatureUnits TemperatureUnits, GetSetValueResponse Response, int UniqueId)
             {
-                GetValue(Type, ZoneId, ClassId, InstanceId, MemberId, eReadType.eReadType_Value, TemperatureUnits, Response, UniqueId);
+                GetValue(Type, ZoneId, ClassId, InstanceId, MemberId, eReadType.eREAD_TYPE_VALUE_ONLY, TemperatureUnits, Response, UniqueId);
             }
             public void GetValue(DeviceType Type, int ZoneId, int ClassId, int InstanceId, int MemberId, eTemperatureUnits TemperatureUnits, GetAllAttributesResponse Response)
             {
-                GetValue(Type, ZoneId, ClassId, InstanceId, MemberId, eReadType.eReadType_AllAttributes, TemperatureUnits, Response);
+                GetValue(Type, ZoneId, ClassId, InstanceId, MemberId, eReadType.eREAD_TYPE_VALUE_AND_ATTRIBUTES, TemperatureUnits, Response);
             }
             public void GetValue(DeviceType Type, int ZoneId, int ClassId, int InstanceId, int MemberId, eTemperatureUnits TemperatureUnits, GetAllAttributesResponse Response, int UniqueId)
             {
-                GetValue(Type, ZoneId, ClassId, InstanceId, MemberId, eReadType.eReadType_AllAttributes, TemperatureUnits, Response, UniqueId);
+                GetValue(Type, ZoneId, ClassId, InstanceId, MemberId, eReadType.eREAD_TYPE_VALUE_AND_ATTRIBUTES, TemperatureUnits, Response, UniqueId);
             }
             private void GetValue(DeviceType Type, int ZoneId, int ClassId, int InstanceId, int MemberId, eReadType ReadType, eTemperatureUnits TemperatureUnits, Delegate Response)
             {
@@ -1277,10 +1277,10 @@
 
                 switch (TemperatureUnits)
                 {
-                    case eTemperatureUnits.degC:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS:
                         FunctionCode = 0x03;
                         break;
-                    case eTemperatureUnits.degF:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_FAHRENHEIT:
                         FunctionCode = 0x13;
                         break;
                     default:
@@ -1293,7 +1293,7 @@
 
             private void DiscoverDevice(DeviceType deviceType, int zone, GetAllValueResponse myDiscoverDeviceResponse)
             {
-                GetClass(deviceType, zone, 1, 1, eTemperatureUnits.degF, myDiscoverDeviceResponse);
+                GetClass(deviceType, zone, 1, 1, eTemperatureUnits.eTEMPERATURE_UNITS_FAHRENHEIT, myDiscoverDeviceResponse);
             }
             public void GetClass(DeviceType Type, int ZoneId, int ClassId, int InstanceId, eTemperatureUnits TemperatureUnits, GetAllValueResponse Response)
             {
@@ -1306,10 +1306,10 @@
                 byte[] msg;
                 switch (TemperatureUnits)
                 {
-                    case eTemperatureUnits.degC:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS:
                         FunctionCode = 0x05;
                         break;
-                    case eTemperatureUnits.degF:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_FAHRENHEIT:
                         FunctionCode = 0x15;
                         break;
                     default:
@@ -1339,7 +1339,7 @@
             }
             public void GetMultipleMembersAttributes(DeviceType deviceType, int zone, List<Cmi> members, List<AttributeId> attributes, GetMultipleAttributesResponse getMultipleAttributesResponseCallback)
             {
-                GetRandomAttributes(deviceType, zone, members, attributes, eTemperatureUnits.degC, getMultipleAttributesResponseCallback);
+                GetRandomAttributes(deviceType, zone, members, attributes, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, getMultipleAttributesResponseCallback);
             }
 
             public void GetRandomAttributes(DeviceType Type, int ZoneId, List<Cmi> Members, List<AttributeId> Attributes, eTemperatureUnits TemperatureUnits, GetMultipleAttributesResponse Response)
@@ -1367,10 +1367,10 @@
 
                 switch (TemperatureUnits)
                 {
-                    case eTemperatureUnits.degC:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS:
                         FunctionCode = 0x1d;
                         break;
-                    case eTemperatureUnits.degF:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_FAHRENHEIT:
                         FunctionCode = 0x1e;
                         break;
                     default:
@@ -1400,23 +1400,23 @@
 
             public void SetValue(DeviceType deviceType, int zone, int classId, int instance, int member, DataRepresentation dataType, long value, GetSetValueResponse mySetValueResponse)
             {
-                SetValue(deviceType, zone, classId, instance, member, dataType, value, eTemperatureUnits.degC, mySetValueResponse);
+                SetValue(deviceType, zone, classId, instance, member, dataType, value, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, mySetValueResponse);
             }
             public void SetValue(DeviceType deviceType, int zone, int classId, int instance, int member, DataRepresentation dataType, float value, GetSetValueResponse mySetValueResponse)
             {
-                SetValue(deviceType, zone, classId, instance, member, value, eTemperatureUnits.degC, mySetValueResponse);
+                SetValue(deviceType, zone, classId, instance, member, value, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, mySetValueResponse);
             }
             public void SetValue(DeviceType deviceType, int zone, int classId, int instance, int member, DataRepresentation dataType, string value, GetSetValueResponse mySetValueResponse)
             {
-                SetValue(deviceType, zone, classId, instance, member, value, eTemperatureUnits.degC, mySetValueResponse);
+                SetValue(deviceType, zone, classId, instance, member, value, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, mySetValueResponse);
             }
             public void SetValue(DeviceType deviceType, int zone, int classId, int instance, int member, DataRepresentation dataType, Cmi value, GetSetValueResponse mySetValueResponse)
             {
-                SetValue(deviceType, zone, classId, instance, member, value, eTemperatureUnits.degC, mySetValueResponse);
+                SetValue(deviceType, zone, classId, instance, member, value, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, mySetValueResponse);
             }
             public void SetValue(DeviceType deviceType, int zone, int classId, int instance, int member, DataRepresentation dataType, List<int> value, GetSetValueResponse mySetValueResponse)
             {
-                SetValue(deviceType, zone, classId, instance, member, dataType, value, eTemperatureUnits.degC, mySetValueResponse);
+                SetValue(deviceType, zone, classId, instance, member, dataType, value, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, mySetValueResponse);
             }
 
             public void SetValue(DeviceType Type, int ZoneId, int ClassId, int InstanceId, int MemberId, DataRepresentation Representation, long Value, eTemperatureUnits TemperatureUnits, GetSetValueResponse Response)
@@ -1438,10 +1438,10 @@
 
                 switch (TemperatureUnits)
                 {
-                    case eTemperatureUnits.degC:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS:
                         FunctionCode = 0x04;
                         break;
-                    case eTemperatureUnits.degF:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_FAHRENHEIT:
                         FunctionCode = 0x14;
                         break;
                     default:
@@ -1450,44 +1450,44 @@
 
                 switch (Representation)
                 {
-                    case DataRepresentation.UINT8:
+                    case DataRepresentation.Unsigned8Bit:
                         maxValue = 0xff;
                         minValue = 0;
                         adduSize = 7;
                         break;
-                    case DataRepresentation.INT8:
+                    case DataRepresentation.Signed8Bit:
                         maxValue = 127;
                         minValue = -128;
                         adduSize = 7;
                         break;
-                    case DataRepresentation.Enumeration8:
+                    case DataRepresentation.EnumeratedList:
                         maxValue = 0xff;
                         minValue = 0;
                         adduSize = 8;
                         break;
-                    case DataRepresentation.UINT16:
+                    case DataRepresentation.Unsigned16Bit:
                     case DataRepresentation.Deprecated_NAMEID:
                         maxValue = 0xffff;
                         minValue = 0;
                         adduSize = 8;
                         break;
-                    case DataRepresentation.INT16:
+                    case DataRepresentation.Signed16Bit:
                         maxValue = 32767;
                         minValue = -32768;
                         adduSize = 8;
                         break;
-                    case DataRepresentation.Enumeration16:
+                    case DataRepresentation.WideEnumerationList:
                         maxValue = 32767;
                         minValue = -32768;
                         adduSize = 9;
                         break;
-                    case DataRepresentation.UINT32:
+                    case DataRepresentation.Unsigned32Bit:
                     case DataRepresentation.NonVolatileReference:
                         maxValue = 0xffffffff;
                         minValue = 0;
                         adduSize = 10;
                         break;
-                    case DataRepresentation.INT32:
+                    case DataRepresentation.Signed32Bit:
                         maxValue = 2147483647;
                         minValue = -2147483648;
                         adduSize = 10;
@@ -1510,27 +1510,27 @@
                 msg[5] = (byte)Representation;
                 switch (Representation)
                 {
-                    case DataRepresentation.UINT8:
-                    case DataRepresentation.INT8:
+                    case DataRepresentation.Unsigned8Bit:
+                    case DataRepresentation.Signed8Bit:
                         msg[6] = valueBytes[0];
                         break;
-                    case DataRepresentation.Enumeration8:
+                    case DataRepresentation.EnumeratedList:
                         msg[6] = 0x01;
                         msg[7] = valueBytes[0];
                         break;
-                    case DataRepresentation.UINT16:
-                    case DataRepresentation.INT16:
+                    case DataRepresentation.Unsigned16Bit:
+                    case DataRepresentation.Signed16Bit:
                     case DataRepresentation.Deprecated_NAMEID:
                         msg[6] = valueBytes[1];
                         msg[7] = valueBytes[0];
                         break;
-                    case DataRepresentation.Enumeration16:
+                    case DataRepresentation.WideEnumerationList:
                         msg[6] = 0x01;
                         msg[7] = valueBytes[1];
                         msg[8] = valueBytes[0];
                         break;
-                    case DataRepresentation.UINT32:
-                    case DataRepresentation.INT32:
+                    case DataRepresentation.Unsigned32Bit:
+                    case DataRepresentation.Signed32Bit:
                     case DataRepresentation.NonVolatileReference:
                         msg[6] = valueBytes[3];
                         msg[7] = valueBytes[2];
@@ -1560,10 +1560,10 @@
 
                 switch (TemperatureUnits)
                 {
-                    case eTemperatureUnits.degC:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS:
                         FunctionCode = 0x04;
                         break;
-                    case eTemperatureUnits.degF:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_FAHRENHEIT:
                         FunctionCode = 0x14;
                         break;
                     default:
@@ -1575,7 +1575,7 @@
                 adduMessage[cINDEX_OF_ADU_SUBCODE] = (byte)ClassId;
                 adduMessage[3] = (byte)MemberId;
                 adduMessage[4] = (byte)InstanceId;
-                adduMessage[5] = (byte)DataRepresentation.Float;
+                adduMessage[5] = (byte)DataRepresentation.FloatingPoint;
                 adduMessage[6] = valueBytes[3];
                 adduMessage[7] = valueBytes[2];
                 adduMessage[8] = valueBytes[1];
@@ -1607,10 +1607,10 @@
 
                 switch (TemperatureUnits)
                 {
-                    case eTemperatureUnits.degC:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS:
                         FunctionCode = 0x04;
                         break;
-                    case eTemperatureUnits.degF:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_FAHRENHEIT:
                         FunctionCode = 0x14;
                         break;
                     default:
@@ -1621,7 +1621,7 @@
                 adduMessage[cINDEX_OF_ADU_SUBCODE] = (byte)ClassId;
                 adduMessage[3] = (byte)MemberId;
                 adduMessage[4] = (byte)InstanceId;
-                adduMessage[5] = (byte)DataRepresentation.AsciiZ;
+                adduMessage[5] = (byte)DataRepresentation.NullTerminatedString;
                 adduMessage[6] = (byte)(stringLength + 1);
                 UTF8Value = UTF8.GetBytes(Value);
                 for (i = 0; i < UTF8Value.Length; i++)
@@ -1646,10 +1646,10 @@
 
                 switch (TemperatureUnits)
                 {
-                    case eTemperatureUnits.degC:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS:
                         FunctionCode = 0x04;
                         break;
-                    case eTemperatureUnits.degF:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_FAHRENHEIT:
                         FunctionCode = 0x14;
                         break;
                     default:
@@ -1660,7 +1660,7 @@
                 msg[2] = (byte)ClassId;
                 msg[3] = (byte)MemberId;
                 msg[4] = (byte)InstanceId;
-                msg[5] = (byte)DataRepresentation.CIP_MID;
+                msg[5] = (byte)DataRepresentation.ParameterReference;
                 msg[6] = (byte)Value.ClassId;
                 msg[7] = (byte)Value.MemberId;
                 msg[8] = (byte)Value.InstanceId;
@@ -1677,8 +1677,8 @@
             {
                 switch (Representation)
                 {
-                    case DataRepresentation.Integer32List:
-                    case DataRepresentation.Integer16:
+                    case DataRepresentation.ListOfBytes:
+                    case DataRepresentation.ListOfInts:
                         performRangeChecks("GetMultipleSupported", ZoneId, ClassId, InstanceId, MemberId);
                         if (Value.Count > 255)
                         {
@@ -1695,10 +1695,10 @@
 
                         switch (TemperatureUnits)
                         {
-                            case eTemperatureUnits.degC:
+                            case eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS:
                                 FunctionCode = 0x04;
                                 break;
-                            case eTemperatureUnits.degF:
+                            case eTemperatureUnits.eTEMPERATURE_UNITS_FAHRENHEIT:
                                 FunctionCode = 0x14;
                                 break;
                             default:
@@ -1706,7 +1706,7 @@
                                     throw new NotImplementedException(string.Format("Temperature units {0} not implemented", TemperatureUnits));
                                 }
                         }
-                        if (Representation == DataRepresentation.Integer32List)
+                        if (Representation == DataRepresentation.ListOfBytes)
                         {
                             msgSize = Value.Count + 7;
                         }
@@ -1724,7 +1724,7 @@
                         msg[5] = (byte)Representation;
                         msg[6] = (byte)Value.Count;
 
-                        if (Representation == DataRepresentation.Integer32List)
+                        if (Representation == DataRepresentation.ListOfBytes)
                         {
                             for (i = 0; i < Value.Count; i++)
                             {
@@ -1762,10 +1762,10 @@
 
                 switch (TemperatureUnits)
                 {
-                    case eTemperatureUnits.degC:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS:
                         FunctionCode = 9;
                         break;
-                    case eTemperatureUnits.degF:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_FAHRENHEIT:
                         FunctionCode = 0x19;
                         break;
                     default:
@@ -1787,22 +1787,22 @@
 
                     switch (watbusAttribute.Representation)
                     {
-                        case DataRepresentation.UINT8:
-                        case DataRepresentation.INT8:
-                        case DataRepresentation.UINT16:
-                        case DataRepresentation.INT16:
-                        case DataRepresentation.UINT32:
-                        case DataRepresentation.INT32:
-                        case DataRepresentation.Enumeration8:
-                        case DataRepresentation.Enumeration16:
+                        case DataRepresentation.Unsigned8Bit:
+                        case DataRepresentation.Signed8Bit:
+                        case DataRepresentation.Unsigned16Bit:
+                        case DataRepresentation.Signed16Bit:
+                        case DataRepresentation.Unsigned32Bit:
+                        case DataRepresentation.Signed32Bit:
+                        case DataRepresentation.EnumeratedList:
+                        case DataRepresentation.WideEnumerationList:
                         case DataRepresentation.Deprecated_NAMEID:
                         case DataRepresentation.NonVolatileReference:
                             valueByteArray = BitConverter.GetBytes(watbusAttribute.ValueAsLong);
                             break;
-                        case DataRepresentation.Float:
+                        case DataRepresentation.FloatingPoint:
                             valueByteArray = BitConverter.GetBytes(watbusAttribute.ValueAsFloat);
                             break;
-                        case DataRepresentation.AsciiZ:
+                        case DataRepresentation.NullTerminatedString:
                             UTF8Conv = new System.Text.UTF8Encoding();
                             valueByteArray = UTF8Conv.GetBytes(watbusAttribute.ValueAsString);
                             break;
@@ -1812,40 +1812,40 @@
                     }
                     switch (watbusAttribute.Representation)
                     {
-                        case DataRepresentation.UINT8:
-                        case DataRepresentation.INT8:
+                        case DataRepresentation.Unsigned8Bit:
+                        case DataRepresentation.Signed8Bit:
                             ADU[ADU_Size++] = valueByteArray[0];
                             break;
-                        case DataRepresentation.UINT16:
-                        case DataRepresentation.INT16:
+                        case DataRepresentation.Unsigned16Bit:
+                        case DataRepresentation.Signed16Bit:
                         case DataRepresentation.Deprecated_NAMEID:
                             ADU[ADU_Size++] = valueByteArray[1];
                             ADU[ADU_Size++] = valueByteArray[0];
                             break;
-                        case DataRepresentation.UINT32:
-                        case DataRepresentation.INT32:
-                        case DataRepresentation.Float:
+                        case DataRepresentation.Unsigned32Bit:
+                        case DataRepresentation.Signed32Bit:
+                        case DataRepresentation.FloatingPoint:
                         case DataRepresentation.NonVolatileReference:
                             ADU[ADU_Size++] = valueByteArray[3];
                             ADU[ADU_Size++] = valueByteArray[2];
                             ADU[ADU_Size++] = valueByteArray[1];
                             ADU[ADU_Size++] = valueByteArray[0];
                             break;
-                        case DataRepresentation.Enumeration8:
+                        case DataRepresentation.EnumeratedList:
                             ADU[ADU_Size++] = 1;
                             ADU[ADU_Size++] = valueByteArray[0];
                             break;
-                        case DataRepresentation.Enumeration16:
+                        case DataRepresentation.WideEnumerationList:
                             ADU[ADU_Size++] = 1;
                             ADU[ADU_Size++] = valueByteArray[1];
                             ADU[ADU_Size++] = valueByteArray[0];
                             break;
-                        case DataRepresentation.CIP_MID:
+                        case DataRepresentation.ParameterReference:
                             ADU[ADU_Size++] = (byte)watbusAttribute.ValueAsCmi.ClassId;
                             ADU[ADU_Size++] = (byte)watbusAttribute.ValueAsCmi.MemberId;
                             ADU[ADU_Size++] = (byte)watbusAttribute.ValueAsCmi.InstanceId;
                             break;
-                        case DataRepresentation.AsciiZ:
+                        case DataRepresentation.NullTerminatedString:
                             ADU[ADU_Size++] = (byte)(valueByteArray.Length + 1);
                             Array.Copy(valueByteArray, 0, ADU, ADU_Size, valueByteArray.Length);
                             ADU_Size += valueByteArray.Length;
@@ -1874,10 +1874,10 @@
 
                 switch (TemperatureUnits)
                 {
-                    case eTemperatureUnits.degC:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS:
                         FunctionCode = 0x0A;
                         break;
-                    case eTemperatureUnits.degF:
+                    case eTemperatureUnits.eTEMPERATURE_UNITS_FAHRENHEIT:
                         FunctionCode = 0x1A;
                         break;
                     default:
@@ -1897,22 +1897,22 @@
                     ADU[ADU_Size++] = (byte)watbusAttribute.Representation;
                     switch (watbusAttribute.Representation)
                     {
-                        case DataRepresentation.UINT8:
-                        case DataRepresentation.INT8:
-                        case DataRepresentation.UINT16:
-                        case DataRepresentation.INT16:
-                        case DataRepresentation.UINT32:
-                        case DataRepresentation.INT32:
-                        case DataRepresentation.Enumeration8:
-                        case DataRepresentation.Enumeration16:
+                        case DataRepresentation.Unsigned8Bit:
+                        case DataRepresentation.Signed8Bit:
+                        case DataRepresentation.Unsigned16Bit:
+                        case DataRepresentation.Signed16Bit:
+                        case DataRepresentation.Unsigned32Bit:
+                        case DataRepresentation.Signed32Bit:
+                        case DataRepresentation.EnumeratedList:
+                        case DataRepresentation.WideEnumerationList:
                         case DataRepresentation.Deprecated_NAMEID:
                         case DataRepresentation.NonVolatileReference:
                             valueByteArray = BitConverter.GetBytes(watbusAttribute.ValueAsLong);
                             break;
-                        case DataRepresentation.Float:
+                        case DataRepresentation.FloatingPoint:
                             valueByteArray = BitConverter.GetBytes(watbusAttribute.ValueAsFloat);
                             break;
-                        case DataRepresentation.AsciiZ:
+                        case DataRepresentation.NullTerminatedString:
                             UTF8Conv = new System.Text.UTF8Encoding();
                             valueByteArray = UTF8Conv.GetBytes(watbusAttribute.ValueAsString);
                             break;
@@ -1922,40 +1922,40 @@
                     }
                     switch (watbusAttribute.Representation)
                     {
-                        case DataRepresentation.UINT8:
-                        case DataRepresentation.INT8:
+                        case DataRepresentation.Unsigned8Bit:
+                        case DataRepresentation.Signed8Bit:
                             ADU[ADU_Size++] = valueByteArray[0];
                             break;
-                        case DataRepresentation.UINT16:
-                        case DataRepresentation.INT16:
+                        case DataRepresentation.Unsigned16Bit:
+                        case DataRepresentation.Signed16Bit:
                         case DataRepresentation.Deprecated_NAMEID:
                             ADU[ADU_Size++] = valueByteArray[1];
                             ADU[ADU_Size++] = valueByteArray[0];
                             break;
-                        case DataRepresentation.UINT32:
-                        case DataRepresentation.INT32:
-                        case DataRepresentation.Float:
+                        case DataRepresentation.Unsigned32Bit:
+                        case DataRepresentation.Signed32Bit:
+                        case DataRepresentation.FloatingPoint:
                         case DataRepresentation.NonVolatileReference:
                             ADU[ADU_Size++] = valueByteArray[3];
                             ADU[ADU_Size++] = valueByteArray[2];
                             ADU[ADU_Size++] = valueByteArray[1];
                             ADU[ADU_Size++] = valueByteArray[0];
                             break;
-                        case DataRepresentation.Enumeration8:
+                        case DataRepresentation.EnumeratedList:
                             ADU[ADU_Size++] = 1;
                             ADU[ADU_Size++] = valueByteArray[0];
                             break;
-                        case DataRepresentation.Enumeration16:
+                        case DataRepresentation.WideEnumerationList:
                             ADU[ADU_Size++] = 1;
                             ADU[ADU_Size++] = valueByteArray[1];
                             ADU[ADU_Size++] = valueByteArray[0];
                             break;
-                        case DataRepresentation.CIP_MID:
+                        case DataRepresentation.ParameterReference:
                             ADU[ADU_Size++] = (byte)watbusAttribute.ValueAsCmi.ClassId;
                             ADU[ADU_Size++] = (byte)watbusAttribute.ValueAsCmi.MemberId;
                             ADU[ADU_Size++] = (byte)watbusAttribute.ValueAsCmi.InstanceId;
                             break;
-                        case DataRepresentation.AsciiZ:
+                        case DataRepresentation.NullTerminatedString:
                             ADU[ADU_Size++] = (byte)(valueByteArray.Length + 1);
                             Array.Copy(valueByteArray, 0, ADU, ADU_Size, valueByteArray.Length);
                             ADU_Size += valueByteArray.Length;
@@ -1974,10 +1974,10 @@
                 byte[] ADU;
                 switch (ListId)
                 {
-                    case eListId.eListId_ErrorList:
-                    case eListId.eListId_ModBusList:
-                    case eListId.eListId_CipList:
-                    case eListId.eListId_CanList:
+                    case eListId.eLIST_ID_ERRORS:
+                    case eListId.eLIST_ID_MODBUS:
+                    case eListId.eLIST_ID_CIP:
+                    case eListId.eLIST_ID_CANOPEN:
                         ADU = new byte[3];
                         ADU[0] = 1;
                         ADU[1] = 0xf;
@@ -2018,22 +2018,22 @@
                     File[Offset++] = (byte)temp.Representation;
                     switch (temp.Representation)
                     {
-                        case DataRepresentation.UINT8:
-                        case DataRepresentation.INT8:
-                        case DataRepresentation.UINT16:
-                        case DataRepresentation.INT16:
-                        case DataRepresentation.UINT32:
-                        case DataRepresentation.INT32:
-                        case DataRepresentation.Enumeration8:
-                        case DataRepresentation.Enumeration16:
+                        case DataRepresentation.Unsigned8Bit:
+                        case DataRepresentation.Signed8Bit:
+                        case DataRepresentation.Unsigned16Bit:
+                        case DataRepresentation.Signed16Bit:
+                        case DataRepresentation.Unsigned32Bit:
+                        case DataRepresentation.Signed32Bit:
+                        case DataRepresentation.EnumeratedList:
+                        case DataRepresentation.WideEnumerationList:
                         case DataRepresentation.Deprecated_NAMEID:
                         case DataRepresentation.NonVolatileReference:
                             Temp = BitConverter.GetBytes(temp.ValueAsLong);
                             break;
-                        case DataRepresentation.Float:
+                        case DataRepresentation.FloatingPoint:
                             Temp = BitConverter.GetBytes(temp.ValueAsFloat);
                             break;
-                        case DataRepresentation.AsciiZ:
+                        case DataRepresentation.NullTerminatedString:
                             {
                                 System.Text.UTF8Encoding UTF8Conv = new System.Text.UTF8Encoding();
                                 Temp = UTF8Conv.GetBytes(temp.ValueAsString);
@@ -2045,40 +2045,40 @@
                     }
                     switch (temp.Representation)
                     {
-                        case DataRepresentation.UINT8:
-                        case DataRepresentation.INT8:
+                        case DataRepresentation.Unsigned8Bit:
+                        case DataRepresentation.Signed8Bit:
                             File[Offset++] = Temp[0];
                             break;
-                        case DataRepresentation.UINT16:
-                        case DataRepresentation.INT16:
+                        case DataRepresentation.Unsigned16Bit:
+                        case DataRepresentation.Signed16Bit:
                         case DataRepresentation.Deprecated_NAMEID:
                             File[Offset++] = Temp[1];
                             File[Offset++] = Temp[0];
                             break;
-                        case DataRepresentation.UINT32:
-                        case DataRepresentation.INT32:
-                        case DataRepresentation.Float:
+                        case DataRepresentation.Unsigned32Bit:
+                        case DataRepresentation.Signed32Bit:
+                        case DataRepresentation.FloatingPoint:
                         case DataRepresentation.NonVolatileReference:
                             File[Offset++] = Temp[3];
                             File[Offset++] = Temp[2];
                             File[Offset++] = Temp[1];
                             File[Offset++] = Temp[0];
                             break;
-                        case DataRepresentation.Enumeration8:
+                        case DataRepresentation.EnumeratedList:
                             File[Offset++] = 1;
                             File[Offset++] = Temp[0];
                             break;
-                        case DataRepresentation.Enumeration16:
+                        case DataRepresentation.WideEnumerationList:
                             File[Offset++] = 1;
                             File[Offset++] = Temp[1];
                             File[Offset++] = Temp[0];
                             break;
-                        case DataRepresentation.CIP_MID:
+                        case DataRepresentation.ParameterReference:
                             File[Offset++] = (byte)temp.ValueAsCmi.ClassId;
                             File[Offset++] = (byte)temp.ValueAsCmi.MemberId;
                             File[Offset++] = (byte)temp.ValueAsCmi.InstanceId;
                             break;
-                        case DataRepresentation.AsciiZ:
+                        case DataRepresentation.NullTerminatedString:
                             File[Offset++] = (byte)(Temp.Length + 1);
                             Array.Copy(Temp, 0, File, Offset, Temp.Length);
                             Offset += Temp.Length;
@@ -2287,7 +2287,7 @@
                         {
                             ResetCompleted = true;
                             connection.Reset();
-                            resetCallback(resettingZone, new CallbackStatusInfo(CallbackStatus.Success, null, string.Empty));
+                            resetCallback(resettingZone, new CallbackStatusInfo(CallbackStatus.CompletedSuccessfully, null, string.Empty));
                         }
                         resetting = false;
                         resetCallback = null;
@@ -2346,7 +2346,7 @@
                     }
                     else
                     {
-                        resetCallback(resettingZone, new CallbackStatusInfo(CallbackStatus.Success, null, string.Empty));
+                        resetCallback(resettingZone, new CallbackStatusInfo(CallbackStatus.CompletedSuccessfully, null, string.Empty));
                         resetting = false;
                         resetCallback = null;
                         return;
@@ -2456,7 +2456,7 @@
                     if (packetLength < 2)
                     {
                         CallbackStatusInfo argumentException = new CallbackStatusInfo();
-                        argumentException.Status = CallbackStatus.ArgumentException;
+                        argumentException.Status = CallbackStatus.CompletedException;
                         argumentException.Message = "Incorrect packet size was received in ReceivedPacket, got:" + packetLength + ", need at least a size of 2.";
 
                         switch (originalRequest.ResponseHandler)
@@ -2653,10 +2653,10 @@
                     case 0x0f:
                         switch ((eListId)watbusSubFunction)
                         {
-                            case eListId.eListId_ErrorList:
-                            case eListId.eListId_ModBusList:
-                            case eListId.eListId_CipList:
-                            case eListId.eListId_CanList:
+                            case eListId.eLIST_ID_ERRORS:
+                            case eListId.eLIST_ID_MODBUS:
+                            case eListId.eLIST_ID_CIP:
+                            case eListId.eLIST_ID_CANOPEN:
                                 ProcessGetListResponse(packetLength, packet, originalRequest, timeout);
                                 break;
                         }
@@ -2692,11 +2692,11 @@
                     byte adu_SubFunction = packet[cINDEX_OF_ADU_SUBCODE];
                     if (adu_Function == originalRequest.WatbusFunction)
                     {
-                        statusInfo.Status = CallbackStatus.Success;
+                        statusInfo.Status = CallbackStatus.CompletedSuccessfully;
                     }
                     else
                     {
-                        statusInfo.Status = CallbackStatus.ArgumentException;
+                        statusInfo.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             statusInfo.Message = "Exception response in ProcessGetValueResponse, code: " + adu_Function;
@@ -2736,11 +2736,11 @@
                     byte adu_Function = packet[cINDEX_OF_ADU_FUNCTION_CODE];
                     if (adu_Function == originalRequest.WatbusFunction)
                     {
-                        statusInfo.Status = CallbackStatus.Success;
+                        statusInfo.Status = CallbackStatus.CompletedSuccessfully;
                     }
                     else
                     {
-                        statusInfo.Status = CallbackStatus.ArgumentException;
+                        statusInfo.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             statusInfo.Message = "Exception response in ProcessGetValueResponse, code: " + adu_Function;
@@ -2771,7 +2771,7 @@
             private void ProcessDiscoverAttributeResponse(int packetLength, byte[] packet, ResponseData originalRequest, bool timeout)
             {
                 CallbackStatusInfo statusInfo;
-                AttributeId attribute = AttributeId.Attribute_NAMEID;
+                AttributeId attribute = AttributeId.Name;
                 WatbusAttributes memberAttributes = new WatbusAttributes();
 
                 statusInfo = new CallbackStatusInfo(this, originalRequest.UniqueId);
@@ -2781,7 +2781,7 @@
                     byte adu_SubFunction = packet[cINDEX_OF_ADU_SUBCODE];
                     if (adu_Function == originalRequest.WatbusFunction && adu_SubFunction == originalRequest.WatbusSubFunction)
                     {
-                        statusInfo.Status = CallbackStatus.Success;
+                        statusInfo.Status = CallbackStatus.CompletedSuccessfully;
 
                         try
                         {
@@ -2794,13 +2794,13 @@
                         }
                         catch (System.Exception ex) when (ex is IndexOutOfRangeException || ex is ArgumentException)
                         {
-                            statusInfo.Status = CallbackStatus.ArgumentException;
+                            statusInfo.Status = CallbackStatus.CompletedException;
                             statusInfo.Message = "Incorrect packet size in ProcessDiscoverAttributeResponse, got " + packetLength + " bytes";
                         }
                     }
                     else
                     {
-                        statusInfo.Status = CallbackStatus.ArgumentException;
+                        statusInfo.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             statusInfo.Message = "Exception response in ProcessDiscoverAttributeResponse, code: " + adu_Function;
@@ -2835,7 +2835,7 @@
                 DataRepresentation representation;
                 switch (Attribute)
                 {
-                    case AttributeId.Attribute_NAMEID:
+                    case AttributeId.Name:
                         valueByteArray = new byte[2];
                         Array.Copy(Adu, Index, valueByteArray, 0, valueByteArray.Length);
                         if (BitConverter.IsLittleEndian)
@@ -2845,24 +2845,24 @@
                         Value.NameID = BitConverter.ToUInt16(valueByteArray, 0);
                         Index = Index + valueByteArray.Length;
                         break;
-                    case AttributeId.Attribute_DataRep:
+                    case AttributeId.Representation:
                         Value.Representation = (DataRepresentation)Adu[Index++];
                         break;
-                    case AttributeId.Attribute_MinimumVal:
+                    case AttributeId.MinValue:
                         ParseValue(Adu, ref Index, ref Value);
                         break;
-                    case AttributeId.Attribute_MaximumVal:
+                    case AttributeId.MaxValue:
                         ParseValue(Adu, ref Index, ref Value);
                         break;
-                    case AttributeId.Attribute_Active:
+                    case AttributeId.Active:
                         Value.Active = Adu[Index++];
                         break;
-                    case AttributeId.Attribute_Access:
+                    case AttributeId.Access:
                         Value.Access = Adu[Index++];
                         break;
-                    case AttributeId.Attribute_EnumeratedList:
+                    case AttributeId.EnumerationList:
                         representation = (DataRepresentation)Adu[Index];
-                        if (representation == DataRepresentation.Enumeration8 || representation == DataRepresentation.Enumeration16)
+                        if (representation == DataRepresentation.EnumeratedList || representation == DataRepresentation.WideEnumerationList)
                         {
                             ParseValue(Adu, ref Index, ref Value);
                         }
@@ -2871,13 +2871,13 @@
                             Index = Index + 1;
                         }
                         break;
-                    case AttributeId.Attribute_DisplayFormat:
+                    case AttributeId.Presentation:
                         Value.Presentation = Adu[Index++];
                         break;
-                    case AttributeId.Attribute_Security:
+                    case AttributeId.Security:
                         Value.Security = Adu[Index++];
                         break;
-                    case AttributeId.Attribute_Value:
+                    case AttributeId.Value:
                         ParseValue(Adu, ref Index, ref Value);
                         break;
                 }
@@ -2890,18 +2890,18 @@
                 byte[] valueByteArray;
                 switch (Value.Representation)
                 {
-                    case DataRepresentation.UINT8:
-                    case DataRepresentation.INT8:
+                    case DataRepresentation.Unsigned8Bit:
+                    case DataRepresentation.Signed8Bit:
                         valueByteArray = new byte[1];
                         break;
                     case DataRepresentation.Deprecated_NAMEID:
-                    case DataRepresentation.UINT16:
-                    case DataRepresentation.INT16:
+                    case DataRepresentation.Unsigned16Bit:
+                    case DataRepresentation.Signed16Bit:
                         valueByteArray = new byte[2];
                         break;
-                    case DataRepresentation.UINT32:
-                    case DataRepresentation.INT32:
-                    case DataRepresentation.Float:
+                    case DataRepresentation.Unsigned32Bit:
+                    case DataRepresentation.Signed32Bit:
+                    case DataRepresentation.FloatingPoint:
                     case DataRepresentation.NonVolatileReference:
                         valueByteArray = new byte[4];
                         break;
@@ -2920,42 +2920,42 @@
                 Cmi tempCmi;
                 switch (Value.Representation)
                 {
-                    case DataRepresentation.UINT8:
+                    case DataRepresentation.Unsigned8Bit:
                         Value.ValueAsLong = (long)valueByteArray[0];
                         break;
-                    case DataRepresentation.INT8:
+                    case DataRepresentation.Signed8Bit:
                         Value.ValueAsLong = (sbyte)valueByteArray[0];
                         break;
-                    case DataRepresentation.UINT16:
+                    case DataRepresentation.Unsigned16Bit:
                         Value.ValueAsLong = (long)BitConverter.ToUInt16(valueByteArray, 0);
                         break;
-                    case DataRepresentation.INT16:
+                    case DataRepresentation.Signed16Bit:
                     case DataRepresentation.Deprecated_NAMEID:
                         Value.ValueAsLong = BitConverter.ToInt16(valueByteArray, 0);
                         break;
-                    case DataRepresentation.UINT32:
+                    case DataRepresentation.Unsigned32Bit:
                         Value.ValueAsLong = BitConverter.ToUInt32(valueByteArray, 0);
                         break;
-                    case DataRepresentation.INT32:
+                    case DataRepresentation.Signed32Bit:
                     case DataRepresentation.NonVolatileReference:
                         Value.ValueAsLong = BitConverter.ToInt32(valueByteArray, 0);
                         break;
-                    case DataRepresentation.Float:
+                    case DataRepresentation.FloatingPoint:
                         Value.ValueAsFloat = BitConverter.ToSingle(valueByteArray, 0);
                         break;
-                    case DataRepresentation.AsciiZ:
+                    case DataRepresentation.NullTerminatedString:
                         length = Adu[Index++];
                         Value.ValueAsString = System.Text.Encoding.UTF8.GetString(Adu, Index, (length - 1));
                         Index = Index + length;
                         break;
-                    case DataRepresentation.CIP_MID:
+                    case DataRepresentation.ParameterReference:
                         tempCmi = new Cmi();
                         tempCmi.ClassId = Adu[Index++];
                         tempCmi.MemberId = Adu[Index++];
                         tempCmi.InstanceId = Adu[Index++];
                         Value.ValueAsCmi = tempCmi;
                         break;
-                    case DataRepresentation.Enumeration8:
+                    case DataRepresentation.EnumeratedList:
                         Value.EnumerationList = new List<int>();
                         length = Adu[Index++];
                         for (i = 0; i < length; i++)
@@ -2965,7 +2965,7 @@
                         }
                         Value.ValueAsLong = Value.EnumerationList[0];
                         break;
-                    case DataRepresentation.Enumeration16:
+                    case DataRepresentation.WideEnumerationList:
                         Value.EnumerationList = new List<int>();
                         length = Adu[Index++];
                         valueByteArray = new byte[2];
@@ -2981,7 +2981,7 @@
                         }
                         Value.ValueAsLong = Value.EnumerationList[0];
                         break;
-                    case DataRepresentation.Integer32List:
+                    case DataRepresentation.ListOfBytes:
                         Value.ValueAsListOfNumbers = new List<int>();
                         length = Adu[Index++];
                         for (i = 0; i < length; i++)
@@ -2990,7 +2990,7 @@
                             Index = Index + 1;
                         }
                         break;
-                    case DataRepresentation.Integer16:
+                    case DataRepresentation.ListOfInts:
                         Value.ValueAsListOfNumbers = new List<int>();
                         length = Adu[Index++];
                         valueByteArray = new byte[2];
@@ -3020,7 +3020,7 @@
                     byte adu_Function = packet[cINDEX_OF_ADU_FUNCTION_CODE];
                     if (adu_Function == originalRequest.WatbusFunction)
                     {
-                        statusInfo.Status = CallbackStatus.Success;
+                        statusInfo.Status = CallbackStatus.CompletedSuccessfully;
                         Members = packet[2];
                         int position = 3;
                         for (int i = 0; i < Members; i++)
@@ -3036,7 +3036,7 @@
                     }
                     else
                     {
-                        statusInfo.Status = CallbackStatus.ArgumentException;
+                        statusInfo.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             statusInfo.Message = "Exception response in ProcessSetRandomValuesResponse, code: " + adu_Function;
@@ -3078,21 +3078,21 @@
                     byte adu_SubFunction = packet[cINDEX_OF_ADU_SUBCODE];
                     if (adu_Function == originalRequest.WatbusFunction && adu_SubFunction == originalRequest.WatbusSubFunction)
                     {
-                        callbackStatus.Status = CallbackStatus.Success;
+                        callbackStatus.Status = CallbackStatus.CompletedSuccessfully;
                         try
                         {
                             switch (list)
                             {
-                                case eListId.eListId_ErrorList:
+                                case eListId.eLIST_ID_ERRORS:
                                     ret = ProcessListResponseErrors(packet);
                                     break;
-                                case eListId.eListId_ModBusList:
+                                case eListId.eLIST_ID_MODBUS:
                                     ret = ProcessListResponseModbus(packet);
                                     break;
-                                case eListId.eListId_CipList:
+                                case eListId.eLIST_ID_CIP:
                                     ret = ProcessListResponseCip(packet);
                                     break;
-                                case eListId.eListId_CanList:
+                                case eListId.eLIST_ID_CANOPEN:
                                     ret = ProcessListResponseCanOpen(packet);
                                     break;
                                 default:
@@ -3103,13 +3103,13 @@
                         catch (System.Exception ex) when (ex is IndexOutOfRangeException || ex is ArgumentException)
                         {
                             ret = new List<ListRecord>();
-                            callbackStatus.Status = CallbackStatus.ArgumentException;
+                            callbackStatus.Status = CallbackStatus.CompletedException;
                             callbackStatus.Message = "Incorrect packet size in ProcessGetListResponse, got " + packetLength + " bytes";
                         }
                     }
                     else
                     {
-                        callbackStatus.Status = CallbackStatus.ArgumentException;
+                        callbackStatus.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             callbackStatus.Message = "Exception response in ProcessGetListResponse, code: " + adu_Function;
@@ -3253,7 +3253,7 @@
                             (packet[cINDEX_OF_ADU_FC10_FILE_NAME_LENGTH] >= 1) &&
                             (cINDEX_OF_ADU_FC10_FILE_NAME + packet[cINDEX_OF_ADU_FC10_FILE_NAME_LENGTH] - 1 <= packetLength))
                         {
-                            callbackStatus.Status = CallbackStatus.Success;
+                            callbackStatus.Status = CallbackStatus.CompletedSuccessfully;
                             FileInstance = packet[3];
                             BankID = packet[4];
                             Array.Copy(packet, 5, temp, 0, temp.Length);
@@ -3273,13 +3273,13 @@
                         }
                         else
                         {
-                            callbackStatus.Status = CallbackStatus.ArgumentException;
+                            callbackStatus.Status = CallbackStatus.CompletedException;
                             callbackStatus.Message = "Incorrect packet size in ProcessWriteFileResponse, got:" + packetLength;
                         }
                     }
                     else
                     {
-                        callbackStatus.Status = CallbackStatus.ArgumentException;
+                        callbackStatus.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             callbackStatus.Message = "Exception response in ProcessWriteFileResponse, code: " + adu_Function;
@@ -3318,7 +3318,7 @@
                     if (adu_Function == originalRequest.WatbusFunction && adu_SubFunction == originalRequest.WatbusSubFunction)
                     {
                         int ExpectedPacketSize;
-                        callbackStatus.Status = CallbackStatus.Success;
+                        callbackStatus.Status = CallbackStatus.CompletedSuccessfully;
                         if (packetLength >= 4)
                         {
                             ExpectedPacketSize = packet[3] + cMIN_ADU_SIZE_BYTES + 1;
@@ -3373,7 +3373,7 @@
                     }
                     else
                     {
-                        callbackStatus.Status = CallbackStatus.ArgumentException;
+                        callbackStatus.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             callbackStatus.Message = "Exception response in ProcessGetDeviceFunctionsResponse, code: " + adu_Function;
@@ -3488,12 +3488,12 @@
                             busPopulation[DeviceHash(Type, ZoneId)].DiscoverState = DeviceData.eDiscoverState.eDISCOVER_STATE_ENT_ACTUAL_IP;
                             Members = new List<Cmi>();
                             Attributes = new List<AttributeId>();
-                            Attributes.Add(AttributeId.Attribute_Value);
+                            Attributes.Add(AttributeId.Value);
                             foreach (int instance in instanceList)
                             {
                                 Members.Add(new Cmi(cWATBUS_CID_ENT, cWATBUS_MID_ENT_ACTUAL_IP_ADDRESS_STRING, instance));
                             }
-                            GetRandomAttributes(Type, ZoneId, Members, Attributes, eTemperatureUnits.degF, Discover_GetMultipleAttributesResponse, ZoneId);
+                            GetRandomAttributes(Type, ZoneId, Members, Attributes, eTemperatureUnits.eTEMPERATURE_UNITS_FAHRENHEIT, Discover_GetMultipleAttributesResponse, ZoneId);
                         }
                         else
                         {
@@ -3588,25 +3588,25 @@
                                 {
                                     classList.Add(packet[i + cMIN_ADU_SIZE_BYTES + 1]);
                                 }
-                                callbackStatus.Status = CallbackStatus.Success;
+                                callbackStatus.Status = CallbackStatus.CompletedSuccessfully;
                             }
                             else
                             {
-                                callbackStatus.Status = CallbackStatus.ArgumentException;
+                                callbackStatus.Status = CallbackStatus.CompletedException;
                                 callbackStatus.Message = "Incorrect packet size in GetClassesResponse, got:" + packetLength +
                                     ", expected:" + ExpectedPacketSize;
                             }
                         }
                         else
                         {
-                            callbackStatus.Status = CallbackStatus.ArgumentException;
+                            callbackStatus.Status = CallbackStatus.CompletedException;
                             callbackStatus.Message = "Incorrect packet size in GetClassesResponse, got:" + packetLength +
                                 ", need at least 4";
                         }
                     }
                     else
                     {
-                        callbackStatus.Status = CallbackStatus.ArgumentException;
+                        callbackStatus.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             callbackStatus.Message = "Exception response in GetClassesResponse, code: " + adu_Function;
@@ -3657,26 +3657,26 @@
                                 {
                                     instanceList.Add(packet[i + cMIN_ADU_SIZE_BYTES + 1 + 1]);
                                 }
-                                callbackStatus.Status = CallbackStatus.Success;
+                                callbackStatus.Status = CallbackStatus.CompletedSuccessfully;
 
                             }
                             else
                             {
-                                callbackStatus.Status = CallbackStatus.ArgumentException;
+                                callbackStatus.Status = CallbackStatus.CompletedException;
                                 callbackStatus.Message = "Incorrect packet size in GetClassInstancesResponse, got:" + packetLength +
                                     ", expected:" + ExpectedPacketSize;
                             }
                         }
                         else
                         {
-                            callbackStatus.Status = CallbackStatus.ArgumentException;
+                            callbackStatus.Status = CallbackStatus.CompletedException;
                             callbackStatus.Message = "Incorrect packet size in GetClassInstancesResponse, got:" + packetLength +
                                ", need at least 5";
                         }
                     }
                     else
                     {
-                        callbackStatus.Status = CallbackStatus.ArgumentException;
+                        callbackStatus.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             callbackStatus.Message = "Exception response in GetClassInstancesResponse, code: " + adu_Function;
@@ -3726,26 +3726,26 @@
                                 {
                                     membersList.Add(packet[i + cMIN_ADU_SIZE_BYTES + 1 + 1]);
                                 }
-                                callbackStatus.Status = CallbackStatus.Success;
+                                callbackStatus.Status = CallbackStatus.CompletedSuccessfully;
 
                             }
                             else
                             {
-                                callbackStatus.Status = CallbackStatus.ArgumentException;
+                                callbackStatus.Status = CallbackStatus.CompletedException;
                                 callbackStatus.Message = "Incorrect packet size in GetClassMembersResponse, got:" + packetLength +
                                     ", expected:" + ExpectedPacketSize;
                             }
                         }
                         else
                         {
-                            callbackStatus.Status = CallbackStatus.ArgumentException;
+                            callbackStatus.Status = CallbackStatus.CompletedException;
                             callbackStatus.Message = "Incorrect packet size in GetClassMembersResponse, got:" + packetLength +
                                ", need at least 5";
                         }
                     }
                     else
                     {
-                        callbackStatus.Status = CallbackStatus.ArgumentException;
+                        callbackStatus.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             callbackStatus.Message = "Exception response in GetClassMembersResponse, code: " + adu_Function;
@@ -3789,17 +3789,17 @@
                         {
                             classId = packet[3];
                             nameId = (packet[4] * 256) + packet[5];
-                            callbackStatus.Status = CallbackStatus.Success;
+                            callbackStatus.Status = CallbackStatus.CompletedSuccessfully;
                         }
                         else
                         {
-                            callbackStatus.Status = CallbackStatus.ArgumentException;
+                            callbackStatus.Status = CallbackStatus.CompletedException;
                             callbackStatus.Message = "Incorrect packet size in GetClassNameResponse, got:" + packetLength + ", need 6";
                         }
                     }
                     else
                     {
-                        callbackStatus.Status = CallbackStatus.ArgumentException;
+                        callbackStatus.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             callbackStatus.Message = "Exception response in GetClassNameResponse, code: " + adu_Function;
@@ -3839,7 +3839,7 @@
                     {
                         if (packetLength >= 7)    //Need at least 7 bytes
                         {
-                            statusInfo.Status = CallbackStatus.Success;
+                            statusInfo.Status = CallbackStatus.CompletedSuccessfully;
                             memberAttributes.ClassId = packet[3];
                             memberAttributes.MemberId = packet[4];
                             memberAttributes.Instance = packet[5];
@@ -3847,32 +3847,32 @@
                             DecodeError errStatus = DecodeMemberValue(packet, ref nextPosition, ref memberAttributes);
                             if (errStatus == DecodeError.UnhandledRepresentation)
                             {
-                                statusInfo.Status = CallbackStatus.ArgumentException;
+                                statusInfo.Status = CallbackStatus.CompletedException;
                                 statusInfo.Message = "Unhandled data representation in ProcessGetValueResponse, got:" + packet[6] +
                                     " for C:" + memberAttributes.ClassId + ", M:" + memberAttributes.MemberId + ", I" + memberAttributes.Instance;
                             }
                             else if (errStatus == DecodeError.InvalidPacket)
                             {
-                                statusInfo.Status = CallbackStatus.ArgumentException;
+                                statusInfo.Status = CallbackStatus.CompletedException;
                                 statusInfo.Message = "Incorrect packet size in ProcessGetValueResponse, got " +
                                     packetLength + " bytes for C:" + memberAttributes.ClassId + ", M:" + memberAttributes.MemberId + ", I" + memberAttributes.Instance;
                             }
                             else if (errStatus == DecodeError.MemberReadError)
                             {
-                                statusInfo.Status = CallbackStatus.ArgumentException;
+                                statusInfo.Status = CallbackStatus.CompletedException;
                                 statusInfo.Message = "Member Read Error in ProcessGetValueResponse for C:" + memberAttributes.ClassId +
                                     ", M:" + memberAttributes.MemberId + ", I" + memberAttributes.Instance;
                             }
                         }
                         else
                         {
-                            statusInfo.Status = CallbackStatus.ArgumentException;
+                            statusInfo.Status = CallbackStatus.CompletedException;
                             statusInfo.Message = "Incorrect packet size in ProcessGetValueResponse, got:" + packetLength + ", need at least 7";
                         }
                     }
                     else
                     {
-                        statusInfo.Status = CallbackStatus.ArgumentException;
+                        statusInfo.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             statusInfo.Message = "Exception response in ProcessGetValueResponse, code: " + adu_Function;
@@ -3913,7 +3913,7 @@
                     {
                         if (packetLength >= 5)
                         {
-                            statusInfo.Status = CallbackStatus.Success;
+                            statusInfo.Status = CallbackStatus.CompletedSuccessfully;
                             int classId = packet[cINDEX_OF_ADU_SUBCODE];
                             int instanceId = packet[3];
                             int count = packet[4];
@@ -3932,14 +3932,14 @@
                                 }
                                 else if (errStatus == DecodeError.UnhandledRepresentation)
                                 {
-                                    statusInfo.Status = CallbackStatus.ArgumentException;
+                                    statusInfo.Status = CallbackStatus.CompletedException;
                                     statusInfo.Message = "Unhandled data representation in ProcessGetAllValueResponse, got:" + packet[6] +
                                         " for C:" + attributes.ClassId + ", M:" + attributes.MemberId + ", I" + attributes.Instance;
                                     break;
                                 }
                                 else if (errStatus == DecodeError.InvalidPacket)
                                 {
-                                    statusInfo.Status = CallbackStatus.ArgumentException;
+                                    statusInfo.Status = CallbackStatus.CompletedException;
                                     statusInfo.Message = "Incorrect packet size in ProcessGetAllValueResponse, got " +
                                         packetLength + " bytes for C:" + attributes.ClassId + ", I" + attributes.Instance;
                                     break;
@@ -3948,13 +3948,13 @@
                         }
                         else
                         {
-                            statusInfo.Status = CallbackStatus.ArgumentException;
+                            statusInfo.Status = CallbackStatus.CompletedException;
                             statusInfo.Message = "Incorrect packet size in ProcessGetAllValueResponse, got:" + packetLength + ", need at least 5";
                         }
                     }
                     else
                     {
-                        statusInfo.Status = CallbackStatus.ArgumentException;
+                        statusInfo.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             statusInfo.Message = "Exception response in ProcessGetAllValueResponse, code: " + adu_Function;
@@ -3996,7 +3996,7 @@
                     {
                         if (packetLength >= 19) //Need at least 19 bytes
                         {
-                            statusInfo.Status = CallbackStatus.Success;
+                            statusInfo.Status = CallbackStatus.CompletedSuccessfully;
                             memberAttributes.ClassId = packet[3];
                             memberAttributes.MemberId = packet[4];
                             memberAttributes.Instance = packet[5];
@@ -4011,15 +4011,15 @@
                             DecodeError errStatus = DecodeMemberValue(packet, ref nextPosition, ref memberAttributes);
                             switch (memberAttributes.Representation)
                             {
-                                case DataRepresentation.UINT8:
-                                case DataRepresentation.INT8:
-                                case DataRepresentation.UINT16:
-                                case DataRepresentation.INT16:
-                                case DataRepresentation.UINT32:
-                                case DataRepresentation.INT32:
+                                case DataRepresentation.Unsigned8Bit:
+                                case DataRepresentation.Signed8Bit:
+                                case DataRepresentation.Unsigned16Bit:
+                                case DataRepresentation.Signed16Bit:
+                                case DataRepresentation.Unsigned32Bit:
+                                case DataRepresentation.Signed32Bit:
                                     memberAttributes.MaxLongValue = memberAttributes.ValueAsLong;
                                     break;
-                                case DataRepresentation.Float:
+                                case DataRepresentation.FloatingPoint:
                                     memberAttributes.MaxFloatValue = memberAttributes.ValueAsFloat;
                                     break;
                                 default:
@@ -4031,15 +4031,15 @@
                                 errStatus = DecodeMemberValue(packet, ref nextPosition, ref memberAttributes);
                                 switch (memberAttributes.Representation)
                                 {
-                                    case DataRepresentation.UINT8:
-                                    case DataRepresentation.INT8:
-                                    case DataRepresentation.UINT16:
-                                    case DataRepresentation.INT16:
-                                    case DataRepresentation.UINT32:
-                                    case DataRepresentation.INT32:
+                                    case DataRepresentation.Unsigned8Bit:
+                                    case DataRepresentation.Signed8Bit:
+                                    case DataRepresentation.Unsigned16Bit:
+                                    case DataRepresentation.Signed16Bit:
+                                    case DataRepresentation.Unsigned32Bit:
+                                    case DataRepresentation.Signed32Bit:
                                         memberAttributes.MinLongValue = memberAttributes.ValueAsLong;
                                         break;
-                                    case DataRepresentation.Float:
+                                    case DataRepresentation.FloatingPoint:
                                         memberAttributes.MinFloatValue = memberAttributes.ValueAsFloat;
                                         break;
                                     default:
@@ -4057,7 +4057,7 @@
                             }
                             if (errStatus == DecodeError.None)
                             {
-                                if (rep == DataRepresentation.Enumeration8)
+                                if (rep == DataRepresentation.EnumeratedList)
                                 {
                                     if (nextPosition + 1 >= packet.Length)
                                     {
@@ -4083,7 +4083,7 @@
                                         memberAttributes.EnumerationList = members;
                                     }
                                 }
-                                else if (rep == DataRepresentation.Enumeration16)
+                                else if (rep == DataRepresentation.WideEnumerationList)
                                 {
                                     if (nextPosition + 1 >= packet.Length)
                                     {
@@ -4113,32 +4113,32 @@
                             }
                             if (errStatus == DecodeError.UnhandledRepresentation)
                             {
-                                statusInfo.Status = CallbackStatus.ArgumentException;
+                                statusInfo.Status = CallbackStatus.CompletedException;
                                 statusInfo.Message = "Unhandled data representation in ProcessGetAllAttributesResponse, got:" + packet[6] +
                                     " for C:" + memberAttributes.ClassId + ", M:" + memberAttributes.MemberId + ", I" + memberAttributes.Instance;
                             }
                             else if (errStatus == DecodeError.InvalidPacket)
                             {
-                                statusInfo.Status = CallbackStatus.ArgumentException;
+                                statusInfo.Status = CallbackStatus.CompletedException;
                                 statusInfo.Message = "Invalid packet in ProcessGetAllAttributesResponse, got " +
                                     packetLength + " bytes for C:" + memberAttributes.ClassId + ", M:" + memberAttributes.MemberId + ", I" + memberAttributes.Instance;
                             }
                             else if (errStatus == DecodeError.MemberReadError)
                             {
-                                statusInfo.Status = CallbackStatus.ArgumentException;
+                                statusInfo.Status = CallbackStatus.CompletedException;
                                 statusInfo.Message = "Member Read Error in ProcessGetAllAttributesResponse for C:" + memberAttributes.ClassId +
                                     ", M:" + memberAttributes.MemberId + ", I" + memberAttributes.Instance;
                             }
                         }
                         else
                         {
-                            statusInfo.Status = CallbackStatus.ArgumentException;
+                            statusInfo.Status = CallbackStatus.CompletedException;
                             statusInfo.Message = "Incorrect packet size in ProcessGetAllAttributesResponse, got:" + packetLength + ", need at least 19";
                         }
                     }
                     else
                     {
-                        statusInfo.Status = CallbackStatus.ArgumentException;
+                        statusInfo.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             statusInfo.Message = "Exception response in ProcessGetAllAttributesResponse, code: " + adu_Function;
@@ -4173,7 +4173,7 @@
                 #region Local Variables
 
                 CallbackStatusInfo statusInfo = new CallbackStatusInfo(this, originalRequest.UniqueId);
-                statusInfo.Status = CallbackStatus.Success;
+                statusInfo.Status = CallbackStatus.CompletedSuccessfully;
                 List<WatbusAttributes> wattributes = new List<WatbusAttributes>();
                 byte FunctionCode;
                 byte SubFunctionCode;
@@ -4225,41 +4225,41 @@
                                         currentAttribute = ((AttributeId)attributesList[attributeCounter]);
                                         switch (currentAttribute)
                                         {
-                                            case AttributeId.Attribute_Access:
+                                            case AttributeId.Access:
                                                 memberAttributes.Access = packet[nextPosition++];
                                                 break;
-                                            case AttributeId.Attribute_Active:
+                                            case AttributeId.Active:
                                                 memberAttributes.Active = packet[nextPosition++];
                                                 break;
-                                            case AttributeId.Attribute_DisplayFormat:
+                                            case AttributeId.Presentation:
                                                 memberAttributes.Presentation = packet[nextPosition++];
                                                 break;
-                                            case AttributeId.Attribute_Security:
+                                            case AttributeId.Security:
                                                 memberAttributes.Security = packet[nextPosition++];
                                                 break;
-                                            case AttributeId.Attribute_NAMEID:
+                                            case AttributeId.Name:
                                                 {
                                                     int nameId = packet[nextPosition] * 256 + packet[nextPosition + 1];
                                                     nextPosition = nextPosition + 2;
                                                     memberAttributes.NameID = nameId;
                                                     break;
                                                 }
-                                            case AttributeId.Attribute_DataRep:
+                                            case AttributeId.Representation:
                                                 memberAttributes.Representation = (DataRepresentation)(packet[nextPosition++]);
                                                 break;
-                                            case AttributeId.Attribute_MaximumVal:
+                                            case AttributeId.MaxValue:
                                                 errStatus = DecodeMemberValue(packet, ref nextPosition, ref watbusAttribute);
                                                 switch (watbusAttribute.Representation)
                                                 {
-                                                    case DataRepresentation.UINT8:
-                                                    case DataRepresentation.INT8:
-                                                    case DataRepresentation.UINT16:
-                                                    case DataRepresentation.INT16:
-                                                    case DataRepresentation.UINT32:
-                                                    case DataRepresentation.INT32:
+                                                    case DataRepresentation.Unsigned8Bit:
+                                                    case DataRepresentation.Signed8Bit:
+                                                    case DataRepresentation.Unsigned16Bit:
+                                                    case DataRepresentation.Signed16Bit:
+                                                    case DataRepresentation.Unsigned32Bit:
+                                                    case DataRepresentation.Signed32Bit:
                                                         memberAttributes.MaxLongValue = watbusAttribute.ValueAsLong;
                                                         break;
-                                                    case DataRepresentation.Float:
+                                                    case DataRepresentation.FloatingPoint:
                                                         memberAttributes.MaxFloatValue = watbusAttribute.ValueAsFloat;
                                                         break;
                                                     default:
@@ -4267,19 +4267,19 @@
                                                         break;
                                                 }
                                                 break;
-                                            case AttributeId.Attribute_MinimumVal:
+                                            case AttributeId.MinValue:
                                                 errStatus = DecodeMemberValue(packet, ref nextPosition, ref watbusAttribute);
                                                 switch (watbusAttribute.Representation)
                                                 {
-                                                    case DataRepresentation.UINT8:
-                                                    case DataRepresentation.INT8:
-                                                    case DataRepresentation.UINT16:
-                                                    case DataRepresentation.INT16:
-                                                    case DataRepresentation.UINT32:
-                                                    case DataRepresentation.INT32:
+                                                    case DataRepresentation.Unsigned8Bit:
+                                                    case DataRepresentation.Signed8Bit:
+                                                    case DataRepresentation.Unsigned16Bit:
+                                                    case DataRepresentation.Signed16Bit:
+                                                    case DataRepresentation.Unsigned32Bit:
+                                                    case DataRepresentation.Signed32Bit:
                                                         memberAttributes.MinLongValue = watbusAttribute.ValueAsLong;
                                                         break;
-                                                    case DataRepresentation.Float:
+                                                    case DataRepresentation.FloatingPoint:
                                                         memberAttributes.MinFloatValue = watbusAttribute.ValueAsFloat;
                                                         break;
                                                     default:
@@ -4287,14 +4287,14 @@
                                                         break;
                                                 }
                                                 break;
-                                            case AttributeId.Attribute_Value:
+                                            case AttributeId.Value:
                                                 {
                                                     errStatus = DecodeMemberValue(packet, ref nextPosition, ref memberAttributes);
                                                     break;
                                                 }
-                                            case AttributeId.Attribute_EnumeratedList:
+                                            case AttributeId.EnumerationList:
                                                 {
-                                                    if (packet[nextPosition] == (byte)DataRepresentation.Enumeration8)
+                                                    if (packet[nextPosition] == (byte)DataRepresentation.EnumeratedList)
                                                     {
                                                         List<int> members = new List<int>();
                                                         nextPosition++;
@@ -4305,7 +4305,7 @@
                                                         }
                                                         memberAttributes.EnumerationList = members;
                                                     }
-                                                    else if (packet[nextPosition] == (byte)DataRepresentation.Enumeration16)
+                                                    else if (packet[nextPosition] == (byte)DataRepresentation.WideEnumerationList)
                                                     {
                                                         List<int> members = new List<int>();
                                                         nextPosition++;
@@ -4350,14 +4350,14 @@
                                 {
                                     if (errStatus == DecodeError.UnhandledRepresentation)
                                     {
-                                        statusInfo.Status = CallbackStatus.ArgumentException;
+                                        statusInfo.Status = CallbackStatus.CompletedException;
                                         statusInfo.Message = "Unhandled data representation in ProcessGetMultipleMembersAttributesResponse, got:" + packet[6] +
                                             " for C:" + memberAttributes.ClassId + ", M:" + memberAttributes.MemberId + ", I" + memberAttributes.Instance;
                                         break;
                                     }
                                     else if (errStatus == DecodeError.InvalidPacket)
                                     {
-                                        statusInfo.Status = CallbackStatus.ArgumentException;
+                                        statusInfo.Status = CallbackStatus.CompletedException;
                                         statusInfo.Message = "Incorrect packet size in ProcessGetMultipleMembersAttributesResponse, got " + packetLength + " bytes";
                                         break;
                                     }
@@ -4366,14 +4366,14 @@
                         }
                         else
                         {
-                            statusInfo.Status = CallbackStatus.ArgumentException;
+                            statusInfo.Status = CallbackStatus.CompletedException;
                             statusInfo.Message = "Incorrect packet size in ProcessGetMultipleMembersAttributesResponse, got:" + packetLength + ", need at least " + minMsg_SubFunctionCodes;
                         }
                         #endregion Decode packet
                     }
                     else
                     {
-                        statusInfo.Status = CallbackStatus.ArgumentException;
+                        statusInfo.Status = CallbackStatus.CompletedException;
                         if (FunctionCode >= 0x80)
                         {
                             statusInfo.Message = "Exception response in ProcessGetMultipleMembersAttributesResponse, code: " + FunctionCode;
@@ -4425,9 +4425,9 @@
 
                 switch (memberType)
                 {
-                    case DataRepresentation.Enumeration8:
-                    case DataRepresentation.UINT8:
-                        if (memberType == DataRepresentation.Enumeration8)
+                    case DataRepresentation.EnumeratedList:
+                    case DataRepresentation.Unsigned8Bit:
+                        if (memberType == DataRepresentation.EnumeratedList)
                         {
                             nextPosition = nextPosition + 1;
                         }
@@ -4440,7 +4440,7 @@
                             errStatus = DecodeError.InvalidPacket;
                         }
                         break;
-                    case DataRepresentation.INT8:
+                    case DataRepresentation.Signed8Bit:
                         if (nextPosition + 1 <= packet.Length)
                         {
                             memberAttributes.ValueAsLong = (sbyte)packet[nextPosition++];
@@ -4450,10 +4450,10 @@
                             errStatus = DecodeError.InvalidPacket;
                         }
                         break;
-                    case DataRepresentation.Enumeration16:
+                    case DataRepresentation.WideEnumerationList:
                     case DataRepresentation.Deprecated_NAMEID:
-                    case DataRepresentation.UINT16:
-                        if (memberType == DataRepresentation.Enumeration16)
+                    case DataRepresentation.Unsigned16Bit:
+                        if (memberType == DataRepresentation.WideEnumerationList)
                         {
                             nextPosition = nextPosition + 1;
                         }
@@ -4468,7 +4468,7 @@
                             errStatus = DecodeError.InvalidPacket;
                         }
                         break;
-                    case DataRepresentation.INT16:
+                    case DataRepresentation.Signed16Bit:
                         if (nextPosition + 2 <= packet.Length)
                         {
                             valueByteArray[1] = packet[nextPosition++];
@@ -4480,7 +4480,7 @@
                             errStatus = DecodeError.InvalidPacket;
                         }
                         break;
-                    case DataRepresentation.UINT32:
+                    case DataRepresentation.Unsigned32Bit:
                     case DataRepresentation.NonVolatileReference:
                         if (nextPosition + 4 <= packet.Length)
                         {
@@ -4495,7 +4495,7 @@
                             errStatus = DecodeError.InvalidPacket;
                         }
                         break;
-                    case DataRepresentation.INT32:
+                    case DataRepresentation.Signed32Bit:
                         if (nextPosition + 4 <= packet.Length)
                         {
                             valueByteArray[3] = packet[nextPosition++];
@@ -4509,7 +4509,7 @@
                             errStatus = DecodeError.InvalidPacket;
                         }
                         break;
-                    case DataRepresentation.Float:
+                    case DataRepresentation.FloatingPoint:
                         if (nextPosition + 4 <= packet.Length)
                         {
                             valueByteArray[3] = packet[nextPosition++];
@@ -4523,7 +4523,7 @@
                             errStatus = DecodeError.InvalidPacket;
                         }
                         break;
-                    case DataRepresentation.CIP_MID:
+                    case DataRepresentation.ParameterReference:
                         if (nextPosition + 3 <= packet.Length)
                         {
                             Cmi valueAsCmi = new Cmi();
@@ -4537,7 +4537,7 @@
                             errStatus = DecodeError.InvalidPacket;
                         }
                         break;
-                    case DataRepresentation.AsciiZ:
+                    case DataRepresentation.NullTerminatedString:
                         {
                             if (nextPosition >= packet.Length)
                             {
@@ -4581,7 +4581,7 @@
                             }
                         }
                         break;
-                    case DataRepresentation.Integer32List:
+                    case DataRepresentation.ListOfBytes:
                         {
                             if (nextPosition >= packet.Length)
                             {
@@ -4601,7 +4601,7 @@
                             memberAttributes.ValueAsListOfNumbers = listValues;
                         }
                         break;
-                    case DataRepresentation.Integer16:
+                    case DataRepresentation.ListOfInts:
                         {
                             if (nextPosition >= packet.Length)
                             {
@@ -4645,7 +4645,7 @@
                     {
                         if (packetLength >= 0x07)
                         {
-                            statusInfo.Status = CallbackStatus.Success;
+                            statusInfo.Status = CallbackStatus.CompletedSuccessfully;
                             memberAttributes.ClassId = packet[2];
                             memberAttributes.MemberId = packet[3];
                             memberAttributes.Instance = packet[4];
@@ -4653,26 +4653,26 @@
                             DecodeError errStatus = DecodeMemberValue(packet, ref nextPosition, ref memberAttributes);
                             if (errStatus == DecodeError.UnhandledRepresentation)
                             {
-                                statusInfo.Status = CallbackStatus.ArgumentException;
+                                statusInfo.Status = CallbackStatus.CompletedException;
                                 statusInfo.Message = "Unhandled data representation in ProcessSetValueResponse, got:" + packet[6] +
                                     " for C:" + memberAttributes.ClassId + ", M:" + memberAttributes.MemberId + ", I" + memberAttributes.Instance;
                             }
                             else if (errStatus == DecodeError.InvalidPacket)
                             {
-                                statusInfo.Status = CallbackStatus.ArgumentException;
+                                statusInfo.Status = CallbackStatus.CompletedException;
                                 statusInfo.Message = "Incorrect packet size in ProcessSetValueResponse, got " +
                                     packetLength + " bytes for C:" + memberAttributes.ClassId + ", M:" + memberAttributes.MemberId + ", I" + memberAttributes.Instance;
                             }
                         }
                         else
                         {
-                            statusInfo.Status = CallbackStatus.ArgumentException;
+                            statusInfo.Status = CallbackStatus.CompletedException;
                             statusInfo.Message = "Incorrect packet size in ProcessSetValueResponse, got:" + packetLength + ", need at least 7";
                         }
                     }
                     else
                     {
-                        statusInfo.Status = CallbackStatus.ArgumentException;
+                        statusInfo.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             statusInfo.Message = "Exception response in SetClassesResponse, code: " + adu_Function;
@@ -4738,8 +4738,8 @@
                                 int position = 7;
                                 for (int i = 0; i < endByte; i++)
                                 {
-                                    statusInfo.Status = CallbackStatus.Success;
-                                    if (packet[position++] == (byte)DataRepresentation.CIP_MID)
+                                    statusInfo.Status = CallbackStatus.CompletedSuccessfully;
+                                    if (packet[position++] == (byte)DataRepresentation.ParameterReference)
                                     {
                                         tempPacket = new Cmi();
                                         tempPacket.ClassId = packet[position++];
@@ -4751,7 +4751,7 @@
                                     }
                                     else
                                     {
-                                        statusInfo.Status = CallbackStatus.ArgumentException;
+                                        statusInfo.Status = CallbackStatus.CompletedException;
                                         statusInfo.Message = "Unknown data representation in ProcessGetMenuElementsResponse, got:" + packet[position - 1];
                                         break;
                                     }
@@ -4759,21 +4759,21 @@
                             }
                             else
                             {
-                                statusInfo.Status = CallbackStatus.ArgumentException;
+                                statusInfo.Status = CallbackStatus.CompletedException;
                                 statusInfo.Message = "Incorrect packet size in ProcessGetMenuElementsResponse, got:" + packetLength +
                                     ", expected:" + ExpectedPacketSize;
                             }
                         }
                         else
                         {
-                            statusInfo.Status = CallbackStatus.ArgumentException;
+                            statusInfo.Status = CallbackStatus.CompletedException;
                             statusInfo.Message = "Incorrect packet size in ProcessGetMenuElementsResponse, got:" + packetLength + ", need at least 7";
                         }
                     }
                     else
                     {
 
-                        statusInfo.Status = CallbackStatus.ArgumentException;
+                        statusInfo.Status = CallbackStatus.CompletedException;
                         if (FunctionCode >= 0x80)
                         {
                             statusInfo.Message = "Exception response in ProcessGetMenuElementsResponse, code: " + FunctionCode;
@@ -4830,26 +4830,26 @@
                                     Page.Security = packet[index + 3];
                                     pageList.Add(Page);
                                 }
-                                statusInfo.Status = CallbackStatus.Success;
+                                statusInfo.Status = CallbackStatus.CompletedSuccessfully;
 
                             }
                             else
                             {
-                                statusInfo.Status = CallbackStatus.ArgumentException;
+                                statusInfo.Status = CallbackStatus.CompletedException;
                                 statusInfo.Message = "Incorrect packet size in GetClassMembersResponse, got:" + packetLength +
                                     ", expected:" + ExpectedPacketSize;
                             }
                         }
                         else
                         {
-                            statusInfo.Status = CallbackStatus.ArgumentException;
+                            statusInfo.Status = CallbackStatus.CompletedException;
                             statusInfo.Message = "Incorrect packet size in GetClassMembersResponse, got:" + packetLength +
                                 ", need at least 5";
                         }
                     }
                     else
                     {
-                        statusInfo.Status = CallbackStatus.ArgumentException;
+                        statusInfo.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             statusInfo.Message = "Exception response in GetClassMembersResponse, code: " + adu_Function;
@@ -4943,18 +4943,18 @@
                                 }
                                 menuList.Add(menu);
                             }
-                            statusInfo.Status = CallbackStatus.Success;
+                            statusInfo.Status = CallbackStatus.CompletedSuccessfully;
                         }
                         else
                         {
-                            statusInfo.Status = CallbackStatus.ArgumentException;
+                            statusInfo.Status = CallbackStatus.CompletedException;
                             statusInfo.Message = "Incorrect packet size in ProcessGetUiMenuInfoResponse, got:" + packetLength +
                                 ", need at least 6";
                         }
                     }
                     else
                     {
-                        statusInfo.Status = CallbackStatus.ArgumentException;
+                        statusInfo.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             statusInfo.Message = "Exception response in ProcessGetUiMenuInfoResponse, code: " + adu_Function;
@@ -5044,25 +5044,25 @@
                             }
                             if (insufficientPacketSize == true)
                             {
-                                statusInfo.Status = CallbackStatus.ArgumentException;
+                                statusInfo.Status = CallbackStatus.CompletedException;
                                 statusInfo.Message = "Incorrect packet size in ProcessGetConsumerDataResponse, got:" + packetLength +
                                     ", processed " + currentInstance + " of " + numberOfInstances + " instances and " + currentConsumer + " of " + numberOfConsumers + " consumers";
                             }
                             else
                             {
-                                statusInfo.Status = CallbackStatus.Success;
+                                statusInfo.Status = CallbackStatus.CompletedSuccessfully;
                             }
                         }
                         else
                         {
-                            statusInfo.Status = CallbackStatus.ArgumentException;
+                            statusInfo.Status = CallbackStatus.CompletedException;
                             statusInfo.Message = "Incorrect packet size in ProcessGetConsumerDataResponse, got:" + packetLength +
                                 ", need at least 5";
                         }
                     }
                     else
                     {
-                        statusInfo.Status = CallbackStatus.ArgumentException;
+                        statusInfo.Status = CallbackStatus.CompletedException;
                         if (adu_Function >= 0x80)
                         {
                             statusInfo.Message = "Exception response in ProcessGetConsumerDataResponse, code: " + adu_Function;

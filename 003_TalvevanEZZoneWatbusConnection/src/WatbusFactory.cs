@@ -134,7 +134,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 				case InterfaceType.Usb:
 					Connection.Usb.PortScanTimeMs = milliseconds;
 					break;
-				case InterfaceType.ENet:
+				case InterfaceType.Ethernet:
 					Connection.Enet.PortScanTimeMs = milliseconds;
 					break;
 				default:
@@ -153,7 +153,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 					return Connection.Serial.PortScanTimeMs;
 				case InterfaceType.Usb:
 					return Connection.Usb.PortScanTimeMs;
-				case InterfaceType.ENet:
+				case InterfaceType.Ethernet:
 					return Connection.Enet.PortScanTimeMs;
 			}
 			// Reached for any InterfaceType not handled above.
@@ -201,7 +201,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 						}
 					}
 					break;
-				case InterfaceType.ENet:
+				case InterfaceType.Ethernet:
 					{
 						lock (lockVariable)
 						{
@@ -271,7 +271,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 					{
 						return new List<WatbusLocation>();
 					}
-				case InterfaceType.ENet:
+				case InterfaceType.Ethernet:
 					return Talvevan.EZZone.Watbus.Connection.Enet.AvailableLocations;
 				default:
 					return new List<WatbusLocation>();
@@ -302,7 +302,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 
 			if (Enet.AvailableLocations.Count > 0)
 			{
-				myResult.Add(new WatbusInterface(InterfaceType.ENet, "Ethernet"));
+				myResult.Add(new WatbusInterface(InterfaceType.Ethernet, "Ethernet"));
 			}
 
 			return myResult;
@@ -318,7 +318,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 			// without an error.
 			switch (Location.Interface)
 			{
-				case InterfaceType.ENet:
+				case InterfaceType.Ethernet:
 					Enet.AddLocation(Location);
 					break;
 			}
@@ -341,7 +341,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 			// As with AddLocation, only Ethernet locations are removed; other types are ignored.
 			switch (Location.Interface)
 			{
-				case InterfaceType.ENet:
+				case InterfaceType.Ethernet:
 					Enet.RemoveLocation(Location);
 					break;
 			}

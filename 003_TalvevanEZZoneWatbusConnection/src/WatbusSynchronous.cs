@@ -174,7 +174,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 			waitForCompletion.WaitOne();
 
 			// WaitOne has no timeout, so if the callback never fires this thread blocks forever.
-			if (callbackStatus.Status == CallbackStatus.NoError)
+			if (callbackStatus.Status == CallbackStatus.CompletedSuccessfully)
 				return listOfInts;
 			else
 				throw new ApplicationException(callbackStatus.Message);
@@ -221,7 +221,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 
 			// listOfInts is shared with the other list queries; it is read right after the wait,
 			// before another call can replace it.
-			if (callbackStatus.Status == CallbackStatus.NoError)
+			if (callbackStatus.Status == CallbackStatus.CompletedSuccessfully)
 				return listOfInts;
 			else
 				throw new ApplicationException(callbackStatus.Message);
@@ -268,7 +268,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 
 			// Blocks without a timeout like the other queries; a non-zero status becomes an
 			// ApplicationException carrying the device message.
-			if (callbackStatus.Status == CallbackStatus.NoError)
+			if (callbackStatus.Status == CallbackStatus.CompletedSuccessfully)
 				return listOfInts;
 			else
 				throw new ApplicationException(callbackStatus.Message);
@@ -315,7 +315,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 
 			// myNameId is valid only when the status is NoError; otherwise the
 			// ApplicationException carries the device message.
-			if (callbackStatus.Status == CallbackStatus.NoError)
+			if (callbackStatus.Status == CallbackStatus.CompletedSuccessfully)
 				return myNameId;
 			else
 				throw new ApplicationException(callbackStatus.Message);
@@ -363,7 +363,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 
 			// Holds the result from the last callback; the same field is also written by value
 			// reads and writes.
-			if (callbackStatus.Status == CallbackStatus.NoError)
+			if (callbackStatus.Status == CallbackStatus.CompletedSuccessfully)
 				return watbusAttributes;
 			else
 				throw new ApplicationException(callbackStatus.Message);
@@ -411,7 +411,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 			waitForCompletion.WaitOne();
 
 			// On failure the device message is carried in an ApplicationException.
-			if (callbackStatus.Status == CallbackStatus.NoError)
+			if (callbackStatus.Status == CallbackStatus.CompletedSuccessfully)
 				return watbusAttributes;
 			else
 				throw new ApplicationException(callbackStatus.Message);
@@ -458,7 +458,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 			//			
 			waitForCompletion.WaitOne();
 
-			if (callbackStatus.Status != CallbackStatus.NoError)
+			if (callbackStatus.Status != CallbackStatus.CompletedSuccessfully)
 				throw new ApplicationException(callbackStatus.Message);
 		}
 
@@ -492,7 +492,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 			//			
 			waitForCompletion.WaitOne();
 
-			if (callbackStatus.Status == CallbackStatus.NoError)
+			if (callbackStatus.Status == CallbackStatus.CompletedSuccessfully)
 				return;
 			else
 				throw new ApplicationException(callbackStatus.Message);
@@ -526,7 +526,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 			//			
 			waitForCompletion.WaitOne();
 
-			if (callbackStatus.Status == CallbackStatus.NoError)
+			if (callbackStatus.Status == CallbackStatus.CompletedSuccessfully)
 				return;
 			else
 				throw new ApplicationException(callbackStatus.Message);
@@ -560,7 +560,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 			//			
 			waitForCompletion.WaitOne();
 
-			if (callbackStatus.Status == CallbackStatus.NoError)
+			if (callbackStatus.Status == CallbackStatus.CompletedSuccessfully)
 				return;
 			else
 				throw new ApplicationException(callbackStatus.Message);
@@ -595,7 +595,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 			//			
 			waitForCompletion.WaitOne();
 
-			if (callbackStatus.Status == CallbackStatus.NoError)
+			if (callbackStatus.Status == CallbackStatus.CompletedSuccessfully)
 				return;
 			else
 				throw new ApplicationException(callbackStatus.Message);
@@ -625,7 +625,7 @@ namespace Talvevan.EZZone.Watbus.Connection
 			//			
 			waitForCompletion.WaitOne();
 
-			if (callbackStatus.Status == CallbackStatus.NoError)
+			if (callbackStatus.Status == CallbackStatus.CompletedSuccessfully)
 				return;
 			else
 				throw new ApplicationException(callbackStatus.Message);

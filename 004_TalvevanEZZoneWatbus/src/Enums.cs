@@ -12,7 +12,11 @@ namespace Talvevan.EZZone.Watbus
    {
       CompletedSuccessfully = 0,
       CompletedException = 1,
-      Incomplete = 2
+      Incomplete = 2,
+      /// <summary>
+      /// No reply came, after the link's retries.
+      /// </summary>
+      Timeout = 3
    }
 
     /// <summary>
@@ -44,7 +48,8 @@ namespace Talvevan.EZZone.Watbus
         Usb,
         Serial,
         Ethernet,
-        Unconnected
+        Unconnected,
+        SIM
    }
 
     public enum DeviceType 

@@ -78,6 +78,18 @@ namespace Talvevan.EZZone.Watbus
         RawShort = 18,
         NullTerminatedUTF16String = 19,
         ListOfInts = 20,
+        /// <summary>
+        /// A name id: two bytes, like Unsigned16Bit
+        /// </summary>
+        Deprecated_NAMEID = 21,
+        /// <summary>
+        /// A reference into non-volatile memory: four bytes, like Unsigned32Bit
+        /// </summary>
+        NonVolatileReference = 22,
+        /// <summary>
+        /// A list of four-byte values after a one-byte count
+        /// </summary>
+        Enumeration16List = 23,
     }
 
     /// <summary>
