@@ -8,6 +8,9 @@ if [ -z "$DISPLAY" ]; then
 fi
 export MONO_IOMAP=all
 dotnet build Dashboard.sln -nologo -v q
+# the simulated controller (stubs/DeviceSim) answers on 127.0.0.1 while Dashboard runs
+(cd stubs/DeviceSim/bin/Debug/net48 && exec mono DeviceSim.exe) &
+trap 'kill $! 2>/dev/null' EXIT
 cd 002_Talvevan/bin/Debug/net48
 # Mono's libgdiplus lays out text without a lock, and the splash has its own UI thread
 # (Program.cs), so a start can crash at once; it is started again when that happens.
