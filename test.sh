@@ -7,7 +7,7 @@ dotnet build Dashboard.sln -nologo -v q
 RUNNER="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 cd tests/Talvevan.Tests/bin/Debug/net48
 if [ -n "$DISPLAY" ]; then
-    mono "$RUNNER" Talvevan.Tests.dll -noshadow -parallel none
+    timeout 1200 mono "$RUNNER" Talvevan.Tests.dll -noshadow -parallel none -appdomains denied
 else
-    xvfb-run -a -s "-screen 0 1280x800x24" mono "$RUNNER" Talvevan.Tests.dll -noshadow -parallel none
+    timeout 1200 xvfb-run -a -s "-screen 0 1280x800x24" mono "$RUNNER" Talvevan.Tests.dll -noshadow -parallel none -appdomains denied
 fi

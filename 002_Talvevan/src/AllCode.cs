@@ -199,6 +199,17 @@ namespace Talvevan
 namespace Talvevan.Comms
 {
     /// <summary>
+    /// Datagrams received per device slot of WatbusUDPClass.
+    /// </summary>
+    public class UdpMetrics
+    {
+        public uint CountDev1;
+        public uint CountDev2;
+        public uint CountDev3;
+        public uint CountDev4;
+    }
+
+    /// <summary>
     /// One thread, UDP client and endpoint per device slot, up to four. Each thread subscribes,
     /// parses every datagram it receives, and interleaves extra read requests with them.
     /// </summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Talvevan.EZZone.Watbus;
 
 namespace Talvevan
 {
@@ -94,27 +95,27 @@ namespace Talvevan
 
             switch (Point.DataType)           //make sure we are using most accurate type
             {
-                case (byte)Watbus.DataTypes.USINT: Byte = Point.ByteValue; break;
+                case (byte)DataRepresentation.Unsigned8Bit: Byte = Point.ByteValue; break;
                 // SINT, INT and DINT all go to Int32, whose setter changes only _Int32 and
                 // _String. Float, Byte, UInt16 and UInt32 keep their earlier values.
-                case (byte)Watbus.DataTypes.SINT: Int32 = Point.IntValue; break;
+                case (byte)DataRepresentation.Signed8Bit: Int32 = Point.IntValue; break;
 
-                case (byte)Watbus.DataTypes.UINT: UInt16 = Point.UInt16Value; break;
-                case (byte)Watbus.DataTypes.INT: Int32 = Point.Int16Value; break;
+                case (byte)DataRepresentation.Unsigned16Bit: UInt16 = Point.UInt16Value; break;
+                case (byte)DataRepresentation.Signed16Bit: Int32 = Point.Int16Value; break;
 
-                case (byte)Watbus.DataTypes.UDINT: UInt32 = Point.UInt32Value; break;
-                case (byte)Watbus.DataTypes.DINT: Int32 = Point.Int32Value; break;
+                case (byte)DataRepresentation.Unsigned32Bit: UInt32 = Point.UInt32Value; break;
+                case (byte)DataRepresentation.Signed32Bit: Int32 = Point.Int32Value; break;
 
-                case (byte)Watbus.DataTypes.STRING: String = Point.StringValue; break;
+                case (byte)DataRepresentation.NullTerminatedString: String = Point.StringValue; break;
 
-                case (byte)Watbus.DataTypes.WIDE_ENUM: EnumValue = Point.UInt16Value; break;
+                case (byte)DataRepresentation.WideEnumerationList: EnumValue = Point.UInt16Value; break;
                 // If the 16-bit field is 0 but the byte field is not, the byte is used. For
                 // example, UInt16Value 0 with ByteValue 3 gives 3.
-                case (byte)Watbus.DataTypes.ENUM: EnumValue = ((Point.UInt16Value == 0) && (Point.ByteValue != 0)) ?Point.ByteValue : Point.UInt16Value; break;
+                case (byte)DataRepresentation.EnumeratedList: EnumValue = ((Point.UInt16Value == 0) && (Point.ByteValue != 0)) ?Point.ByteValue : Point.UInt16Value; break;
 
-                case (byte)Watbus.DataTypes.FLOAT: Float = Point.FloatValue; break;
+                case (byte)DataRepresentation.FloatingPoint: Float = Point.FloatValue; break;
 
-                case (byte)Watbus.DataTypes.CMI:
+                case (byte)DataRepresentation.ParameterReference:
                     _CMI.Class = (byte)Point.CmiValue.ClassId;
                     _CMI.Member = (byte)Point.CmiValue.MemberId;
                     _CMI.Instance = (byte)Point.CmiValue.InstanceId;
@@ -146,23 +147,23 @@ namespace Talvevan
 
                 switch (WatbusDataType)           
                 {
-                    case (byte)Watbus.DataTypes.USINT: Byte = Convert.ToByte(Value); break;
-                    case (byte)Watbus.DataTypes.SINT: Int32 = Convert.ToSByte(Value); break;
+                    case (byte)DataRepresentation.Unsigned8Bit: Byte = Convert.ToByte(Value); break;
+                    case (byte)DataRepresentation.Signed8Bit: Int32 = Convert.ToSByte(Value); break;
 
-                    case (byte)Watbus.DataTypes.UINT: UInt16 = Convert.ToUInt16(Value); break;
-                    case (byte)Watbus.DataTypes.INT: Int32 = Convert.ToInt16(Value); break;
+                    case (byte)DataRepresentation.Unsigned16Bit: UInt16 = Convert.ToUInt16(Value); break;
+                    case (byte)DataRepresentation.Signed16Bit: Int32 = Convert.ToInt16(Value); break;
 
-                    case (byte)Watbus.DataTypes.UDINT: UInt32 = Convert.ToUInt32(Value); break;
-                    case (byte)Watbus.DataTypes.DINT: Int32 = Convert.ToInt32(Value); break;
+                    case (byte)DataRepresentation.Unsigned32Bit: UInt32 = Convert.ToUInt32(Value); break;
+                    case (byte)DataRepresentation.Signed32Bit: Int32 = Convert.ToInt32(Value); break;
 
-                    case (byte)Watbus.DataTypes.STRING: String = Value; break;
+                    case (byte)DataRepresentation.NullTerminatedString: String = Value; break;
 
-                    case (byte)Watbus.DataTypes.WIDE_ENUM: EnumValue = Convert.ToUInt16(Value); break;
-                    case (byte)Watbus.DataTypes.ENUM: EnumValue = Convert.ToUInt16(Value); break;
+                    case (byte)DataRepresentation.WideEnumerationList: EnumValue = Convert.ToUInt16(Value); break;
+                    case (byte)DataRepresentation.EnumeratedList: EnumValue = Convert.ToUInt16(Value); break;
 
-                    case (byte)Watbus.DataTypes.FLOAT: Float = Convert.ToSingle(Value); break;
+                    case (byte)DataRepresentation.FloatingPoint: Float = Convert.ToSingle(Value); break;
 
-                    case (byte)Watbus.DataTypes.CMI:
+                    case (byte)DataRepresentation.ParameterReference:
                         // The value needs three '|' parts. With fewer, Class and Member may
                         // already be set when the throw is swallowed.
                         string[] Points = Value.Split('|');
@@ -185,18 +186,18 @@ namespace Talvevan
         {
             switch (DataType)
             {
-                case (byte)Watbus.DataTypes.NONE: return "NONE";
-                case (byte)Watbus.DataTypes.FLOAT: return "REAL";
-                case (byte)Watbus.DataTypes.USINT: return "USINT";
-                case (byte)Watbus.DataTypes.SINT: return "SINT";
-                case (byte)Watbus.DataTypes.INT: return "INT";
-                case (byte)Watbus.DataTypes.UINT: return "UINT";
-                case (byte)Watbus.DataTypes.UDINT: return "UDINT";
-                case (byte)Watbus.DataTypes.DINT: return "DINT";
-                case (byte)Watbus.DataTypes.STRING: return "STRING";
-                case (byte)Watbus.DataTypes.ENUM: return "ENUM";
-                case (byte)Watbus.DataTypes.WIDE_ENUM: return "WIDE_ENUM";
-                case (byte)Watbus.DataTypes.CMI: return "CMI";
+                case (byte)DataRepresentation.Unsupported: return "NONE";
+                case (byte)DataRepresentation.FloatingPoint: return "REAL";
+                case (byte)DataRepresentation.Unsigned8Bit: return "USINT";
+                case (byte)DataRepresentation.Signed8Bit: return "SINT";
+                case (byte)DataRepresentation.Signed16Bit: return "INT";
+                case (byte)DataRepresentation.Unsigned16Bit: return "UINT";
+                case (byte)DataRepresentation.Unsigned32Bit: return "UDINT";
+                case (byte)DataRepresentation.Signed32Bit: return "DINT";
+                case (byte)DataRepresentation.NullTerminatedString: return "STRING";
+                case (byte)DataRepresentation.EnumeratedList: return "ENUM";
+                case (byte)DataRepresentation.WideEnumerationList: return "WIDE_ENUM";
+                case (byte)DataRepresentation.ParameterReference: return "CMI";
                 default: return "???";
             }
 
@@ -291,10 +292,10 @@ namespace Talvevan
             switch (WatbusDataType)           
             {
                 //Incase something is wrong or goes unsupported - we want to just allow 
-                case (byte)Watbus.DataTypes.NONE: 
+                case (byte)DataRepresentation.Unsupported: 
                     return true;
 
-                case (byte)Watbus.DataTypes.FLOAT:
+                case (byte)DataRepresentation.FloatingPoint:
                     switch (ExternalDataType)
                     {
                         case "REAL": return true;
@@ -303,7 +304,7 @@ namespace Talvevan
                     }
                     break;
                 
-                case (byte)Watbus.DataTypes.USINT:
+                case (byte)DataRepresentation.Unsigned8Bit:
                     switch (ExternalDataType)
                     {
                         case "USINT": return true;
@@ -312,7 +313,7 @@ namespace Talvevan
                     }
 
                     break;
-                case (byte)Watbus.DataTypes.SINT:
+                case (byte)DataRepresentation.Signed8Bit:
                     switch (ExternalDataType)
                     {
                         case "SINT": return true;
@@ -321,7 +322,7 @@ namespace Talvevan
                     }
                     break;
                     
-                case (byte)Watbus.DataTypes.INT: 
+                case (byte)DataRepresentation.Signed16Bit: 
                     switch (ExternalDataType)
                     {
                         case "WORD": return true;
@@ -329,7 +330,7 @@ namespace Talvevan
                     }
                     break;
 
-                case (byte)Watbus.DataTypes.UINT:
+                case (byte)DataRepresentation.Unsigned16Bit:
                     
                     switch (ExternalDataType)
                     {
@@ -338,14 +339,14 @@ namespace Talvevan
                     }
                     break;
                     
-                case (byte)Watbus.DataTypes.UDINT: 
+                case (byte)DataRepresentation.Unsigned32Bit: 
                     switch (ExternalDataType)
                     {
                         case "ULONG": return true;
                         case "UDINT": return true;
                     }
                     break;
-                case (byte)Watbus.DataTypes.DINT: 
+                case (byte)DataRepresentation.Signed32Bit: 
                     switch (ExternalDataType)
                     {
                         case "LONG": return true;
@@ -353,14 +354,14 @@ namespace Talvevan
                     }
                     break;
                
-                case (byte)Watbus.DataTypes.STRING: 
+                case (byte)DataRepresentation.NullTerminatedString: 
                     switch (ExternalDataType)
                     {
                         case "STRING": return true;
                     }
                     break;
 
-                case (byte)Watbus.DataTypes.ENUM:
+                case (byte)DataRepresentation.EnumeratedList:
                     
                     switch (ExternalDataType)
                     {
@@ -372,7 +373,7 @@ namespace Talvevan
                     }
                     break;
                 
-                case (byte)Watbus.DataTypes.WIDE_ENUM:
+                case (byte)DataRepresentation.WideEnumerationList:
                     switch (ExternalDataType)
                     {
                         case "ENUM": return true;
@@ -382,7 +383,7 @@ namespace Talvevan
                     }
                     break;
 
-                case (byte)Watbus.DataTypes.CMI:
+                case (byte)DataRepresentation.ParameterReference:
                     switch (ExternalDataType)
                     {
                         case "CMI": return true;

@@ -1673,43 +1673,43 @@ namespace Talvevan
                                 case DataRepresentation.Unsupported:
                                     continue;
 
-                                case DataRepresentation.Enum:
+                                case DataRepresentation.EnumeratedList:
                                     Item.ValueAsLong = MemberData.Value.EnumValue;
                                     break;
 
-                                case DataRepresentation.Int16:
+                                case DataRepresentation.Signed16Bit:
                                     Item.ValueAsLong = MemberData.Value.UInt16;
                                     break;
 
-                                case DataRepresentation.UInt16:
+                                case DataRepresentation.Unsigned16Bit:
                                     Item.ValueAsLong = MemberData.Value.UInt16;
                                     break;
 
-                                case DataRepresentation.Float:
+                                case DataRepresentation.FloatingPoint:
                                     Item.ValueAsFloat = MemberData.Value.Float;
                                     break;
 
-                                case DataRepresentation.UByte:
+                                case DataRepresentation.Unsigned8Bit:
                                     Item.ValueAsLong = MemberData.Value.Byte;
                                     break;
 
-                                case DataRepresentation.String:
+                                case DataRepresentation.NullTerminatedString:
                                     Item.ValueAsString = MemberData.Value.String;
                                     break;
 
-                                case DataRepresentation.UInt32:
+                                case DataRepresentation.Unsigned32Bit:
                                     Item.ValueAsLong = MemberData.Value.UInt32;
                                     break;
 
-                                case DataRepresentation.Int32:
+                                case DataRepresentation.Signed32Bit:
                                     Item.ValueAsLong = MemberData.Value.UInt32;
                                     break;
 
-                                case DataRepresentation.Int8:
+                                case DataRepresentation.Signed8Bit:
                                     Item.ValueAsLong = MemberData.Value.UInt32;
                                     break;
 
-                                case DataRepresentation.Cmi:
+                                case DataRepresentation.ParameterReference:
                                     Cmi CmiValue = new Cmi();
 
                                     CmiValue.ClassId = MemberData.Value.CMI.Class;
@@ -1859,43 +1859,43 @@ namespace Talvevan
                         case DataRepresentation.Unsupported:
                             continue;
 
-                        case DataRepresentation.Enum:
+                        case DataRepresentation.EnumeratedList:
                             Item.ValueAsLong = MemberData.Value.EnumValue;
                             break;
 
-                        case DataRepresentation.Int16:
+                        case DataRepresentation.Signed16Bit:
                             Item.ValueAsLong = MemberData.Value.UInt16;
                             break;
 
-                        case DataRepresentation.UInt16:
+                        case DataRepresentation.Unsigned16Bit:
                             Item.ValueAsLong = MemberData.Value.UInt16;
                             break;
 
-                        case DataRepresentation.Float:
+                        case DataRepresentation.FloatingPoint:
                             Item.ValueAsFloat = MemberData.Value.Float;
                             break;
 
-                        case DataRepresentation.UByte:
+                        case DataRepresentation.Unsigned8Bit:
                             Item.ValueAsLong = MemberData.Value.Byte;
                             break;
 
-                        case DataRepresentation.String:
+                        case DataRepresentation.NullTerminatedString:
                             Item.ValueAsString = MemberData.Value.String;
                             break;
 
-                        case DataRepresentation.UInt32:
+                        case DataRepresentation.Unsigned32Bit:
                             Item.ValueAsLong = MemberData.Value.UInt32;
                             break;
 
-                        case DataRepresentation.Int32:
+                        case DataRepresentation.Signed32Bit:
                             Item.ValueAsLong = MemberData.Value.UInt32;
                             break;
 
-                        case DataRepresentation.Int8:
+                        case DataRepresentation.Signed8Bit:
                             Item.ValueAsLong = MemberData.Value.UInt32;
                             break;
 
-                        case DataRepresentation.Cmi:
+                        case DataRepresentation.ParameterReference:
                             Cmi CmiValue = new Cmi();
 
                             CmiValue.ClassId = MemberData.Value.CMI.Class;
@@ -2580,7 +2580,7 @@ namespace Talvevan
             Trans.CoeIndex = 0;
             Trans.Device = this;
             Trans.Address = DeviceInfo.Zone;
-            Trans.UserTagData = UserTagData;
+            Trans.Tag = UserTagData;
 
             Trans.EcatDevice = EtherCATDevice;
             if (Trans.EcatDevice != null)
@@ -3274,7 +3274,7 @@ namespace Talvevan
         public void RequestEnumList(ClassDataClass ClassInstance)
         {
             List<AttributeId> AttributesToRequest = new List<AttributeId>();
-            AttributesToRequest.Add(AttributeId.EnumList);
+            AttributesToRequest.Add(AttributeId.EnumerationList);
 
 
             List<Cmi> Cmis = new List<Cmi>();
@@ -3354,7 +3354,7 @@ namespace Talvevan
         public void RequestDataType(ClassDataClass ClassInstance)
         {
             List<AttributeId> AttributesToRequest = new List<AttributeId>();
-            AttributesToRequest.Add(AttributeId.DataType);
+            AttributesToRequest.Add(AttributeId.Representation);
 
 
             List<Cmi> Cmis = new List<Cmi>();
@@ -3777,7 +3777,7 @@ namespace Talvevan
             List<AttributeId> AttributesToRequest = new List<AttributeId>();
             AttributesToRequest.Add(AttributeId.Value);
 
-            // The tree node rides along as UserTagData for the handler.
+            // The tree node rides along as the transaction's Tag for the handler.
             ReadRandom(Cmis, AttributesToRequest, new Callback(DriveStateHandler), new Callback(DriveHandler2), Node);
         }
 
@@ -3789,7 +3789,7 @@ namespace Talvevan
             byte NorInst = 0;
             byte RamInst = 0;
 
-            TreeNode Node = Trans.UserTagData as TreeNode;
+            TreeNode Node = Trans.Tag as TreeNode;
 
             // First pass: map drive names to instances. Second pass: read each drive's status by
             // instance, so the two can come back in any order.

@@ -149,7 +149,7 @@ namespace Talvevan
                     case InterfaceType.Ethernet:
                         if (Settings.UseEthernet) Locations.AddRange(WatbusFactory.AvailableLocations(N.Interface));
                         break;
-                    case InterfaceType.USB:
+                    case InterfaceType.Usb:
                         if (Settings.UseUSB) Locations.AddRange(WatbusFactory.AvailableLocations(N.Interface));
                         break;
                     case InterfaceType.Serial:
@@ -225,7 +225,7 @@ namespace Talvevan
 
                         AddEthernetGroup(Connection);
                         break;
-                    case (InterfaceType.USB):
+                    case (InterfaceType.Usb):
 
                         AddUsbGroup(Connection);
                         break;
@@ -522,7 +522,7 @@ namespace Talvevan
                 WatloweCatMasterClass.eCatMasterRC RetCode = EcatMaster.eCatMasterInit();
 
                 // A failed init is reported, but device listing and the tree refresh still follow.
-                if (RetCode != WatloweCatMasterClass.eCatMasterRC.CE_SUCCESS)
+                if (RetCode != WatloweCatMasterClass.eCatMasterRC.EC_NOERROR)
                 {
                     MessageBox.Show("Couldn't open EtherCAT network Code:" + RetCode.ToString());
                 }
@@ -651,7 +651,7 @@ namespace Talvevan
         {
             foreach (NetworkClass N in System)
             {
-                if (N.Interface.Interface == InterfaceType.USB) return N;
+                if (N.Interface.Interface == InterfaceType.Usb) return N;
             }
             return null;
         }

@@ -38,7 +38,7 @@ namespace Talvevan
         {
         }
         /// <summary>
-        /// Only EZZoneSeries and SoftNs devices are supported; any other type throws
+        /// Only Controller and RUI devices are supported; any other type throws
         /// NotImplementedException.
         /// </summary>
         public DeviceInfoClass(WatbusEventArgs WatbusDevice)
@@ -47,13 +47,13 @@ namespace Talvevan
             // Set watpus address from type and zone
             switch (WatbusDevice.deviceType)
             {
-                case EZZone.Watbus.DeviceType.EZZoneSeries:
+                case EZZone.Watbus.DeviceType.Controller:
                     // The address is zone plus 0x0F, wrapping within a byte: zone 1 gives 16 and
                     // zone 250 gives 9.
                     WatbusAddress = (byte)((byte)WatbusDevice.zone + 0xf);
                     break;
-                case EZZone.Watbus.DeviceType.SoftNs:
-                    // SoftNs uses zone plus 3, so zone 1 gives 4.
+                case EZZone.Watbus.DeviceType.RUI:
+                    // An RUI uses zone plus 3, so zone 1 gives 4.
                     WatbusAddress = (byte)((byte)WatbusDevice.zone + 0x3);
                     break;
                 default:

@@ -323,43 +323,43 @@ namespace Talvevan
                 {
                     case "USINT":
                     case "UByte":
-                        representation = DataRepresentation.UChar8;
+                        representation = DataRepresentation.Unsigned8Bit;
                         break;
                     case "SINT":
                     case "Byte":
-                        representation = DataRepresentation.Char8;
+                        representation = DataRepresentation.Signed8Bit;
                         break;
                     case "UINT":
                     case "UWord":
-                        representation = DataRepresentation.UInt16;
+                        representation = DataRepresentation.Unsigned16Bit;
                         break;
                     case "INT":
                     case "Word":
-                        representation = DataRepresentation.Int16;
+                        representation = DataRepresentation.Signed16Bit;
                         break;
                     case "UDINT":
                     case "ULong":
-                        representation = DataRepresentation.UInt32;
+                        representation = DataRepresentation.Unsigned32Bit;
                         break;
                     case "DINT":
                     case "Long":
-                        representation = DataRepresentation.Int32;
+                        representation = DataRepresentation.Signed32Bit;
                         break;
                     case "Enum":
-                        representation = DataRepresentation.Enum8;
+                        representation = DataRepresentation.EnumeratedList;
                         break;
                     case "WideEnum":
                     case "WIDE_ENUM":
-                        representation = DataRepresentation.Enum16;
+                        representation = DataRepresentation.WideEnumerationList;
                         break;
                     case "CMI":
-                        representation = DataRepresentation.CMIString;
+                        representation = DataRepresentation.ParameterReference;
                         break;
                     case "STRING":
-                        representation = DataRepresentation.String;
+                        representation = DataRepresentation.NullTerminatedString;
                         break;
                     default:
-                        representation = DataRepresentation.UInt16;
+                        representation = DataRepresentation.Unsigned16Bit;
                         break;
                 }
 
@@ -371,16 +371,16 @@ namespace Talvevan
                         watbus.DiscoverInstances(watbusArgs.deviceType, watbusArgs.zone, T.Class, ClassInstanceResponse, T.UniqueId);
                         break;
                     case "ReadSingle":
-                        watbus.GetValue(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, eTemperatureUnits.Celsius, GetValueResponse, T.UniqueId);
+                        watbus.GetValue(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, (GetSetValueResponse)GetValueResponse, T.UniqueId);
                         break;
                     case "ReadClass":
-                        watbus.GetClass(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, eTemperatureUnits.Celsius, GetClassResponse, T.UniqueId);
+                        watbus.GetClass(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, GetClassResponse, T.UniqueId);
                         break;
                     case "ReadRandom":
-                        watbus.GetRandomAttributes(watbusArgs.deviceType, watbusArgs.zone, T.ReadRandomRequestList, T.ReadRandomAttributesList, eTemperatureUnits.Celsius, GetMultipleResponse, T.UniqueId);
+                        watbus.GetRandomAttributes(watbusArgs.deviceType, watbusArgs.zone, T.ReadRandomRequestList, T.ReadRandomAttributesList, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, GetMultipleResponse, T.UniqueId);
                         break;
                     case "WriteRandom":
-                        watbus.SetRandomValues(watbusArgs.deviceType, watbusArgs.zone, T.WriteRandomItemsList, eTemperatureUnits.Celsius, WriteMultipleResponse, T.UniqueId);
+                        watbus.SetRandomValues(watbusArgs.deviceType, watbusArgs.zone, T.WriteRandomItemsList, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, WriteMultipleResponse, T.UniqueId);
                         break;
                     case "GetClassList":
                         watbus.DiscoverClasses(watbusArgs.deviceType, watbusArgs.zone, GetClassListResponse, T.UniqueId);
@@ -396,7 +396,7 @@ namespace Talvevan
                         watbus.DiscoverMembers(watbusArgs.deviceType, watbusArgs.zone, T.Class, GetMemberListResponse, T.UniqueId);
                         break;
                     case "GetEnumList":
-                        watbus.DiscoverAttribute(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, AttributeId.EnumInfo, GetEnumListResponse, T.UniqueId);
+                        watbus.DiscoverAttribute(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, AttributeId.EnumerationList, GetEnumListResponse, T.UniqueId);
                         break;
                     // The value field sent depends on DataType. Unsigned 8-bit types and Enum take
                     // ByteValue, unsigned 16-bit types and wide enums take UWordValue, and
@@ -408,18 +408,18 @@ namespace Talvevan
                             case "UByte":
                             case "USINT":
                             case "Enum":
-                                watbus.SetValue(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, representation, T.ByteValue, eTemperatureUnits.Celsius, SetValueResponse, T.UniqueId);
+                                watbus.SetValue(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, representation, T.ByteValue, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, SetValueResponse, T.UniqueId);
                                 break;
                             case "UWord":
                             case "UINT":
                             case "UWORD":
                             case "WideEnum":
                             case "WIDE_ENUM":
-                                watbus.SetValue(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, representation, T.UWordValue, eTemperatureUnits.Celsius, SetValueResponse, T.UniqueId);
+                                watbus.SetValue(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, representation, T.UWordValue, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, SetValueResponse, T.UniqueId);
                                 break;
                             case "ULong":
                             case "UDINT":
-                                watbus.SetValue(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, representation, T.ULongValue, eTemperatureUnits.Celsius, SetValueResponse, T.UniqueId);
+                                watbus.SetValue(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, representation, T.ULongValue, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, SetValueResponse, T.UniqueId);
                                 break;
                             case "Byte":
                             case "SINT":
@@ -427,18 +427,18 @@ namespace Talvevan
                             case "INT":
                             case "Long":
                             case "DINT":
-                                watbus.SetValue(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, representation, T.LongValue, eTemperatureUnits.Celsius, SetValueResponse, T.UniqueId);
+                                watbus.SetValue(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, representation, T.LongValue, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, SetValueResponse, T.UniqueId);
                                 break;
                             case "Float":
                             case "REAL":
-                                watbus.SetValue(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, T.FloatValue, eTemperatureUnits.Celsius, SetValueResponse, T.UniqueId);
+                                watbus.SetValue(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, T.FloatValue, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, SetValueResponse, T.UniqueId);
                                 break;
                             case "String":
                             case "STRING":
-                                watbus.SetValue(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, T.StringValue, eTemperatureUnits.Celsius, SetValueResponse, T.UniqueId);
+                                watbus.SetValue(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, T.StringValue, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, SetValueResponse, T.UniqueId);
                                 break;
                             case "CMI":
-                                watbus.SetValue(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, T.CmiValue, eTemperatureUnits.Celsius, SetValueResponse, T.UniqueId);
+                                watbus.SetValue(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, T.CmiValue, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, SetValueResponse, T.UniqueId);
                                 break;
 
                             case "???":
@@ -481,7 +481,7 @@ namespace Talvevan
                 Responses++;
                 switch (statusInfo.Status)
                 {
-                    case eUdiStatus.Successful:
+                    case CallbackStatus.CompletedSuccessfully:
                         {
                             if (T.Device != null)
                             {
@@ -513,7 +513,7 @@ namespace Talvevan
 
                 switch (statusInfo.Status)
                 {
-                    case eUdiStatus.Successful:
+                    case CallbackStatus.CompletedSuccessfully:
                         {
                             if (T.Device != null)
                             {
@@ -556,7 +556,7 @@ namespace Talvevan
                 Metrics_ClassReadResponses++;
                 switch (statusInfo.Status)
                 {
-                    case eUdiStatus.Successful:
+                    case CallbackStatus.CompletedSuccessfully:
                         {
                             if (T.Device != null)
                             {
@@ -607,7 +607,7 @@ namespace Talvevan
                 Metrics_ClassReadResponses++;
                 switch (statusInfo.Status)
                 {
-                    case eUdiStatus.Successful:
+                    case CallbackStatus.CompletedSuccessfully:
                         {
                             if (T.Device != null)
                             {
@@ -629,53 +629,53 @@ namespace Talvevan
                                 // UInt16Value, and WideEnum is stored as a CMIString point.
                                 switch (Value.Representation)
                                 {
-                                    case DataRepresentation.UChar8:
+                                    case DataRepresentation.Unsigned8Bit:
                                         point.ByteValue = (byte)Value.ValueAsLong;
-                                        point.DataType = (int)DataRepresentation.UChar8;
+                                        point.DataType = (int)DataRepresentation.Unsigned8Bit;
                                         break;
-                                    case DataRepresentation.Char8:
+                                    case DataRepresentation.Signed8Bit:
                                         point.IntValue = (sbyte)Value.ValueAsLong;
-                                        point.DataType = (int)DataRepresentation.Char8;
+                                        point.DataType = (int)DataRepresentation.Signed8Bit;
                                         break;
-                                    case DataRepresentation.UInt16:
+                                    case DataRepresentation.Unsigned16Bit:
                                         point.UInt16Value = (ushort)Value.ValueAsLong;
-                                        point.DataType = (int)DataRepresentation.UInt16;
+                                        point.DataType = (int)DataRepresentation.Unsigned16Bit;
                                         break;
-                                    case DataRepresentation.Int16:
+                                    case DataRepresentation.Signed16Bit:
                                         point.Int16Value = (short)Value.ValueAsLong;
-                                        point.DataType = (int)DataRepresentation.Int16;
+                                        point.DataType = (int)DataRepresentation.Signed16Bit;
                                         break;
-                                    case DataRepresentation.UInt32:
+                                    case DataRepresentation.Unsigned32Bit:
                                         point.UInt32Value = (uint)Value.ValueAsLong;
-                                        point.DataType = (int)DataRepresentation.UInt32;
+                                        point.DataType = (int)DataRepresentation.Unsigned32Bit;
                                         break;
-                                    case DataRepresentation.Int32:
+                                    case DataRepresentation.Signed32Bit:
                                         point.Int32Value = (int)Value.ValueAsLong;
-                                        point.DataType = (int)DataRepresentation.Int32;
+                                        point.DataType = (int)DataRepresentation.Signed32Bit;
                                         break;
-                                    case DataRepresentation.CMIString:
+                                    case DataRepresentation.ParameterReference:
                                         point.CmiValue = Value.ValueAsCmi;
-                                        point.DataType = (int)DataRepresentation.CMIString;
+                                        point.DataType = (int)DataRepresentation.ParameterReference;
                                         break;
-                                    case DataRepresentation.Float:
+                                    case DataRepresentation.FloatingPoint:
                                         point.FloatValue = Value.ValueAsFloat;
-                                        point.DataType = (int)DataRepresentation.Float;
+                                        point.DataType = (int)DataRepresentation.FloatingPoint;
                                         break;
-                                    case DataRepresentation.String:
+                                    case DataRepresentation.NullTerminatedString:
                                         point.StringValue = Value.ValueAsString;
-                                        point.DataType = (int)DataRepresentation.String;
+                                        point.DataType = (int)DataRepresentation.NullTerminatedString;
                                         break;
-                                    case DataRepresentation.Enum16:
+                                    case DataRepresentation.WideEnumerationList:
                                         point.UInt16Value = (ushort)Value.ValueAsLong;
-                                        point.DataType = (int)DataRepresentation.Enum16;
+                                        point.DataType = (int)DataRepresentation.WideEnumerationList;
                                         break;
-                                    case DataRepresentation.Enum8:
+                                    case DataRepresentation.EnumeratedList:
                                         point.UInt16Value = (ushort)Value.ValueAsLong;
-                                        point.DataType = (int)DataRepresentation.Enum8;
+                                        point.DataType = (int)DataRepresentation.EnumeratedList;
                                         break;
                                     case DataRepresentation.WideEnum:
                                         point.CmiValue = Value.ValueAsCmi;
-                                        point.DataType = (int)DataRepresentation.CMIString;
+                                        point.DataType = (int)DataRepresentation.ParameterReference;
                                         break;
                                 }
 
@@ -712,7 +712,7 @@ namespace Talvevan
 
                 switch (statusInfo.Status)
                 {
-                    case eUdiStatus.Successful:
+                    case CallbackStatus.CompletedSuccessfully:
                         {
                             if (T.Device != null)
                             {
@@ -747,7 +747,7 @@ namespace Talvevan
 
                 switch (statusInfo.Status)
                 {
-                    case eUdiStatus.Successful:
+                    case CallbackStatus.CompletedSuccessfully:
                         {
                             if (T.Device != null)
                             {
@@ -782,48 +782,48 @@ namespace Talvevan
             // Char8 is cast to int without narrowing to a byte.
             switch (Value.Representation)
             {
-                case DataRepresentation.UChar8:
-                    Point.DataType = (int)DataRepresentation.UChar8;
+                case DataRepresentation.Unsigned8Bit:
+                    Point.DataType = (int)DataRepresentation.Unsigned8Bit;
                     Point.ByteValue = (byte)Value.ValueAsLong;
                     break;
-                case DataRepresentation.Char8:
-                    Point.DataType = (int)DataRepresentation.Char8;
+                case DataRepresentation.Signed8Bit:
+                    Point.DataType = (int)DataRepresentation.Signed8Bit;
                     Point.IntValue = (int)Value.ValueAsLong;
                     break;
-                case DataRepresentation.UInt16:
-                    Point.DataType = (int)DataRepresentation.UInt16;
+                case DataRepresentation.Unsigned16Bit:
+                    Point.DataType = (int)DataRepresentation.Unsigned16Bit;
                     Point.UInt16Value = (ushort)Value.ValueAsLong;
                     break;
-                case DataRepresentation.Int16:
-                    Point.DataType = (int)DataRepresentation.Int16;
+                case DataRepresentation.Signed16Bit:
+                    Point.DataType = (int)DataRepresentation.Signed16Bit;
                     Point.Int16Value = (short)Value.ValueAsLong;
                     break;
-                case DataRepresentation.UInt32:
-                    Point.DataType = (int)DataRepresentation.UInt32;
+                case DataRepresentation.Unsigned32Bit:
+                    Point.DataType = (int)DataRepresentation.Unsigned32Bit;
                     Point.UInt32Value = (uint)Value.ValueAsLong;
                     break;
-                case DataRepresentation.Int32:
-                    Point.DataType = (int)DataRepresentation.Int32;
+                case DataRepresentation.Signed32Bit:
+                    Point.DataType = (int)DataRepresentation.Signed32Bit;
                     Point.Int32Value = (int)Value.ValueAsLong;
                     break;
-                case DataRepresentation.Float:
-                    Point.DataType = (int)DataRepresentation.Float;
+                case DataRepresentation.FloatingPoint:
+                    Point.DataType = (int)DataRepresentation.FloatingPoint;
                     Point.FloatValue = Value.ValueAsFloat;
                     break;
-                case DataRepresentation.String:
-                    Point.DataType = (int)DataRepresentation.String;
+                case DataRepresentation.NullTerminatedString:
+                    Point.DataType = (int)DataRepresentation.NullTerminatedString;
                     Point.StringValue = Value.ValueAsString;
                     break;
-                case DataRepresentation.Enum8:
-                    Point.DataType = (int)DataRepresentation.Enum8;
+                case DataRepresentation.EnumeratedList:
+                    Point.DataType = (int)DataRepresentation.EnumeratedList;
                     Point.ByteValue = (byte)Value.ValueAsLong;
                     break;
-                case DataRepresentation.Enum16:
-                    Point.DataType = (int)DataRepresentation.Enum16;
+                case DataRepresentation.WideEnumerationList:
+                    Point.DataType = (int)DataRepresentation.WideEnumerationList;
                     Point.UInt16Value = (ushort)Value.ValueAsLong;
                     break;
-                case DataRepresentation.CMIString:
-                    Point.DataType = (int)DataRepresentation.CMIString;
+                case DataRepresentation.ParameterReference:
+                    Point.DataType = (int)DataRepresentation.ParameterReference;
                     // The three ids are copied into the point's existing CmiValue instead of
                     // assigning a new one.
                     Point.CmiValue.ClassId = Value.ValueAsCmi.ClassId;
@@ -851,7 +851,7 @@ namespace Talvevan
 
                 switch (statusInfo.Status)
                 {
-                    case eUdiStatus.Successful:
+                    case CallbackStatus.CompletedSuccessfully:
                         {
                             if (T.Device != null)
                             {
@@ -887,7 +887,7 @@ namespace Talvevan
 
                 switch (statusInfo.Status)
                 {
-                    case eUdiStatus.Successful:
+                    case CallbackStatus.CompletedSuccessfully:
                         {
                             T.ListOfIntegers = functionList;
                             T.State = "Success";
@@ -936,7 +936,7 @@ namespace Talvevan
                 switch (statusInfo.Status)
                 {
 
-                    case eUdiStatus.Successful:
+                    case CallbackStatus.CompletedSuccessfully:
                         {
                             T.ListOfIntegers = InstanceList;
                             T.State = "Success";
@@ -976,7 +976,7 @@ namespace Talvevan
                 }
                 switch (statusInfo.Status)
                 {
-                    case eUdiStatus.Successful:
+                    case CallbackStatus.CompletedSuccessfully:
                         {
                             if (T.Device != null)
                             {
@@ -1008,7 +1008,7 @@ namespace Talvevan
                 Transaction T = SentQueueList[SentQueueIndex].Dequeue();
 
                 // A reply for any other attribute consumes the transaction without returning it.
-                if (Attribute != AttributeId.EnumInfo)
+                if (Attribute != AttributeId.EnumerationList)
                     return;
 
                 if (T.Device != null)

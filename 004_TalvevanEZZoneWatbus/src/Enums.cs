@@ -49,7 +49,8 @@ namespace Talvevan.EZZone.Watbus
         Serial,
         Ethernet,
         Unconnected,
-        SIM
+        SIM,
+        EtherCAT
    }
 
     public enum DeviceType 

@@ -6,6 +6,10 @@ namespace Talvevan.EZZone.Watbus
     public enum DataRepresentation
     {
         /// <summary>
+        /// No representation known, or one that is not supported
+        /// </summary>
+        Unsupported = 0,
+        /// <summary>
         /// A value from 0 - 255
         /// </summary>
         Unsigned8Bit = 1,
@@ -90,6 +94,10 @@ namespace Talvevan.EZZone.Watbus
         /// A list of four-byte values after a one-byte count
         /// </summary>
         Enumeration16List = 23,
+        /// <summary>
+        /// A wide enumeration whose value is kept as a class, member and instance
+        /// </summary>
+        WideEnum = 24,
     }
 
     /// <summary>

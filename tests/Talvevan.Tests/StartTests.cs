@@ -20,7 +20,8 @@ namespace Talvevan.Tests
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, "Features.eff"), text);
             string old = Directory.GetCurrentDirectory();
-            AppDomain domain = AppDomain.CreateDomain(dir, null, AppDomain.CurrentDomain.SetupInformation);
+            AppDomainSetup setup = new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(typeof(StartTests).Assembly.Location) };
+            AppDomain domain = AppDomain.CreateDomain(dir, null, setup);
             try
             {
                 Directory.SetCurrentDirectory(dir);
@@ -71,6 +72,8 @@ namespace Talvevan.Tests
         {
             using (Form1 form = new Form1())
             {
+                // no discovery: the serial port stays free for the other tests
+                form.SetupPage.PortSettings.UseSerial = false;
                 form.Show();
                 Application.DoEvents();
                 Assert.True(form.Visible);

@@ -25,7 +25,7 @@ namespace Talvevan.Tests
             sim = Process.Start(new ProcessStartInfo("mono", "DeviceSim.exe --data DeviceSim.txt")
             {
                 UseShellExecute = false,
-                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory
+                WorkingDirectory = Path.GetDirectoryName(typeof(DeviceSimFixture).Assembly.Location)
             });
             using (UdpClient probe = new UdpClient())
             {
@@ -42,6 +42,7 @@ namespace Talvevan.Tests
                     }
                     catch (SocketException)
                     {
+                        Thread.Sleep(200);
                     }
                 }
             }
@@ -77,13 +78,23 @@ namespace Talvevan.Tests
             return result;
         }
 
-        static WatbusConnection Open(InterfaceType link)
+        /// <summary>
+        /// Opens a link of the given kind, runs the check and closes the link again.
+        /// </summary>
+        static void With(InterfaceType link, Action<WatbusConnection> check)
         {
             WaitForSerialLocation();
             WatbusLocation location = WatbusFactory.AvailableLocations(link).First();
             WatbusConnection wc = (WatbusConnection)WatbusFactory.GetWatbusConnection(location);
             Assert.True(wc.IsOpen());
-            return wc;
+            try
+            {
+                check(wc);
+            }
+            finally
+            {
+                Close(wc);
+            }
         }
 
         // the serial link's port finder lists its ports shortly after the factory starts
@@ -121,8 +132,7 @@ namespace Talvevan.Tests
             Assert.Contains(interfaces, i => i.Interface == InterfaceType.Ethernet);
             Assert.Contains(WatbusFactory.AllAvailableLocations, l => l.Interface == InterfaceType.Ethernet && l.Location == "127.0.0.1");
 
-            WatbusConnection wc = Open(InterfaceType.Ethernet);
-            Close(wc);
+            With(InterfaceType.Ethernet, wc => { });
             Assert.False(WatbusFactory.GetWatbusConnection(InterfaceType.Serial, "7").IsOpen());
         }
 
@@ -131,22 +141,23 @@ namespace Talvevan.Tests
         [InlineData(InterfaceType.Ethernet)]
         public void DiscoverDevicesFindsTheControllerAndReportsEmptyZones(InterfaceType link)
         {
-            WatbusConnection wc = Open(link);
-            ManualResetEvent zoneTwoMissing = new ManualResetEvent(false);
-            wc.DeviceNotOnBus += (o, e) => { if (e.zone == 2) zoneTwoMissing.Set(); };
-            Call<object>(done =>
+            With(link, wc =>
             {
-                wc.DiscoveryComplete += (o, e) => done(null);
-                wc.DiscoverDevices(Controller, 1, 2);
-            });
-            Assert.True(zoneTwoMissing.WaitOne(5000));
-            Close(wc);
+                ManualResetEvent zoneTwoMissing = new ManualResetEvent(false);
+                wc.DeviceNotOnBus += (o, e) => { if (e.zone == 2) zoneTwoMissing.Set(); };
+                Call<object>(done =>
+                {
+                    wc.DiscoveryComplete += (o, e) => done(null);
+                    wc.DiscoverDevices(Controller, 1, 2);
+                });
+                Assert.True(zoneTwoMissing.WaitOne(5000));
 
-            WatbusEventArgs device = Assert.Single(wc.ListOfDevices);
-            Assert.Equal(1, device.zone);
-            Assert.Equal(1234567, device.serialNumber);
-            Assert.Equal("PM3C1CA-AAAAAAA", device.partNumber);
-            Assert.True(device.deviceOK);
+                WatbusEventArgs device = Assert.Single(wc.ListOfDevices);
+                Assert.Equal(1, device.zone);
+                Assert.Equal(1234567, device.serialNumber);
+                Assert.Equal("PM3C1CA-AAAAAAA", device.partNumber);
+                Assert.True(device.deviceOK);
+            });
         }
 
         [Fact]
@@ -171,90 +182,94 @@ namespace Talvevan.Tests
         [Fact]
         public void BrowsesTheDeviceModel()
         {
-            WatbusConnection wc = Open(InterfaceType.Ethernet);
+            With(InterfaceType.Ethernet, wc =>
+            {
 
-            List<int> functions = Call<List<int>>(done => wc.DiscoverFunctions(Controller, 1, (f, s) => done(f)));
-            Assert.Contains(0x03, functions);
-            List<int> classes = Call<List<int>>(done => wc.DiscoverClasses(Controller, 1, (c, s) => done(c)));
-            Assert.Equal(new[] { 1, 0x81, 0x83 }, classes.OrderBy(c => c));
-            List<int> instances = Call<List<int>>(done => wc.DiscoverInstances(Controller, 1, 0x81, (c, i, s) => done(i)));
-            Assert.Equal(new[] { 1, 2 }, instances);
-            List<int> members = Call<List<int>>(done => wc.DiscoverMembers(Controller, 1, 0x83, (c, m, s) => done(m)));
-            Assert.Equal(Enumerable.Range(1, 7), members);
-            int nameId = Call<int>(done => wc.DiscoverName(Controller, 1, 0x81, (c, n, s) => done(n)));
-            Assert.Equal(0x8100, nameId);
-            WatbusAttributes max = Call<WatbusAttributes>(done => wc.DiscoverAttribute(Controller, 1, 0x81, 1, 0x22, AttributeId.MaxValue, (a, v, s) => done(v)));
-            Assert.Equal(1000f, max.ValueAsFloat);
-            Close(wc);
+                List<int> functions = Call<List<int>>(done => wc.DiscoverFunctions(Controller, 1, (f, s) => done(f)));
+                Assert.Contains(0x03, functions);
+                List<int> classes = Call<List<int>>(done => wc.DiscoverClasses(Controller, 1, (c, s) => done(c)));
+                Assert.Equal(new[] { 1, 0x81, 0x83 }, classes.OrderBy(c => c));
+                List<int> instances = Call<List<int>>(done => wc.DiscoverInstances(Controller, 1, 0x81, (c, i, s) => done(i)));
+                Assert.Equal(new[] { 1, 2 }, instances);
+                List<int> members = Call<List<int>>(done => wc.DiscoverMembers(Controller, 1, 0x83, (c, m, s) => done(m)));
+                Assert.Equal(Enumerable.Range(1, 7), members);
+                int nameId = Call<int>(done => wc.DiscoverName(Controller, 1, 0x81, (c, n, s) => done(n)));
+                Assert.Equal(0x8100, nameId);
+                WatbusAttributes max = Call<WatbusAttributes>(done => wc.DiscoverAttribute(Controller, 1, 0x81, 1, 0x22, AttributeId.MaxValue, (a, v, s) => done(v)));
+                Assert.Equal(1000f, max.ValueAsFloat);
+            });
         }
 
         [Fact]
         public void ReadsAndWritesAValueOfEachRepresentation()
         {
-            WatbusConnection wc = Open(InterfaceType.Serial);
-            Assert.Equal(-250, Get(wc, 0x83, 1, 1).ValueAsLong);
-            Assert.Equal(250, Get(wc, 0x81, 1, 0x04).ValueAsLong);
-            Assert.Equal(25, Get(wc, 0x81, 1, 0x12).ValueAsLong);
-            Assert.Equal(0x00010200, Get(wc, 0x83, 1, 6).ValueAsLong);
-            Assert.Equal(1234, Get(wc, 0x83, 1, 5).ValueAsLong);
-            Assert.Equal(new[] { 1, 2, 3, 4 }, Get(wc, 0x83, 1, 3).ValueAsListOfNumbers);
-            Assert.Equal(0x23, Get(wc, 0x83, 1, 2).ValueAsCmi.MemberId);
+            With(InterfaceType.Serial, wc =>
+            {
+                Assert.Equal(-250, Get(wc, 0x83, 1, 1).ValueAsLong);
+                Assert.Equal(250, Get(wc, 0x81, 1, 0x04).ValueAsLong);
+                Assert.Equal(25, Get(wc, 0x81, 1, 0x12).ValueAsLong);
+                Assert.Equal(0x00010200, Get(wc, 0x83, 1, 6).ValueAsLong);
+                Assert.Equal(1234, Get(wc, 0x83, 1, 5).ValueAsLong);
+                Assert.Equal(new[] { 1, 2, 3, 4 }, Get(wc, 0x83, 1, 3).ValueAsListOfNumbers);
+                Assert.Equal(0x23, Get(wc, 0x83, 1, 2).ValueAsCmi.MemberId);
 
-            Assert.Equal(CallbackStatus.CompletedSuccessfully, SetAndCheck(wc, r => wc.SetValue(Controller, 1, 0x81, 2, 0x22, 80.5f, Celsius, r)).Status);
-            Assert.Equal(80.5f, Get(wc, 0x81, 2, 0x22).ValueAsFloat);
-            Assert.Equal(CallbackStatus.CompletedSuccessfully, SetAndCheck(wc, r => wc.SetValue(Controller, 1, 0x81, 2, 0x24, DataRepresentation.EnumeratedList, 63, Celsius, r)).Status);
-            Assert.Equal(63, Get(wc, 0x81, 2, 0x24).ValueAsLong);
-            Assert.Equal(CallbackStatus.CompletedSuccessfully, SetAndCheck(wc, r => wc.SetValue(Controller, 1, 0x81, 2, 0x25, DataRepresentation.WideEnumerationList, 1502, Celsius, r)).Status);
-            Assert.Equal(1502, Get(wc, 0x81, 2, 0x25).ValueAsLong);
-            Assert.Equal(CallbackStatus.CompletedSuccessfully, SetAndCheck(wc, r => wc.SetValue(Controller, 1, 1, 1, 11, "Oven 2", Celsius, r)).Status);
-            Assert.Equal("Oven 2", Get(wc, 1, 1, 11).ValueAsString);
-            Assert.Equal(CallbackStatus.CompletedSuccessfully, SetAndCheck(wc, r => wc.SetValue(Controller, 1, 0x83, 1, 4, DataRepresentation.ListOfInts, new List<int> { 7, 8 }, Celsius, r)).Status);
-            Assert.Equal(new[] { 7, 8 }, Get(wc, 0x83, 1, 4).ValueAsListOfNumbers);
-            Close(wc);
+                Assert.Equal(CallbackStatus.CompletedSuccessfully, SetAndCheck(wc, r => wc.SetValue(Controller, 1, 0x81, 2, 0x22, 80.5f, Celsius, r)).Status);
+                Assert.Equal(80.5f, Get(wc, 0x81, 2, 0x22).ValueAsFloat);
+                Assert.Equal(CallbackStatus.CompletedSuccessfully, SetAndCheck(wc, r => wc.SetValue(Controller, 1, 0x81, 2, 0x24, DataRepresentation.EnumeratedList, 63, Celsius, r)).Status);
+                Assert.Equal(63, Get(wc, 0x81, 2, 0x24).ValueAsLong);
+                Assert.Equal(CallbackStatus.CompletedSuccessfully, SetAndCheck(wc, r => wc.SetValue(Controller, 1, 0x81, 2, 0x25, DataRepresentation.WideEnumerationList, 1502, Celsius, r)).Status);
+                Assert.Equal(1502, Get(wc, 0x81, 2, 0x25).ValueAsLong);
+                Assert.Equal(CallbackStatus.CompletedSuccessfully, SetAndCheck(wc, r => wc.SetValue(Controller, 1, 1, 1, 11, "Oven 2", Celsius, r)).Status);
+                Assert.Equal("Oven 2", Get(wc, 1, 1, 11).ValueAsString);
+                Assert.Equal(CallbackStatus.CompletedSuccessfully, SetAndCheck(wc, r => wc.SetValue(Controller, 1, 0x83, 1, 4, DataRepresentation.ListOfInts, new List<int> { 7, 8 }, Celsius, r)).Status);
+                Assert.Equal(new[] { 7, 8 }, Get(wc, 0x83, 1, 4).ValueAsListOfNumbers);
+            });
         }
 
         [Fact]
         public void ReadsAndWritesWholeClassesAndRandomMembers()
         {
-            WatbusConnection wc = Open(InterfaceType.Ethernet);
-            var cls = Call<Tuple<Dictionary<int, WatbusAttributes>, CallbackStatusInfo>>(done =>
-                wc.GetClass(Controller, 1, 0x81, 1, Celsius, (d, z, m, s) => done(Tuple.Create(m, s))));
-            Assert.Equal(CallbackStatus.CompletedSuccessfully, cls.Item2.Status);
-            Assert.Equal(72.5f, cls.Item1[0x23].ValueAsFloat);
+            With(InterfaceType.Ethernet, wc =>
+            {
+                var cls = Call<Tuple<Dictionary<int, WatbusAttributes>, CallbackStatusInfo>>(done =>
+                    wc.GetClass(Controller, 1, 0x81, 1, Celsius, (d, z, m, s) => done(Tuple.Create(m, s))));
+                Assert.Equal(CallbackStatus.CompletedSuccessfully, cls.Item2.Status);
+                Assert.Equal(72.5f, cls.Item1[0x23].ValueAsFloat);
 
-            WatbusAttributes setPoint = new WatbusAttributes { ClassId = 0x81, Instance = 1, MemberId = 0x22, Representation = DataRepresentation.FloatingPoint, ValueAsFloat = 90f };
-            var set = Call<CallbackStatusInfo>(done =>
-                wc.SetClass(Controller, 1, 0x81, 1, new List<WatbusAttributes> { setPoint }, Celsius, (d, z, m, s) => done(s)));
-            Assert.Equal(CallbackStatus.CompletedSuccessfully, set.Status);
-            Assert.Equal(90f, Get(wc, 0x81, 1, 0x22).ValueAsFloat);
+                WatbusAttributes setPoint = new WatbusAttributes { ClassId = 0x81, Instance = 1, MemberId = 0x22, Representation = DataRepresentation.FloatingPoint, ValueAsFloat = 90f };
+                var set = Call<CallbackStatusInfo>(done =>
+                    wc.SetClass(Controller, 1, 0x81, 1, new List<WatbusAttributes> { setPoint }, Celsius, (d, z, m, s) => done(s)));
+                Assert.Equal(CallbackStatus.CompletedSuccessfully, set.Status);
+                Assert.Equal(90f, Get(wc, 0x81, 1, 0x22).ValueAsFloat);
 
-            WatbusAttributes calibration = new WatbusAttributes { ClassId = 0x83, Instance = 1, MemberId = 1, Representation = DataRepresentation.Signed32Bit, ValueAsLong = -7 };
-            var errors = Call<Tuple<List<Cmi>, CallbackStatusInfo>>(done =>
-                wc.SetRandomValues(Controller, 1, new List<WatbusAttributes> { calibration }, Celsius, (l, s) => done(Tuple.Create(l, s))));
-            Assert.Equal(CallbackStatus.CompletedSuccessfully, errors.Item2.Status);
-            Assert.Empty(errors.Item1);
+                WatbusAttributes calibration = new WatbusAttributes { ClassId = 0x83, Instance = 1, MemberId = 1, Representation = DataRepresentation.Signed32Bit, ValueAsLong = -7 };
+                var errors = Call<Tuple<List<Cmi>, CallbackStatusInfo>>(done =>
+                    wc.SetRandomValues(Controller, 1, new List<WatbusAttributes> { calibration }, Celsius, (l, s) => done(Tuple.Create(l, s))));
+                Assert.Equal(CallbackStatus.CompletedSuccessfully, errors.Item2.Status);
+                Assert.Empty(errors.Item1);
 
-            var attributes = Call<List<WatbusAttributes>>(done =>
-                wc.GetRandomAttributes(Controller, 1, new List<Cmi> { new Cmi(0x83, 1, 1), new Cmi(0x81, 0x04, 2) },
-                    new List<AttributeId> { AttributeId.Value, AttributeId.MinValue }, Celsius, (l, s) => done(l)));
-            Assert.Equal(-7, attributes[0].ValueAsLong);
-            Assert.Equal(-100000, attributes[0].MinLongValue);
-            Assert.Equal(-1000, attributes[1].MinLongValue);
-            Close(wc);
+                var attributes = Call<List<WatbusAttributes>>(done =>
+                    wc.GetRandomAttributes(Controller, 1, new List<Cmi> { new Cmi(0x83, 1, 1), new Cmi(0x81, 0x04, 2) },
+                        new List<AttributeId> { AttributeId.Value, AttributeId.MinValue }, Celsius, (l, s) => done(l)));
+                Assert.Equal(-7, attributes[0].ValueAsLong);
+                Assert.Equal(-100000, attributes[0].MinLongValue);
+                Assert.Equal(-1000, attributes[1].MinLongValue);
+            });
         }
 
         [Fact]
         public void ExceptionRepliesAndSilentControllersEndTheCall()
         {
-            WatbusConnection wc = Open(InterfaceType.Serial);
-            CallbackStatusInfo missing = Call<CallbackStatusInfo>(done => wc.GetValue(Controller, 1, 0x81, 1, 0x99, Celsius, (GetSetValueResponse)((a, s) => done(s))));
-            Assert.Equal(CallbackStatus.CompletedException, missing.Status);
-            CallbackStatusInfo readOnly = SetAndCheck(wc, r => wc.SetValue(Controller, 1, 0x81, 1, 0x23, 1f, Celsius, r));
-            Assert.Equal(CallbackStatus.CompletedException, readOnly.Status);
+            With(InterfaceType.Serial, wc =>
+            {
+                CallbackStatusInfo missing = Call<CallbackStatusInfo>(done => wc.GetValue(Controller, 1, 0x81, 1, 0x99, Celsius, (GetSetValueResponse)((a, s) => done(s))));
+                Assert.Equal(CallbackStatus.CompletedException, missing.Status);
+                CallbackStatusInfo readOnly = SetAndCheck(wc, r => wc.SetValue(Controller, 1, 0x81, 1, 0x23, 1f, Celsius, r));
+                Assert.Equal(CallbackStatus.CompletedException, readOnly.Status);
 
-            CallbackStatusInfo silent = Call<CallbackStatusInfo>(done => wc.GetValue(Controller, 3, 0x81, 1, 0x22, Celsius, (GetSetValueResponse)((a, s) => done(s))));
-            Assert.Equal(CallbackStatus.Timeout, silent.Status);
-            Close(wc);
+                CallbackStatusInfo silent = Call<CallbackStatusInfo>(done => wc.GetValue(Controller, 3, 0x81, 1, 0x22, Celsius, (GetSetValueResponse)((a, s) => done(s))));
+                Assert.Equal(CallbackStatus.Timeout, silent.Status);
+            });
         }
     }
 }

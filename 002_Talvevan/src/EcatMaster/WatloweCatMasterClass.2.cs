@@ -464,7 +464,7 @@ namespace EcatMaster
                 {
                     // While pass-through copying is active, the loop backs off an extra 20 ms,
                     // then still runs the jobs.
-                    if (DN_EC_PTS_STATE.EC_PTS_COPYING == m_oEcMasterDotNet.PassThroughSrvGetStatus())
+                    if (DN_EC_PTS_STATE.ePtsStateRunningEnabled == m_oEcMasterDotNet.PassThroughSrvGetStatus())
                     {
                         Thread.Sleep(20);
                     }
@@ -477,7 +477,7 @@ namespace EcatMaster
 
                     m_oEcMasterDotNet.ExecJob(ECUserJob.SendAcycFrames);
 
-                    m_oEcMasterDotNet.ExecJob(ECUserJob.MasterTimerMinimal);
+                    m_oEcMasterDotNet.ExecJob(DN_EC_T_USER_JOB.MasterTimerMinimal);
 
                     // With the aux clock disabled, each pass waits 2 ms to set the loop rate. With
                     // it enabled, the loop does not sleep here.
@@ -537,7 +537,7 @@ namespace EcatMaster
         public eCatMasterRC eCatSetState(eMASTER_STATE MasterState)
         {
             // Setting state to MasterState     
-            MasterRC = m_oEcMasterDotNet.SetMasterState(15000, MasterState);
+            MasterRC = m_oEcMasterDotNet.SetMasterState(15000, (DN_EC_T_STATE)MasterState);
             return (eCatMasterRC)MasterRC;
         }
 
@@ -652,9 +652,9 @@ namespace EcatMaster
             for (int x = 0; x < NumDevices; x++)
             {
                 EtherCATDevice = new EtherCATDeviceInfoClass();
-                EtherCATDevice.AutoIncAddress = 0;
+                EtherCATDevice.AutoIncAddress = (ushort)(0 - x);
                 EtherCATDevice.SlaveId = m_oEcMasterDotNet.GetSlaveIdAtPosition(EtherCATDevice.AutoIncAddress);
-                m_oEcMasterDotNet.GetSlaveFixedAddr(0, out EtherCATDevice.FixedAddress);
+                m_oEcMasterDotNet.GetSlaveFixedAddr(EtherCATDevice.SlaveId, out EtherCATDevice.FixedAddress);
                 eMASTER_STATE eCatState = eCatGetState();
                 // CoE mailbox transfers need at least PREOP, so the bus is raised to PREOP unless
                 // it is already PREOP or OP. A failed state change is not checked here, and the
