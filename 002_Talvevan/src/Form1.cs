@@ -116,6 +116,11 @@ namespace Talvevan
             }
             TreeViewer.Refresh();
             TreeViewer.ManageNodeDetailsTick();
+            lock (Devices)
+            {
+                foreach (DeviceClass Device in Devices)
+                    Device.Tick();
+            }
         }
 
         private void buttonSaveSettings_Click(object sender, EventArgs e)
