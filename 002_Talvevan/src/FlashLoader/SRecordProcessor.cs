@@ -374,22 +374,20 @@ namespace Talvevan.FlashLoader
                 // 
                 switch (Location.Interface)
                 {
-                    case InterfaceType.ITF_USB:
-                    case InterfaceType.ITF_232:
-                        // Arguments are device type, then the first and last address of the range
+                    case InterfaceType.Usb:
+                        // Arguments are device type, then the first and last zone of the range
                         // to scan.
-                        Connection.DiscoverDevices(DeviceType.INTERNAL, 1, 17);
+                        Connection.DiscoverDevices(DeviceType.Controller, 1, 17);
                         break;
 
-                    case InterfaceType.ITF_RS485:
-                        Connection.DiscoverDevices(DeviceType.EXT, 1, 8);
-                        Connection.DiscoverDevices(DeviceType.CO, 1, 4);
-                        Connection.DiscoverDevices(DeviceType.INTERNAL, 1, 17);
+                    case InterfaceType.Serial:
+                        Connection.DiscoverDevices(DeviceType.RUI, 1, 8);
+                        Connection.DiscoverDevices(DeviceType.CommsCard, 1, 4);
+                        Connection.DiscoverDevices(DeviceType.Controller, 1, 17);
                         break;
 
-                    case InterfaceType.ITF_RS485_ECLOOP:
                     default:
-                        Connection.DiscoverDevices(DeviceType.INTERNAL, 1, 17);
+                        Connection.DiscoverDevices(DeviceType.Controller, 1, 17);
                         break;
                 }
             }
@@ -626,8 +624,8 @@ namespace Talvevan.FlashLoader
             // Only replies-not-expected frames go without a link acknowledgement. Every other
             // frame type is sent with one, but SendFrame waits only for EXPECTING_REPLY.
             if (Request.LduFrameType == WatbusLduFrame.eLduFrameType.eLDU_FRAME_TYPE_DATA_NOT_EXPECTING_REPLY)
-                FrameType = WatbusLinkFrameType.WATBUS_DATA_NO_ACK_REQUEST;
-            else FrameType = WatbusLinkFrameType.WATBUS_DATA_ACK_REQUEST; 
+                FrameType = WatbusLinkFrameType.RequestNotExpectingReply;
+            else FrameType = WatbusLinkFrameType.RequestExpectingReply; 
             
             //
             //  Send the request.
@@ -658,11 +656,11 @@ namespace Talvevan.FlashLoader
         {
             // Any status other than complete or timed out also yields a null Response, which
             // callers retry or fail on.
-            if (statusInfo.Status == CallbackStatus.CallbackComplete) 
+            if (statusInfo.Status == CallbackStatus.CompletedSuccessfully) 
             {
                 Response = WatbusAduFrame.ConstructAduFrame(Adu);
             }
-            else if (statusInfo.Status == CallbackStatus.CallBackTimedOut)
+            else if (statusInfo.Status == CallbackStatus.Timeout)
             {
             }
             else

@@ -3,10 +3,6 @@ using System.IO.Ports;
 using System.Linq;
 using System.Threading;
 using System.Collections.Generic;
-using Watbus;
-using Talvevan.EcatSerial;
-using Talvevan.Communications.Connections;
-using Welletec.Pilot.SharedCode;
 
 namespace Talvevan.IxvaTix
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Talvevan.Watbus;
-using Talvevan.EcMaster;
 using System;
 
 namespace Talvevan.IxvaTix

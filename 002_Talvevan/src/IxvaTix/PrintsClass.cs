@@ -1694,10 +1694,10 @@ namespace Talvevan.IxvaTix
             break;
           case "USINT":
           case "BYTE":
-            ThisTransaction.Representation = DataRepresentation.Byte;
+            ThisTransaction.Representation = DataRepresentation.Unsigned8Bit;
             break;
           case "WORD":
-            ThisTransaction.Representation = DataRepresentation.UnsignedIntegerInLfByteOrder;
+            ThisTransaction.Representation = DataRepresentation.Unsigned16Bit;
             break;
           }
         WriteList.Add (ThisTransaction);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Windows.Forms;
-using Talvevan.Services.Model;
 using Talvevan.Services;
 
 namespace Talvevan.IxvaTix

@@ -1,6 +1,5 @@
 using System.Collections.Concurrent;
 using System.Windows.Forms;
-using Talvevan.Services.Model;
 using Talvevan.Services;
 
 namespace Talvevan.IxvaTix
