@@ -13,6 +13,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 
 using System.Collections.Concurrent;
 using EcatMaster;
+using Talvevan.EZZone.Watbus;
 
 
 namespace Talvevan
@@ -78,6 +79,42 @@ namespace Talvevan
                     BuildWriteSingle(ref BufferArray, Trans);
                     Rc = EcatMaster.WriteSingle(EcatDevInfo, Trans.CoeIndex, Trans.Member, BufferArray);
                     break;
+
+                case "WriteRandom":
+                    // Each item's class instance is one object: it is read whole, the item's
+                    // 32-bit entry is put in, and it is written back whole. Items of a class
+                    // instance or an entry the slave lacks are left out.
+                    foreach (WatbusAttributes Item in Trans.WriteRandomItemsList)
+                    {
+                        ClassDataClass Instance = Trans.Device.FindClassInstance((byte)Item.ClassId, (byte)Item.Instance);
+                        if (Instance == null || EcatMaster.ReadCompleteObject(EcatDevInfo, Instance.CoeIndex, ref BufferArray) != WatloweCatMasterClass.eCatMasterRC.EC_NOERROR || Item.MemberId > BufferArray[0])
+                            continue;
+                        byte[] Entry = Item.Representation == DataRepresentation.FloatingPoint ? BitConverter.GetBytes(Item.ValueAsFloat) : BitConverter.GetBytes((Int32)Item.ValueAsLong);
+                        Entry.CopyTo(BufferArray, 2 + (Item.MemberId - 1) * 4);
+                        Byte[] ObjectArray = new Byte[2 + BufferArray[0] * 4];
+                        Array.Copy(BufferArray, ObjectArray, ObjectArray.Length);
+                        Rc = EcatMaster.WriteCompleteObject(EcatDevInfo, Instance.CoeIndex, ObjectArray);
+                    }
+                    break;
+
+                case "GetClassInstances":
+                    // The instances are the objects that answer, CoeOffset apart from the class's
+                    // base index; a class without an offset has one.
+                    ClassInfoClass Info = Trans.Device.FindClass(Trans.Class);
+                    Trans.ListOfIntegers = new List<int>();
+                    while (EcatMaster.ReadSingle(EcatDevInfo, (ushort)(Info.CoeBaseIndex + Trans.ListOfIntegers.Count * Info.CoeOffset), 0, ref BufferArray) == WatloweCatMasterClass.eCatMasterRC.EC_NOERROR)
+                    {
+                        Trans.ListOfIntegers.Add(Trans.ListOfIntegers.Count + 1);
+                        if (Info.CoeOffset == 0)
+                            break;
+                    }
+                    break;
+
+                case "GetMemberList":
+                    // The members are the ones the dictionary lists for the class; a member's
+                    // subindex is its member id.
+                    Trans.ListOfIntegers = Trans.Device.WatbusDictionary.GetClassDetails(Trans.Class).Members.ConvertAll(M => (int)M.MemberId);
+                    break;
             }
             Trans.State = "Success";
             RxQueue.Enqueue(Trans);
@@ -95,17 +132,19 @@ namespace Talvevan
             byte NumElements = Buffer[0];
             Dev = Trans.Device;
             CoeIndex = Trans.CoeIndex;
-            Param = Dev.FindParamViaCoE(CoeIndex, Trans.CoeSubIndex);
+            // The subindex read is the member id.
+            Param = Dev.FindParamViaCoE(CoeIndex, Trans.Member);
 
             if (Param != null)
             {
                 Point = new CmiPoint();
                 Point.Class = Trans.Class;
-                Point.Member = Trans.CoeSubIndex;
+                Point.Member = Trans.Member;
                 // Bits 4..11 of the CoE index give a zero-based instance, stored one-based: 0x2000
                 // gives 1 and 0x2010 gives 2. 0x2FF0 gives 256, which the Byte cast wraps to 0.
                 UInt16 InstanceTemp = (UInt16)(Trans.CoeIndex & 0x0FF0);
                 Point.Instance = (Byte)((InstanceTemp >> 4) + 1);
+                DecodeEntry(Buffer, 0, Dev, Point);
                 Param.Value.LoadViaCmiPoint(Point);
                 Trans.PointsList.Add(Point);
             }
@@ -125,7 +164,8 @@ namespace Talvevan
             CoeIndex = Trans.CoeIndex;
 
             // Buffer[0] is the member count and members are numbered from 1, so a count of 0
-            // yields no points. Members with no matching parameter on the device are skipped.
+            // yields no points. Members with no matching parameter on the device are skipped. The
+            // entries follow a padding byte, 4 bytes each, so member n starts at 2 + (n - 1) * 4.
             for (byte memberIndex = 1; memberIndex <= NumElements; memberIndex++)
             {
                 Param = Dev.FindParamViaCoE(CoeIndex, memberIndex);
@@ -139,6 +179,7 @@ namespace Talvevan
                     // instance 4.
                     UInt16 InstanceTemp = (UInt16)(CoeIndex & 0x0FF0);
                     Point.Instance = (Byte)((InstanceTemp >> 4) + 1);
+                    DecodeEntry(Buffer, 2 + (memberIndex - 1) * 4, Dev, Point);
                     Param.Value.LoadViaCmiPoint(Point);
                     Trans.PointsList.Add(Point);
                 }
@@ -148,28 +189,49 @@ namespace Talvevan
 
 
 
+        /// <summary>
+        /// Every parameter entry of a slave is 32 bits in host byte order; the member's type in
+        /// the dictionary says how to read them. Each value field of the point gets them, and
+        /// DataType picks the one LoadViaCmiPoint takes.
+        /// </summary>
+        private void DecodeEntry(Byte[] Buffer, int Offset, DeviceClass Dev, CmiPoint Point)
+        {
+            Int32 Raw = BitConverter.ToInt32(Buffer, Offset);
+
+            Point.DataType = Dev.WatbusDictionary.GetMemberWatbusDataType(Point.Class, Point.Member);
+            Point.FloatValue = BitConverter.ToSingle(Buffer, Offset);
+            Point.ByteValue = (Byte)Raw;
+            Point.IntValue = Raw;
+            Point.Int16Value = (Int16)Raw;
+            Point.UInt16Value = (UInt16)Raw;
+            Point.Int32Value = Raw;
+            Point.UInt32Value = (UInt32)Raw;
+        }
+
+
         //##########################################################################
         //##########################################################################
         private void BuildWriteSingle(ref Byte[] Buffer, Transaction Trans)
         {
-            // Buffer is replaced, not filled. Byte types become 2 bytes through Int16, Float
-            // becomes 4 bytes, and any other type uses the UWordValue bytes, all in host byte
-            // order. A ByteValue of 5 becomes {0x05, 0x00}.
+            // Buffer is replaced by the 4 bytes WriteSingle sends, in host byte order: byte types
+            // widened through Int32, Float (REAL) as its float bytes, and any other type the
+            // UWordValue widened. A ByteValue of 5 becomes {0x05, 0x00, 0x00, 0x00}.
             switch (Trans.DataType)
             {
                 case "USINT":
-                    Buffer = BitConverter.GetBytes((Int16)Trans.ByteValue);
+                    Buffer = BitConverter.GetBytes((Int32)Trans.ByteValue);
                     break;
                 case "UByte":
-                    Buffer = BitConverter.GetBytes((Int16)Trans.ByteValue);
+                    Buffer = BitConverter.GetBytes((Int32)Trans.ByteValue);
                     break;
 
                 case "Float":
+                case "REAL":
                     Buffer = BitConverter.GetBytes(Trans.FloatValue);
                     break;
 
                 default: //UInt
-                    Buffer = BitConverter.GetBytes(Trans.UWordValue);
+                    Buffer = BitConverter.GetBytes((UInt32)Trans.UWordValue);
                     break;
             }
         }

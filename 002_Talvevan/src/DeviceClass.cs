@@ -919,6 +919,7 @@ namespace Talvevan
             TreeGrid.ContextMenuStrip = RightClickPopupMenu;
 
             TabPg.Tag = TreeGrid;
+            TreeGrid.Tag = this;
             #region The LeftSide Repository of Devices Nodes
 
             TreeListColumn NameCol = new TreeListColumn("Name");
@@ -1605,6 +1606,9 @@ namespace Talvevan
                 TransferForm.Show();
 
                 TabCntrl.SelectedTab = MyTabPage;
+                // An upload again replaces the grid, as RebuildTree does.
+                if (TreeGrid != null)
+                    TreeGrid.Dispose();
                 TreeGrid = BuildTreeGrid(MyTabPage);
 
                 TreeGrid.Tag = this;
@@ -1674,11 +1678,12 @@ namespace Talvevan
                                     continue;
 
                                 case DataRepresentation.EnumeratedList:
+                                case DataRepresentation.WideEnumerationList:
                                     Item.ValueAsLong = MemberData.Value.EnumValue;
                                     break;
 
                                 case DataRepresentation.Signed16Bit:
-                                    Item.ValueAsLong = MemberData.Value.UInt16;
+                                    Item.ValueAsLong = MemberData.Value.Int32;
                                     break;
 
                                 case DataRepresentation.Unsigned16Bit:
@@ -1702,11 +1707,11 @@ namespace Talvevan
                                     break;
 
                                 case DataRepresentation.Signed32Bit:
-                                    Item.ValueAsLong = MemberData.Value.UInt32;
+                                    Item.ValueAsLong = MemberData.Value.Int32;
                                     break;
 
                                 case DataRepresentation.Signed8Bit:
-                                    Item.ValueAsLong = MemberData.Value.UInt32;
+                                    Item.ValueAsLong = MemberData.Value.Int32;
                                     break;
 
                                 case DataRepresentation.ParameterReference:
@@ -1860,11 +1865,12 @@ namespace Talvevan
                             continue;
 
                         case DataRepresentation.EnumeratedList:
+                        case DataRepresentation.WideEnumerationList:
                             Item.ValueAsLong = MemberData.Value.EnumValue;
                             break;
 
                         case DataRepresentation.Signed16Bit:
-                            Item.ValueAsLong = MemberData.Value.UInt16;
+                            Item.ValueAsLong = MemberData.Value.Int32;
                             break;
 
                         case DataRepresentation.Unsigned16Bit:
@@ -1888,11 +1894,11 @@ namespace Talvevan
                             break;
 
                         case DataRepresentation.Signed32Bit:
-                            Item.ValueAsLong = MemberData.Value.UInt32;
+                            Item.ValueAsLong = MemberData.Value.Int32;
                             break;
 
                         case DataRepresentation.Signed8Bit:
-                            Item.ValueAsLong = MemberData.Value.UInt32;
+                            Item.ValueAsLong = MemberData.Value.Int32;
                             break;
 
                         case DataRepresentation.ParameterReference:
@@ -2136,6 +2142,10 @@ namespace Talvevan
         {
             MemberDataClass Member = (MemberDataClass)MemberNode.Tag;
 
+            // The form hands back an enum's text from its list; the value loaded is its number.
+            if (Member.DataType == "ENUM" && Member.Value.EnumList.ContainsValue(NewValueString))
+                NewValueString = Member.Value.EnumList.First(E => E.Value == NewValueString).Key.ToString();
+
             // The grid shows the new text and the pending icon at once, before any write.
             MemberNode[COL_VALUE] = NewValueString;
             MemberNode.ImageId = EDIT_IMAGE;
@@ -2288,6 +2298,7 @@ namespace Talvevan
             Trans.EcatDevice = EtherCATDevice;
             if (Trans.EcatDevice != null)
                 Trans.EcatAddress = EtherCATDevice.FixedAddress;
+            Trans.CoeIndex = Member.ParentClassInstance?.CoeIndex ?? 0;
 
             Trans.WatbusDevice = WatbusDevice;
             Trans.Connection = MyWatbusConnection;
@@ -2333,7 +2344,8 @@ namespace Talvevan
             Trans.LongValue = Member.Value.Int32;
             Trans.ULongValue = Member.Value.UInt32;
             Trans.UWordValue = Member.Value.UInt16;
-            Trans.DataType = Member.Value.DataType;
+            // A value never read has no type yet: the member's type from the dictionary is used.
+            Trans.DataType = Member.Value.DataType ?? Member.DataType;
             Trans.StringValue = Member.Value.String;
 
             Trans.CmiValue.ClassId = Member.Value.CMI.Class;
@@ -2344,6 +2356,7 @@ namespace Talvevan
             Trans.EcatDevice = EtherCATDevice;
             if (Trans.EcatDevice != null)
                 Trans.EcatAddress = EtherCATDevice.FixedAddress;
+            Trans.CoeIndex = Member.ParentClassInstance?.CoeIndex ?? 0;
 
             Trans.WatbusDevice = WatbusDevice;
             Trans.Connection = MyWatbusConnection;
@@ -2388,6 +2401,8 @@ namespace Talvevan
             bool Slave = true;
 
             Trans.Address = DeviceInfo.Zone;
+            Trans.CoeIndex = CoeIndex;
+            Trans.EcatDevice = EtherCATDevice;
 
 
             Trans.WatbusDevice = WatbusDevice;
@@ -3051,6 +3066,7 @@ namespace Talvevan
             Trans.Command = "GetClassInstances";
             Trans.Address = DeviceInfo.Zone;
             Trans.Class = ClassId;
+            Trans.Device = this;
 
             Trans.EcatDevice = EtherCATDevice;
             if (Trans.EcatDevice != null)
@@ -3187,6 +3203,7 @@ namespace Talvevan
             Trans.Command = "GetMemberList";
             Trans.Address = DeviceInfo.Zone;
             Trans.Class = ClassId;
+            Trans.Device = this;
 
             Trans.EcatDevice = EtherCATDevice;
             if (Trans.EcatDevice != null)
@@ -3442,8 +3459,11 @@ namespace Talvevan
                 case 12://     CMI, 
                     return "CMI";
 
-                case 15://  ENUMERATED, 
+                case 7://   ENUMERATED, 
                     return "ENUM";
+
+                case 15://  WIDE ENUMERATED, 
+                    return "WIDE_ENUM";
 
 
                 default:

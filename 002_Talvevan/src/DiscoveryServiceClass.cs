@@ -532,6 +532,8 @@ namespace Talvevan
 
 
                 EcatMaster.GetDevices();
+                // The slaves' instances and members are asked for as the Watbus devices' were.
+                DiscoveryState = "DeviceDetails";
                 if(ActionMessages != null) ActionMessages.Enqueue("DeviceTreeRefresh");
             }
         }

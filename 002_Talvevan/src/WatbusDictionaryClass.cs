@@ -236,8 +236,8 @@ namespace Talvevan
         }
 
         /// <summary>
-        /// Maps type names, case-insensitive, to byte codes. Aliases share a code. An unknown name
-        /// returns 0, the same as an unknown member.
+        /// Maps type names, case-insensitive, to DataRepresentation codes. Aliases share a code. An
+        /// unknown name returns 0, the same as an unknown member.
         /// </summary>
         public byte GetMemberWatbusDataType(byte ClassId, byte MemberId)
         {
@@ -262,6 +262,9 @@ namespace Talvevan
                     return 0x01;
 
                 case "BYTE":
+                    return 0x02;
+
+                case "SINT":
                     return 0x02;
 
                 case "UINT":
@@ -292,7 +295,7 @@ namespace Talvevan
                     return 0x09;
 
                 case "ENUM":
-                    return 0x0F;
+                    return 0x07;
 
                 case "WIDE_ENUM":
                     return 0x0F;

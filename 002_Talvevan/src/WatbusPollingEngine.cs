@@ -346,6 +346,7 @@ namespace Talvevan
                         representation = DataRepresentation.Signed32Bit;
                         break;
                     case "Enum":
+                    case "ENUM":
                         representation = DataRepresentation.EnumeratedList;
                         break;
                     case "WideEnum":
@@ -408,6 +409,7 @@ namespace Talvevan
                             case "UByte":
                             case "USINT":
                             case "Enum":
+                            case "ENUM":
                                 watbus.SetValue(watbusArgs.deviceType, watbusArgs.zone, T.Class, T.Instance, T.Member, representation, T.ByteValue, eTemperatureUnits.eTEMPERATURE_UNITS_CELSIUS, SetValueResponse, T.UniqueId);
                                 break;
                             case "UWord":

@@ -168,9 +168,21 @@ namespace DeviceSim
                         }
                         simClass.Members.Add(member.MemberId, member);
                     }
+                    else if (fields[0] == "value" && fields.Length >= 5)
+                    {
+                        fields = line.Split(new char[] { ' ', '\t' }, 5, StringSplitOptions.RemoveEmptyEntries);
+                        int instance = (int)ParseNumber(fields[3]);
+                        Member member = data.GetMember((int)ParseNumber(fields[1]), (int)ParseNumber(fields[2]), instance);
+                        object value = ParseValue(member, fields[4].Trim());
+                        if (!member.Accepts(value))
+                        {
+                            throw new FormatException("value outside its limits");
+                        }
+                        member.Values[instance - 1] = value;
+                    }
                     else
                     {
-                        throw new FormatException("not a class or member line with all its fields");
+                        throw new FormatException("not a class, member or value line with all its fields");
                     }
                 }
                 catch (Exception ex)

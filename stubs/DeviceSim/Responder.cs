@@ -336,7 +336,7 @@ namespace DeviceSim
 
         private static byte AccessByte(Member member)
         {
-            return (byte)(member.Writable ? 3 : 1);
+            return (byte)(member.Writable ? 1 : 2);
         }
 
         /// <summary>

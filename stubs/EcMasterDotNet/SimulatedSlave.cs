@@ -34,11 +34,11 @@ namespace EcMasterDotNet
 
     internal class SimulatedSlave
     {
-        /// <summary>parameter objects: base index, index step per instance, instances, members</summary>
+        /// <summary>parameter objects (the loops): base index, index step per instance, instances, entries</summary>
         public const ushort ParamBaseIndex = 0x2000;
         public const ushort ParamIndexStep = 0x10;
-        public const int ParamInstances = 16;
-        public const int ParamMembers = 24;
+        public const int ParamInstances = 2;
+        public const int ParamMembers = 0x25;
 
         /// <summary>store-to-non-volatile command object; sub 1 takes the 4 signature bytes</summary>
         public const ushort SaveNvIndex = 0xFBF2;
@@ -63,16 +63,19 @@ namespace EcMasterDotNet
             AddVar(0x100A, Encoding.ASCII.GetBytes(szFirmware), false);
             AddRecord(0x1018, false, dwVendorId, dwProductCode, dwRevision, dwSerialNumber);
 
-            // Parameter objects of instance n (1-based) sit at 0x2000 + (n - 1) * 0x10. Each member
-            // is a 32-bit value and starts as n * 1000 + member, so every read shows where it came
-            // from until it is overwritten.
+            // Parameter objects of loop n (1-based) sit at 0x2000 + (n - 1) * 0x10, as the
+            // Dashboard's DeviceData/Objects.csv maps its Loop class: the subindex is the member id
+            // of DeviceData/Loop.csv and every entry is a 32-bit value (a REAL as its float bits).
+            // Entries no member names stay 0.
             for (int n = 1; n <= ParamInstances; n++)
             {
                 uint[] adwValues = new uint[ParamMembers];
-                for (int m = 1; m <= ParamMembers; m++)
-                {
-                    adwValues[m - 1] = (uint)(n * 1000 + m);
-                }
+                adwValues[0x04 - 1] = 250;                                                  // Heat Power
+                adwValues[0x12 - 1] = 25;                                                   // Output Percent
+                adwValues[0x22 - 1] = BitConverter.ToUInt32(BitConverter.GetBytes(75.0f), 0); // Set Point
+                adwValues[0x23 - 1] = BitConverter.ToUInt32(BitConverter.GetBytes(72.5f), 0); // Process Value
+                adwValues[0x24 - 1] = 62;                                                   // Loop Mode: Off
+                adwValues[0x25 - 1] = 1500;                                                 // Tune State: Idle
                 AddRecord((ushort)(ParamBaseIndex + (n - 1) * ParamIndexStep), true, adwValues);
             }
 

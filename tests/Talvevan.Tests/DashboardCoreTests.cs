@@ -20,7 +20,7 @@ namespace Talvevan.Tests
     [Collection("DeviceSim")]
     public class DashboardCoreTests
     {
-        static void PumpUntil(Func<bool> done, int timeoutMs = 30000)
+        internal static void PumpUntil(Func<bool> done, int timeoutMs = 30000)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!done() && watch.ElapsedMilliseconds < timeoutMs)
@@ -35,7 +35,7 @@ namespace Talvevan.Tests
         /// and the links its devices hold, so the next test can open the port, and drops the
         /// window's handler of the library's static discovery event.
         /// </summary>
-        static void WithDashboard(Action<PortSettingsClass> settings, Action<Form1> check)
+        internal static void WithDashboard(Action<PortSettingsClass> settings, Action<Form1> check)
         {
             Form1 form = new Form1();
             form.SetupPage.PortSettings.UseEtherCAT = false;

@@ -605,9 +605,33 @@ namespace EcatMaster
             return ErrorCode;
         }
 
+        /// <summary>
+        /// Complete-access write starting at subindex 0, laid out as ReadCompleteObject returns it.
+        /// All of DataBuffer is sent, so it must hold exactly the object. A failure is retried
+        /// once.
+        /// </summary>
         public eCatMasterRC WriteCompleteObject(EtherCATDeviceInfoClass EtherCATDevice, ushort CoeObject, byte[] DataBuffer)
         {
-            return eCatMasterRC.EC_NOERROR;
+            eCatMasterRC ErrorCode;
+            tSdoParams   SdoParams = new tSdoParams();
+            SdoParams.ObjIndex = CoeObject;
+            SdoParams.ObjSubIndex = 0;
+            SdoParams.SdoData = DataBuffer;
+            SdoParams.SdoDataLength = (uint)DataBuffer.Length;
+            SdoParams.SdoTimeoutMs = 80;
+            SdoParams.CompleteAccess = true;
+            SdoParams.SlaveAddress = EtherCATDevice.FixedAddress;
+
+            ErrorCode = eCatSetSDO(SdoParams);
+            if (ErrorCode != eCatMasterRC.EC_NOERROR)
+            {
+                ErrorCode = eCatSetSDO(SdoParams);
+                if (ErrorCode != eCatMasterRC.EC_NOERROR)
+                {
+                    return ErrorCode;
+                }
+            }
+            return ErrorCode;
         }
 
         /// <summary>
@@ -687,6 +711,11 @@ namespace EcatMaster
                 TempDevice.WatbusDevice = null;
                 TempDevice.EtherCATDevice = EtherCATDevice;
                 TempDevice.TransManagerRef = TransManagerRef;
+                // Its classes are those of the dictionary that have CoE objects. Discovery then asks
+                // the slave for their instances and members, as it asks a Watbus device.
+                TempDevice.DiscoverClassList = TempDevice.WatbusDictionary.Classes.FindAll(C => C.CoeIndex != 0).ConvertAll(C => (int)C.ClassId);
+                TempDevice.DiscoveryState = "Discovering";
+                TempDevice.ProcessClassList();
 
                 DeviceRef.Add(TempDevice);
             }        
