@@ -4,6 +4,7 @@
 // a ZedGraphControl filling it, and before each paint the series, first chart area and titles
 // are copied onto that control's GraphPane.
 
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
@@ -541,6 +542,68 @@ namespace System.Windows.Forms.DataVisualization.Charting
                     base.OnPaint(e);
                 }
             }
+        }
+    }
+
+    /// <summary>A part of one chart (series, area, title, legend) that asks it to redraw when it changes.</summary>
+    public abstract class ChartElement
+    {
+        internal Chart Owner { get; set; }
+    }
+
+    /// <summary>
+    /// A chart's list of parts: each part added belongs to the chart, and every change to the
+    /// list asks the chart to redraw.
+    /// </summary>
+    public abstract class ChartElementCollection<T> : Collection<T> where T : ChartElement
+    {
+        private readonly Chart owner;
+
+        internal ChartElementCollection(Chart owner)
+        {
+            this.owner = owner;
+        }
+
+        /// <summary>Gives a part added without a name its default name; titles have none.</summary>
+        internal virtual void NameItem(T item)
+        {
+        }
+
+        protected override void InsertItem(int index, T item)
+        {
+            if (item == null)
+            {
+                throw new ArgumentNullException(nameof(item));
+            }
+            NameItem(item);
+            base.InsertItem(index, item);
+            item.Owner = owner;
+            owner.Changed();
+        }
+
+        protected override void SetItem(int index, T item)
+        {
+            Items[index].Owner = null;
+            base.SetItem(index, item);
+            item.Owner = owner;
+            owner.Changed();
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            Items[index].Owner = null;
+            base.RemoveItem(index);
+            owner.Changed();
+        }
+
+        protected override void ClearItems()
+        {
+            foreach (T item in Items)
+            {
+                item.Owner = null;
+            }
+            base.ClearItems();
+            owner.Changed();
         }
     }
 }

@@ -11,7 +11,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
     /// The plotting area and its axes. The chart draws its first area, with every enabled series
     /// in it.
     /// </summary>
-    public class ChartArea
+    public class ChartArea : ChartElement
     {
         private string name = "";
 
@@ -29,8 +29,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
         }
 
         /// <summary>The chart whose ChartAreas holds this area, or null.</summary>
-        internal Chart Owner { get; set; }
-
         public string Name
         {
             get { return name; }
@@ -49,13 +47,11 @@ namespace System.Windows.Forms.DataVisualization.Charting
     /// The chart's areas. Reading index 0 of an empty collection first adds an area named
     /// "ChartArea1", so code written for a designer-made chart also works on a bare one.
     /// </summary>
-    public class ChartAreaCollection : Collection<ChartArea>
+    public class ChartAreaCollection : ChartElementCollection<ChartArea>
     {
-        private readonly Chart owner;
-
         internal ChartAreaCollection(Chart owner)
+            : base(owner)
         {
-            this.owner = owner;
         }
 
         public new ChartArea this[int index]
@@ -74,44 +70,12 @@ namespace System.Windows.Forms.DataVisualization.Charting
             }
         }
 
-        protected override void InsertItem(int index, ChartArea item)
+        internal override void NameItem(ChartArea item)
         {
-            if (item == null)
-            {
-                throw new ArgumentNullException(nameof(item));
-            }
             if (item.Name == "")
             {
                 item.Name = "ChartArea" + (Count + 1);
             }
-            base.InsertItem(index, item);
-            item.Owner = owner;
-            owner.Changed();
-        }
-
-        protected override void SetItem(int index, ChartArea item)
-        {
-            base[index].Owner = null;
-            base.SetItem(index, item);
-            item.Owner = owner;
-            owner.Changed();
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            base[index].Owner = null;
-            base.RemoveItem(index);
-            owner.Changed();
-        }
-
-        protected override void ClearItems()
-        {
-            foreach (ChartArea area in this)
-            {
-                area.Owner = null;
-            }
-            base.ClearItems();
-            owner.Changed();
         }
     }
 

@@ -44,7 +44,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
     /// Series. An empty Color, BorderWidth 1 and no marker are the defaults; a series without a
     /// color takes the next palette color when drawn.
     /// </summary>
-    public class Series
+    public class Series : ChartElement
     {
         private string name = "";
         private SeriesChartType chartType = SeriesChartType.Column;
@@ -71,8 +71,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
         }
 
         /// <summary>The chart whose Series holds this series, or null.</summary>
-        internal Chart Owner { get; set; }
-
         public DataPointCollection Points { get; }
 
         public string Name
@@ -175,13 +173,11 @@ namespace System.Windows.Forms.DataVisualization.Charting
     /// The chart's series, in drawing order. Indexed by position or by Name; a series added
     /// without a name is given the first free "SeriesN".
     /// </summary>
-    public class SeriesCollection : Collection<Series>
+    public class SeriesCollection : ChartElementCollection<Series>
     {
-        private readonly Chart owner;
-
         internal SeriesCollection(Chart owner)
+            : base(owner)
         {
-            this.owner = owner;
         }
 
         /// <summary>The series named <paramref name="name"/>; throws when there is none.</summary>
@@ -219,12 +215,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
             return null;
         }
 
-        protected override void InsertItem(int index, Series item)
+        internal override void NameItem(Series item)
         {
-            if (item == null)
-            {
-                throw new ArgumentNullException(nameof(item));
-            }
             if (item.Name == "")
             {
                 int number = Count + 1;
@@ -234,34 +226,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 }
                 item.Name = "Series" + number;
             }
-            base.InsertItem(index, item);
-            item.Owner = owner;
-            owner.Changed();
-        }
-
-        protected override void SetItem(int index, Series item)
-        {
-            this[index].Owner = null;
-            base.SetItem(index, item);
-            item.Owner = owner;
-            owner.Changed();
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            this[index].Owner = null;
-            base.RemoveItem(index);
-            owner.Changed();
-        }
-
-        protected override void ClearItems()
-        {
-            foreach (Series series in this)
-            {
-                series.Owner = null;
-            }
-            base.ClearItems();
-            owner.Changed();
         }
     }
 }

@@ -2,13 +2,12 @@
 // cannot draw (it throws as soon as a series or chart area is added). The types keep the names
 // and members Dashboard's code uses; the drawing is handed to ZedGraph (see Chart.cs).
 
-using System.Collections.ObjectModel;
 using System.Drawing;
 
 namespace System.Windows.Forms.DataVisualization.Charting
 {
     /// <summary>A line of text above the area. The chart's titles are drawn one per line.</summary>
-    public class Title
+    public class Title : ChartElement
     {
         private string text = "";
         private Color backColor = Color.Empty;
@@ -21,8 +20,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
         {
             this.text = text ?? "";
         }
-
-        internal Chart Owner { get; set; }
 
         public string Text
         {
@@ -39,13 +36,11 @@ namespace System.Windows.Forms.DataVisualization.Charting
     }
 
     /// <summary>The chart's titles.</summary>
-    public class TitleCollection : Collection<Title>
+    public class TitleCollection : ChartElementCollection<Title>
     {
-        private readonly Chart owner;
-
         internal TitleCollection(Chart owner)
+            : base(owner)
         {
-            this.owner = owner;
         }
 
         /// <summary>Creates a title showing <paramref name="text"/>, adds it and returns it.</summary>
@@ -55,49 +50,13 @@ namespace System.Windows.Forms.DataVisualization.Charting
             Add(title);
             return title;
         }
-
-        protected override void InsertItem(int index, Title item)
-        {
-            if (item == null)
-            {
-                throw new ArgumentNullException(nameof(item));
-            }
-            base.InsertItem(index, item);
-            item.Owner = owner;
-            owner.Changed();
-        }
-
-        protected override void SetItem(int index, Title item)
-        {
-            this[index].Owner = null;
-            base.SetItem(index, item);
-            item.Owner = owner;
-            owner.Changed();
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            this[index].Owner = null;
-            base.RemoveItem(index);
-            owner.Changed();
-        }
-
-        protected override void ClearItems()
-        {
-            foreach (Title title in this)
-            {
-                title.Owner = null;
-            }
-            base.ClearItems();
-            owner.Changed();
-        }
     }
 
     /// <summary>
     /// The list of series names at the right of the area. As with the real chart, a chart shows
     /// a legend only while its Legends holds one.
     /// </summary>
-    public class Legend
+    public class Legend : ChartElement
     {
         private bool enabled = true;
 
@@ -110,8 +69,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
             Name = name ?? "";
         }
 
-        internal Chart Owner { get; set; }
-
         public string Name { get; set; } = "";
 
         public bool Enabled
@@ -122,53 +79,19 @@ namespace System.Windows.Forms.DataVisualization.Charting
     }
 
     /// <summary>The chart's legends; the first one decides whether a legend is shown.</summary>
-    public class LegendCollection : Collection<Legend>
+    public class LegendCollection : ChartElementCollection<Legend>
     {
-        private readonly Chart owner;
-
         internal LegendCollection(Chart owner)
+            : base(owner)
         {
-            this.owner = owner;
         }
 
-        protected override void InsertItem(int index, Legend item)
+        internal override void NameItem(Legend item)
         {
-            if (item == null)
-            {
-                throw new ArgumentNullException(nameof(item));
-            }
             if (item.Name == "")
             {
                 item.Name = "Legend" + (Count + 1);
             }
-            base.InsertItem(index, item);
-            item.Owner = owner;
-            owner.Changed();
-        }
-
-        protected override void SetItem(int index, Legend item)
-        {
-            this[index].Owner = null;
-            base.SetItem(index, item);
-            item.Owner = owner;
-            owner.Changed();
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            this[index].Owner = null;
-            base.RemoveItem(index);
-            owner.Changed();
-        }
-
-        protected override void ClearItems()
-        {
-            foreach (Legend legend in this)
-            {
-                legend.Owner = null;
-            }
-            base.ClearItems();
-            owner.Changed();
         }
     }
 }
