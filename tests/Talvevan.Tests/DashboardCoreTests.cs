@@ -51,7 +51,7 @@ namespace Talvevan.Tests
                 form.Close();
                 typeof(WatbusConnection).GetField("LocationDiscoveryComplete", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
                 foreach (DeviceClass device in form.Devices.Where(d => d.MyWatbusConnection != null))
-                    CloseLink(device.MyWatbusConnection);
+                    WatbusLinkTests.Close(device.MyWatbusConnection);
                 // a link without devices closes itself in the background: wait until the port is
                 // free again
                 for (int i = 0; i < 50; i++)
@@ -59,20 +59,12 @@ namespace Talvevan.Tests
                     IWatbusData port = WatbusFactory.GetWatbusConnection(EZZone.Watbus.InterfaceType.Serial, "0");
                     if (port.IsOpen())
                     {
-                        CloseLink((WatbusConnection)port);
+                        WatbusLinkTests.Close((WatbusConnection)port);
                         break;
                     }
                     Thread.Sleep(100);
                 }
             }
-        }
-
-        static void CloseLink(WatbusConnection link)
-        {
-            ManualResetEvent closed = new ManualResetEvent(false);
-            link.BusClosed += (o, e) => closed.Set();
-            link.Close();
-            closed.WaitOne(10000);
         }
 
         static List<string> TreeTexts(TreeNodeCollection nodes)

@@ -104,7 +104,7 @@ namespace Talvevan.Tests
                 Thread.Sleep(100);
         }
 
-        static void Close(WatbusConnection wc)
+        internal static void Close(WatbusConnection wc)
         {
             ManualResetEvent closed = new ManualResetEvent(false);
             wc.BusClosed += (o, e) => closed.Set();
