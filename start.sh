@@ -12,10 +12,4 @@ dotnet build Dashboard.sln -nologo -v q
 (cd stubs/DeviceSim/bin/Debug/net48 && exec mono DeviceSim.exe) &
 trap 'kill $! 2>/dev/null' EXIT
 cd 002_Talvevan/bin/Debug/net48
-# Mono's libgdiplus lays out text without a lock, and the splash has its own UI thread
-# (Program.cs), so a start can crash at once; it is started again when that happens.
-for try in 1 2 3 4 5; do
-    set +e; mono Dashboard.exe "$@"; rc=$?; set -e
-    [ $rc -eq 134 ] || [ $rc -eq 139 ] || exit $rc
-    echo "start.sh: Mono crashed while starting, starting again" >&2
-done
+mono Dashboard.exe "$@"

@@ -2270,7 +2270,7 @@ namespace Talvevan
         #region Requests / Responses
 
    
-        public void ReadSingle(MemberDataClass Member, Callback CallBack)
+        public void ReadSingle(MemberDataClass Member, Callback CallBack, int PriorityWrite = 0)
         {
             if (Member == null)
                 return;
@@ -2303,6 +2303,7 @@ namespace Talvevan
             Trans.WatbusDevice = WatbusDevice;
             Trans.Connection = MyWatbusConnection;
             Trans.ReadCallback = CallBack;
+            Trans.PriorityWrite = PriorityWrite;
             // The shim stores every returned point into the model, so ReadCallback handlers need
             // not copy values themselves.
             Trans.SystemCallback = CaptureResponseShim;
@@ -2672,7 +2673,8 @@ namespace Talvevan
         private void EndMarkerTransaction()
         {
             MemberDataClass M = FindParamViaCMI(1,1,1);
-            ReadSingle(M, new Callback(EndMarkerResponse));
+            // Class reads take the priority queue: the end marker follows them there.
+            ReadSingle(M, new Callback(EndMarkerResponse), 1);
         }
 
         private void EndMarkerResponse(Transaction Trans)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using CommonTools;
@@ -296,8 +297,23 @@ namespace Talvevan
 
         private void toolStripMenuItemSaveToFile_Click(object sender, EventArgs e)
         {
-            DeviceClass Device = DeviceOfNode(treeViewDevices.SelectedNode);
-            Device.WriteDeviceToFile(Device.MyTabPage);
+            SaveFileDialog Dlg = new SaveFileDialog();
+            Dlg.InitialDirectory = Path.GetDirectoryName(Application.ExecutablePath) + "\\ConfigFiles";
+            Dlg.DefaultExt = "*.csv";
+            Dlg.AddExtension = true;
+            Dlg.Filter = "Select File to save all parameters |*.csv";
+            if (Dlg.ShowDialog() == DialogResult.OK)
+                SaveDeviceToFile(DeviceOfNode(treeViewDevices.SelectedNode), Dlg.FileName);
+        }
+
+        /// <summary>
+        /// Reads the whole device; the end marker of the read then writes the file
+        /// (SecondAction "WriteToFile=path"), so it holds the device's values.
+        /// </summary>
+        internal void SaveDeviceToFile(DeviceClass Device, string FileName)
+        {
+            Device.SecondAction = "WriteToFile=" + FileName;
+            Device.UploadDeviceToTab(tabControlParameters);
         }
 
         private void toolStripMenuItemSaveNonVolatile_Click(object sender, EventArgs e)

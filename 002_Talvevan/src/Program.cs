@@ -34,13 +34,14 @@ namespace Talvevan
                 Application.SetCompatibleTextRenderingDefault(false);
 
                 // Form2 runs its own message loop on a separate STA thread, so each form must only
-                // be touched from the thread that runs it.
+                // be touched from the thread that runs it. It starts once Form1 is built: Mono's
+                // libgdiplus sets up its fonts without a lock.
                 Thread threadAA = new Thread(ThreadStart);
                 threadAA.TrySetApartmentState(ApartmentState.STA);
-                threadAA.Start();
 
                 Form Form1AA = new Form1();
                 Form1AA.Tag = args;
+                threadAA.Start();
 
 
                 Application.Run(Form1AA);

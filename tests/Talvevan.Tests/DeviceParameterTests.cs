@@ -293,6 +293,32 @@ namespace Talvevan.Tests
         }
 
         [Fact]
+        public void SaveToFileFromTheDeviceMenuWritesWhatTheControllerHolds()
+        {
+            OnSerial((form, device) =>
+            {
+                string path = Path.GetFullPath("saved-" + Guid.NewGuid() + ".csv");
+                try
+                {
+                    form.SaveDeviceToFile(device, path);
+                    PumpUntil(() => device.SecondAction == "");
+                    device.TransferForm.Close();
+                    // Name,Value,Enum,Class,ClassName,Member,Instance,...
+                    string[][] rows = File.ReadAllLines(path).Select(l => l.Split(',')).ToArray();
+                    Func<int, int, int, float> saved = (c, m, i) => float.Parse(rows.First(f => f.Length > 6 && f[3] == c.ToString() && f[5] == m.ToString() && f[6] == i.ToString())[1], System.Globalization.CultureInfo.InvariantCulture);
+                    Assert.Equal((float)SimValue(4, 12, 1), saved(4, 12, 1));
+                    Assert.Equal((float)SimValue(4, 22, 1), saved(4, 22, 1));
+                    Assert.Equal((float)SimValue(4, 22, 2), saved(4, 22, 2));
+                    Assert.Equal((float)SimValue(0x81, 0x23, 1), saved(0x81, 0x23, 1));
+                }
+                finally
+                {
+                    File.Delete(path);
+                }
+            });
+        }
+
+        [Fact]
         public void TheEditFormAndTheGridMenuWriteToTheController()
         {
             OnSerial((form, device) =>
