@@ -124,6 +124,9 @@ namespace Talvevan.Tests
                 udp.Send(new byte[] { 1, 3, 1, classId, member, instance }, 6);
                 IPEndPoint from = null;
                 byte[] reply = udp.Receive(ref from);
+                // a late reply to a closed link whose port this client got again is skipped
+                while (reply.Length < 7 || reply[1] != 3 || reply[3] != classId || reply[4] != member || reply[5] != instance)
+                    reply = udp.Receive(ref from);
                 // reply: 2, 3, read type, class, member, instance, representation, value
                 switch ((DataRepresentation)reply[6])
                 {
