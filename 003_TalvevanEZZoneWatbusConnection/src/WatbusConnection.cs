@@ -2340,13 +2340,13 @@
                     {
                         DeviceChanged(true);
                     }
-                    else if (counter < RESET_MAX_CHECKS)
+                    else if (counter < RESET_MAX_CHECKS - 1)
                     {
                         GetValue(resettingDeviceType, resettingZone, 0x01, 0x01, 0x01, VerifyDeviceExistence);
                     }
                     else
                     {
-                        resetCallback(resettingZone, new CallbackStatusInfo(CallbackStatus.CompletedSuccessfully, null, string.Empty));
+                        resetCallback(resettingZone, new CallbackStatusInfo(CallbackStatus.Timeout, null, "Device did not come back after the reset"));
                         resetting = false;
                         resetCallback = null;
                         return;
@@ -2689,7 +2689,6 @@
                 if (timeout == false)
                 {
                     byte adu_Function = packet[cINDEX_OF_ADU_FUNCTION_CODE];
-                    byte adu_SubFunction = packet[cINDEX_OF_ADU_SUBCODE];
                     if (adu_Function == originalRequest.WatbusFunction)
                     {
                         statusInfo.Status = CallbackStatus.CompletedSuccessfully;
@@ -2731,12 +2730,14 @@
             private void ProcessVersionResponse(int packetLength, byte[] packet, ResponseData originalRequest, bool timeout)
             {
                 CallbackStatusInfo statusInfo = new CallbackStatusInfo(this, originalRequest.UniqueId);
+                byte[] version = new byte[3];
                 if (timeout == false)
                 {
                     byte adu_Function = packet[cINDEX_OF_ADU_FUNCTION_CODE];
-                    if (adu_Function == originalRequest.WatbusFunction)
+                    if (adu_Function == originalRequest.WatbusFunction && packetLength >= 5)
                     {
                         statusInfo.Status = CallbackStatus.CompletedSuccessfully;
+                        Array.Copy(packet, 2, version, 0, version.Length);
                     }
                     else
                     {
@@ -2744,6 +2745,10 @@
                         if (adu_Function >= 0x80)
                         {
                             statusInfo.Message = "Exception response in ProcessGetValueResponse, code: " + adu_Function;
+                        }
+                        else if (adu_Function == originalRequest.WatbusFunction)
+                        {
+                            statusInfo.Message = "Incorrect packet size in ProcessVersionResponse, got " + packetLength + " bytes";
                         }
                         else
                         {
@@ -2760,7 +2765,7 @@
                 myResponseHandler = (VersionResponse)originalRequest.ResponseHandler;
                 try
                 {
-                    myResponseHandler(packet[2], packet[3], packet[4], statusInfo);
+                    myResponseHandler(version[0], version[1], version[2], statusInfo);
                 }
                 catch
                 {
@@ -3069,10 +3074,17 @@
             {
                 CallbackStatusInfo callbackStatus = new CallbackStatusInfo(this, originalRequest.UniqueId);
                 List<ListRecord> ret;
-                eListId list = (eListId)packet[2];
+                eListId list = (eListId)originalRequest.WatbusSubFunction;
                 ret = new List<ListRecord>();
+                // the list is parsed from the bytes received only (a serial link's buffer is longer)
+                Array.Resize(ref packet, packetLength);
 
-                if (timeout == false)
+                if (timeout == false && packetLength <= cINDEX_OF_ADU_SUBCODE)
+                {
+                    callbackStatus.Status = CallbackStatus.CompletedException;
+                    callbackStatus.Message = "Incorrect packet size in ProcessGetListResponse, got " + packetLength + " bytes";
+                }
+                else if (timeout == false)
                 {
                     byte adu_Function = packet[cINDEX_OF_ADU_FUNCTION_CODE];
                     byte adu_SubFunction = packet[cINDEX_OF_ADU_SUBCODE];
@@ -3243,7 +3255,12 @@
                 byte FileNameLenth;
                 string FileName = string.Empty;
 
-                if (timeout == false)
+                if (timeout == false && packetLength <= cINDEX_OF_ADU_SUBCODE)
+                {
+                    callbackStatus.Status = CallbackStatus.CompletedException;
+                    callbackStatus.Message = "Incorrect packet size in ProcessWriteFileResponse, got:" + packetLength;
+                }
+                else if (timeout == false)
                 {
                     byte adu_Function = packet[cINDEX_OF_ADU_FUNCTION_CODE];   //Function Code
                     byte adu_SubFunction = packet[cINDEX_OF_ADU_SUBCODE];   //Sub Function Code

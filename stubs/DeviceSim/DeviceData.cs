@@ -88,7 +88,7 @@ namespace DeviceSim
         public SortedDictionary<int, Member> Members = new SortedDictionary<int, Member>();
     }
 
-    public class DeviceData
+    public partial class DeviceData
     {
         public SortedDictionary<int, SimClass> Classes = new SortedDictionary<int, SimClass>();
 
@@ -180,6 +180,10 @@ namespace DeviceSim
                         }
                         member.Values[instance - 1] = value;
                     }
+                    else if (data.ReadLibraryLine(fields[0], line))
+                    {
+                        // version, list, page, menu, element and consumer lines (DeviceData.Library.cs)
+                    }
                     else
                     {
                         throw new FormatException("not a class, member or value line with all its fields");
@@ -193,7 +197,7 @@ namespace DeviceSim
             return data;
         }
 
-        private static long ParseNumber(string text)
+        internal static long ParseNumber(string text)
         {
             if (text.StartsWith("0x") || text.StartsWith("0X"))
             {
@@ -202,7 +206,7 @@ namespace DeviceSim
             return long.Parse(text, CultureInfo.InvariantCulture);
         }
 
-        private static List<long> ParseList(string text)
+        internal static List<long> ParseList(string text)
         {
             if (text == "-")
             {

@@ -2,6 +2,7 @@
 // sent as UDP datagrams to 127.0.0.1, one frame per datagram, with replies computed from its data
 // file. Usage: DeviceSim.exe [--port N] [--data PATH]; the port falls back to DEVICESIM_PORT,
 // then 44820, and the data file to DeviceSim.txt beside the exe.
+// Datagrams from the serial link stand-in carry the bus address before the frame (Bus.cs).
 using System;
 using System.IO;
 using System.Net;
@@ -35,7 +36,7 @@ namespace DeviceSim
             }
             int port = string.IsNullOrEmpty(portText) ? cDEFAULT_PORT : int.Parse(portText);
 
-            Responder responder = new Responder(DeviceData.Load(dataPath));
+            Bus bus = new Bus(dataPath);
             using (UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, port)))
             {
                 Console.WriteLine("DeviceSim: listening on 127.0.0.1:" + port + ", data " + dataPath);
@@ -51,7 +52,7 @@ namespace DeviceSim
                     {
                         continue; // e.g. a previous reply's sender had gone
                     }
-                    byte[] reply = responder.Handle(frame);
+                    byte[] reply = bus.Handle(frame);
                     if (reply != null)
                     {
                         udp.Send(reply, reply.Length, sender);

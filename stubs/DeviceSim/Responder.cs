@@ -8,7 +8,7 @@ using Talvevan.EZZone.Watbus;
 
 namespace DeviceSim
 {
-    public class Responder
+    public partial class Responder
     {
         private const byte cFRAME_REQUEST_EXPECTING_REPLY = 1;
         private const byte cFRAME_REPLY = 2;
@@ -17,7 +17,7 @@ namespace DeviceSim
         /// The function codes answered, as listed by DiscoverFunctions (0x1x are the Fahrenheit
         /// variants; this controller holds no temperatures in other units, so both give the same).
         /// </summary>
-        private static readonly byte[] SupportedFunctions = { 0x02, 0x03, 0x04, 0x05, 0x06, 0x09, 0x0A, 0x13, 0x14, 0x15, 0x19, 0x1A, 0x1D, 0x1E };
+        private static readonly byte[] SupportedFunctions = { 0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0x09, 0x0A, 0x0D, 0x0F, 0x10, 0x13, 0x14, 0x15, 0x17, 0x19, 0x1A, 0x1D, 0x1E };
 
         private DeviceData data;
 
@@ -74,6 +74,13 @@ namespace DeviceSim
                     case 0x1D:
                     case 0x1E:
                         GetRandomAttributes(frame, reply);
+                        break;
+                    case 0x01:
+                    case 0x0D:
+                    case 0x0F:
+                    case 0x10:
+                    case 0x17:
+                        HandleLibraryFrame(frame, reply);
                         break;
                     default:
                         throw new SimException(SimException.UnknownFunction, "function " + function + " not supported");

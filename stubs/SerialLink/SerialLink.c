@@ -1,16 +1,16 @@
 /*
  * Stand-in for the native serial link driver (SerialLink64.dll) that 003's Serial class
- * imports. No serial bus or controller is here: a frame sent to the simulated bus address is
- * handed to the DeviceSim stand-in as one UDP datagram on 127.0.0.1, and its reply datagram is
- * delivered through the up-call after the token call has returned. Frames for any other address
- * time out, as on a bus where nothing answers.
+ * imports. No serial bus or controller is here: each frame is handed to the DeviceSim stand-in,
+ * the simulated bus, as one UDP datagram on 127.0.0.1 (0x00, the destination address, then the
+ * frame), and its reply datagram is delivered through the up-call after the token call has
+ * returned. An empty reply (no device at that address), no reply, or no DeviceSim running
+ * (refused at once) times out, as on a bus where nothing answers.
  *
  * Settings (environment): SERIALLINK_PORT, the port number it answers for (default 0, as
- * /dev/ttyS0);
- * SERIALLINK_ADDRESS, the simulated bus address (default 16, the controller at zone 1);
- * DEVICESIM_PORT, DeviceSim's UDP port (default 44820).
+ * /dev/ttyS0); DEVICESIM_PORT, DeviceSim's UDP port (default 44820), read when the port opens.
  */
 #include <arpa/inet.h>
+#include <errno.h>
 #include <netinet/in.h>
 #include <pthread.h>
 #include <stdint.h>
@@ -30,7 +30,7 @@ static volatile int running;
 static int udpSocket = -1;
 
 /* the frame handed over during the current token call */
-static uint8_t frame[1024];
+static uint8_t frame[2 + 1024];
 static uint16_t frameSize;
 static uint8_t frameDestination;
 static uint8_t frameExpectingReply;
@@ -47,32 +47,19 @@ static void transfer(void)
     uint8_t reply[1024];
     ssize_t got = -1;
 
-    if (frameDestination == (uint8_t)setting("SERIALLINK_ADDRESS", 16))
-    {
-        struct sockaddr_in sim;
-        memset(&sim, 0, sizeof(sim));
-        sim.sin_family = AF_INET;
-        sim.sin_port = htons((uint16_t)setting("DEVICESIM_PORT", 44820));
-        sim.sin_addr.s_addr = htonl(INADDR_LOOPBACK);
-
-        /* a reply that came too late for an earlier frame is dropped */
-        while (recv(udpSocket, reply, sizeof(reply), MSG_DONTWAIT) > 0)
-            ;
-        sendto(udpSocket, frame, frameSize, 0, (struct sockaddr *)&sim, sizeof(sim));
-        if (frameExpectingReply)
-            got = recv(udpSocket, reply, sizeof(reply), 0);
-    }
-    else if (frameExpectingReply)
-    {
-        usleep(20000);
-    }
+    /* a reply that came too late for an earlier frame is dropped */
+    while (recv(udpSocket, reply, sizeof(reply), MSG_DONTWAIT) >= 0 || errno == ECONNREFUSED)
+        ;
+    send(udpSocket, frame, frameSize + 2, 0);
+    if (frameExpectingReply)
+        got = recv(udpSocket, reply, sizeof(reply), 0);
 
     if (!frameExpectingReply)
         return;
     if (got > 1)
         upCall(reply, frameDestination, (uint16_t)got, 0);
     else
-        upCall(frame, frameDestination, 0, 1);
+        upCall(frame + 2, frameDestination, 0, 1);
 }
 
 static void *linkLoop(void *unused)
@@ -92,6 +79,7 @@ static void *linkLoop(void *unused)
 short WatbusLink_Init(uint8_t portName, uint8_t nodeAddress, TokenObtained fnTokenObtained, UpCall fnUpcall)
 {
     struct timeval timeout = { 0, 300000 };
+    struct sockaddr_in sim;
     (void)nodeAddress;
 
     if (running || portName != setting("SERIALLINK_PORT", 0))
@@ -100,6 +88,11 @@ short WatbusLink_Init(uint8_t portName, uint8_t nodeAddress, TokenObtained fnTok
     if (udpSocket < 0)
         return -1;
     setsockopt(udpSocket, SOL_SOCKET, SO_RCVTIMEO, &timeout, sizeof(timeout));
+    memset(&sim, 0, sizeof(sim));
+    sim.sin_family = AF_INET;
+    sim.sin_port = htons((uint16_t)setting("DEVICESIM_PORT", 44820));
+    sim.sin_addr.s_addr = htonl(INADDR_LOOPBACK);
+    connect(udpSocket, (struct sockaddr *)&sim, sizeof(sim));
     tokenObtained = fnTokenObtained;
     upCall = fnUpcall;
     running = 1;
@@ -114,9 +107,11 @@ short WatbusLink_Init(uint8_t portName, uint8_t nodeAddress, TokenObtained fnTok
 
 short WatbusLink_SendFrame(uint8_t destination, const uint8_t *aduFrame, uint16_t size, uint8_t expectingReply)
 {
-    if (size > sizeof(frame))
+    if (size > sizeof(frame) - 2)
         return -1;
-    memcpy(frame, aduFrame, size);
+    frame[0] = 0;
+    frame[1] = destination;
+    memcpy(frame + 2, aduFrame, size);
     frameSize = size;
     frameDestination = destination;
     frameExpectingReply = expectingReply;

@@ -131,7 +131,7 @@ namespace Talvevan.Tests
         [Fact]
         public void APortWithNoControllerFindsNothing()
         {
-            Environment.SetEnvironmentVariable("SERIALLINK_ADDRESS", "99");
+            Environment.SetEnvironmentVariable("DEVICESIM_PORT", "44899");
             try
             {
                 WithDashboard(s => s.SerialPort = "COM0", form =>
@@ -142,7 +142,7 @@ namespace Talvevan.Tests
             }
             finally
             {
-                Environment.SetEnvironmentVariable("SERIALLINK_ADDRESS", null);
+                Environment.SetEnvironmentVariable("DEVICESIM_PORT", null);
             }
         }
 

@@ -69,7 +69,7 @@ namespace Talvevan.Tests
         /// <summary>
         /// Starts a call and waits for the response that its callback hands to done.
         /// </summary>
-        static T Call<T>(Action<Action<T>> start)
+        internal static T Call<T>(Action<Action<T>> start)
         {
             T result = default(T);
             ManualResetEvent done = new ManualResetEvent(false);
@@ -81,7 +81,7 @@ namespace Talvevan.Tests
         /// <summary>
         /// Opens a link of the given kind, runs the check and closes the link again.
         /// </summary>
-        static void With(InterfaceType link, Action<WatbusConnection> check)
+        internal static void With(InterfaceType link, Action<WatbusConnection> check)
         {
             WaitForSerialLocation();
             WatbusLocation location = WatbusFactory.AvailableLocations(link).First();
