@@ -1,13 +1,15 @@
 // DeviceSim is a stand-in for a real temperature controller. This file is the simulated bus
-// around it. A datagram is either a plain Watbus frame (Watbus over UDP: it reaches the device,
-// whatever its zone) or, from the serial link stand-in, 0x00, the bus address, then the frame.
-// The controller answers on the bus at address 15 + its zone (the controller band of 003's
-// Serial); the zone starts as the data file's zone line gives it and moves when ChangeZone writes
-// class 0x11 member 1. A frame for another address, or for the device while it is resetting,
-// gets an empty datagram back when it asks for a reply: nothing answered on the bus.
+// around the devices of its data file. A datagram is either a plain Watbus frame (Watbus over UDP:
+// it reaches the first device, whatever its zone) or, from the serial link stand-in, 0x00, the
+// bus address, then the frame. A controller answers on the bus at address 15 + its zone (the
+// controller band of 003's Serial); the zone starts as the data file's zone line gives it and
+// moves when ChangeZone writes class 0x11 member 1. A frame for an address where no device is, or
+// for a device while it is resetting, gets an empty datagram back when it asks for a reply:
+// nothing answered on the bus.
 // The reset frame (0xEF with key 22 33 44 55) silences the device for a few seconds and starts
 // it again with the data as the data file gives them.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace DeviceSim
@@ -20,20 +22,25 @@ namespace DeviceSim
         private static readonly byte[] ResetKey = { 0x22, 0x33, 0x44, 0x55 };
 
         private string dataPath;
-        private DeviceData data;
-        private Responder responder;
-        private DateTime silentUntil = DateTime.MinValue;
+        private List<DeviceData> devices;
+        private List<Responder> responders;
+        private List<DateTime> silentUntil;
 
         public Bus(string dataPath)
         {
             this.dataPath = dataPath;
-            Start();
+            devices = DeviceData.LoadBus(dataPath);
+            responders = devices.Select(d => new Responder(d)).ToList();
+            silentUntil = devices.Select(d => DateTime.MinValue).ToList();
         }
 
-        private void Start()
+        /// <summary>
+        /// Starts the device again with its data as the data file gives them.
+        /// </summary>
+        private void Start(int index)
         {
-            data = DeviceData.Load(dataPath);
-            responder = new Responder(data);
+            devices[index] = DeviceData.LoadBus(dataPath)[index];
+            responders[index] = new Responder(devices[index]);
         }
 
         /// <summary>
@@ -47,15 +54,17 @@ namespace DeviceSim
             {
                 return null;
             }
-            if ((addressed && datagram[1] != cCONTROLLER_ADDRESS_BASE + data.Zone) || DateTime.Now < silentUntil)
+            int index = addressed ? devices.FindIndex(d => datagram[1] == cCONTROLLER_ADDRESS_BASE + d.Zone) : 0;
+            if (index < 0 || DateTime.Now < silentUntil[index])
             {
                 return addressed && frame[0] == 1 ? new byte[0] : null;
             }
+            DeviceData data = devices[index];
             if (frame[1] == 0xEF && frame.Skip(2).SequenceEqual(ResetKey))
             {
                 Console.WriteLine("DeviceSim: reset, silent for " + cRESET_SILENCE_MS + " ms");
-                silentUntil = DateTime.Now.AddMilliseconds(cRESET_SILENCE_MS);
-                Start();
+                silentUntil[index] = DateTime.Now.AddMilliseconds(cRESET_SILENCE_MS);
+                Start(index);
                 return null;
             }
             // ChangeZone: SetValue of class 0x11, member 1, instance 1 with an Unsigned8Bit zone
@@ -69,7 +78,7 @@ namespace DeviceSim
                 data.Zone = frame[6];
                 return frame[0] == 1 ? new byte[] { 2, frame[1], 0x11, 1, 1, 1, frame[6] } : null;
             }
-            return responder.Handle(frame);
+            return responders[index].Handle(frame);
         }
     }
 }

@@ -116,15 +116,30 @@ namespace DeviceSim
             return member;
         }
 
-        public static DeviceData Load(string path)
+        /// <summary>
+        /// The devices of the data file: a "device" line starts the next one.
+        /// </summary>
+        public static List<DeviceData> LoadBus(string path)
+        {
+            List<DeviceData> devices = new List<DeviceData>();
+            string[] lines = File.ReadAllLines(path);
+            for (int first = 0; first < lines.Length; )
+            {
+                int next = Array.FindIndex(lines, first + 1, l => l.Trim() == "device");
+                next = next < 0 ? lines.Length : next;
+                devices.Add(Load(path, lines, first, next));
+                first = next;
+            }
+            return devices;
+        }
+
+        private static DeviceData Load(string path, string[] lines, int first, int next)
         {
             DeviceData data = new DeviceData();
-            int lineNumber = 0;
-            foreach (string rawLine in File.ReadAllLines(path))
+            for (int lineNumber = first + 1; lineNumber <= next; lineNumber++)
             {
-                lineNumber++;
-                string line = rawLine.Trim();
-                if (line.Length == 0 || line.StartsWith("#"))
+                string line = lines[lineNumber - 1].Trim();
+                if (line.Length == 0 || line.StartsWith("#") || line == "device")
                 {
                     continue;
                 }
