@@ -14,7 +14,7 @@ using System.Linq;
 
 namespace DeviceSim
 {
-    public class Bus
+    public partial class Bus
     {
         private const byte cADDRESSED = 0x00;
         private const int cCONTROLLER_ADDRESS_BASE = 15;

@@ -42,6 +42,8 @@ namespace DeviceSim
         public SortedDictionary<Tuple<int, int>, List<long[]>> Consumers = new SortedDictionary<Tuple<int, int>, List<long[]>>();
         // file instance and bank -> contents; written by WriteFile, kept in memory only
         public Dictionary<Tuple<int, int>, byte[]> Files = new Dictionary<Tuple<int, int>, byte[]>();
+        // class and members streamed to a UDP subscriber (Stream.cs), every instance of each
+        public List<Tuple<int, List<long>>> Streams = new List<Tuple<int, List<long>>>();
 
         /// <summary>
         /// Reads a version, list, page, menu, element or consumer line; false for any other kind.
@@ -85,6 +87,9 @@ namespace DeviceSim
                     {
                         Consumers[key].Add(fields[3].Split('/').Select(ParseNumber).ToArray());
                     }
+                    return true;
+                case "stream":
+                    Streams.Add(Tuple.Create(number(1), ParseList(fields[2])));
                     return true;
                 default:
                     return false;

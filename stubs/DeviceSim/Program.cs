@@ -1,7 +1,9 @@
 // DeviceSim is a stand-in for a real temperature controller: it answers Watbus request frames
 // sent as UDP datagrams to 127.0.0.1, one frame per datagram, with replies computed from its data
-// file. Usage: DeviceSim.exe [--port N] [--data PATH]; the port falls back to DEVICESIM_PORT,
-// then 44820, and the data file to DeviceSim.txt beside the exe.
+// file. Usage: DeviceSim.exe [--port N] [--data PATH] [--address A] [--modbus PATH]; the port
+// falls back to DEVICESIM_PORT, then 44820, the data file to DeviceSim.txt beside the exe, the
+// address to 127.0.0.1 (another 127.0.0.x stands for another Ethernet device) and the Modbus
+// register map to ModbusTCP.csv beside the exe (Modbus.cs); Stream.cs streams to UDP subscribers.
 // Datagrams from the serial link stand-in carry the bus address before the frame (Bus.cs).
 using System;
 using System.IO;
@@ -18,6 +20,8 @@ namespace DeviceSim
         {
             string portText = Environment.GetEnvironmentVariable("DEVICESIM_PORT");
             string dataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceSim.txt");
+            string modbusPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ModbusTCP.csv");
+            IPAddress address = IPAddress.Loopback;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--port")
@@ -28,6 +32,14 @@ namespace DeviceSim
                 {
                     dataPath = args[i + 1];
                 }
+                else if (args[i] == "--address")
+                {
+                    address = IPAddress.Parse(args[i + 1]);
+                }
+                else if (args[i] == "--modbus")
+                {
+                    modbusPath = args[i + 1];
+                }
                 else
                 {
                     Console.Error.WriteLine("DeviceSim: unknown argument " + args[i]);
@@ -37,9 +49,11 @@ namespace DeviceSim
             int port = string.IsNullOrEmpty(portText) ? cDEFAULT_PORT : int.Parse(portText);
 
             Bus bus = new Bus(dataPath);
-            using (UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, port)))
+            using (UdpClient udp = new UdpClient(new IPEndPoint(address, port)))
             {
-                Console.WriteLine("DeviceSim: listening on 127.0.0.1:" + port + ", data " + dataPath);
+                Console.WriteLine("DeviceSim: listening on " + address + ":" + port + ", data " + dataPath);
+                bus.StartModbus(address, modbusPath);
+                bus.StartStreaming(udp);
                 while (true)
                 {
                     IPEndPoint sender = new IPEndPoint(IPAddress.Any, 0);
@@ -52,7 +66,12 @@ namespace DeviceSim
                     {
                         continue; // e.g. a previous reply's sender had gone
                     }
-                    byte[] reply = bus.Handle(frame);
+                    byte[] reply;
+                    lock (bus)
+                    {
+                        bus.NoteSubscription(frame, sender);
+                        reply = bus.Handle(frame);
+                    }
                     if (reply != null)
                     {
                         udp.Send(reply, reply.Length, sender);

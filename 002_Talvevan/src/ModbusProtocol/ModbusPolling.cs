@@ -191,19 +191,20 @@ namespace ModbusProtocol
 
                     if (Trans != null)
                     {
-                        // Responses with fewer than two data bytes are discarded without being
+                        // Responses with fewer than two registers are discarded without being
                         // counted.
                         if (Trans.ReadData.Count < 2)
                             continue;
                         if (Trans.State != "Timeout")
                         {
                             GoodCounter++;
-                            // Bytes are taken in pairs, each pair stored under StartRegister plus
-                            // its byte offset. For example, start 100 with 4 bytes gives keys 100
-                            // and 102.
+                            // Registers are taken in pairs, each pair stored under StartRegister
+                            // plus its offset. For example, start 100 with 4 registers gives keys
+                            // 100 and 102. A last register without its pair (an odd count) goes
+                            // in alone, as the single-word types need only their first word.
                             for (ushort i = 0; i < Trans.ReadData.Count; i += 2)
                             {
-                                OnLineDictionary.InsertValue((ushort)(Trans.StartRegister + i), Trans.ReadData[i], Trans.ReadData[i + 1]);
+                                OnLineDictionary.InsertValue((ushort)(Trans.StartRegister + i), Trans.ReadData[i], i + 1 < Trans.ReadData.Count ? Trans.ReadData[i + 1] : (ushort)0);
                             }
                         }
                         else

@@ -197,7 +197,7 @@ namespace ModbusProtocol
 
                     // Check for incomplete message and Timeout
                     t = DateTime.Now - LastCharTime;
-                    if (t.Milliseconds > TimeoutMilliseconds)
+                    if (t.TotalMilliseconds > TimeoutMilliseconds)
                     {
                         ModbusState = MODBUS_STATE_TIMEOUT;
                     }
@@ -241,10 +241,6 @@ namespace ModbusProtocol
             int x;
             TimeSpan t;
 
-            // GetStream throws when the socket is not connected, and this call is outside the try,
-            // so that exception reaches the caller.
-            ReadStream = ModbusSocket.GetStream();
-
             DoSend(Trans);
             // ParseResponse below fills the transaction through CurrentTrans.
             CurrentTrans = Trans;
@@ -253,6 +249,9 @@ namespace ModbusProtocol
 
             try
             {
+                // GetStream throws when the socket is not connected; the transaction is then
+                // dropped like any other error here, and the caller's thread goes on.
+                ReadStream = ModbusSocket.GetStream();
                 while (Completed == false)
                 {
                     if (ReadStream.DataAvailable == true)
@@ -292,7 +291,7 @@ namespace ModbusProtocol
                     else
                     {
                         t = DateTime.Now - LastCharTime;
-                        if (t.Milliseconds > TimeoutMilliseconds)
+                        if (t.TotalMilliseconds > TimeoutMilliseconds)
                         {
 
                             CurrentTrans.State = "Timeout";

@@ -141,7 +141,7 @@ namespace ModbusProtocol
                             break;
 
                         case "ENUM":
-                        case "WIDEENUM":
+                        case "WIDE_ENUM":
                             ItemBeingWritten.Value.WatbusDictionaryRef = WatbusDictionary;
                             ItemBeingWritten.Value.EnumValue = ItemBeingWritten.RawData1;
                             break;                    
