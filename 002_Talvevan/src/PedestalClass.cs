@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using Talvevan.IxvaTix;
 using Talvevan.Services;
-using Talvevan.Winforms;
 using AxisType = System.Windows.Forms.DataVisualization.Charting.AxisType;
 
 namespace Talvevan
@@ -447,6 +446,15 @@ namespace Talvevan
         }
         public void Pause() { PollingTimer.Enabled = false; }
         public void Resume() { PollingTimer.Enabled = true; }
+        /// <summary>
+        /// Stops polling, the page refresh and logging; the main window calls it when it closes.
+        /// </summary>
+        public void Stop()
+        {
+            PollingTimer.Enabled = false;
+            GuiTimer.Enabled = false;
+            Logging.StopLogging();
+        }
         private void PollingTimer_Tick(object sender, EventArgs e)
         {
             // The device is looked up again on every tick, so changing SelectedZoneNumber moves
@@ -539,6 +547,7 @@ namespace Talvevan
                     // Ats instances are 1-based while ModelPid indexes are 0-based; the same
                     // odd/even split as steps 0 and 1 is used here.
                     Ats.DoPoll(1);
+                    DoPollAts(1);
                     if (Zones == 6)
                     {
                         Ats.DoPoll(3);
@@ -549,6 +558,7 @@ namespace Talvevan
                     break;
                 case 3:
                     Ats.DoPoll(2);
+                    DoPollAts(2);
                     if (Zones == 3) Ats.DoPoll(3);
                     if (Zones == 6)
                     {
@@ -611,6 +621,8 @@ namespace Talvevan
                     DoPollCal(2, "WhenVisible");
                     if (Zones == 3) DoPollCal(3, "WhenVisible");
                     DoPollDio(4);
+                    DoPollModel(1);
+                    DoPollModel(2);
                     PollingItem++;
                     break;
                 case 6:
@@ -619,6 +631,7 @@ namespace Talvevan
                     SpScaling.DoPoll(Device, 3);
                     SpScaling.DoPoll(Device, 4);
                     GetEventLog();
+                    DoPollAllZones();
                     // Wraps 1..8, matching NumberOfPrints and the blocks of 8 print instances per
                     // zone used by DoPollPrint.
                     PollingPrintNumber++;
@@ -904,8 +917,6 @@ namespace Talvevan
         }
         private void RefreshAtsChart()
         {
-            if (Ats.Chart.Series.Count == 0) return;            // Nothing to show;
-            //
             string NowAsString = DateTime.Now.TimeOfDay.ToString(@"hh\:mm\:ss");
             float testValue;
             lock (Ats.Chart.Series)
@@ -918,8 +929,8 @@ namespace Talvevan
                     if (Convert.ToBoolean(row.Cells["Show"].Value) == true)        // Only add if checked
                     {
                         string Label = row.Cells["Item"].Value.ToString() + " 1";
-                        if (Single.TryParse(row.Cells[Ats.ColumnInner].Value.ToString(),out testValue)) Ats.Chart.Series[Label].Points.AddXY(NowAsString, float.Parse(row.Cells[Ats.ColumnInner].Value.ToString()));
-                        else Ats.Chart.Series[Label].Enabled = false;
+                        if (Single.TryParse(row.Cells[Ats.ColumnInner].Value.ToString(),out testValue)) AtsSeries(Label).Points.AddXY(NowAsString, float.Parse(row.Cells[Ats.ColumnInner].Value.ToString()));
+                        else AtsSeries(Label).Enabled = false;
 
                         string Label2;
                         // Series are found by exact name: "<Item> 1", "<Item> 2", and "<Item> 3"
@@ -929,14 +940,14 @@ namespace Talvevan
                         if (Zones == 3)
                         {
                             Label2 = row.Cells["Item"].Value.ToString() + " 2";
-                            Ats.Chart.Series[Label2].Points.AddXY(NowAsString, float.Parse(row.Cells[Ats.ColumnOuter].Value.ToString()));
+                            AtsSeries(Label2).Points.AddXY(NowAsString, float.Parse(row.Cells[Ats.ColumnOuter].Value.ToString()));
                             Label2 = row.Cells["Item"].Value.ToString() + " 3";
-                            Ats.Chart.Series[Label2].Points.AddXY(NowAsString, float.Parse(row.Cells[Ats.ColumnZone3].Value.ToString()));
+                            AtsSeries(Label2).Points.AddXY(NowAsString, float.Parse(row.Cells[Ats.ColumnZone3].Value.ToString()));
                         }
                         else
                         {
                             Label2 = row.Cells["Item"].Value.ToString() + " 2";
-                            Ats.Chart.Series[Label2].Points.AddXY(NowAsString, float.Parse(row.Cells[Ats.ColumnOuter].Value.ToString()));
+                            AtsSeries(Label2).Points.AddXY(NowAsString, float.Parse(row.Cells[Ats.ColumnOuter].Value.ToString()));
                         }
                         if (Zones == 6)
                         {
@@ -944,10 +955,10 @@ namespace Talvevan
                             string Label4 = row.Cells["Item"].Value.ToString() + " Zone4";
                             string Label5 = row.Cells["Item"].Value.ToString() + " Zone5";
                             string Label6 = row.Cells["Item"].Value.ToString() + " Zone6";
-                            Ats.Chart.Series[Label3].Points.AddXY(NowAsString, float.Parse(row.Cells[Ats.ColumnZone3].Value.ToString()));
-                            Ats.Chart.Series[Label4].Points.AddXY(NowAsString, float.Parse(row.Cells[Ats.ColumnZone4].Value.ToString()));
-                            Ats.Chart.Series[Label5].Points.AddXY(NowAsString, float.Parse(row.Cells[Ats.ColumnZone5].Value.ToString()));
-                            Ats.Chart.Series[Label6].Points.AddXY(NowAsString, float.Parse(row.Cells[Ats.ColumnZone6].Value.ToString()));
+                            AtsSeries(Label3).Points.AddXY(NowAsString, float.Parse(row.Cells[Ats.ColumnZone3].Value.ToString()));
+                            AtsSeries(Label4).Points.AddXY(NowAsString, float.Parse(row.Cells[Ats.ColumnZone4].Value.ToString()));
+                            AtsSeries(Label5).Points.AddXY(NowAsString, float.Parse(row.Cells[Ats.ColumnZone5].Value.ToString()));
+                            AtsSeries(Label6).Points.AddXY(NowAsString, float.Parse(row.Cells[Ats.ColumnZone6].Value.ToString()));
                         }
                     }
                 }
@@ -966,6 +977,17 @@ namespace Talvevan
                     LocalIndex++;
                 }
             }
+        }
+        /// <summary>
+        /// The ATS chart line of a grid row and zone, made the first time a checked row needs it.
+        /// </summary>
+        private System.Windows.Forms.DataVisualization.Charting.Series AtsSeries(string Label)
+        {
+            System.Windows.Forms.DataVisualization.Charting.Series Line = Ats.Chart.Series.FindByName(Label);
+            if (Line != null) return Line;
+            Line = Ats.Chart.Series.Add(Label);
+            Line.ChartType = SeriesChartType.FastLine;
+            return Line;
         }
         private ZoneEntryClass AddNewZoneEntryClass(bool StartShowing)
         {
@@ -1537,7 +1559,7 @@ namespace Talvevan
             List<MemberDataClass> Writeables = new List<MemberDataClass>();
             foreach (DataGridViewRow Row in MyLiveGrid.Rows)
             {                
-                if (Row.Cells[ColDef.Name].Tag == null) return;
+                if (Row.Cells[ColDef.Name].Tag == null) continue;
                 RowZones = (List<ZoneEntryClass>)Row.Cells[ColDef.Name].Tag;
                 foreach (ZoneEntryClass ThisZone in RowZones)
                 {
@@ -2204,13 +2226,13 @@ namespace Talvevan
         }
         public void SetControlToRefTC()
         {
-            // Writes 1329 to class 129 member 0x22, the member ReadModelResponse stores as
-            // ControlSensor.
-            WriteModelClassMember(0x22, 1329, "WideEnum", 0);
+            // Writes 1329 to class 129 member 0x22 of every zone, the member ReadModelResponse
+            // stores as ControlSensor.
+            for (byte Instance = 1; Instance <= Zones; Instance++) WriteModelClassMember(0x22, 1329, "WideEnum", Instance);
         }
         public void SetControlToTwoWire()
         {
-            WriteModelClassMember(0x22, 2057, "WideEnum", 0);
+            for (byte Instance = 1; Instance <= Zones; Instance++) WriteModelClassMember(0x22, 2057, "WideEnum", Instance);
         }
     }
 }

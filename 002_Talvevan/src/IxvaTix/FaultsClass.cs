@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using Talvevan.Watbus;
-using Talvevan.EcMaster;
 
 
 namespace Talvevan.IxvaTix

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.IO;
-using TalvevanLibrary;
 
 namespace Talvevan.IxvaTix
 {
@@ -1034,16 +1033,16 @@ namespace Talvevan.IxvaTix
             MemberDataClass member = Device.FindParamViaCMI(METROLOGY_TID.CLASS_ID, MemberId, Instance);
 
             member.LoadViaTextValue(Value);
-            Device.WriteSingle(member);
-            Device.ReadSingle(member);
+            Device.WriteSingle(member, null);
+            Device.ReadSingle(member, null);
         }
         
         private void ChangeEnum(byte MemberId, byte Instance, ushort Value)
         {
             MemberDataClass member = Device.FindParamViaCMI(METROLOGY_TID.CLASS_ID, MemberId, Instance);
             member.Value.EnumValue = Value;
-            Device.WriteSingle(member);
-            Device.ReadSingle(member);
+            Device.WriteSingle(member, null);
+            Device.ReadSingle(member, null);
         }
 
         /// <summary>
@@ -1057,13 +1056,13 @@ namespace Talvevan.IxvaTix
             if (Value.ToUpper().Trim() == "YES" || Value.ToUpper().Trim() == "Y" || Value.ToUpper() == "1" || Value.ToUpper().Trim() == "T")
             {
                 member.Value.EnumValue = (ushort)(ZoneDependency.Latching); // 106;
-                Device.WriteSingle(member);
+                Device.WriteSingle(member, null);
             }
 
             if (Value.ToUpper().Trim() == "NO" || Value.ToUpper().Trim() == "N" || Value.ToUpper() == "0" || Value.ToUpper().Trim() == "F")
             {
                 member.Value.EnumValue = (ushort)(ZoneDependency.Auto); // 59;
-                Device.WriteSingle(member);
+                Device.WriteSingle(member, null);
             }
         }
 
@@ -1095,7 +1094,7 @@ namespace Talvevan.IxvaTix
                     member.Value.EnumValue = (ushort)ZoneError.NotPresent; // 61;
                     break;
             }
-            Device.WriteSingle(member);
+            Device.WriteSingle(member, null);
         }
 
         /// <summary>

@@ -595,15 +595,15 @@ namespace Talvevan.IxvaTix
 				return;
 			if (Cell.Value == null)
 				return;
-			if (!(Cell.Tag is Talvevan.IxvaTix.MemberDataClass))
+			if (!(Cell.Tag is Talvevan.MemberDataClass))
 				return;
-			Talvevan.IxvaTix.MemberDataClass MD = (Talvevan.IxvaTix.MemberDataClass)Cell.Tag;
+			Talvevan.MemberDataClass MD = (Talvevan.MemberDataClass)Cell.Tag;
 			if (MD == null || MD.Device == null)
 				return;
 
 			MD.LoadViaTextValue(Cell.Value.ToString());
 
-			DeviceRef.WriteSingle(MD, new Talvevan.IxvaTix.Callback(WriteResultCallback));
+			DeviceRef.WriteSingle(MD, new Talvevan.Callback(WriteResultCallback));
 		}
 		/// <summary>
 		/// This is a read-modify-write of the zone 1 override word. Old 0x0005 with mask 0x0002:
@@ -612,7 +612,7 @@ namespace Talvevan.IxvaTix
 		void ChangeOverrideValue(DataGridViewCell Cell)
 		{
 			uint Mask;
-			Talvevan.IxvaTix.MemberDataClass MD = DeviceRef.FindParamViaCMI(0x84, 47, 1);
+			Talvevan.MemberDataClass MD = DeviceRef.FindParamViaCMI(0x84, 47, 1);
 			uint Old = MD.Value.UInt32;
 
 			if (Cell == null)
@@ -636,7 +636,7 @@ namespace Talvevan.IxvaTix
 			// 47 see the new word whether or not the device accepts it.
 			MD.Value.UInt32 = Value;
 
-			DeviceRef.WriteSingle(MD, new Talvevan.IxvaTix.Callback(WriteResultCallback));
+			DeviceRef.WriteSingle(MD, new Talvevan.Callback(WriteResultCallback));
 		}
 		private void WriteResultCallback(Transaction Trans)
 		{

@@ -6,7 +6,6 @@ using CommonTools;
 using System.Windows.Forms.DataVisualization.Charting;
 using Talvevan.EZZone.Watbus;
 using Talvevan.Services;
-using Ethercat;
 
 namespace Talvevan.IxvaTix
 {
@@ -528,10 +527,12 @@ namespace Talvevan.IxvaTix
 
         public void WriteChanges()
         {
+            SaveChanges();
         }
 
         public void ClearChanges()
         {
+            ClearGrid(Grid);
         }
 
         public void ClearGrid(DataGridView Grid)

@@ -8,12 +8,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
-using Talvevan.Gemstone.Member;
-using Talvevan.Gemstone.Module;
-using Talvevan.Gemstone.Watbus;
-using Talvevan.Gemstone.Device;
-using Talvevan.Gemstone.TransactionClass;
-using Talvevan.Gemstone.Point;
 using Talvevan.EZZone.Watbus; 
 
 
