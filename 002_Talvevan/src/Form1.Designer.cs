@@ -437,6 +437,70 @@ namespace Talvevan
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(1000, 660);
+            // Quad tab (QuadClass): the command and logging bar above, the live grids of zones 1/2
+            // and 3/4 and the live chart beside them, the cal, TCR and auto-cal grids below
+            this.tabPageQuad = new System.Windows.Forms.TabPage();
+            this.flowLayoutPanelQuad = new System.Windows.Forms.FlowLayoutPanel();
+            this.dataGridViewQuad12 = new System.Windows.Forms.DataGridView();
+            this.dataGridViewQuad34 = new System.Windows.Forms.DataGridView();
+            this.chartQuad = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.tabControlQuad = new System.Windows.Forms.TabControl();
+            this.dataGridViewQuadCal = new System.Windows.Forms.DataGridView();
+            this.dataGridViewQuadTcr = new System.Windows.Forms.DataGridView();
+            this.dataGridViewQuadAutoCal = new System.Windows.Forms.DataGridView();
+            this.textBoxQuadNotes = new System.Windows.Forms.TextBox();
+            this.numericUpDownQuadInterval = new System.Windows.Forms.NumericUpDown();
+            this.tabControl1.Controls.Add(this.tabPageQuad);
+            this.tabPageQuad.Controls.Add(this.tabControlQuad);
+            this.tabPageQuad.Controls.Add(this.flowLayoutPanelQuad);
+            this.tabPageQuad.Name = "tabPageQuad";
+            this.tabPageQuad.Text = "Quad";
+            this.flowLayoutPanelQuad.Dock = System.Windows.Forms.DockStyle.Top;
+            this.flowLayoutPanelQuad.Height = 92;
+            this.flowLayoutPanelQuad.Name = "flowLayoutPanelQuad";
+            this.tabControlQuad.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tabControlQuad.Name = "tabControlQuad";
+            this.tabControlQuad.TabPages.Add("Zones 1/2");
+            this.tabControlQuad.TabPages.Add("Zones 3/4");
+            this.tabControlQuad.TabPages.Add("Chart");
+            this.tabControlQuad.TabPages.Add("Cal");
+            this.tabControlQuad.TabPages.Add("TCR");
+            this.tabControlQuad.TabPages.Add("Auto Cal");
+            this.tabControlQuad.TabPages[0].Controls.Add(this.dataGridViewQuad12);
+            this.tabControlQuad.TabPages[1].Controls.Add(this.dataGridViewQuad34);
+            this.tabControlQuad.TabPages[2].Controls.Add(this.chartQuad);
+            this.tabControlQuad.TabPages[3].Controls.Add(this.dataGridViewQuadCal);
+            this.tabControlQuad.TabPages[4].Controls.Add(this.dataGridViewQuadTcr);
+            this.tabControlQuad.TabPages[5].Controls.Add(this.dataGridViewQuadAutoCal);
+            this.dataGridViewQuad12.Name = "dataGridViewQuad12";
+            this.dataGridViewQuad34.Name = "dataGridViewQuad34";
+            this.dataGridViewQuadCal.Name = "dataGridViewQuadCal";
+            this.dataGridViewQuadTcr.Name = "dataGridViewQuadTcr";
+            this.dataGridViewQuadAutoCal.Name = "dataGridViewQuadAutoCal";
+            foreach (System.Windows.Forms.DataGridView Grid in new[] { this.dataGridViewQuad12, this.dataGridViewQuad34, this.dataGridViewQuadCal, this.dataGridViewQuadTcr, this.dataGridViewQuadAutoCal })
+            {
+                Grid.Dock = System.Windows.Forms.DockStyle.Fill;
+                Grid.AllowUserToAddRows = false;
+                Grid.RowHeadersVisible = false;
+                Grid.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
+            }
+            foreach (string Header in new[] { "Name", "Ch 1", "Ch 2", "Units" })
+                this.dataGridViewQuadCal.Columns.Add(Header.Replace(" ", ""), Header);
+            foreach (string Header in new[] { "Metric", "Value" })
+            {
+                this.dataGridViewQuadTcr.Columns.Add(Header, Header);
+                this.dataGridViewQuadAutoCal.Columns.Add(Header, Header);
+            }
+            this.chartQuad.ChartAreas.Add(new System.Windows.Forms.DataVisualization.Charting.ChartArea());
+            this.chartQuad.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.chartQuad.Name = "chartQuad";
+            this.textBoxQuadNotes.Name = "textBoxQuadNotes";
+            this.textBoxQuadNotes.Width = 200;
+            this.numericUpDownQuadInterval.Name = "numericUpDownQuadInterval";
+            this.numericUpDownQuadInterval.Minimum = 100;
+            this.numericUpDownQuadInterval.Maximum = 60000;
+            this.numericUpDownQuadInterval.Increment = 100;
+            this.numericUpDownQuadInterval.Value = 1000;
             this.Controls.Add(this.tabControl1);
             this.Name = "Form1";
             this.Text = "Dashboard";
@@ -497,5 +561,16 @@ namespace Talvevan
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemValidateDataTypes;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemValidateAccess;
         private System.Windows.Forms.Timer timer1;
+        private System.Windows.Forms.TabPage tabPageQuad;
+        private System.Windows.Forms.FlowLayoutPanel flowLayoutPanelQuad;
+        private System.Windows.Forms.DataGridView dataGridViewQuad12;
+        private System.Windows.Forms.DataGridView dataGridViewQuad34;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartQuad;
+        private System.Windows.Forms.TabControl tabControlQuad;
+        private System.Windows.Forms.DataGridView dataGridViewQuadCal;
+        private System.Windows.Forms.DataGridView dataGridViewQuadTcr;
+        private System.Windows.Forms.DataGridView dataGridViewQuadAutoCal;
+        private System.Windows.Forms.TextBox textBoxQuadNotes;
+        private System.Windows.Forms.NumericUpDown numericUpDownQuadInterval;
     }
 }

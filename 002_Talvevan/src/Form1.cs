@@ -5,6 +5,7 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using CommonTools;
+using ModbusProtocol;
 using Talvevan.EZZone.Watbus;
 using Talvevan.EZZone.Watbus.Connection;
 using Talvevan.Services;
@@ -64,6 +65,7 @@ namespace Talvevan
             FileViewer = new FileViewerClass(treeViewFiles);
 
             if (!FeatureSet.Setup) tabControl1.TabPages.Remove(tabPageSetup);
+            if (FeatureSet.Quad || FeatureSet.Dual) SetupQuadTab(); else tabControl1.TabPages.Remove(tabPageQuad);
             toolStripMenuItemSetModelNumber.Visible = FeatureSet.ChangeModelNumber;
             comboBoxGroupBy.SelectedIndex = 0;
         }
@@ -119,6 +121,8 @@ namespace Talvevan
                     TreeViewer.RequestRefresh();
                     SetupPage.RefreshSetupTab();
                 }
+                if (Message == "DiscoveryComplete" && Quad != null)
+                    Quad.Start();
                 if (Message == "DiscoveryComplete" && !EtherCatConnected)
                 {
                     EtherCatConnected = true;
@@ -402,6 +406,114 @@ namespace Talvevan
             PollingEngine.Terminate();
             TransManager.Terminate();
             EtherCatClient.EcatMaster.Running = false;
+            if (Quad != null)
+                CloseQuad();
+        }
+
+        // ---- Quad tab (QuadClass): up to four pedestal controllers, Dual: the first two ----
+        internal QuadClass Quad;
+        internal ModbusPollingClass QuadModbus;
+        List<CheckBox> QuadShowBoxes = new List<CheckBox>();
+
+        /// <summary>
+        /// Hands QuadClass the tab's grids and chart and a Modbus poller opened on the Setup
+        /// page's Ethernet address, runs its Setup once and adds the buttons of its public
+        /// methods that nothing else calls; Start follows when discovery is complete.
+        /// </summary>
+        void SetupQuadTab()
+        {
+            QuadColumnsClass Columns = new QuadColumnsClass();
+            foreach (DataGridView Grid in new[] { dataGridViewQuad12, dataGridViewQuad34 })
+            {
+                string[] Headers = Grid == dataGridViewQuad12 ? new[] { "Item", "Units", "1A", "1B", "2A", "2B", "Show", "", "" } : new[] { "Item", "Units", "3A", "3B", "4A", "4B", "Show", "", "" };
+                for (int i = 0; i < Headers.Length; i++)
+                {
+                    DataGridViewColumn Column = i == Columns.Show ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
+                    Column.HeaderText = Headers[i];
+                    Column.Visible = i != Columns.Zone3_13 && i != Columns.Zone3_24;
+                    Grid.Columns.Add(Column);
+                }
+            }
+            if (FeatureSet.Dual)
+                tabControlQuad.TabPages.RemoveAt(1);
+
+            QuadModbus = new ModbusPollingClass();
+            QuadModbus.OnLineDictionary = new OnLineDictionaryClass();
+            QuadModbus.OpenNetwork(SetupPage.PortSettings.EthernetPort);
+
+            Quad = new QuadClass();
+            Quad.DiscoveredDevices = Discovery;
+            Quad.AllDevices = Devices;
+            Quad.ModbusPolling = QuadModbus;
+            Quad.OnLineDictionary = QuadModbus.OnLineDictionary;
+            Quad.MyLiveChart = chartQuad;
+            Quad.MyLiveGrid12 = dataGridViewQuad12;
+            Quad.MyLiveGrid34 = dataGridViewQuad34;
+            Quad.MyCalGrid = dataGridViewQuadCal;
+            Quad.TcrGrid = dataGridViewQuadTcr;
+            Quad.AutoCalGrid = dataGridViewQuadAutoCal;
+            Quad.Setup();
+
+            for (int i = 0; i < (FeatureSet.Dual ? 2 : 4); i++)
+            {
+                CheckBox Box = new CheckBox { Text = "Show " + (i + 1), AutoSize = true };
+                int Slot = i;
+                Box.CheckedChanged += (s, e) => Quad.ShowChecked[Slot] = Box.Checked;
+                QuadShowBoxes.Add(Box);
+                flowLayoutPanelQuad.Controls.Add(Box);
+            }
+            AddQuadButton("Start", () => Quad.Start());
+            AddQuadButton("Pause", () => Quad.Pause());
+            AddQuadButton("Resume", () => Quad.Resume());
+            AddQuadButton("Clear Faults", () => Quad.ClearFaults());
+            AddQuadButton("Cal Enable", () => Quad.ToggleCalEnable());
+            AddQuadButton("Write 1/2", () => Quad.WriteNewLiveGrid(dataGridViewQuad12, 1));
+            if (!FeatureSet.Dual)
+                AddQuadButton("Write 3/4", () => Quad.WriteNewLiveGrid(dataGridViewQuad34, 2));
+            AddQuadButton("Write Cal", () => Quad.WriteNewCalGrid());
+            AddQuadButton("Commit Cal 1", () => Quad.CommitCal(0));
+            AddQuadButton("Commit Cal 2", () => Quad.CommitCal(1));
+            AddQuadButton("Undo Pending", () => Quad.UndoPending());
+            AddQuadButton("Control Ref TC", () => Quad.SetControlToRefTC());
+            AddQuadButton("Control Two Wire", () => Quad.SetControlToTwoWire());
+            AddQuadButton("Y Max +", () => Quad.LiveChartMaxPlus());
+            AddQuadButton("Y Max -", () => Quad.LiveChartMaxMinus());
+            AddQuadButton("Y Min +", () => Quad.LiveChartMinPlus());
+            AddQuadButton("Y Min -", () => Quad.LiveChartMinMinus());
+            AddQuadButton("Time +", () => Quad.LiveChartTimeOriginPlus());
+            AddQuadButton("Time -", () => Quad.LiveChartTimeOriginMinus());
+            AddQuadButton("Time 0", () => Quad.ZeroChartOrigin());
+            flowLayoutPanelQuad.Controls.Add(new Label { Text = "Log notes", AutoSize = true });
+            flowLayoutPanelQuad.Controls.Add(textBoxQuadNotes);
+            flowLayoutPanelQuad.Controls.Add(new Label { Text = "Interval ms", AutoSize = true });
+            flowLayoutPanelQuad.Controls.Add(numericUpDownQuadInterval);
+            AddQuadButton("Start Logging", () =>
+            {
+                Quad.Logging.LoggingNotes = textBoxQuadNotes.Text;
+                Quad.Logging.UserInterval = (int)numericUpDownQuadInterval.Value;
+                Quad.Logging.StartLogging();
+            });
+            AddQuadButton("Stop Logging", () => Quad.Logging.StopLogging());
+            textBoxQuadNotes.TextChanged += (s, e) => Quad.Logging.LoggingNotes = textBoxQuadNotes.Text;
+        }
+
+        void AddQuadButton(string Text, Action Click)
+        {
+            Button QuadButton = new Button { Text = Text, AutoSize = true };
+            QuadButton.Click += (s, e) => Click();
+            flowLayoutPanelQuad.Controls.Add(QuadButton);
+        }
+
+        /// <summary>
+        /// Ends the Quad page's worker threads: the Modbus poller and its socket thread, and the
+        /// UDP streaming threads.
+        /// </summary>
+        void CloseQuad()
+        {
+            Quad.Logging.StopLogging();
+            QuadModbus.Terminate();
+            if (Quad.Udp != null)
+                Quad.Udp.CloseSocket();
         }
     } // Form1 ...
 

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.IO;
 using DataVisualization = System.Windows.Forms.DataVisualization;
 using Talvevan.EZZone.Watbus;
-using Talvevan.Database;
 using Talvevan.IxvaTix;
 using Talvevan.Comms;
 using Talvevan.Services;
@@ -171,6 +170,7 @@ namespace Talvevan
             RefreshMonitorGrid(MyLiveGrid34, 2);
             RefreshMonitorChart(MyLiveGrid12, 1);
             RefreshMonitorChart(MyLiveGrid34, 2);
+            RefreshCalGrid();
         }
 
         #region Setup
@@ -1012,11 +1012,11 @@ namespace Talvevan
                 MyLiveGrid.Rows[RowCounter].Cells[Columns.Inner13].Tag =
                     GetValueUInt16(z12ab, 132, 2, 1);
                 MyLiveGrid.Rows[RowCounter].Cells[Columns.Outer13].Value =
-                    FaultBitsDecoded(GetValueUInt16(z12ab, 132, 2, 1));
+                    FaultBitsDecoded(GetValueUInt16(z12ab, 132, 2, 2));
                 MyLiveGrid.Rows[RowCounter].Cells[Columns.Outer13].Style.ForeColor =
-                    FaultTextColor(GetValueUInt16(z12ab, 132, 2, 1));
+                    FaultTextColor(GetValueUInt16(z12ab, 132, 2, 2));
                 MyLiveGrid.Rows[RowCounter].Cells[Columns.Outer13].Tag =
-                    GetValueUInt16(z12ab, 132, 2, 1);
+                    GetValueUInt16(z12ab, 132, 2, 2);
                 MyLiveGrid.Rows[RowCounter].Cells[Columns.Inner24].Value =
                     FaultBitsDecoded(GetValueUInt16(z34ab, 132, 2, 1));
                 MyLiveGrid.Rows[RowCounter].Cells[Columns.Inner24].Style.ForeColor =
@@ -1024,11 +1024,11 @@ namespace Talvevan
                 MyLiveGrid.Rows[RowCounter].Cells[Columns.Inner24].Tag =
                     GetValueUInt16(z34ab, 132, 2, 1);
                 MyLiveGrid.Rows[RowCounter].Cells[Columns.Outer24].Value =
-                    FaultBitsDecoded(GetValueUInt16(z34ab, 132, 2, 1));
+                    FaultBitsDecoded(GetValueUInt16(z34ab, 132, 2, 2));
                 MyLiveGrid.Rows[RowCounter].Cells[Columns.Outer24].Style.ForeColor =
-                    FaultTextColor(GetValueUInt16(z34ab, 132, 2, 1));
+                    FaultTextColor(GetValueUInt16(z34ab, 132, 2, 2));
                 MyLiveGrid.Rows[RowCounter].Cells[Columns.Outer24].Tag =
-                    GetValueUInt16(z34ab, 132, 2, 1);
+                    GetValueUInt16(z34ab, 132, 2, 2);
                 MyLiveGrid.Rows[RowCounter].Cells[Columns.Show].ReadOnly = true;
                 MyLiveGrid.Rows[RowCounter].DefaultCellStyle.ForeColor = MyColor;
                 RowCounter++;
@@ -1047,11 +1047,11 @@ namespace Talvevan
                     MyLiveGrid.Rows[RowCounter].Cells[Columns.Inner13].Tag =
                         GetValueUInt32(z12ab, 132, 83, 1);
                     MyLiveGrid.Rows[RowCounter].Cells[Columns.Outer13].Value =
-                        GetValueHex32(z12ab, 132, 83, 1);
+                        GetValueHex32(z12ab, 132, 83, 2);
                     MyLiveGrid.Rows[RowCounter].Cells[Columns.Outer13].Style.BackColor =
-                        WarningTextColor(GetValueUInt32(z12ab, 132, 83, 1));
+                        WarningTextColor(GetValueUInt32(z12ab, 132, 83, 2));
                     MyLiveGrid.Rows[RowCounter].Cells[Columns.Outer13].Tag =
-                        GetValueUInt32(z12ab, 132, 83, 1);
+                        GetValueUInt32(z12ab, 132, 83, 2);
                     MyLiveGrid.Rows[RowCounter].Cells[Columns.Inner24].Value =
                         GetValueHex32(z34ab, 132, 83, 1);
                     MyLiveGrid.Rows[RowCounter].Cells[Columns.Inner24].Style.BackColor =
@@ -1059,11 +1059,11 @@ namespace Talvevan
                     MyLiveGrid.Rows[RowCounter].Cells[Columns.Inner24].Tag =
                         GetValueUInt32(z34ab, 132, 83, 1);
                     MyLiveGrid.Rows[RowCounter].Cells[Columns.Outer24].Value =
-                        GetValueHex32(z34ab, 132, 83, 1);
+                        GetValueHex32(z34ab, 132, 83, 2);
                     MyLiveGrid.Rows[RowCounter].Cells[Columns.Outer24].Style.BackColor =
-                        WarningTextColor(GetValueUInt32(z34ab, 132, 83, 1));
+                        WarningTextColor(GetValueUInt32(z34ab, 132, 83, 2));
                     MyLiveGrid.Rows[RowCounter].Cells[Columns.Outer24].Tag =
-                        GetValueUInt32(z34ab, 132, 83, 1);
+                        GetValueUInt32(z34ab, 132, 83, 2);
                     MyLiveGrid.Rows[RowCounter].Cells[Columns.Show].ReadOnly = true;
                     MyLiveGrid.Rows[RowCounter].DefaultCellStyle.ForeColor = MyColor;
                     RowCounter++;
@@ -2069,7 +2069,7 @@ namespace Talvevan
             if (Type == "Float")
                 Trans.FloatValue = Value;
             else if (Type == "Byte")
-                Trans.ByteValue = (byte)Value;
+                Trans.LongValue = (byte)Value; // the engine sends a "Byte" write from LongValue
             else if (Type == "WideEnum")
                 Trans.UWordValue = (ushort)Value;
             Trans.EcatDevice = Device.EtherCATDevice;
@@ -2561,15 +2561,16 @@ namespace Talvevan
         #endregion
 
         /// <summary>
-        /// Writes control sensor 1329 (0x0531) to member 34 of the lowest-zone device only.
+        /// Writes control sensor 1329 (0x0531) to member 34, instances A and B, of the lowest-zone
+        /// device only.
         /// </summary>
         public void SetControlToRefTC()
         {
-            WriteModelClassMember(34, 1329, "WideEnum", 0, GetCurrentDevice());
+            for (byte Instance = 1; Instance <= 2; Instance++) WriteModelClassMember(34, 1329, "WideEnum", Instance, GetCurrentDevice());
         }
         public void SetControlToTwoWire()
         {
-            WriteModelClassMember(34, 2057, "WideEnum", 0, GetCurrentDevice());
+            for (byte Instance = 1; Instance <= 2; Instance++) WriteModelClassMember(34, 2057, "WideEnum", Instance, GetCurrentDevice());
         }
 
         public string CurrentPrintTypeAsString(byte Type)

@@ -40,12 +40,16 @@ namespace Talvevan.Tests
             try
             {
                 polling.OpenNetwork("127.0.0.1");
+                // the Quad page's float write, two registers with the low word first
+                QuadClass quad = new QuadClass();
+                quad.ModbusPolling = polling;
+                quad.WriteFloat(new ModbusTransaction { Address = 1, StartRegister = setPoint.ModbusRegister, Type = "Write" }, 42.5f);
                 polling.PollingTable.Clear();
                 polling.PollingTable.Add(new ModbusPollingTableClass { UnitAddress = 1, StartingRegister = setPoint.ModbusRegister, NumberOfRegisters = 3, MsInterval = TimeSpan.FromMilliseconds(100), LastTick = DateTime.Now });
                 polling.Start();
                 WaitFor(() => next.BeenRead);
-                // the controller at zone 1 holds 75.0 in 0x81/0x22 (DeviceSim.txt)
-                Assert.Equal(75.0f, polling.OnLineDictionary.GetFloatValueByRegister(1, setPoint.ModbusRegister));
+                WaitFor(() => polling.OnLineDictionary.GetFloatValueByRegister(1, setPoint.ModbusRegister) == 42.5f);
+                Assert.Equal(42.5f, polling.OnLineDictionary.GetFloatValueByRegister(1, setPoint.ModbusRegister));
                 Assert.True(next.BeenRead);
             }
             finally

@@ -338,14 +338,14 @@ namespace Talvevan.IxvaTix
                 s += Quad.GetValueString(Zone, 129, 28, Instance, "F2") + ",";              //Pid Effort
                 s += Quad.GetValueString(Zone, 129, 23, Instance, "F2") + ",";              //Pterm
                 s += Quad.GetValueString(Zone, 129, 24, Instance, "F2") + ",";              //Iterm
-                s += Quad.GetValueString(Zone, 129, 16, Instance, "F3") + ",";              //Line
+                s += Quad.GetValueString(Zone, 129, 16, Instance, "F3") + ",";              //Req Htr Volts
 
-                s += Quad.GetValueString(Zone, 133, 50, Instance, "F2") + ",";              //Required Htr Volts
-                s += Quad.GetValueString(Zone, 133, 51, Instance, "F3") + ",";              //Actual Htr Volts
-                s += Quad.GetValueString(Zone, 133, 49, Instance, "F3") + ",";              //Current Meas Htr Volts
-                s += Quad.GetValueString(Zone, 133, 27, Instance, "F2") + ",";              //Current Meas Htr Amps
+                s += Quad.GetValueString(Zone, 133, 50, Instance, "F2") + ",";              //Terminal Volts
+                s += Quad.GetValueString(Zone, 133, 51, Instance, "F3") + ",";              //Measured Htr Volts
+                s += Quad.GetValueString(Zone, 133, 49, Instance, "F3") + ",";              //Htr Current
+                s += Quad.GetValueString(Zone, 133, 27, Instance, "F2") + ",";              //Terminal Volts Peak
                 s += Quad.GetValueString(Zone, 133, 28, Instance, "F2") + ",";              //Sense Peak
-                s += Quad.GetValueString(Zone, 133, 26, Instance, "F3") + ",";              //Ph->Ph
+                s += Quad.GetValueString(Zone, 133, 26, Instance, "F3") + ",";              //Current Peak
                 s += Quad.GetValueString(Zone, 133, 52, Instance, "F4") + ",";              //Htr Resistance
                 s += Quad.GetValueString(Zone, 133, 53, Instance, "F1") + ",";              //Wattage
                 s += Quad.GetValueString(Zone, 133, 16, Instance, "F1") + ",";              //Line Volts
@@ -362,7 +362,7 @@ namespace Talvevan.IxvaTix
 
                 }
 
-                s += FaultBitsDecoded(Quad.GetValueUInt16(Zone, 132, 2, 1)) + ",";         //Faults
+                s += FaultBitsDecoded(Quad.GetValueUInt16(Zone, 132, 2, Instance)) + ",";         //Faults
 
                 uint u = Quad.GetValueUInt32(Zone, 132, 83, Instance);                       //Warnings
 				// Always eight hex digits, e.g. 26 logs as 0x0000001A.
