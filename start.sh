@@ -9,7 +9,8 @@ fi
 export MONO_IOMAP=all
 dotnet build Dashboard.sln -nologo -v q
 # the simulated controller (stubs/DeviceSim) answers on 127.0.0.1 while Dashboard runs
-(cd stubs/DeviceSim/bin/Debug/net48 && exec mono DeviceSim.exe) &
+# (DEVICESIM_DATA=Pedestals.txt: the four pedestal controllers of the Quad and Dual pages instead)
+(cd stubs/DeviceSim/bin/Debug/net48 && exec mono DeviceSim.exe ${DEVICESIM_DATA:+--data $DEVICESIM_DATA}) &
 trap 'kill $! 2>/dev/null' EXIT
 cd 002_Talvevan/bin/Debug/net48
 mono Dashboard.exe "$@"

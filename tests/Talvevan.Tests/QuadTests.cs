@@ -1,17 +1,66 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using ModbusProtocol;
+using Talvevan.Services;
 using Xunit;
 
 namespace Talvevan.Tests
 {
     /// <summary>
-    /// The Quad page's connections: Modbus TCP polling on DeviceSim's Modbus end (port 502 of
-    /// 127.0.0.1, registers per the shipped ModbusTCP/ModbusTCP.csv).
+    /// Starts DeviceSim on the four pedestal controllers of Pedestals.txt (its Watbus end on port
+    /// 44830, which the serial link stand-in is pointed at, and its Modbus TCP end on port 502).
     /// </summary>
-    [Collection("DeviceSim")]
+    public class PedestalsFixture : IDisposable
+    {
+        Process sim;
+        string savedPort = Environment.GetEnvironmentVariable("DEVICESIM_PORT");
+
+        public PedestalsFixture()
+        {
+            Environment.SetEnvironmentVariable("DEVICESIM_PORT", "44830");
+            sim = Process.Start(new ProcessStartInfo("mono", "DeviceSim.exe --data Pedestals.txt")
+            {
+                UseShellExecute = false,
+                WorkingDirectory = Path.GetDirectoryName(typeof(PedestalsFixture).Assembly.Location)
+            });
+            for (int i = 0; i < 100; i++)
+            {
+                try
+                {
+                    using (TcpClient probe = new TcpClient("127.0.0.1", 502))
+                        break;
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(200);
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            sim.Kill();
+            Environment.SetEnvironmentVariable("DEVICESIM_PORT", savedPort);
+        }
+    }
+
+    [CollectionDefinition("Pedestals")]
+    public class PedestalsCollection : ICollectionFixture<PedestalsFixture>
+    {
+    }
+
+    /// <summary>
+    /// The Quad page as Form1 joins it, and its Modbus TCP polling, on the pedestal controllers
+    /// of Pedestals.txt (Modbus registers per the shipped ModbusTCP/ModbusTCP.csv).
+    /// </summary>
+    [Collection("Pedestals")]
     public class QuadTests
     {
         static void WaitFor(Func<bool> done)
@@ -35,7 +84,7 @@ namespace Talvevan.Tests
         {
             ModbusPollingClass polling = new ModbusPollingClass();
             polling.OnLineDictionary = new OnLineDictionaryClass();
-            OnLineElementClass setPoint = polling.OnLineDictionary.GetEntryFromZCMI(1, 129, 34, 1);
+            OnLineElementClass setPoint = polling.OnLineDictionary.GetEntryFromZCMI(1, 129, 29, 1);
             OnLineElementClass next = polling.OnLineDictionary.OnLineElements.First(e => e.ModbusRegister == setPoint.ModbusRegister + 2);
             try
             {
@@ -48,8 +97,10 @@ namespace Talvevan.Tests
                 polling.PollingTable.Add(new ModbusPollingTableClass { UnitAddress = 1, StartingRegister = setPoint.ModbusRegister, NumberOfRegisters = 3, MsInterval = TimeSpan.FromMilliseconds(100), LastTick = DateTime.Now });
                 polling.Start();
                 WaitFor(() => next.BeenRead);
-                WaitFor(() => polling.OnLineDictionary.GetFloatValueByRegister(1, setPoint.ModbusRegister) == 42.5f);
-                Assert.Equal(42.5f, polling.OnLineDictionary.GetFloatValueByRegister(1, setPoint.ModbusRegister));
+                // 42.5f is 0x422A0000: its low word in the first register, its high word next
+                WaitFor(() => setPoint.RawData2 == 0x422A && next.BeenRead);
+                Assert.Equal(0x0000, setPoint.RawData1);
+                Assert.Equal(0x422A, setPoint.RawData2);
                 Assert.True(next.BeenRead);
             }
             finally
@@ -67,7 +118,7 @@ namespace Talvevan.Tests
             {
                 // nothing answers Modbus TCP at this address
                 polling.OpenNetwork("127.0.0.9");
-                ModbusTransaction write = new ModbusTransaction { Address = 1, StartRegister = 118, NumberOfRegisters = 1, Type = "Write" };
+                ModbusTransaction write = new ModbusTransaction { Address = 1, StartRegister = 112, NumberOfRegisters = 1, Type = "Write" };
                 write.WriteData.Add(1);
                 polling.QueueWrite(write);
                 polling.Start();
@@ -80,6 +131,42 @@ namespace Talvevan.Tests
             finally
             {
                 polling.Terminate();
+            }
+        }
+    
+        [Fact]
+        public void TheQuadPageShowsTheControllersAndWritesALiveGridValueOverWatbus()
+        {
+            FeatureSet.Quad = true;
+            try
+            {
+                DashboardCoreTests.WithDashboard(s => s.SerialPort = "COM0", form =>
+                {
+                    DataGridView grid = form.Controls.Find("dataGridViewQuad34", true).Cast<DataGridView>().Single();
+                    Func<string, DataGridViewRow> row = item => grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (string)r.Cells[0].Value == item);
+                    DashboardCoreTests.PumpUntil(() => row("Set Point") != null && (string)row("Set Point").Cells[2].Value == "270.0" && row("State") != null);
+                    Assert.Equal("270.0", row("Set Point").Cells[2].Value);
+                    Assert.Equal("Running", row("State").Cells[2].Value);
+
+                    // an edited cell turns red and Write 3/4 sends it; the read-back shows it
+                    DataGridViewCell cell = row("Set Point").Cells[2];
+                    cell.Value = "275.5";
+                    cell.Style.ForeColor = System.Drawing.Color.Red;
+                    form.Quad.WriteNewLiveGrid(grid, 2);
+                    DeviceClass zone3 = form.Devices.Single(d => d.DeviceInfo.Zone == 3);
+                    DashboardCoreTests.PumpUntil(() => zone3.FindParamViaCMI(129, 29, 1) != null && zone3.FindParamViaCMI(129, 29, 1).Value.Float == 275.5f && cell.Style.ForeColor != System.Drawing.Color.Orange);
+                    Assert.Equal(275.5f, zone3.FindParamViaCMI(129, 29, 1).Value.Float);
+                    Assert.Equal("275.5", cell.Value);
+
+                    // clear faults writes 1 to 129/44 (a signed byte) of each controller
+                    form.Quad.ClearFaults();
+                    DashboardCoreTests.PumpUntil(() => form.Devices.All(d => d.FindParamViaCMI(129, 44, 1) != null && d.FindParamViaCMI(129, 44, 1).Value.Int32 == 1), 10000);
+                    Assert.All(form.Devices, d => Assert.Equal(1, d.FindParamViaCMI(129, 44, 1).Value.Int32));
+                });
+            }
+            finally
+            {
+                FeatureSet.Quad = false;
             }
         }
     }

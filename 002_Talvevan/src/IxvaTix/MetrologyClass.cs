@@ -56,8 +56,9 @@ namespace Talvevan.IxvaTix
             {
                 StreamReader file = new StreamReader("MetrologySensors.csv");
                 // The first line is the header. Only its column count is checked, so either header
-                // text (this one or the finalizer's) is accepted.
-                string line = file.ReadLine();
+                // text (this one or the finalizer's) is accepted; an empty file (a finalizer cut
+                // short at exit) is rebuilt like a short header.
+                string line = file.ReadLine() ?? "";
                 string[] vals = line.Split(',');
 
                 // A header with fewer than eight columns causes the file to be rebuilt with
