@@ -97,6 +97,22 @@ namespace Talvevan
                     }
                     break;
 
+                case "ReadRandom":
+                    // Each item is its class instance's entry at the member id, read and decoded
+                    // as a ReadSingle is. Items of a class instance or an entry the slave lacks
+                    // are left out.
+                    foreach (Cmi Item in Trans.ReadRandomRequestList)
+                    {
+                        ClassDataClass Instance = Trans.Device.FindClassInstance((byte)Item.ClassId, (byte)Item.InstanceId);
+                        if (Instance == null || EcatMaster.ReadSingle(EcatDevInfo, Instance.CoeIndex, (byte)Item.MemberId, ref BufferArray) != WatloweCatMasterClass.eCatMasterRC.EC_NOERROR)
+                            continue;
+                        Trans.Class = (byte)Item.ClassId;
+                        Trans.Member = (byte)Item.MemberId;
+                        Trans.CoeIndex = Instance.CoeIndex;
+                        ParseSingleResponse(BufferArray, Trans);
+                    }
+                    break;
+
                 case "GetClassInstances":
                     // The instances are the objects that answer, CoeOffset apart from the class's
                     // base index; a class without an offset has one.

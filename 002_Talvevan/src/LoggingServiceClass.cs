@@ -44,8 +44,7 @@ namespace Talvevan
 
                 CurrentDate = DateTime.Now;
                 // Numbers are not zero-padded: Monday 5 March at 14:07 gives
-                // DataLogs/Monday-3-5_14_7.csv. DataLogs must already exist; otherwise the writer
-                // throws, the catch drops the error and logging stays off.
+                // DataLogs/Monday-3-5_14_7.csv.
                 LoggingFileName = "DataLogs/" + DateTime.Now.DayOfWeek.ToString() + "-" + DateTime.Now.Month.ToString() + "-"
                     + DateTime.Now.Day.ToString() + "_" + DateTime.Now.Hour.ToString() + "_" + DateTime.Now.Minute.ToString() + ".csv";
 
@@ -58,6 +57,11 @@ namespace Talvevan
                     Line += "," + IC.MemberData.Name + " " + IC.MemberData.Instance.ToString();
                 }
 
+                // ensure the data-logging folder exists
+                if (!Directory.Exists("DataLogs/"))
+                {
+                    Directory.CreateDirectory("DataLogs/");
+                }
                 Writer = new StreamWriter(LoggingFileName);
 
                 Writer.WriteLine(Line);
