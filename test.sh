@@ -4,6 +4,9 @@ set -e
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build Dashboard.sln -nologo -v q
+# the pipe of remote commands is a socket in the temp folder: each run gets a folder of its own
+export TMPDIR="$(mktemp -d)"
+trap 'rm -rf "$TMPDIR"' EXIT
 RUNNER="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 cd tests/Talvevan.Tests/bin/Debug/net48
 if [ -n "$DISPLAY" ]; then

@@ -57,6 +57,29 @@ namespace Talvevan
             this.toolStripMenuItemValidateDataTypes = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItemValidateAccess = new System.Windows.Forms.ToolStripMenuItem();
             this.timer1 = new System.Windows.Forms.Timer(this.components);
+            this.tabPageLiveWatch = new System.Windows.Forms.TabPage();
+            this.panelLiveWatchControls = new System.Windows.Forms.Panel();
+            this.buttonLiveWatchStart = new System.Windows.Forms.Button();
+            this.buttonLiveWatchStop = new System.Windows.Forms.Button();
+            this.labelLiveWatchInterval = new System.Windows.Forms.Label();
+            this.numericUpDownLiveWatchInterval = new System.Windows.Forms.NumericUpDown();
+            this.buttonLiveWatchSave = new System.Windows.Forms.Button();
+            this.buttonLiveWatchLoad = new System.Windows.Forms.Button();
+            this.buttonLiveWatchClear = new System.Windows.Forms.Button();
+            this.checkBoxLiveWatchLog = new System.Windows.Forms.CheckBox();
+            this.labelLiveWatchXOrigin = new System.Windows.Forms.Label();
+            this.buttonLiveWatchXDown = new System.Windows.Forms.Button();
+            this.numericUpDownLiveWatchXOrigin = new System.Windows.Forms.NumericUpDown();
+            this.buttonLiveWatchXUp = new System.Windows.Forms.Button();
+            this.buttonLiveWatchXReset = new System.Windows.Forms.Button();
+            this.labelLiveWatchMinY = new System.Windows.Forms.Label();
+            this.buttonLiveWatchMinYDown = new System.Windows.Forms.Button();
+            this.buttonLiveWatchMinYUp = new System.Windows.Forms.Button();
+            this.labelLiveWatchMaxY = new System.Windows.Forms.Label();
+            this.buttonLiveWatchMaxYDown = new System.Windows.Forms.Button();
+            this.buttonLiveWatchMaxYUp = new System.Windows.Forms.Button();
+            this.panelLiveWatchGrid = new System.Windows.Forms.Panel();
+            this.chartLiveWatch = new System.Windows.Forms.DataVisualization.Charting.Chart();
             this.tabControl1.SuspendLayout();
             this.tabPageSetup.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewSetup)).BeginInit();
@@ -66,6 +89,11 @@ namespace Talvevan
             this.tabControlParameters.SuspendLayout();
             this.tabPageFiles.SuspendLayout();
             this.contextMenuDevices.SuspendLayout();
+            this.tabPageLiveWatch.SuspendLayout();
+            this.panelLiveWatchControls.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.numericUpDownLiveWatchInterval)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numericUpDownLiveWatchXOrigin)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chartLiveWatch)).BeginInit();
             this.SuspendLayout();
             // 
             // tabControl1
@@ -432,6 +460,238 @@ namespace Talvevan
             this.timer1.Interval = 200;
             this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
             // 
+            // tabPageLiveWatch
+            // 
+            this.tabControl1.Controls.Add(this.tabPageLiveWatch);
+            this.tabPageLiveWatch.Controls.Add(this.chartLiveWatch);
+            this.tabPageLiveWatch.Controls.Add(this.panelLiveWatchGrid);
+            this.tabPageLiveWatch.Controls.Add(this.panelLiveWatchControls);
+            this.tabPageLiveWatch.Location = new System.Drawing.Point(4, 22);
+            this.tabPageLiveWatch.Name = "tabPageLiveWatch";
+            this.tabPageLiveWatch.Size = new System.Drawing.Size(992, 634);
+            this.tabPageLiveWatch.TabIndex = 2;
+            this.tabPageLiveWatch.Text = "Live Watch";
+            // 
+            // panelLiveWatchControls
+            // 
+            this.panelLiveWatchControls.Controls.Add(this.buttonLiveWatchStart);
+            this.panelLiveWatchControls.Controls.Add(this.buttonLiveWatchStop);
+            this.panelLiveWatchControls.Controls.Add(this.labelLiveWatchInterval);
+            this.panelLiveWatchControls.Controls.Add(this.numericUpDownLiveWatchInterval);
+            this.panelLiveWatchControls.Controls.Add(this.buttonLiveWatchSave);
+            this.panelLiveWatchControls.Controls.Add(this.buttonLiveWatchLoad);
+            this.panelLiveWatchControls.Controls.Add(this.buttonLiveWatchClear);
+            this.panelLiveWatchControls.Controls.Add(this.checkBoxLiveWatchLog);
+            this.panelLiveWatchControls.Controls.Add(this.labelLiveWatchXOrigin);
+            this.panelLiveWatchControls.Controls.Add(this.buttonLiveWatchXDown);
+            this.panelLiveWatchControls.Controls.Add(this.numericUpDownLiveWatchXOrigin);
+            this.panelLiveWatchControls.Controls.Add(this.buttonLiveWatchXUp);
+            this.panelLiveWatchControls.Controls.Add(this.buttonLiveWatchXReset);
+            this.panelLiveWatchControls.Controls.Add(this.labelLiveWatchMinY);
+            this.panelLiveWatchControls.Controls.Add(this.buttonLiveWatchMinYDown);
+            this.panelLiveWatchControls.Controls.Add(this.buttonLiveWatchMinYUp);
+            this.panelLiveWatchControls.Controls.Add(this.labelLiveWatchMaxY);
+            this.panelLiveWatchControls.Controls.Add(this.buttonLiveWatchMaxYDown);
+            this.panelLiveWatchControls.Controls.Add(this.buttonLiveWatchMaxYUp);
+            this.panelLiveWatchControls.Dock = System.Windows.Forms.DockStyle.Top;
+            this.panelLiveWatchControls.Location = new System.Drawing.Point(0, 0);
+            this.panelLiveWatchControls.Name = "panelLiveWatchControls";
+            this.panelLiveWatchControls.Size = new System.Drawing.Size(992, 64);
+            this.panelLiveWatchControls.TabIndex = 0;
+            // 
+            // buttonLiveWatchStart
+            // 
+            this.buttonLiveWatchStart.Location = new System.Drawing.Point(6, 4);
+            this.buttonLiveWatchStart.Name = "buttonLiveWatchStart";
+            this.buttonLiveWatchStart.Size = new System.Drawing.Size(75, 25);
+            this.buttonLiveWatchStart.TabIndex = 0;
+            this.buttonLiveWatchStart.Text = "Start";
+            this.buttonLiveWatchStart.Click += new System.EventHandler(this.buttonLiveWatchStart_Click);
+            // 
+            // buttonLiveWatchStop
+            // 
+            this.buttonLiveWatchStop.Location = new System.Drawing.Point(87, 4);
+            this.buttonLiveWatchStop.Name = "buttonLiveWatchStop";
+            this.buttonLiveWatchStop.Size = new System.Drawing.Size(75, 25);
+            this.buttonLiveWatchStop.TabIndex = 1;
+            this.buttonLiveWatchStop.Text = "Stop";
+            this.buttonLiveWatchStop.Click += new System.EventHandler(this.buttonLiveWatchStop_Click);
+            // 
+            // labelLiveWatchInterval
+            // 
+            this.labelLiveWatchInterval.AutoSize = true;
+            this.labelLiveWatchInterval.Location = new System.Drawing.Point(176, 10);
+            this.labelLiveWatchInterval.Name = "labelLiveWatchInterval";
+            this.labelLiveWatchInterval.Size = new System.Drawing.Size(66, 13);
+            this.labelLiveWatchInterval.TabIndex = 2;
+            this.labelLiveWatchInterval.Text = "Interval (ms)";
+            // 
+            // numericUpDownLiveWatchInterval
+            // 
+            this.numericUpDownLiveWatchInterval.Increment = new decimal(new int[] { 100, 0, 0, 0 });
+            this.numericUpDownLiveWatchInterval.Location = new System.Drawing.Point(248, 7);
+            this.numericUpDownLiveWatchInterval.Maximum = new decimal(new int[] { 20000, 0, 0, 0 });
+            this.numericUpDownLiveWatchInterval.Minimum = new decimal(new int[] { 100, 0, 0, 0 });
+            this.numericUpDownLiveWatchInterval.Name = "numericUpDownLiveWatchInterval";
+            this.numericUpDownLiveWatchInterval.Size = new System.Drawing.Size(70, 20);
+            this.numericUpDownLiveWatchInterval.TabIndex = 3;
+            this.numericUpDownLiveWatchInterval.Value = new decimal(new int[] { 500, 0, 0, 0 });
+            this.numericUpDownLiveWatchInterval.ValueChanged += new System.EventHandler(this.numericUpDownLiveWatchInterval_ValueChanged);
+            // 
+            // buttonLiveWatchSave
+            // 
+            this.buttonLiveWatchSave.Location = new System.Drawing.Point(336, 4);
+            this.buttonLiveWatchSave.Name = "buttonLiveWatchSave";
+            this.buttonLiveWatchSave.Size = new System.Drawing.Size(85, 25);
+            this.buttonLiveWatchSave.TabIndex = 4;
+            this.buttonLiveWatchSave.Text = "Save List";
+            this.buttonLiveWatchSave.Click += new System.EventHandler(this.buttonLiveWatchSave_Click);
+            // 
+            // buttonLiveWatchLoad
+            // 
+            this.buttonLiveWatchLoad.Location = new System.Drawing.Point(427, 4);
+            this.buttonLiveWatchLoad.Name = "buttonLiveWatchLoad";
+            this.buttonLiveWatchLoad.Size = new System.Drawing.Size(85, 25);
+            this.buttonLiveWatchLoad.TabIndex = 5;
+            this.buttonLiveWatchLoad.Text = "Load List";
+            this.buttonLiveWatchLoad.Click += new System.EventHandler(this.buttonLiveWatchLoad_Click);
+            // 
+            // buttonLiveWatchClear
+            // 
+            this.buttonLiveWatchClear.Location = new System.Drawing.Point(518, 4);
+            this.buttonLiveWatchClear.Name = "buttonLiveWatchClear";
+            this.buttonLiveWatchClear.Size = new System.Drawing.Size(85, 25);
+            this.buttonLiveWatchClear.TabIndex = 6;
+            this.buttonLiveWatchClear.Text = "Clear List";
+            this.buttonLiveWatchClear.Click += new System.EventHandler(this.buttonLiveWatchClear_Click);
+            // 
+            // checkBoxLiveWatchLog
+            // 
+            this.checkBoxLiveWatchLog.AutoSize = true;
+            this.checkBoxLiveWatchLog.Location = new System.Drawing.Point(620, 9);
+            this.checkBoxLiveWatchLog.Name = "checkBoxLiveWatchLog";
+            this.checkBoxLiveWatchLog.Size = new System.Drawing.Size(82, 17);
+            this.checkBoxLiveWatchLog.TabIndex = 7;
+            this.checkBoxLiveWatchLog.Text = "Log To File";
+            this.checkBoxLiveWatchLog.CheckedChanged += new System.EventHandler(this.checkBoxLiveWatchLog_CheckedChanged);
+            // 
+            // labelLiveWatchXOrigin
+            // 
+            this.labelLiveWatchXOrigin.AutoSize = true;
+            this.labelLiveWatchXOrigin.Location = new System.Drawing.Point(6, 41);
+            this.labelLiveWatchXOrigin.Name = "labelLiveWatchXOrigin";
+            this.labelLiveWatchXOrigin.Size = new System.Drawing.Size(47, 13);
+            this.labelLiveWatchXOrigin.TabIndex = 8;
+            this.labelLiveWatchXOrigin.Text = "X Origin";
+            // 
+            // buttonLiveWatchXDown
+            // 
+            this.buttonLiveWatchXDown.Location = new System.Drawing.Point(60, 35);
+            this.buttonLiveWatchXDown.Name = "buttonLiveWatchXDown";
+            this.buttonLiveWatchXDown.Size = new System.Drawing.Size(25, 25);
+            this.buttonLiveWatchXDown.TabIndex = 9;
+            this.buttonLiveWatchXDown.Text = "<";
+            this.buttonLiveWatchXDown.Click += new System.EventHandler(this.buttonLiveWatchXDown_Click);
+            // 
+            // numericUpDownLiveWatchXOrigin
+            // 
+            this.numericUpDownLiveWatchXOrigin.Location = new System.Drawing.Point(88, 38);
+            this.numericUpDownLiveWatchXOrigin.Maximum = new decimal(new int[] { 1000000, 0, 0, 0 });
+            this.numericUpDownLiveWatchXOrigin.Name = "numericUpDownLiveWatchXOrigin";
+            this.numericUpDownLiveWatchXOrigin.Size = new System.Drawing.Size(70, 20);
+            this.numericUpDownLiveWatchXOrigin.TabIndex = 10;
+            this.numericUpDownLiveWatchXOrigin.ValueChanged += new System.EventHandler(this.numericUpDownLiveWatchXOrigin_ValueChanged);
+            // 
+            // buttonLiveWatchXUp
+            // 
+            this.buttonLiveWatchXUp.Location = new System.Drawing.Point(161, 35);
+            this.buttonLiveWatchXUp.Name = "buttonLiveWatchXUp";
+            this.buttonLiveWatchXUp.Size = new System.Drawing.Size(25, 25);
+            this.buttonLiveWatchXUp.TabIndex = 11;
+            this.buttonLiveWatchXUp.Text = ">";
+            this.buttonLiveWatchXUp.Click += new System.EventHandler(this.buttonLiveWatchXUp_Click);
+            // 
+            // buttonLiveWatchXReset
+            // 
+            this.buttonLiveWatchXReset.Location = new System.Drawing.Point(192, 35);
+            this.buttonLiveWatchXReset.Name = "buttonLiveWatchXReset";
+            this.buttonLiveWatchXReset.Size = new System.Drawing.Size(70, 25);
+            this.buttonLiveWatchXReset.TabIndex = 12;
+            this.buttonLiveWatchXReset.Text = "Reset X";
+            this.buttonLiveWatchXReset.Click += new System.EventHandler(this.buttonLiveWatchXReset_Click);
+            // 
+            // labelLiveWatchMinY
+            // 
+            this.labelLiveWatchMinY.AutoSize = true;
+            this.labelLiveWatchMinY.Location = new System.Drawing.Point(284, 41);
+            this.labelLiveWatchMinY.Name = "labelLiveWatchMinY";
+            this.labelLiveWatchMinY.Size = new System.Drawing.Size(35, 13);
+            this.labelLiveWatchMinY.TabIndex = 13;
+            this.labelLiveWatchMinY.Text = "Min Y";
+            // 
+            // buttonLiveWatchMinYDown
+            // 
+            this.buttonLiveWatchMinYDown.Location = new System.Drawing.Point(322, 35);
+            this.buttonLiveWatchMinYDown.Name = "buttonLiveWatchMinYDown";
+            this.buttonLiveWatchMinYDown.Size = new System.Drawing.Size(25, 25);
+            this.buttonLiveWatchMinYDown.TabIndex = 14;
+            this.buttonLiveWatchMinYDown.Text = "-";
+            this.buttonLiveWatchMinYDown.Click += new System.EventHandler(this.buttonLiveWatchMinYDown_Click);
+            // 
+            // buttonLiveWatchMinYUp
+            // 
+            this.buttonLiveWatchMinYUp.Location = new System.Drawing.Point(350, 35);
+            this.buttonLiveWatchMinYUp.Name = "buttonLiveWatchMinYUp";
+            this.buttonLiveWatchMinYUp.Size = new System.Drawing.Size(25, 25);
+            this.buttonLiveWatchMinYUp.TabIndex = 15;
+            this.buttonLiveWatchMinYUp.Text = "+";
+            this.buttonLiveWatchMinYUp.Click += new System.EventHandler(this.buttonLiveWatchMinYUp_Click);
+            // 
+            // labelLiveWatchMaxY
+            // 
+            this.labelLiveWatchMaxY.AutoSize = true;
+            this.labelLiveWatchMaxY.Location = new System.Drawing.Point(392, 41);
+            this.labelLiveWatchMaxY.Name = "labelLiveWatchMaxY";
+            this.labelLiveWatchMaxY.Size = new System.Drawing.Size(38, 13);
+            this.labelLiveWatchMaxY.TabIndex = 16;
+            this.labelLiveWatchMaxY.Text = "Max Y";
+            // 
+            // buttonLiveWatchMaxYDown
+            // 
+            this.buttonLiveWatchMaxYDown.Location = new System.Drawing.Point(433, 35);
+            this.buttonLiveWatchMaxYDown.Name = "buttonLiveWatchMaxYDown";
+            this.buttonLiveWatchMaxYDown.Size = new System.Drawing.Size(25, 25);
+            this.buttonLiveWatchMaxYDown.TabIndex = 17;
+            this.buttonLiveWatchMaxYDown.Text = "-";
+            this.buttonLiveWatchMaxYDown.Click += new System.EventHandler(this.buttonLiveWatchMaxYDown_Click);
+            // 
+            // buttonLiveWatchMaxYUp
+            // 
+            this.buttonLiveWatchMaxYUp.Location = new System.Drawing.Point(461, 35);
+            this.buttonLiveWatchMaxYUp.Name = "buttonLiveWatchMaxYUp";
+            this.buttonLiveWatchMaxYUp.Size = new System.Drawing.Size(25, 25);
+            this.buttonLiveWatchMaxYUp.TabIndex = 18;
+            this.buttonLiveWatchMaxYUp.Text = "+";
+            this.buttonLiveWatchMaxYUp.Click += new System.EventHandler(this.buttonLiveWatchMaxYUp_Click);
+            // 
+            // panelLiveWatchGrid
+            // 
+            this.panelLiveWatchGrid.Dock = System.Windows.Forms.DockStyle.Left;
+            this.panelLiveWatchGrid.Location = new System.Drawing.Point(0, 64);
+            this.panelLiveWatchGrid.Name = "panelLiveWatchGrid";
+            this.panelLiveWatchGrid.Size = new System.Drawing.Size(340, 570);
+            this.panelLiveWatchGrid.TabIndex = 1;
+            // 
+            // chartLiveWatch
+            // 
+            this.chartLiveWatch.ChartAreas.Add(new System.Windows.Forms.DataVisualization.Charting.ChartArea("ChartArea1"));
+            this.chartLiveWatch.Legends.Add(new System.Windows.Forms.DataVisualization.Charting.Legend("Legend1"));
+            this.chartLiveWatch.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.chartLiveWatch.Location = new System.Drawing.Point(340, 64);
+            this.chartLiveWatch.Name = "chartLiveWatch";
+            this.chartLiveWatch.Size = new System.Drawing.Size(652, 570);
+            this.chartLiveWatch.TabIndex = 2;
+            // 
             // Form1
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
@@ -453,6 +713,12 @@ namespace Talvevan
             this.tabControlParameters.ResumeLayout(false);
             this.tabPageFiles.ResumeLayout(false);
             this.contextMenuDevices.ResumeLayout(false);
+            this.tabPageLiveWatch.ResumeLayout(false);
+            this.panelLiveWatchControls.ResumeLayout(false);
+            this.panelLiveWatchControls.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.numericUpDownLiveWatchInterval)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numericUpDownLiveWatchXOrigin)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chartLiveWatch)).EndInit();
             this.ResumeLayout(false);
         }
 
@@ -497,5 +763,28 @@ namespace Talvevan
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemValidateDataTypes;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemValidateAccess;
         private System.Windows.Forms.Timer timer1;
+        private System.Windows.Forms.TabPage tabPageLiveWatch;
+        private System.Windows.Forms.Panel panelLiveWatchControls;
+        private System.Windows.Forms.Button buttonLiveWatchStart;
+        private System.Windows.Forms.Button buttonLiveWatchStop;
+        private System.Windows.Forms.Label labelLiveWatchInterval;
+        private System.Windows.Forms.NumericUpDown numericUpDownLiveWatchInterval;
+        private System.Windows.Forms.Button buttonLiveWatchSave;
+        private System.Windows.Forms.Button buttonLiveWatchLoad;
+        private System.Windows.Forms.Button buttonLiveWatchClear;
+        private System.Windows.Forms.CheckBox checkBoxLiveWatchLog;
+        private System.Windows.Forms.Label labelLiveWatchXOrigin;
+        private System.Windows.Forms.Button buttonLiveWatchXDown;
+        private System.Windows.Forms.NumericUpDown numericUpDownLiveWatchXOrigin;
+        private System.Windows.Forms.Button buttonLiveWatchXUp;
+        private System.Windows.Forms.Button buttonLiveWatchXReset;
+        private System.Windows.Forms.Label labelLiveWatchMinY;
+        private System.Windows.Forms.Button buttonLiveWatchMinYDown;
+        private System.Windows.Forms.Button buttonLiveWatchMinYUp;
+        private System.Windows.Forms.Label labelLiveWatchMaxY;
+        private System.Windows.Forms.Button buttonLiveWatchMaxYDown;
+        private System.Windows.Forms.Button buttonLiveWatchMaxYUp;
+        private System.Windows.Forms.Panel panelLiveWatchGrid;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartLiveWatch;
     }
 }

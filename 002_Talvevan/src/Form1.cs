@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
+using System.Windows.Forms.DataVisualization.Charting;
 using CommonTools;
 using Talvevan.EZZone.Watbus;
 using Talvevan.EZZone.Watbus.Connection;
@@ -59,6 +61,7 @@ namespace Talvevan
             Discovery.PortSettings = SetupPage.PortSettings;
 
             LiveWatch = new LiveCharting();
+            SetupLiveWatch();
 
             FileViewer = new FileViewerClass(treeViewFiles);
 
@@ -164,6 +167,7 @@ namespace Talvevan
                 Discovery.TreeMessage = "";
             while (ErrorLogDevice != null && ErrorLogShown < ErrorLogDevice.DeviceErrorLog.Count)
                 Log(ErrorLogDevice, ErrorLogDevice.DeviceErrorLog[ErrorLogShown++]);
+            ReadPipeCommands();
         }
 
         private void Log(DeviceClass Device, string Text)
@@ -386,6 +390,152 @@ namespace Talvevan
             PollingEngine.Terminate();
             TransManager.Terminate();
             EtherCatClient.EcatMaster.Running = false;
+            LiveWatch.Stop();
+        }
+
+        // ---- Live Watch tab and the remote commands of the pipe ----------------------------------
+
+        // The pipe has one server a process (a second one of the same name is refused), so the
+        // first window makes the queue and starts the server's thread.
+        static ConcurrentQueue<string> PipeCommands;
+        // A command's name, while its value has not arrived yet.
+        string PipeCommand;
+
+        private void SetupLiveWatch()
+        {
+            LiveWatch.Devices = Devices;
+            LiveWatch.MyChart = chartLiveWatch;
+            LiveWatch.TreeGridHome = panelLiveWatchGrid;
+            LiveWatch.Setup();
+            if (!FeatureSet.LiveWatch) tabControl1.TabPages.Remove(tabPageLiveWatch);
+            checkBoxLiveWatchLog.Visible = FeatureSet.DataLogging;
+
+            if (FeatureSet.PipeServerEnable && PipeCommands == null)
+            {
+                PipeCommands = new ConcurrentQueue<string>();
+                Thread pipeThread = new Thread(() => new PipeServerClass().StartPipe(PipeCommands));
+                pipeThread.IsBackground = true;
+                pipeThread.Start();
+            }
+        }
+
+        /// <summary>
+        /// CLEAR comes alone; every other command comes as its name, then its value.
+        /// </summary>
+        private void ReadPipeCommands()
+        {
+            string Item;
+            while (PipeCommands != null && PipeCommands.TryDequeue(out Item))
+            {
+                if (PipeCommand == null && Item == "CLEAR")
+                {
+                    foreach (Series ChartSeries in chartLiveWatch.Series)
+                        ChartSeries.Points.Clear();
+                    chartLiveWatch.ChartAreas[0].AxisX.StripLines.Clear();
+                    chartLiveWatch.Titles.Clear();
+                }
+                else if (PipeCommand == null)
+                    PipeCommand = Item;
+                else
+                {
+                    if (PipeCommand == "YMAX")
+                        chartLiveWatch.ChartAreas[0].AxisY.Maximum = Convert.ToInt32(Item);
+                    else if (PipeCommand == "YMIN")
+                        chartLiveWatch.ChartAreas[0].AxisY.Minimum = Convert.ToInt32(Item);
+                    else if (PipeCommand == "STARTLIVEWATCH")
+                        LiveWatch.Start();
+                    else if (PipeCommand == "STOPLIVEWATCH")
+                        LiveWatch.Stop();
+                    PipeCommand = null;
+                }
+            }
+        }
+
+        private void buttonLiveWatchStart_Click(object sender, EventArgs e)
+        {
+            LiveWatch.Start();
+        }
+
+        private void buttonLiveWatchStop_Click(object sender, EventArgs e)
+        {
+            LiveWatch.Stop();
+        }
+
+        private void numericUpDownLiveWatchInterval_ValueChanged(object sender, EventArgs e)
+        {
+            LiveWatch.UserInterval = (int)numericUpDownLiveWatchInterval.Value;
+        }
+
+        private void checkBoxLiveWatchLog_CheckedChanged(object sender, EventArgs e)
+        {
+            LiveWatch.LoggingRequest = checkBoxLiveWatchLog.Checked;
+        }
+
+        private void buttonLiveWatchSave_Click(object sender, EventArgs e)
+        {
+            LiveWatch.SaveToDisk();
+        }
+
+        private void buttonLiveWatchLoad_Click(object sender, EventArgs e)
+        {
+            LiveWatch.LoadFromDisk("LiveWatch.csv");
+        }
+
+        private void buttonLiveWatchClear_Click(object sender, EventArgs e)
+        {
+            // The list is emptied and saved as the default file.
+            LiveWatch.DefaultFile();
+            LiveWatch.BuildGrid();
+        }
+
+        private void buttonLiveWatchXDown_Click(object sender, EventArgs e)
+        {
+            ShowXOrigin(LiveWatch.DecreaseXOrigin());
+        }
+
+        private void buttonLiveWatchXUp_Click(object sender, EventArgs e)
+        {
+            ShowXOrigin(LiveWatch.IncreaseXOrigin());
+        }
+
+        private void numericUpDownLiveWatchXOrigin_ValueChanged(object sender, EventArgs e)
+        {
+            ShowXOrigin(LiveWatch.ChangeXOrigin((double)numericUpDownLiveWatchXOrigin.Value));
+        }
+
+        /// <summary>
+        /// Shows the origin the chart took; an axis that has not been drawn yet has none.
+        /// </summary>
+        private void ShowXOrigin(double Origin)
+        {
+            if (!double.IsNaN(Origin))
+                numericUpDownLiveWatchXOrigin.Value = Math.Max(0, (decimal)Origin);
+        }
+
+        private void buttonLiveWatchXReset_Click(object sender, EventArgs e)
+        {
+            LiveWatch.ResetXOrgin();
+            numericUpDownLiveWatchXOrigin.Value = 0;
+        }
+
+        private void buttonLiveWatchMinYDown_Click(object sender, EventArgs e)
+        {
+            LiveWatch.DecreaseMinY();
+        }
+
+        private void buttonLiveWatchMinYUp_Click(object sender, EventArgs e)
+        {
+            LiveWatch.IncreaseMinY();
+        }
+
+        private void buttonLiveWatchMaxYDown_Click(object sender, EventArgs e)
+        {
+            LiveWatch.DecreaseMaxY();
+        }
+
+        private void buttonLiveWatchMaxYUp_Click(object sender, EventArgs e)
+        {
+            LiveWatch.IncreaseMaxY();
         }
     } // Form1 ...
 

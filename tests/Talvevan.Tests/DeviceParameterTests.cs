@@ -31,7 +31,7 @@ namespace Talvevan.Tests
             DashboardCoreTests.PumpUntil(done);
         }
 
-        static void OnSerial(Action<Form1, DeviceClass> check)
+        internal static void OnSerial(Action<Form1, DeviceClass> check)
         {
             DashboardCoreTests.WithDashboard(s => s.SerialPort = "COM0", form =>
             {
@@ -41,7 +41,7 @@ namespace Talvevan.Tests
             });
         }
 
-        static T Find<T>(Form1 form, string name) where T : Control
+        internal static T Find<T>(Form1 form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true)[0];
         }
@@ -64,7 +64,7 @@ namespace Talvevan.Tests
         /// Reads the device into a tab from the device menu and waits until every class instance
         /// has answered (only class reads carry writable members).
         /// </summary>
-        static void Upload(Form1 form, DeviceClass device)
+        internal static void Upload(Form1 form, DeviceClass device)
         {
             Click(form, device, "toolStripMenuItemUploadToTab");
             Func<bool> read = () => device.ClassesInfo.All(c => c.ClassData.All(d => d.MemberData.Any(m => m.Access == "RW" && m.Value.DataType != null)));
@@ -92,7 +92,7 @@ namespace Talvevan.Tests
         /// <summary>
         /// Clicks an item of the parameter grid's menu, built for the focused row.
         /// </summary>
-        static void GridMenu(DeviceClass device, string text)
+        internal static void GridMenu(DeviceClass device, string text)
         {
             ContextMenuStrip menu = device.TreeGrid.ContextMenuStrip;
             typeof(DeviceClass).GetMethod("BuildRightClickPopopMenu", Hidden).Invoke(device, new object[] { menu });
@@ -115,7 +115,7 @@ namespace Talvevan.Tests
         /// <summary>
         /// The value DeviceSim holds, asked with a Watbus GetValue frame of its own.
         /// </summary>
-        static object SimValue(byte classId, byte member, byte instance)
+        internal static object SimValue(byte classId, byte member, byte instance)
         {
             using (UdpClient udp = new UdpClient())
             {
