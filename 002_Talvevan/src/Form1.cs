@@ -66,6 +66,7 @@ namespace Talvevan
             if (!FeatureSet.Setup) tabControl1.TabPages.Remove(tabPageSetup);
             toolStripMenuItemSetModelNumber.Visible = FeatureSet.ChangeModelNumber;
             comboBoxGroupBy.SelectedIndex = 0;
+            SetupRmzMapping();
         }
 
         /// <summary>
@@ -402,6 +403,42 @@ namespace Talvevan
             PollingEngine.Terminate();
             TransManager.Terminate();
             EtherCatClient.EcatMaster.Running = false;
+        }
+
+        // ---- RMZ Mapping tab ----------------------------------------------------------------------
+
+        internal Mapping.LoopSummaryClass RmzLoopSummary;
+        internal Mapping.ControlMappingClass RmzLoopMapping;
+        internal Mapping.LimitMappingClass RmzLimitMapping;
+        internal Mapping.CtMappingClass RmzCtMapping;
+        internal Mapping.HeatDigMappingClass RmzHeatDigMapping;
+        internal Mapping.HeatAnalogMappingClass RmzHeatAnalogMapping;
+        internal Mapping.AuxSensorMappingClass RmzAuxSensorMapping;
+        internal Mapping.DinMappingClass RmzDinMapping;
+        internal Mapping.DoutMappingClass RmzDoutMapping;
+        internal Mapping.Alarm1MappingClass RmzAlarm1Mapping;
+        internal Mapping.Alarm2MappingClass RmzAlarm2Mapping;
+        internal Mapping.AuxAnalogMappingClass RmzAuxAnalogMapping;
+
+        /// <summary>
+        /// Each RMZ mapping class fills the panel of its page with its grid and watches the device
+        /// list for the RMZ device on its own timer while its page shows. The loop summary opens the
+        /// other pages by their names.
+        /// </summary>
+        private void SetupRmzMapping()
+        {
+            RmzLoopSummary = new Mapping.LoopSummaryClass(panelLoopSummary, Devices);
+            RmzLoopMapping = new Mapping.ControlMappingClass(panelLoop, Devices);
+            RmzLimitMapping = new Mapping.LimitMappingClass(panelLimit, Devices);
+            RmzCtMapping = new Mapping.CtMappingClass(panelCt, Devices);
+            RmzHeatDigMapping = new Mapping.HeatDigMappingClass(panelHeatDO, Devices);
+            RmzHeatAnalogMapping = new Mapping.HeatAnalogMappingClass(panelHeatAO, Devices);
+            RmzAuxSensorMapping = new Mapping.AuxSensorMappingClass(panelAuxSensor, Devices);
+            RmzDinMapping = new Mapping.DinMappingClass(panelDin, Devices);
+            RmzDoutMapping = new Mapping.DoutMappingClass(panelDout, Devices);
+            RmzAlarm1Mapping = new Mapping.Alarm1MappingClass(panelAlarm1, Devices);
+            RmzAlarm2Mapping = new Mapping.Alarm2MappingClass(panelAlarm2, Devices);
+            RmzAuxAnalogMapping = new Mapping.AuxAnalogMappingClass(panelAuxAnalog, Devices);
         }
     } // Form1 ...
 

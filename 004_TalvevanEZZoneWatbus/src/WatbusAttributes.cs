@@ -9,6 +9,18 @@ namespace Talvevan.EZZone.Watbus
    public class WatbusAttributes
    {
       /// <summary>
+      /// The bus a mapped RMZ slot reaches its point over, as the slot's bus byte holds it.
+      /// </summary>
+      public enum SlotBusValue : byte
+      {
+         NOT_PRESENT = 0,
+         BACKPLANE = 1,
+         WATBUS_EXP = 2,
+         MODBUS = 3,
+         OPTICAL_CARD = 4
+      }
+
+      /// <summary>
       /// Only the Value fields matching Representation carry meaning; the others keep their
       /// defaults.
       /// </summary>

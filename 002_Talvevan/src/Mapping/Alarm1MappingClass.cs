@@ -339,7 +339,7 @@ namespace Talvevan.Mapping
             // members (43 bus, 44 zone, 45 instance) that Refresh4000 reads back.
             CloneZone.ClassId = 0xc2;
             CloneZone.Instance = SlotInstance;
-            CloneZone.Representation = DataRepresentation.BYTE;
+            CloneZone.Representation = DataRepresentation.Unsigned8Bit;
             CloneZone.MemberId = 44;
             CloneZone.ValueAsLong = NewZone;
             WriteList.Add(CloneZone);
@@ -347,7 +347,7 @@ namespace Talvevan.Mapping
             WatbusAttributes CloneInstance = new WatbusAttributes();
             CloneInstance.ClassId = 0xc2;
             CloneInstance.Instance = SlotInstance;
-            CloneInstance.Representation = DataRepresentation.BYTE;
+            CloneInstance.Representation = DataRepresentation.Unsigned8Bit;
             CloneInstance.MemberId = 45;
             CloneInstance.ValueAsLong = NewInstance;
             WriteList.Add(CloneInstance);
@@ -355,7 +355,7 @@ namespace Talvevan.Mapping
             WatbusAttributes CloneType = new WatbusAttributes();
             CloneType.ClassId = 0xc2;
             CloneType.Instance = SlotInstance;
-            CloneType.Representation = DataRepresentation.BYTE;
+            CloneType.Representation = DataRepresentation.Unsigned8Bit;
             CloneType.MemberId = 43;
             CloneType.ValueAsLong = NewBus;
             WriteList.Add(CloneType);
@@ -383,7 +383,7 @@ namespace Talvevan.Mapping
 
             byte SlotInstance = Convert.ToByte(EditForm.SelectedNode[0].ToString().Split(' ')[1]);
 
-            WriteToSlot(SlotInstance, CycleTime, ScaleLow, ScaleHigh);
+            WriteToSlot(SlotInstance, CycleTime, ScaleHigh, ScaleLow);
         }
 
         private void ChangeSettingsToAllHandler(RmzMappingForm EditForm)
@@ -401,7 +401,7 @@ namespace Talvevan.Mapping
                 foreach (Node N in TreeGrid.NodesSelection)
                 {
                     byte SlotInstance = Convert.ToByte(N[0].ToString().Split(' ')[1]);
-                    WriteToSlot(SlotInstance, CycleTime, ScaleLow, ScaleHigh);
+                    WriteToSlot(SlotInstance, CycleTime, ScaleHigh, ScaleLow);
                 }
             }
             catch (Exception)
@@ -418,7 +418,7 @@ namespace Talvevan.Mapping
             // 0xe2 is 226, the All8000Classes class. Only member 26, the cycle time, is written.
             SetCycleTime.ClassId = 0xe2;
             SetCycleTime.Instance = SlotInstance;
-            SetCycleTime.Representation = DataRepresentation.FLOAT;
+            SetCycleTime.Representation = DataRepresentation.FloatingPoint;
             SetCycleTime.MemberId = 26;
             SetCycleTime.ValueAsFloat = CycleTime;
             WriteList.Add(SetCycleTime);
@@ -488,7 +488,7 @@ namespace Talvevan.Mapping
             if (RmzDevice == null) return;
 
             List<AttributeId> AttribList = new List<AttributeId>();
-            AttribList.Add(AttributeId.ELEMENT_VALUE);
+            AttribList.Add(AttributeId.Value);
 
             List<Cmi> Reads = new List<Cmi>();
             Cmi ReadCmi;
@@ -514,7 +514,7 @@ namespace Talvevan.Mapping
             Cmi ReadCmi;
 
             List<AttributeId> AttribList = new List<AttributeId>();
-            AttribList.Add(AttributeId.ELEMENT_VALUE);
+            AttribList.Add(AttributeId.Value);
             List<Cmi> Reads = new List<Cmi>();
 
             foreach (ClassDataClass C in All4000Classes)
@@ -557,7 +557,7 @@ namespace Talvevan.Mapping
             Cmi ReadCmi;
 
             List<AttributeId> AttribList = new List<AttributeId>();
-            AttribList.Add(AttributeId.ELEMENT_VALUE);
+            AttribList.Add(AttributeId.Value);
             List<Cmi> Reads = new List<Cmi>();
 
             foreach (ClassDataClass C in All8000Classes)

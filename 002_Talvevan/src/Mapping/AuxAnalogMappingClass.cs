@@ -352,7 +352,7 @@ namespace Talvevan.Mapping
             Item = new WatbusAttributes();
             Item.ClassId = 194;
             Item.Instance = SlotInstance;
-            Item.Representation = DataRepresentation.Byte;
+            Item.Representation = DataRepresentation.Unsigned8Bit;
             Item.MemberId = 63;
             Item.ValueAsLong = Zone;
             WriteList.Add(Item);
@@ -360,7 +360,7 @@ namespace Talvevan.Mapping
             Item = new WatbusAttributes();
             Item.ClassId = 194;
             Item.Instance = SlotInstance;
-            Item.Representation = DataRepresentation.Byte;
+            Item.Representation = DataRepresentation.Unsigned8Bit;
             Item.MemberId = 64;
             Item.ValueAsLong = Instance;
             WriteList.Add(Item);
@@ -368,7 +368,7 @@ namespace Talvevan.Mapping
             Item = new WatbusAttributes();
             Item.ClassId = 194;
             Item.Instance = SlotInstance;
-            Item.Representation = DataRepresentation.Byte;
+            Item.Representation = DataRepresentation.Unsigned8Bit;
             Item.MemberId = 62;
             Item.ValueAsLong = Bus;
             WriteList.Add(Item);
@@ -426,7 +426,7 @@ namespace Talvevan.Mapping
             Item = new WatbusAttributes();
             Item.ClassId = 195;
             Item.Instance = SlotInstance;
-            Item.Representation = DataRepresentation.Byte;
+            Item.Representation = DataRepresentation.Unsigned8Bit;
             Item.MemberId = 40;
             Item.ValueAsLong = AoutType;
             WriteList.Add(Item);
@@ -434,7 +434,7 @@ namespace Talvevan.Mapping
             Item = new WatbusAttributes();
             Item.ClassId = 195;
             Item.Instance = SlotInstance;
-            Item.Representation = DataRepresentation.Float;
+            Item.Representation = DataRepresentation.FloatingPoint;
             Item.MemberId = 43;
             Item.ValueAsFloat = ElecHigh;
             WriteList.Add(Item);
@@ -442,7 +442,7 @@ namespace Talvevan.Mapping
             Item = new WatbusAttributes();
             Item.ClassId = 195;
             Item.Instance = SlotInstance;
-            Item.Representation = DataRepresentation.Float;
+            Item.Representation = DataRepresentation.FloatingPoint;
             Item.MemberId = 44;
             Item.ValueAsFloat = ElecLow;
             WriteList.Add(Item);
@@ -450,7 +450,7 @@ namespace Talvevan.Mapping
             Item = new WatbusAttributes();
             Item.ClassId = 195;
             Item.Instance = SlotInstance;
-            Item.Representation = DataRepresentation.Float;
+            Item.Representation = DataRepresentation.FloatingPoint;
             Item.MemberId = 41;
             Item.ValueAsFloat = ScaleHigh;
             WriteList.Add(Item);
@@ -458,7 +458,7 @@ namespace Talvevan.Mapping
             Item = new WatbusAttributes();
             Item.ClassId = 195;
             Item.Instance = SlotInstance;
-            Item.Representation = DataRepresentation.Float;
+            Item.Representation = DataRepresentation.FloatingPoint;
             Item.MemberId = 42;
             Item.ValueAsFloat = ScaleLow;
             WriteList.Add(Item);
@@ -507,7 +507,7 @@ namespace Talvevan.Mapping
         {
             if (this.RmzDevice == null) return;
             List<AttributeId> AttributesToRead = new List<AttributeId>();
-            AttributesToRead.Add(AttributeId.PresentValue);
+            AttributesToRead.Add(AttributeId.Value);
             List<Cmi> ReadCmiList = new List<Cmi>();
             // Reads class 193 using the instance numbers of class 194, so both classes must use
             // the same instances. Unlike the other refreshes, it sends everything in one request.
@@ -525,7 +525,7 @@ namespace Talvevan.Mapping
         {
             if (this.RmzDevice == null) return;
             List<AttributeId> AttributesToRead = new List<AttributeId>();
-            AttributesToRead.Add(AttributeId.PresentValue);
+            AttributesToRead.Add(AttributeId.Value);
 
             List<Cmi> ReadCmiList = new List<Cmi>();
             foreach (ClassDataClass SlotData in All4000Classes)
@@ -562,7 +562,7 @@ namespace Talvevan.Mapping
         {
             if (this.RmzDevice == null) return;
             List<AttributeId> AttributesToRead = new List<AttributeId>();
-            AttributesToRead.Add(AttributeId.PresentValue);
+            AttributesToRead.Add(AttributeId.Value);
 
             List<Cmi> ReadCmiList = new List<Cmi>();
             foreach (ClassDataClass SlotData in All4001Classes)

@@ -304,7 +304,7 @@ namespace Talvevan.Mapping {
             Attr = new WatbusAttributes();
             Attr.ClassId = 194;
             Attr.Instance = SlotInstance;
-            Attr.Representation = DataRepresentation.U_Int8;
+            Attr.Representation = DataRepresentation.Unsigned8Bit;
             Attr.MemberId = 60;
             Attr.ValueAsLong = ZoneToSet;
             Attributes.Add(Attr);
@@ -312,7 +312,7 @@ namespace Talvevan.Mapping {
             Attr = new WatbusAttributes();
             Attr.ClassId = 194;
             Attr.Instance = SlotInstance;
-            Attr.Representation = DataRepresentation.U_Int8;
+            Attr.Representation = DataRepresentation.Unsigned8Bit;
             Attr.MemberId = 61;
             Attr.ValueAsLong = InstanceToSet;
             Attributes.Add(Attr);
@@ -320,7 +320,7 @@ namespace Talvevan.Mapping {
             Attr = new WatbusAttributes();
             Attr.ClassId = 194;
             Attr.Instance = SlotInstance;
-            Attr.Representation = DataRepresentation.U_Int8;
+            Attr.Representation = DataRepresentation.Unsigned8Bit;
             Attr.MemberId = 59;
             Attr.ValueAsLong = BusId;
             Attributes.Add(Attr);
@@ -379,7 +379,7 @@ namespace Talvevan.Mapping {
             Attr = new WatbusAttributes();
             Attr.ClassId = 195;
             Attr.Instance = SlotInstance;
-            Attr.Representation = DataRepresentation.U_Int8;
+            Attr.Representation = DataRepresentation.Unsigned8Bit;
             Attr.MemberId = 50;
             Attr.ValueAsLong = SensorType;
             Attributes.Add(Attr);
@@ -387,7 +387,7 @@ namespace Talvevan.Mapping {
             Attr = new WatbusAttributes();
             Attr.ClassId = 195;
             Attr.Instance = SlotInstance;
-            Attr.Representation = DataRepresentation.U_Int8;
+            Attr.Representation = DataRepresentation.Unsigned8Bit;
             Attr.MemberId = 51;
             Attr.ValueAsLong = TcType;
             Attributes.Add(Attr);
@@ -395,7 +395,7 @@ namespace Talvevan.Mapping {
             Attr = new WatbusAttributes();
             Attr.ClassId = 195;
             Attr.Instance = SlotInstance;
-            Attr.Representation = DataRepresentation.Float;
+            Attr.Representation = DataRepresentation.FloatingPoint;
             Attr.MemberId = 52;
             Attr.ValueAsFloat = ScaleHigh;
             Attributes.Add(Attr);
@@ -403,7 +403,7 @@ namespace Talvevan.Mapping {
             Attr = new WatbusAttributes();
             Attr.ClassId = 195;
             Attr.Instance = SlotInstance;
-            Attr.Representation = DataRepresentation.Float;
+            Attr.Representation = DataRepresentation.FloatingPoint;
             Attr.MemberId = 53;
             Attr.ValueAsFloat = ScaleLow;
             Attributes.Add(Attr);
@@ -492,7 +492,7 @@ namespace Talvevan.Mapping {
 
             // Only the data attribute is requested for each member.
             List<AttributeId> Masks = new List<AttributeId>();
-            Masks.Add(AttributeId.GetData);
+            Masks.Add(AttributeId.Value);
 
             List<Cmi> LoopCmis = new List<Cmi>();
             // All readings go in one request, one member per slot, with no batching.
@@ -512,7 +512,7 @@ namespace Talvevan.Mapping {
             if (RmzDevice == null) return;
 
             List<AttributeId> Masks = new List<AttributeId>();
-            Masks.Add(AttributeId.GetData);
+            Masks.Add(AttributeId.Value);
 
             List<Cmi> LoopCmis = new List<Cmi>();
             foreach (ClassDataClass C in All4000Classes) {
@@ -553,7 +553,7 @@ namespace Talvevan.Mapping {
             if (RmzDevice == null) return;
 
             List<AttributeId> Masks = new List<AttributeId>();
-            Masks.Add(AttributeId.GetData);
+            Masks.Add(AttributeId.Value);
 
             List<Cmi> LoopCmis = new List<Cmi>();
             foreach (ClassDataClass C in All4001Classes) {

@@ -368,7 +368,7 @@ namespace Talvevan.Mapping
 			Attr = new WatbusAttributes();
 			Attr.ClassId = 0xc2;
 			Attr.Instance = SlotInstance;
-			Attr.Representation = DataRepresentation.DATA_REP_UINT;
+			Attr.Representation = DataRepresentation.Unsigned8Bit;
 			Attr.MemberId = 19;
 			Attr.ValueAsLong = Zone;
 			Attrs.Add(Attr);
@@ -376,7 +376,7 @@ namespace Talvevan.Mapping
 			Attr = new WatbusAttributes();
 			Attr.ClassId = 0xc2;
 			Attr.Instance = SlotInstance;
-			Attr.Representation = DataRepresentation.DATA_REP_UINT;
+			Attr.Representation = DataRepresentation.Unsigned8Bit;
 			Attr.MemberId = 20;
 			Attr.ValueAsLong = Instance;
 			Attrs.Add(Attr);
@@ -384,7 +384,7 @@ namespace Talvevan.Mapping
 			Attr = new WatbusAttributes();
 			Attr.ClassId = 0xc2;
 			Attr.Instance = SlotInstance;
-			Attr.Representation = DataRepresentation.DATA_REP_UINT;
+			Attr.Representation = DataRepresentation.Unsigned8Bit;
 			Attr.MemberId = 18;
 			Attr.ValueAsLong = Bus;
 			Attrs.Add(Attr);
@@ -410,7 +410,7 @@ namespace Talvevan.Mapping
 				Attr = new WatbusAttributes();
 				Attr.ClassId = 0xc2;
 				Attr.Instance = SlotInstance;
-				Attr.Representation = DataRepresentation.DATA_REP_UINT;
+				Attr.Representation = DataRepresentation.Unsigned8Bit;
 				// An unmapped slot gets zone 0, instance 1 and bus 0.
 				Attr.MemberId = 19;
 				Attr.ValueAsLong = 0;
@@ -419,7 +419,7 @@ namespace Talvevan.Mapping
 				Attr = new WatbusAttributes();
 				Attr.ClassId = 0xc2;
 				Attr.Instance = SlotInstance;
-				Attr.Representation = DataRepresentation.DATA_REP_UINT;
+				Attr.Representation = DataRepresentation.Unsigned8Bit;
 				Attr.MemberId = 20;
 				Attr.ValueAsLong = 1;
 				Attrs.Add(Attr);
@@ -427,7 +427,7 @@ namespace Talvevan.Mapping
 				Attr = new WatbusAttributes();
 				Attr.ClassId = 0xc2;
 				Attr.Instance = SlotInstance;
-				Attr.Representation = DataRepresentation.DATA_REP_UINT;
+				Attr.Representation = DataRepresentation.Unsigned8Bit;
 				Attr.MemberId = 18;
 				Attr.ValueAsLong = (long)0;
 				Attrs.Add(Attr);
@@ -509,7 +509,7 @@ namespace Talvevan.Mapping
 			Attr = new WatbusAttributes();
 			Attr.ClassId = 0xe2;
 			Attr.Instance = SlotInstance;
-			Attr.Representation = DataRepresentation.DATA_REP_UINT;
+			Attr.Representation = DataRepresentation.Unsigned8Bit;
 			Attr.MemberId = 17;
 			Attr.ValueAsLong = SensorType;
 			Attrs.Add(Attr);
@@ -517,7 +517,7 @@ namespace Talvevan.Mapping
 			Attr = new WatbusAttributes();
 			Attr.ClassId = 0xe2;
 			Attr.Instance = SlotInstance;
-			Attr.Representation = DataRepresentation.DATA_REP_UINT;
+			Attr.Representation = DataRepresentation.Unsigned8Bit;
 			Attr.MemberId = 18;
 			Attr.ValueAsLong = TcType;
 			Attrs.Add(Attr);
@@ -527,7 +527,7 @@ namespace Talvevan.Mapping
 			Attr.Instance = SlotInstance;
 			// Offset and the two scales are written as floats. The other members here are unsigned
 			// integers.
-			Attr.Representation = DataRepresentation.DATA_REP_FLOAT;
+			Attr.Representation = DataRepresentation.FloatingPoint;
 			Attr.MemberId = 35;
 			Attr.ValueAsFloat = Offset;
 			Attrs.Add(Attr);
@@ -535,7 +535,7 @@ namespace Talvevan.Mapping
 			Attr = new WatbusAttributes();
 			Attr.ClassId = 0xe2;
 			Attr.Instance = SlotInstance;
-			Attr.Representation = DataRepresentation.DATA_REP_FLOAT;
+			Attr.Representation = DataRepresentation.FloatingPoint;
 			Attr.MemberId = 24;
 			Attr.ValueAsFloat = ScaleHigh;
 			Attrs.Add(Attr);
@@ -543,7 +543,7 @@ namespace Talvevan.Mapping
 			Attr = new WatbusAttributes();
 			Attr.ClassId = 0xe2;
 			Attr.Instance = SlotInstance;
-			Attr.Representation = DataRepresentation.DATA_REP_FLOAT;
+			Attr.Representation = DataRepresentation.FloatingPoint;
 			Attr.MemberId = 25;
 			Attr.ValueAsFloat = ScaleLow;
 			Attrs.Add(Attr);
@@ -552,7 +552,7 @@ namespace Talvevan.Mapping
 			Attr = new WatbusAttributes();
 			Attr.ClassId = 0xc2;
 			Attr.Instance = SlotInstance;
-			Attr.Representation = DataRepresentation.DATA_REP_UINT;
+			Attr.Representation = DataRepresentation.Unsigned8Bit;
 			Attr.MemberId = 73;
 			Attr.ValueAsLong = InputSource;
 			Attrs.Add(Attr);
@@ -696,7 +696,7 @@ namespace Talvevan.Mapping
 			if(RmzDevice == null) return;
 			
 			List<AttributeId> Ids = new List<AttributeId>();
-			Ids.Add(AttributeId.AttrValue);
+			Ids.Add(AttributeId.Value);
 			Cmi ReadCmi;
 			
 			List<Cmi> Cmis = new List<Cmi>();
@@ -737,7 +737,7 @@ namespace Talvevan.Mapping
 			
 			Cmi ReadCmi;
 			List<AttributeId> Ids = new List<AttributeId>();
-			Ids.Add(AttributeId.AttrValue);
+			Ids.Add(AttributeId.Value);
 			List<Cmi> Cmis = new List<Cmi>();
 			foreach(ClassDataClass C in All4000Classes)
 			{
@@ -784,7 +784,7 @@ namespace Talvevan.Mapping
 			
 			Cmi ReadCmi;
 			List<AttributeId> Ids = new List<AttributeId>();
-			Ids.Add(AttributeId.AttrValue);
+			Ids.Add(AttributeId.Value);
 			List<Cmi> Cmis = new List<Cmi>();
 			foreach(ClassDataClass C in All8000Classes)
 			{

@@ -254,7 +254,7 @@ namespace Talvevan.Mapping
             foreach (ClassDataClass C in All2000Classes)
             {
                 //Sensor, Fault
-                MemberClass M = C.FindMember(68);
+                MemberDataClass M = C.FindMember(68);
                 // The reading is shown only when member 68 exists. The value itself comes from
                 // member 24, shown with two decimals, so 12.345 becomes "12.35".
                 if (M != null) n[5] = C.FindMember(24).Value.Float.ToString("F2");
@@ -313,21 +313,21 @@ namespace Talvevan.Mapping
             // Zone, instance and bus for this slot go out together in one WriteRandom call.
             attr.ClassId = 194;
             attr.Instance = Slot;
-            attr.Representation = DataRepresentation.UnsignedInteger;
+            attr.Representation = DataRepresentation.Unsigned8Bit;
             attr.MemberId = 31;
             attr.ValueAsLong = NewZone;
             Attributes.Add(attr);
             attr = new WatbusAttributes();
             attr.ClassId = 194;
             attr.Instance = Slot;
-            attr.Representation = DataRepresentation.UnsignedInteger;
+            attr.Representation = DataRepresentation.Unsigned8Bit;
             attr.MemberId = 32;
             attr.ValueAsLong = NewInstance;
             Attributes.Add(attr);
             attr = new WatbusAttributes();
             attr.ClassId = 194;
             attr.Instance = Slot;
-            attr.Representation = DataRepresentation.UnsignedInteger;
+            attr.Representation = DataRepresentation.Unsigned8Bit;
             attr.MemberId = 30;
             attr.ValueAsLong = NewBus;
             Attributes.Add(attr);
@@ -372,35 +372,35 @@ namespace Talvevan.Mapping
             attr = new WatbusAttributes();
             attr.ClassId = 195;
             attr.Instance = SlotInstance;
-            attr.Representation = DataRepresentation.Float;
+            attr.Representation = DataRepresentation.FloatingPoint;
             attr.MemberId = 26;
             attr.ValueAsFloat = NewHighTrip;
             Attributes.Add(attr);
             attr = new WatbusAttributes();
             attr.ClassId = 195;
             attr.Instance = SlotInstance;
-            attr.Representation = DataRepresentation.Float;
+            attr.Representation = DataRepresentation.FloatingPoint;
             attr.MemberId = 27;
             attr.ValueAsFloat = NewLowTrip;
             Attributes.Add(attr);
             attr = new WatbusAttributes();
             attr.ClassId = 195;
             attr.Instance = SlotInstance;
-            attr.Representation = DataRepresentation.Float;
+            attr.Representation = DataRepresentation.FloatingPoint;
             attr.MemberId = 28;
             attr.ValueAsFloat = NewScale;
             Attributes.Add(attr);
             attr = new WatbusAttributes();
             attr.ClassId = 195;
             attr.Instance = SlotInstance;
-            attr.Representation = DataRepresentation.Float;
+            attr.Representation = DataRepresentation.FloatingPoint;
             attr.MemberId = 29;
             attr.ValueAsFloat = NewOffset;
             Attributes.Add(attr);
             attr = new WatbusAttributes();
             attr.ClassId = 195;
             attr.Instance = SlotInstance;
-            attr.Representation = DataRepresentation.UnsignedInteger;
+            attr.Representation = DataRepresentation.Unsigned8Bit;
             attr.MemberId = 25;
             attr.ValueAsLong = NewFunction;
             Attributes.Add(attr);
@@ -489,7 +489,7 @@ namespace Talvevan.Mapping
         {
             if (RmzDevice == null) return;
             List<AttributeId> References = new List<AttributeId>();
-            References.Add(AttributeId.FloatValue);
+            References.Add(AttributeId.Value);
             //Sensor
             {
                 List<Cmi> Addresses = new List<Cmi>();
@@ -524,7 +524,7 @@ namespace Talvevan.Mapping
         private void Refresh4000()
         {
             if (RmzDevice == null) return;
-            AttributeId IdOfInterest = AttributeId.FloatValue;
+            AttributeId IdOfInterest = AttributeId.Value;
             List<AttributeId> References = new List<AttributeId>();
             References.Add(IdOfInterest);
             List<Cmi> Addresses = new List<Cmi>();
@@ -561,7 +561,7 @@ namespace Talvevan.Mapping
         private void Refresh4001()
         {
             if (RmzDevice == null) return;
-            AttributeId IdOfInterest = AttributeId.FloatValue;
+            AttributeId IdOfInterest = AttributeId.Value;
             List<AttributeId> References = new List<AttributeId>();
             References.Add(IdOfInterest);
             List<Cmi> Addresses = new List<Cmi>();

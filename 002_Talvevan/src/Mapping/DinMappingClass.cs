@@ -89,21 +89,21 @@ namespace Talvevan.Mapping
             WatbusAttributes att = new WatbusAttributes();
             att.ClassId = 0xc2;
             att.Instance = SelectedDin;
-            att.Representation = DataRepresentation.Int;
+            att.Representation = DataRepresentation.Unsigned8Bit;
             att.MemberId = 0x36;
             att.ValueAsLong = Zone;
             AttributeList.Add(att);
             att = new WatbusAttributes();
             att.ClassId = 0xc2;
             att.Instance = SelectedDin;
-            att.Representation = DataRepresentation.Int;
+            att.Representation = DataRepresentation.Unsigned8Bit;
             att.MemberId = 0x37;
             att.ValueAsLong = Instance;
             AttributeList.Add(att);
             att = new WatbusAttributes();
             att.ClassId = 0xc2;
             att.Instance = SelectedDin;
-            att.Representation = DataRepresentation.Int;
+            att.Representation = DataRepresentation.Unsigned8Bit;
             att.MemberId = 0x35;
             att.ValueAsLong = Bus;
             AttributeList.Add(att);
@@ -299,9 +299,8 @@ namespace Talvevan.Mapping
             foreach (ClassDataClass d in this.All6000Classes)
             {
                 ClassDataClass ClassData = d;
-                // The raw value's decimal digits are read as a binary number. For example, 101
-                // gives 5, shown as "0005".
-                MyNode[this.INPUT_COL] = Convert.ToByte(ClassData.FindMember(0x19).Value.UInt16.ToString(), 2).ToString("0000");
+                // The input bits are shown in binary, at least four digits: 5 gives "0101".
+                MyNode[this.INPUT_COL] = Convert.ToString(ClassData.FindMember(0x19).Value.UInt16, 2).PadLeft(4, '0');
                 MyNode = MyNode.NextSibling;
             }
             MyNode = this.TreeGrid.Nodes.FirstNode;
@@ -321,7 +320,7 @@ namespace Talvevan.Mapping
             if (this.RmzDevice != null)
             {
                 List<AttributeId> AttIds = new List<AttributeId>();
-                AttIds.Add(AttributeId.ValueOrState);
+                AttIds.Add(AttributeId.Value);
                 List<Cmi> CmiList = new List<Cmi>();
                 // Instance numbers are taken from the class 0xc2 list, and all inputs go in one
                 // request.
@@ -342,7 +341,7 @@ namespace Talvevan.Mapping
             if (this.RmzDevice != null)
             {
                 List<AttributeId> AttIds = new List<AttributeId>();
-                AttIds.Add(AttributeId.ValueOrState);
+                AttIds.Add(AttributeId.Value);
                 List<Cmi> CmiList = new List<Cmi>();
                 // Three reads are made per instance. A batch is sent once it holds more than 30
                 // items, so each batch carries at most 33 items, which is 11 instances. For 25

@@ -312,7 +312,7 @@ namespace Talvevan.Mapping
 			Att = new WatbusAttributes();
 			Att.ClassId = 194;
 			Att.Instance = Slot;
-			Att.Representation = DataRepresentation.Decimal;
+			Att.Representation = DataRepresentation.Unsigned8Bit;
 			Att.MemberId = 57;
 			Att.ValueAsLong = Zone;
 			ListToWrite.Add(Att);
@@ -320,7 +320,7 @@ namespace Talvevan.Mapping
 			Att = new WatbusAttributes();
 			Att.ClassId = 194;
 			Att.Instance = Slot;
-			Att.Representation = DataRepresentation.Decimal;
+			Att.Representation = DataRepresentation.Unsigned8Bit;
 			Att.MemberId = 58;
 			Att.ValueAsLong = Instance;
 			ListToWrite.Add(Att);
@@ -328,7 +328,7 @@ namespace Talvevan.Mapping
 			Att = new WatbusAttributes();
 			Att.ClassId = 194;
 			Att.Instance = Slot;
-			Att.Representation = DataRepresentation.Decimal;
+			Att.Representation = DataRepresentation.Unsigned8Bit;
 			Att.MemberId = 56;
 			Att.ValueAsLong = Bus;
 			ListToWrite.Add(Att);
@@ -389,7 +389,7 @@ namespace Talvevan.Mapping
 			// Only the cycle time is written, as a float to class 226 member 26.
 			Att.ClassId = 226;
 			Att.Instance = SlotInstance;
-			Att.Representation = DataRepresentation.Float;
+			Att.Representation = DataRepresentation.FloatingPoint;
 			Att.MemberId = 26;
 			Att.ValueAsFloat = CycleTime;
 			ListToWrite.Add(Att);
@@ -476,7 +476,7 @@ namespace Talvevan.Mapping
                 ListOfCmis.Add(Cmi7000);
             }
 
-            Transaction trans = RmzDevice.ReadRandom(ListOfCmis, Attributes, new Callback(PollComplete));
+            RmzDevice.ReadRandom(ListOfCmis, Attributes, new Callback(PollComplete));
 		}
 
 		private void Refresh4000()
@@ -514,14 +514,14 @@ namespace Talvevan.Mapping
 				// slots send one read of 33 and a final read of 15.
 				if (ListOfCmis.Count > 30)
 				{
-					Transaction trans = RmzDevice.ReadRandom(ListOfCmis, AttributeList, new Callback(PollComplete));
+					RmzDevice.ReadRandom(ListOfCmis, AttributeList, new Callback(PollComplete));
 					ListOfCmis = new List<Cmi>();
 				}
 			}
 
 			if (ListOfCmis.Count > 0)
 			{
-				Transaction trans = RmzDevice.ReadRandom(ListOfCmis, AttributeList, new Callback(PollComplete));
+				RmzDevice.ReadRandom(ListOfCmis, AttributeList, new Callback(PollComplete));
 			}
 
 
@@ -562,14 +562,14 @@ namespace Talvevan.Mapping
 				// than 30 are queued.
 				if (ListOfCmis.Count > 30)
 				{
-					Transaction trans = RmzDevice.ReadRandom(ListOfCmis, AttributeList, new Callback(PollComplete));
+					RmzDevice.ReadRandom(ListOfCmis, AttributeList, new Callback(PollComplete));
 					ListOfCmis = new List<Cmi>();
 				}
 			}
 
 			if (ListOfCmis.Count > 0)
 			{
-				Transaction trans = RmzDevice.ReadRandom(ListOfCmis, AttributeList, new Callback(PollComplete));
+				RmzDevice.ReadRandom(ListOfCmis, AttributeList, new Callback(PollComplete));
 			}
 
 		}

@@ -276,7 +276,7 @@ namespace Talvevan.Mapping
             WA = new WatbusAttributes();
             WA.ClassId = 0xc2;
             WA.Instance = Instance;
-            WA.Representation = DataRepresentation.UnsignedInteger;
+            WA.Representation = DataRepresentation.Unsigned8Bit;
             WA.MemberId = 0x19;
             WA.ValueAsLong = Zone;
 
@@ -284,7 +284,7 @@ namespace Talvevan.Mapping
             WA = new WatbusAttributes();
             WA.ClassId = 0xc2;
             WA.Instance = Instance;
-            WA.Representation = DataRepresentation.UnsignedInteger;
+            WA.Representation = DataRepresentation.Unsigned8Bit;
             WA.MemberId = 0x1a;
             WA.ValueAsLong = NumberWrong;
 
@@ -292,7 +292,7 @@ namespace Talvevan.Mapping
             WA = new WatbusAttributes();
             WA.ClassId = 0xc2;
             WA.Instance = Instance;
-            WA.Representation = DataRepresentation.UnsignedInteger;
+            WA.Representation = DataRepresentation.Unsigned8Bit;
             WA.MemberId = 0x18;
             WA.ValueAsLong = Bus;
             WARs.Add(WA);
@@ -337,7 +337,7 @@ namespace Talvevan.Mapping
             WA = new WatbusAttributes();
             WA.ClassId = 0xc3;
             WA.Instance = SlotInstance;
-            WA.Representation = DataRepresentation.UnsignedInteger;
+            WA.Representation = DataRepresentation.Unsigned8Bit;
             WA.MemberId = 0x22;
             WA.ValueAsLong = Type;
             WARs.Add(WA);
@@ -345,7 +345,7 @@ namespace Talvevan.Mapping
             WA = new WatbusAttributes();
             WA.ClassId = 0xc3;
             WA.Instance = SlotInstance;
-            WA.Representation = DataRepresentation.Float;
+            WA.Representation = DataRepresentation.FloatingPoint;
             WA.MemberId = 0x23;
             WA.ValueAsFloat = High;
             WARs.Add(WA);
@@ -353,7 +353,7 @@ namespace Talvevan.Mapping
             WA = new WatbusAttributes();
             WA.ClassId = 0xc3;
             WA.Instance = SlotInstance;
-            WA.Representation = DataRepresentation.Float;
+            WA.Representation = DataRepresentation.FloatingPoint;
             WA.MemberId = 0x24;
             WA.ValueAsFloat = Low;
             WARs.Add(WA);

@@ -6,7 +6,6 @@ using System.Drawing;
 using Talvevan.EZZone;
 using Talvevan.EZZone.Watbus;
 using System.Windows;
-using Common;
 
 namespace Talvevan.Mapping
 {
@@ -284,7 +283,7 @@ namespace Talvevan.Mapping
             // The slot number comes from the row label, while reads use ClassDataClass.Instance.
             // Writes land on the row shown only while slot n and instance n are the same.
             Att.Instance = SlotInstance;
-            Att.Representation = DataRepresentation.INT32;
+            Att.Representation = DataRepresentation.Unsigned8Bit;
             Att.MemberId = 22;
             // All three members go in one WriteRandom call, in the order zone, instance, bus.
             Att.ValueAsLong = Zone;
@@ -294,7 +293,7 @@ namespace Talvevan.Mapping
             Att = new WatbusAttributes();
             Att.ClassId = 194;
             Att.Instance = SlotInstance;
-            Att.Representation = DataRepresentation.INT32;
+            Att.Representation = DataRepresentation.Unsigned8Bit;
             Att.MemberId = 23;
             Att.ValueAsLong = Instance;
             Mappings.Add(Att);
@@ -303,7 +302,7 @@ namespace Talvevan.Mapping
             Att = new WatbusAttributes();
             Att.ClassId = 194;
             Att.Instance = SlotInstance;
-            Att.Representation = DataRepresentation.INT32;
+            Att.Representation = DataRepresentation.Unsigned8Bit;
             Att.MemberId = 21;
             Att.ValueAsLong = Bus;
             Mappings.Add(Att);
@@ -367,7 +366,7 @@ namespace Talvevan.Mapping
             WatbusAttributes Att = new WatbusAttributes();
             Att.ClassId = 226;
             Att.Instance = SlotInstance;
-            Att.Representation = DataRepresentation.FLOAT;
+            Att.Representation = DataRepresentation.FloatingPoint;
             Att.MemberId = 26;
             Att.ValueAsFloat = CycleTime;
             Settings.Add(Att);
@@ -433,7 +432,7 @@ namespace Talvevan.Mapping
             if (RmzDevice == null)
                 return;
             List<AttributeId> Attributes = new List<AttributeId>();
-            Attributes.Add(AttributeId.VALUE);
+            Attributes.Add(AttributeId.Value);
 
             // Build List of Instances
             List<Cmi> Instances = new List<Cmi>();
@@ -465,7 +464,7 @@ namespace Talvevan.Mapping
             Cmi C;
             // Attributes we want
             List<AttributeId> Attributes = new List<AttributeId>();
-            Attributes.Add(AttributeId.VALUE);
+            Attributes.Add(AttributeId.Value);
 
             // Build List of Instances
             List<Cmi> Instances = new List<Cmi>();
@@ -512,7 +511,7 @@ namespace Talvevan.Mapping
             Cmi C;
             // Attributes we want
             List<AttributeId> Attributes = new List<AttributeId>();
-            Attributes.Add(AttributeId.VALUE);
+            Attributes.Add(AttributeId.Value);
 
             // Build List of Instances
             List<Cmi> Instances = new List<Cmi>();

@@ -9,7 +9,6 @@ using CommonTools;
 using Talvevan.Watbus;
 using Talvevan.EZZone;
 using Talvevan.EZZone.Watbus;
-using Talvevan.Watbus.Meta;
 
 namespace Talvevan.Mapping
 {

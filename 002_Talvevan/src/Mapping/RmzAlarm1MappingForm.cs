@@ -234,7 +234,7 @@ namespace Talvevan.Mapping
             DeviceClass Device = null;
             Cmi CmiReq;
             List<AttributeId> AttributesAsked = new List<AttributeId>();
-            AttributesAsked.Add(AttributeId.Data);
+            AttributesAsked.Add(AttributeId.Value);
 
             List<Cmi> LiveDataAttributes = new List<Cmi>();
 
@@ -458,7 +458,7 @@ namespace Talvevan.Mapping
                 Attrib = new Talvevan.EZZone.Watbus.WatbusAttributes();
                 Attrib.ClassId = CmiMember.ClassId;
                 Attrib.Instance = CmiMember.Instance;
-                Attrib.Representation = DataRepresentation.Long;
+                Attrib.Representation = DataRepresentation.Signed32Bit;
                 Attrib.MemberId = 5;
                 Attrib.ValueAsLong = 62;
                 AttribCollection.Add(Attrib);
@@ -467,7 +467,7 @@ namespace Talvevan.Mapping
                 Attrib = new Talvevan.EZZone.Watbus.WatbusAttributes();
                 Attrib.ClassId = CmiMember.ClassId;
                 Attrib.Instance = CmiMember.Instance;
-                Attrib.Representation = DataRepresentation.Byte;
+                Attrib.Representation = DataRepresentation.Unsigned8Bit;
                 Attrib.MemberId = 12;
                 Attrib.ValueAsLong = 0;
                 AttribCollection.Add(Attrib);
@@ -476,7 +476,7 @@ namespace Talvevan.Mapping
                 Attrib = new Talvevan.EZZone.Watbus.WatbusAttributes();
                 Attrib.ClassId = CmiMember.ClassId;
                 Attrib.Instance = CmiMember.Instance;
-                Attrib.Representation = DataRepresentation.Byte;
+                Attrib.Representation = DataRepresentation.Unsigned8Bit;
                 Attrib.MemberId = 6;
                 Attrib.ValueAsLong = 1;
                 AttribCollection.Add(Attrib);

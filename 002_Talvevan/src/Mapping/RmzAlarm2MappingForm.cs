@@ -216,7 +216,7 @@ namespace Talvevan.Mapping
             DeviceClass Device = null;
             Cmi MemberCmi;
             List<AttributeId> AttributeArray = new List<AttributeId>();
-            AttributeArray.Add(AttributeId.ValueAsFloat);
+            AttributeArray.Add(AttributeId.Value);
             List<Cmi> MemberList = new List<Cmi>();
 
             // Now iterate through each output in the tree
@@ -445,7 +445,7 @@ namespace Talvevan.Mapping
                 attribute = new WatbusAttributes();
                 attribute.ClassId = Member.ClassId;
                 attribute.Instance = Member.Instance;
-                attribute.Representation = DataRepresentation.Enum;
+                attribute.Representation = DataRepresentation.EnumeratedList;
                 attribute.MemberId = 5;
                 attribute.ValueAsLong = 62;
                 attribute_list.Add(attribute);

@@ -6,7 +6,6 @@ using System.Drawing;
 using CommonTools;
 using Talvevan.Watbus;
 using Talvevan.EZZone.Watbus;
-using Talvevan.EZZone.Watbus.EcMaster;
 using RefreshClass = System.Timers.Timer;
 
 namespace Talvevan.Mapping
@@ -200,7 +199,7 @@ namespace Talvevan.Mapping
 
             Talvevan.EZZone.Watbus.Cmi cmi;
             List<AttributeId> Attributes = new List<AttributeId>();
-            Attributes.Add(AttributeId.Read); //First attributes always read.
+            Attributes.Add(AttributeId.Value); //First attributes always read.
             List<Cmi> cmiList = new List<Cmi>();
 
             // Expects the three-level tree from BuildBrowser (device, class, point), with a

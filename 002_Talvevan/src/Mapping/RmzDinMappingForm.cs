@@ -212,7 +212,7 @@ namespace Talvevan.Mapping
             DeviceClass Dev = null;
             Cmi CommIds;
             List<AttributeId> Attributes = new List<AttributeId>();
-            Attributes.Add(AttributeId.AsString);
+            Attributes.Add(AttributeId.Value);
 
             List<Cmi> Ids = new List<Cmi>();
 
@@ -283,7 +283,7 @@ namespace Talvevan.Mapping
             }
         }
 
-        private void ResponseHandler(EZZone.Watbus.Transaction Trans)
+        private void ResponseHandler(Transaction Trans)
         {
             //Do nothing... we don't care about the response as we're going to update all values when we poll the live data.
         }
@@ -292,16 +292,16 @@ namespace Talvevan.Mapping
         {
             string Mapped = "";
             // Each instance of class 194 on RmzDevice is reported under its own instance number as
-            // the slot. Every instance must carry members 21, 22 and 23.
+            // the slot. Every instance must carry members 53, 54 and 55.
             ClassInfoClass ClassInfo = RmzDevice.FindClass(194);
 
             foreach (ClassDataClass ClassData in ClassInfo.ClassData)
             {
-                byte ConfigVal = ClassData.FindMember(21).Value.Byte;
-                byte MappedZone = ClassData.FindMember(22).Value.Byte;
-                byte MappedInstance = ClassData.FindMember(23).Value.Byte;
+                byte ConfigVal = ClassData.FindMember(53).Value.Byte;
+                byte MappedZone = ClassData.FindMember(54).Value.Byte;
+                byte MappedInstance = ClassData.FindMember(55).Value.Byte;
 
-                // A slot counts only when member 21 is nonzero and members 22 and 23 equal the
+                // A slot counts only when member 53 is nonzero and members 54 and 55 equal the
                 // point's zone and instance. Two matches give "Slot2 Slot5 " with a trailing
                 // space. No match returns the empty string, which RefreshGrid shows as
                 // "Available".
@@ -382,7 +382,7 @@ namespace Talvevan.Mapping
                 Att = new WatbusAttributes();
                 Att.ClassId = DataMember.ClassId;
                 Att.Instance = DataMember.Instance;
-                Att.Representation = DataRepresentation.Float;
+                Att.Representation = DataRepresentation.FloatingPoint;
                 Att.MemberId = 5;
                 Att.ValueAsLong = 62;
                 Atts.Add(Att);
@@ -391,7 +391,7 @@ namespace Talvevan.Mapping
                 Att = new WatbusAttributes();
                 Att.ClassId = DataMember.ClassId;
                 Att.Instance = DataMember.Instance;
-                Att.Representation = DataRepresentation.Byte;
+                Att.Representation = DataRepresentation.Unsigned8Bit;
                 Att.MemberId = 12;
                 Att.ValueAsLong = 0;
                 Atts.Add(Att);
@@ -399,7 +399,7 @@ namespace Talvevan.Mapping
                 Att = new WatbusAttributes();
                 Att.ClassId = DataMember.ClassId;
                 Att.Instance = DataMember.Instance;
-                Att.Representation = DataRepresentation.Byte;
+                Att.Representation = DataRepresentation.Unsigned8Bit;
                 Att.MemberId = 6;
                 Att.ValueAsLong = 1;
                 Atts.Add(Att);

@@ -215,7 +215,7 @@ namespace Talvevan.Mapping
             DeviceClass dev = null;
             Cmi cm;
             List<AttributeId> ReadAttributes = new List<AttributeId>();
-            ReadAttributes.Add(AttributeId.PresentValue);
+            ReadAttributes.Add(AttributeId.Value);
 
             List<Cmi> CmiList = new List<Cmi>();
                         
@@ -451,7 +451,7 @@ namespace Talvevan.Mapping
                 WatbusAttributes wa = new WatbusAttributes();                
                 wa.ClassId = md.ClassId;
                 wa.Instance = md.Instance;
-                wa.Representation = DataRepresentation.TypeUint8;
+                wa.Representation = DataRepresentation.Unsigned8Bit;
                 wa.MemberId = 5;
                 // Member 5 is the member RefreshGrid shows as Output Function.
                 wa.ValueAsLong = 62L;
@@ -460,7 +460,7 @@ namespace Talvevan.Mapping
                 wa = new WatbusAttributes();
                 wa.ClassId = md.ClassId;
                 wa.Instance = md.Instance;
-                wa.Representation = DataRepresentation.TypeInt32;
+                wa.Representation = DataRepresentation.Signed32Bit;
                 wa.MemberId = 12;
                 wa.ValueAsLong = (long)0;
                 WriteAttributes.Add(wa);
@@ -468,7 +468,7 @@ namespace Talvevan.Mapping
                 wa = new WatbusAttributes();
                 wa.ClassId = md.ClassId;
                 wa.Instance = md.Instance;
-                wa.Representation = DataRepresentation.TypeInt32;
+                wa.Representation = DataRepresentation.Signed32Bit;
                 wa.MemberId = 6;
                 wa.ValueAsLong = 1L;
                 WriteAttributes.Add(wa);

@@ -384,7 +384,7 @@ namespace Talvevan.Mapping
                 // All three writes target the same class and instance as the tagged member.
                 CommLockout.ClassId = (int)AppliedParameter.ClassId;
                 CommLockout.Instance = (int)AppliedParameter.Instance;
-                CommLockout.Representation = DataRepresentation.U16;
+                CommLockout.Representation = DataRepresentation.Unsigned16Bit;
                 CommLockout.MemberId = 5;
                 CommLockout.ValueAsLong = 62; // COMM
                 WriteInformation.Add(CommLockout);
@@ -393,7 +393,7 @@ namespace Talvevan.Mapping
                 CommLockout = new WatbusAttributes();
                 CommLockout.ClassId = (int)AppliedParameter.ClassId;
                 CommLockout.Instance = (int)AppliedParameter.Instance;
-                CommLockout.Representation = DataRepresentation.U8;
+                CommLockout.Representation = DataRepresentation.Unsigned8Bit;
                 CommLockout.MemberId = 12;
                 CommLockout.ValueAsLong = 0; // LOCK_ID
                 WriteInformation.Add(CommLockout);
@@ -402,7 +402,7 @@ namespace Talvevan.Mapping
                 CommLockout = new WatbusAttributes();
                 CommLockout.ClassId = (int)AppliedParameter.ClassId;
                 CommLockout.Instance = (int)AppliedParameter.Instance;
-                CommLockout.Representation = DataRepresentation.U8;
+                CommLockout.Representation = DataRepresentation.Unsigned8Bit;
                 CommLockout.MemberId = 6;
                 CommLockout.ValueAsLong = 1; // COMM
                 WriteInformation.Add(CommLockout);

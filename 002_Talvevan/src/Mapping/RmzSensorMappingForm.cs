@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using SqliteController;
-using EZZoneControls;
 
 using CommonTools;
 using Talvevan.EZZone;
 using Talvevan.EZZone.Watbus;
-using Talvevan.EZZone.ConnectionNodes;
 
 namespace Talvevan.Mapping
 {
