@@ -32,7 +32,7 @@ namespace EcMasterDotNet
         public SortedDictionary<byte, SimEntry> Entries = new SortedDictionary<byte, SimEntry>();
     }
 
-    internal class SimulatedSlave
+    internal partial class SimulatedSlave
     {
         /// <summary>parameter objects (the loops): base index, index step per instance, instances, entries</summary>
         public const ushort ParamBaseIndex = 0x2000;
@@ -80,6 +80,10 @@ namespace EcMasterDotNet
             }
 
             AddRecord(SaveNvIndex, true, 0u);
+            if (szDeviceName.StartsWith("RMZ"))
+            {
+                AddRmzSlots();
+            }
         }
 
         public uint ReadIdentity(byte bySubIndex)

@@ -548,9 +548,8 @@ namespace EcatMaster
         }
 
         /// <summary>
-        /// Complete-access read starting at subindex 0. It asks for up to 200 bytes, so DataBuffer
-        /// should hold at least 200. A failure is retried once, and the second attempt's code is
-        /// returned.
+        /// Complete-access read starting at subindex 0, of up to DataBuffer's length. A failure is
+        /// retried once, and the second attempt's code is returned.
         /// </summary>
         public eCatMasterRC ReadCompleteObject(EtherCATDeviceInfoClass EtherCATDevice, ushort CoeObject, ref byte[] DataBuffer)
         {
@@ -559,7 +558,7 @@ namespace EcatMaster
             SdoParams.ObjIndex = CoeObject;
             SdoParams.ObjSubIndex = 0;
             SdoParams.SdoData = DataBuffer;
-            SdoParams.SdoDataLength = 200;
+            SdoParams.SdoDataLength = (uint)DataBuffer.Length;
             SdoParams.SdoTimeoutMs = 80;
             SdoParams.CompleteAccess = true;
             SdoParams.SlaveAddress = EtherCATDevice.FixedAddress;

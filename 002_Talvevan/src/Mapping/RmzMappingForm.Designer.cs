@@ -103,9 +103,9 @@ namespace Talvevan.Mapping
             // labelConfigurationItem
             // 
             this.labelConfigurationItem.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Bold);
-            this.labelConfigurationItem.Location = new System.Drawing.Point(12, 9);
+            this.labelConfigurationItem.Location = new System.Drawing.Point(12, 6);
             this.labelConfigurationItem.Name = "labelConfigurationItem";
-            this.labelConfigurationItem.Size = new System.Drawing.Size(400, 15);
+            this.labelConfigurationItem.Size = new System.Drawing.Size(400, 20);
             this.labelConfigurationItem.TabIndex = 0;
             this.labelConfigurationItem.Text = "Configuration Item";
             // 
