@@ -151,7 +151,7 @@ namespace Talvevan.Tests
         /// <summary>
         /// The 32-bit entry the EtherCAT slave holds at the object's subindex.
         /// </summary>
-        static byte[] SlaveEntry(DeviceClass slave, ushort index, byte subIndex)
+        internal static byte[] SlaveEntry(DeviceClass slave, ushort index, byte subIndex)
         {
             byte[] data = new byte[8];
             WatloweCatMasterClass.eCatMasterRC rc = slave.EtherCATDevice.MyEtherCatMaster.eCatGetSDO(new WatloweCatMasterClass.tSdoParams
