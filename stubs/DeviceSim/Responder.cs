@@ -8,7 +8,7 @@ using Talvevan.EZZone.Watbus;
 
 namespace DeviceSim
 {
-    public class Responder
+    public partial class Responder
     {
         private const byte cFRAME_REQUEST_EXPECTING_REPLY = 1;
         private const byte cFRAME_REPLY = 2;
@@ -39,6 +39,8 @@ namespace DeviceSim
             List<byte> reply = new List<byte> { cFRAME_REPLY, function };
             try
             {
+                // class 20 is answered from the references of class 19 (Assemblies.cs)
+                if (!HandleAssembly(function, frame, reply))
                 switch (function)
                 {
                     case 0x02:
