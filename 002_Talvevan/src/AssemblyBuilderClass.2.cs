@@ -480,7 +480,9 @@ namespace Talvevan
                     case 8: //float
                         Entry.Value = Point.FloatValue.ToString();
                         break;
-                    case 7: //int
+                    case 7: //enum
+                        Entry.Value = Point.ByteValue.ToString();
+                        break;
                     case 15: //wideenum
                         Entry.Value = Point.UInt16Value.ToString();
                         break;
@@ -488,7 +490,7 @@ namespace Talvevan
                         Entry.Value = Point.UInt16Value.ToString();
                         break;
                     case 2: //char
-                        Entry.Value = Point.ByteValue.ToString();
+                        Entry.Value = Point.IntValue.ToString();
                         break;
                     case 5: //long
                         Entry.Value = Point.UInt32Value.ToString();

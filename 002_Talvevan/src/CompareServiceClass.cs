@@ -202,7 +202,7 @@ namespace Talvevan
                         MemberDataClass Member2 = Dev2.FindParamViaCMI(Member.ClassId, Member.MemberId, Member.Instance);
 
                         //*** If the mathc wasn't found, put it in the delta list. ***
-                        if (Member2 == null)
+                        if (!Member2.Valid)
                         {
                             // A Dev1 member with no Dev2 match is listed. Members that exist only
                             // in Dev2 are never visited, because only Dev1 is walked.
@@ -237,6 +237,7 @@ namespace Talvevan
             {
                 //*** Add a new row to the grid. ***
                 rowIndex = Grid.Rows.Add();
+                Grid.Rows[rowIndex].Tag = Member;
 
                 //*** Fil in the fields; ***
                 Grid.Rows[rowIndex].Cells[0].Value = Member.Instance.ToString();            // loop
@@ -258,7 +259,7 @@ namespace Talvevan
                 //*** Find the “To” param so that we cano write  the value in the to column. ***
                 MemberDataClass ToParam = Dev2.FindParamViaCMI(Member.ClassId, Member.MemberId, Member.Instance);
                 // A Dev2 miss here is the same case FindDifferences lists when no match was found.
-                if(ToParam==null) Grid.Rows[rowIndex].Cells[8].Value = "Missing";
+                if(!ToParam.Valid) Grid.Rows[rowIndex].Cells[8].Value = "Missing";
                 else Grid.Rows[rowIndex].Cells[8].Value = ToParam.Value.String;
             }
 
@@ -312,8 +313,8 @@ namespace Talvevan
             Stuff += "<th>ClassName</th>";
             Stuff += "<th>Member</th>";
             Stuff += "<th>Instance</th>";
-            Stuff += "<th>Reference Value</th>";
             Stuff += "<th>New Value</th>";
+            Stuff += "<th>Reference Value</th>";
             Stuff += "</tr>";
             Stuff += "</font>";
             stream.WriteLine(Stuff);
@@ -408,6 +409,8 @@ namespace Talvevan
             {
                 //*** Find the member fromm the TO tree/list. ***
                 MemberDataClass Member2 = Dev2.FindParamViaCMI(Member.ClassId, Member.MemberId, Member.Instance);
+                // A member that only the reference file has has no new value to save.
+                if (!Member2.Valid) continue;
 
                 //*** Build up the csv list. ***
                 //*** FIELD #1 - Name ***
@@ -475,15 +478,17 @@ namespace Talvevan
         //***************************
         public void SwapVal1andVal2()
         {
-            // Index pairs each DeltaList entry with the grid row at the same position.
-            int Index = 0;         //*** We'll use this to index/update the list and grid. ***
             ComplexValue Val1, Val2, SwapVal;
 
-            //*** For each member in the list(which matches the grid). ***
-            foreach (MemberDataClass Member in DeltaList)
+            //*** For each row of the grid, which carries its member of the list (the grid is sorted, the list is not). ***
+            foreach (DataGridViewRow Row in Grid.Rows)
             {
+                MemberDataClass Member = (MemberDataClass)Row.Tag;
+
                 //*** Find the member in the " To" table (which is outside our list). ***
                 MemberDataClass Member2 = Dev2.FindParamViaCMI(Member.ClassId, Member.MemberId, Member.Instance);
+                // A member that only the reference file has has nothing to swap with.
+                if (!Member2.Valid) continue;
 
                 //*** Save the two values. ***
                 Val1 = Member.Value;
@@ -503,12 +508,10 @@ namespace Talvevan
                 Member2.Value = Val2;
 
                 //*** And back into the grid. ***
-                Grid.Rows[Index].Cells[REFERENCE_COL_INDEX].Value = Val1.String;
+                Row.Cells[REFERENCE_COL_INDEX].Value = Val1.String;
                 // This keeps the DisplayDifferences layout, with Dev1 in column 9 and Dev2 in
                 // column 8.
-                Grid.Rows[Index].Cells[VALUE_COL_INDEX].Value = Val2.String;
-
-                Index++;
+                Row.Cells[VALUE_COL_INDEX].Value = Val2.String;
             }
         }
 

@@ -65,6 +65,7 @@ namespace Talvevan
             if (!FeatureSet.Setup) tabControl1.TabPages.Remove(tabPageSetup);
             toolStripMenuItemSetModelNumber.Visible = FeatureSet.ChangeModelNumber;
             comboBoxGroupBy.SelectedIndex = 0;
+            CreateFilePages();
         }
 
         /// <summary>
@@ -128,6 +129,7 @@ namespace Talvevan
             }
             TreeViewer.Refresh();
             TreeViewer.ManageNodeDetailsTick();
+            AssemblyBuilder.RefreshGUIs_Tick();
             List<DeviceClass> TickedDevices;
             lock (Devices)
             {
@@ -386,6 +388,134 @@ namespace Talvevan
             PollingEngine.Terminate();
             TransManager.Terminate();
             EtherCatClient.EcatMaster.Running = false;
+        }
+
+        // The Compare, Assembly Builder, Gateway Map and Templates pages.
+        internal CompareServiceClass Compare;
+        internal AssemblyBuilderClass AssemblyBuilder;
+        internal GatewayBuilderClass GatewayBuilder;
+        internal TemplateViewerClass TemplateViewer;
+
+        /// <summary>
+        /// Hands each page its controls: the compare trees are filled before its Setup, which
+        /// expands them; the assembly builder's device tree shows Form1's device list.
+        /// </summary>
+        private void CreateFilePages()
+        {
+            Compare = new CompareServiceClass();
+            Compare.NewFileTree = treeViewCompareNew;
+            Compare.ReferenceFileTree = treeViewCompareReference;
+            Compare.Grid = dataGridViewCompare;
+            Compare.LoadNewFileTree();
+            Compare.LoadReferenceFileTree();
+            Compare.Setup();
+
+            AssemblyBuilder = new AssemblyBuilderClass();
+            AssemblyBuilder.MyReadGrid = dataGridViewAssemblyRead;
+            AssemblyBuilder.MyWriteGrid = dataGridViewAssemblyWrite;
+            AssemblyBuilder.TransManagerRef = TransManager;
+            AssemblyBuilder.MyDeviceTree.MyTreeView = treeViewAssemblyDevices;
+            AssemblyBuilder.MyDeviceTree.MyDevicesReference = Devices;
+
+            GatewayBuilder = new GatewayBuilderClass();
+            GatewayBuilder.ChooserTree = treeViewGatewayChooser;
+            GatewayBuilder.CsvGrid = dataGridViewGatewayCsv;
+            GatewayBuilder.Devices = Devices;
+
+            TemplateViewer = new TemplateViewerClass(treeViewTemplates);
+            TemplateViewer.PopulateTreeView();
+        }
+
+        private void buttonCompareAll_Click(object sender, EventArgs e)
+        {
+            Compare.Compare(true);
+        }
+
+        private void buttonCompareWritable_Click(object sender, EventArgs e)
+        {
+            Compare.Compare(false);
+        }
+
+        private void buttonCompareSwap_Click(object sender, EventArgs e)
+        {
+            Compare.SwapVal1andVal2();
+        }
+
+        private void buttonCompareRefresh_Click(object sender, EventArgs e)
+        {
+            Compare.RefreshFile1Tree();
+            Compare.RefreshFile2Tree();
+        }
+
+        private void buttonCompareDocumentation_Click(object sender, EventArgs e)
+        {
+            Compare.CreateDocumention();
+        }
+
+        private void buttonCompareSaveDelta_Click(object sender, EventArgs e)
+        {
+            Compare.SaveDeltaAsNewCsv(false);
+        }
+
+        private void buttonCompareSaveShort_Click(object sender, EventArgs e)
+        {
+            Compare.SaveShortCsvWithHeader();
+        }
+
+        private void buttonAssemblyChooser_Click(object sender, EventArgs e)
+        {
+            AssemblyBuilder.BuildDeviceChooser();
+        }
+
+        private void buttonAssemblyReadAll_Click(object sender, EventArgs e)
+        {
+            AssemblyBuilder.ReadAllFromDevice();
+        }
+
+        // Instance 2 of the assembly classes is the read assembly, 1 the write assembly.
+        private void buttonAssemblyReadAccept_Click(object sender, EventArgs e)
+        {
+            AssemblyBuilder.AcceptChanges(2);
+        }
+
+        private void buttonAssemblyReadSetup_Click(object sender, EventArgs e)
+        {
+            AssemblyBuilder.WriteToDevice(2);
+        }
+
+        private void buttonAssemblyReadValues_Click(object sender, EventArgs e)
+        {
+            AssemblyBuilder.WriteValueToDevice(2);
+        }
+
+        private void buttonAssemblyWriteAccept_Click(object sender, EventArgs e)
+        {
+            AssemblyBuilder.AcceptChanges(1);
+        }
+
+        private void buttonAssemblyWriteSetup_Click(object sender, EventArgs e)
+        {
+            AssemblyBuilder.WriteToDevice(1);
+        }
+
+        private void buttonAssemblyWriteValues_Click(object sender, EventArgs e)
+        {
+            AssemblyBuilder.WriteValueToDevice(1);
+        }
+
+        private void buttonGatewaySetup_Click(object sender, EventArgs e)
+        {
+            GatewayBuilder.Setup();
+        }
+
+        private void buttonGatewayLoadCsv_Click(object sender, EventArgs e)
+        {
+            GatewayBuilder.LoadCsvFile();
+        }
+
+        private void buttonTemplatesRefresh_Click(object sender, EventArgs e)
+        {
+            TemplateViewer.RefreshTreeView();
         }
     } // Form1 ...
 

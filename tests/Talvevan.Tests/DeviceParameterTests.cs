@@ -115,7 +115,7 @@ namespace Talvevan.Tests
         /// <summary>
         /// The value DeviceSim holds, asked with a Watbus GetValue frame of its own.
         /// </summary>
-        static object SimValue(byte classId, byte member, byte instance)
+        internal static object SimValue(byte classId, byte member, byte instance)
         {
             using (UdpClient udp = new UdpClient())
             {

@@ -144,6 +144,22 @@ namespace Talvevan.Services
         {
             ChooserTree.AfterSelect += new TreeViewEventHandler(SelectionMovedHandler);
             if (Device.DeviceInfo.ModelNumber == null) return;
+
+            // The device node carries the device; under it one node per class instance, and
+            // under that one node per member, carrying the member.
+            TreeNode DeviceNode = ChooserTree.Nodes.Add(Device.DeviceInfo.ModelNumber);
+            DeviceNode.Tag = Device;
+            foreach (ClassInfoClass ClassInfo in Device.ClassesInfo)
+            {
+                foreach (ClassDataClass ClassData in ClassInfo.ClassData)
+                {
+                    TreeNode ClassNode = DeviceNode.Nodes.Add(ClassData.Name);
+                    foreach (MemberDataClass Member in ClassData.MemberData)
+                    {
+                        ClassNode.Nodes.Add(Member.Name).Tag = Member;
+                    }
+                }
+            }
         }
 
 
