@@ -286,6 +286,9 @@ namespace Talvevan.Tests
                     TreeNode instance = deviceNode.Nodes.Cast<TreeNode>().Single(n => n.Nodes.Cast<TreeNode>().Any(m => m.Tag == setPoint));
                     Assert.Null(instance.Tag);
                     Assert.Equal(setPoint.Name, instance.Nodes.Cast<TreeNode>().Single(m => m.Tag == setPoint).Text);
+                    // the tree selects its first node, the device's, when it gets the focus
+                    deviceNode.TreeView.SelectedNode = deviceNode;
+                    deviceNode.TreeView.SelectedNode = instance.Nodes[0];
 
                     using (AnswerFileDialog(Path.GetFullPath("GatewayMap.csv"), "Open"))
                         Press(form, "buttonGatewayLoadCsv");

@@ -169,6 +169,9 @@ namespace Talvevan.Services
             if (e.Action == TreeViewAction.Expand || e.Action == TreeViewAction.Collapse) return;
             if (e.Node.Text == "") return;
             if (e.Node.Tag == null) return;
+            // The device node carries its device too, and has no rack above it; the tree selects
+            // it as soon as it gets the focus.
+            if (e.Node.Parent == null || e.Node.Parent.Parent == null) return;
 
             // Tagged nodes are expected two levels below a rack node whose Tag is a DeviceClass.
             TreeNode Rack = e.Node.Parent.Parent;
