@@ -188,7 +188,7 @@ namespace Talvevan.Tests
                 List<int> functions = Call<List<int>>(done => wc.DiscoverFunctions(Controller, 1, (f, s) => done(f)));
                 Assert.Contains(0x03, functions);
                 List<int> classes = Call<List<int>>(done => wc.DiscoverClasses(Controller, 1, (c, s) => done(c)));
-                Assert.Equal(new[] { 1, 4, 0x66, 0x81, 0x83, 0xE2 }, classes.OrderBy(c => c));
+                Assert.Equal(new[] { 1, 4, 0x66, 0x81, 0x83, 0xD2, 0xD3, 0xE2 }, classes.OrderBy(c => c));
                 List<int> instances = Call<List<int>>(done => wc.DiscoverInstances(Controller, 1, 0x81, (c, i, s) => done(i)));
                 Assert.Equal(new[] { 1, 2 }, instances);
                 List<int> members = Call<List<int>>(done => wc.DiscoverMembers(Controller, 1, 0x83, (c, m, s) => done(m)));
