@@ -67,7 +67,7 @@ namespace Talvevan
         /// </summary>
         private byte ProbeCounter;
         /// <summary>
-        /// Counts cal table responses. The grids are redrawn once three have arrived since the last
+        /// Counts cal table responses. The grids are redrawn once four have arrived since the last
         /// redraw.
         /// </summary>
         private int RefreshGrid;
@@ -175,7 +175,7 @@ namespace Talvevan
             if (ProbeCounter > 4) ProbeCounter = 1; 
 
             RefreshStaticParameters();
-            if (RefreshGrid >= 3)
+            if (RefreshGrid >= 4)
             {
                 RefreshGrid = 0; 
                 RefreshCalTableGrids();
@@ -192,7 +192,7 @@ namespace Talvevan
                 switch (point.Member)
                 {
                     case 6: //Decay Time
-                        LatestDecayTime[4-Trans.Instance] = point.FloatValue; 
+                        LatestDecayTime[Trans.Instance -1] = point.FloatValue; 
                         break;
                     case 1: //Temperature
                         CurrentTemperature[Trans.Instance -1] = point.FloatValue;
@@ -292,7 +292,7 @@ namespace Talvevan
             //Transaction to get each probes cal table... 
             Transaction Trans;
 
-            for (byte Probe = 1; Probe < 4; Probe++)
+            for (byte Probe = 1; Probe <= 4; Probe++)
             {
                 Trans = new Transaction();
                 Trans.Command = "ReadClass";
