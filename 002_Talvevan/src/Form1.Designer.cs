@@ -426,6 +426,770 @@ namespace Talvevan
             this.toolStripMenuItemValidateAccess.Size = new System.Drawing.Size(219, 22);
             this.toolStripMenuItemValidateAccess.Text = "Validate Access";
             this.toolStripMenuItemValidateAccess.Click += new System.EventHandler(this.toolStripMenuItemValidateAccess_Click);
+            // Probe calibration, probe production and loop tuning tabs (issue 17).
+            System.Windows.Forms.DataVisualization.Charting.ChartArea chartArea1 = new System.Windows.Forms.DataVisualization.Charting.ChartArea();
+            System.Windows.Forms.DataVisualization.Charting.Series series1 = new System.Windows.Forms.DataVisualization.Charting.Series();
+            System.Windows.Forms.DataVisualization.Charting.Series series2 = new System.Windows.Forms.DataVisualization.Charting.Series();
+            System.Windows.Forms.DataVisualization.Charting.ChartArea chartArea2 = new System.Windows.Forms.DataVisualization.Charting.ChartArea();
+            System.Windows.Forms.DataVisualization.Charting.Series series3 = new System.Windows.Forms.DataVisualization.Charting.Series();
+            System.Windows.Forms.DataVisualization.Charting.Series series4 = new System.Windows.Forms.DataVisualization.Charting.Series();
+            System.Windows.Forms.DataVisualization.Charting.Series series5 = new System.Windows.Forms.DataVisualization.Charting.Series();
+            System.Windows.Forms.DataVisualization.Charting.Series series6 = new System.Windows.Forms.DataVisualization.Charting.Series();
+            System.Windows.Forms.DataVisualization.Charting.ChartArea chartArea3 = new System.Windows.Forms.DataVisualization.Charting.ChartArea();
+            System.Windows.Forms.DataVisualization.Charting.Series series7 = new System.Windows.Forms.DataVisualization.Charting.Series();
+            System.Windows.Forms.DataVisualization.Charting.ChartArea chartArea4 = new System.Windows.Forms.DataVisualization.Charting.ChartArea();
+            System.Windows.Forms.DataVisualization.Charting.Series series8 = new System.Windows.Forms.DataVisualization.Charting.Series();
+            System.Windows.Forms.DataVisualization.Charting.Series series9 = new System.Windows.Forms.DataVisualization.Charting.Series();
+            this.tabPageProbeCal = new System.Windows.Forms.TabPage();
+            this.tabPageProbeProduction = new System.Windows.Forms.TabPage();
+            this.tabPageLoopTuning = new System.Windows.Forms.TabPage();
+            this.labelOpticChannel = new System.Windows.Forms.Label();
+            this.comboBoxOpticChannel = new System.Windows.Forms.ComboBox();
+            this.buttonProbeCalStart = new System.Windows.Forms.Button();
+            this.buttonProbeCalStop = new System.Windows.Forms.Button();
+            this.buttonRestartAverage = new System.Windows.Forms.Button();
+            this.buttonWriteCalTables = new System.Windows.Forms.Button();
+            this.buttonSaveCalTables = new System.Windows.Forms.Button();
+            this.labelDecayAverage = new System.Windows.Forms.Label();
+            this.textBoxDecayAverage = new System.Windows.Forms.TextBox();
+            this.labelDecayTime = new System.Windows.Forms.Label();
+            this.textBoxDecayTime = new System.Windows.Forms.TextBox();
+            this.chartDecayTime = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.chartProbeReading = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.dataGridViewProbeOffsets = new System.Windows.Forms.DataGridView();
+            this.columnOffsetName = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnOffsetValue = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.labelCalTable1 = new System.Windows.Forms.Label();
+            this.dataGridViewCalTable1 = new System.Windows.Forms.DataGridView();
+            this.columnCalPoint1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnCalTemperature1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnCalDecayTime1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.labelCalTable2 = new System.Windows.Forms.Label();
+            this.dataGridViewCalTable2 = new System.Windows.Forms.DataGridView();
+            this.columnCalPoint2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnCalTemperature2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnCalDecayTime2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.labelCalTable3 = new System.Windows.Forms.Label();
+            this.dataGridViewCalTable3 = new System.Windows.Forms.DataGridView();
+            this.columnCalPoint3 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnCalTemperature3 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnCalDecayTime3 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.labelCalTable4 = new System.Windows.Forms.Label();
+            this.dataGridViewCalTable4 = new System.Windows.Forms.DataGridView();
+            this.columnCalPoint4 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnCalTemperature4 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnCalDecayTime4 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.labelProductionChannel = new System.Windows.Forms.Label();
+            this.comboBoxProductionChannel = new System.Windows.Forms.ComboBox();
+            this.buttonProductionStart = new System.Windows.Forms.Button();
+            this.buttonProductionStop = new System.Windows.Forms.Button();
+            this.buttonCaptureTemp = new System.Windows.Forms.Button();
+            this.buttonCaptureCurrent = new System.Windows.Forms.Button();
+            this.labelRevision = new System.Windows.Forms.Label();
+            this.textBoxRevision = new System.Windows.Forms.TextBox();
+            this.labelDateCode = new System.Windows.Forms.Label();
+            this.textBoxDateCode = new System.Windows.Forms.TextBox();
+            this.labelProbeSerial = new System.Windows.Forms.Label();
+            this.textBoxProbeSerial = new System.Windows.Forms.TextBox();
+            this.buttonCaptureAndLog = new System.Windows.Forms.Button();
+            this.chartProduction = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.dataGridViewProductionLog = new System.Windows.Forms.DataGridView();
+            this.columnLogRevision = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnLogDateCode = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnLogTime = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnLogSerial = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnLogTemperature = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnLogCurrent = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.dataGridViewPid = new System.Windows.Forms.DataGridView();
+            this.columnPidName = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnPidValue = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.dataGridViewInputValues = new System.Windows.Forms.DataGridView();
+            this.columnInputName = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnInputValue = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.chartInput = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.tabPageProbeCal.SuspendLayout();
+            this.tabPageProbeProduction.SuspendLayout();
+            this.tabPageLoopTuning.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chartDecayTime)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chartProbeReading)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewProbeOffsets)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewCalTable1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewCalTable2)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewCalTable3)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewCalTable4)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chartProduction)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewProductionLog)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewPid)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewInputValues)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chartInput)).BeginInit();
+            // 
+            // tabControl1: the probe calibration, probe production and loop tuning tabs
+            // 
+            this.tabControl1.Controls.Add(this.tabPageProbeCal);
+            this.tabControl1.Controls.Add(this.tabPageProbeProduction);
+            this.tabControl1.Controls.Add(this.tabPageLoopTuning);
+            // 
+            // labelOpticChannel
+            // 
+            this.labelOpticChannel.AutoSize = true;
+            this.labelOpticChannel.Location = new System.Drawing.Point(8, 12);
+            this.labelOpticChannel.Name = "labelOpticChannel";
+            this.labelOpticChannel.TabIndex = 0;
+            this.labelOpticChannel.Text = "Channel";
+            // 
+            // comboBoxOpticChannel
+            // 
+            this.comboBoxOpticChannel.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxOpticChannel.Items.AddRange(new object[] {
+            "1",
+            "2",
+            "3",
+            "4"});
+            this.comboBoxOpticChannel.Location = new System.Drawing.Point(60, 8);
+            this.comboBoxOpticChannel.Name = "comboBoxOpticChannel";
+            this.comboBoxOpticChannel.Size = new System.Drawing.Size(50, 21);
+            this.comboBoxOpticChannel.TabIndex = 1;
+            // 
+            // buttonProbeCalStart
+            // 
+            this.buttonProbeCalStart.Location = new System.Drawing.Point(120, 6);
+            this.buttonProbeCalStart.Name = "buttonProbeCalStart";
+            this.buttonProbeCalStart.Size = new System.Drawing.Size(80, 25);
+            this.buttonProbeCalStart.TabIndex = 2;
+            this.buttonProbeCalStart.Text = "Start";
+            this.buttonProbeCalStart.Click += new System.EventHandler(this.buttonProbeCalStart_Click);
+            // 
+            // buttonProbeCalStop
+            // 
+            this.buttonProbeCalStop.Location = new System.Drawing.Point(206, 6);
+            this.buttonProbeCalStop.Name = "buttonProbeCalStop";
+            this.buttonProbeCalStop.Size = new System.Drawing.Size(80, 25);
+            this.buttonProbeCalStop.TabIndex = 3;
+            this.buttonProbeCalStop.Text = "Stop";
+            this.buttonProbeCalStop.Click += new System.EventHandler(this.buttonProbeCalStop_Click);
+            // 
+            // buttonRestartAverage
+            // 
+            this.buttonRestartAverage.Location = new System.Drawing.Point(292, 6);
+            this.buttonRestartAverage.Name = "buttonRestartAverage";
+            this.buttonRestartAverage.Size = new System.Drawing.Size(110, 25);
+            this.buttonRestartAverage.TabIndex = 4;
+            this.buttonRestartAverage.Text = "Restart Average";
+            this.buttonRestartAverage.Click += new System.EventHandler(this.buttonRestartAverage_Click);
+            // 
+            // buttonWriteCalTables
+            // 
+            this.buttonWriteCalTables.Location = new System.Drawing.Point(408, 6);
+            this.buttonWriteCalTables.Name = "buttonWriteCalTables";
+            this.buttonWriteCalTables.Size = new System.Drawing.Size(140, 25);
+            this.buttonWriteCalTables.TabIndex = 5;
+            this.buttonWriteCalTables.Text = "Write Tables To Device";
+            this.buttonWriteCalTables.Click += new System.EventHandler(this.buttonWriteCalTables_Click);
+            // 
+            // buttonSaveCalTables
+            // 
+            this.buttonSaveCalTables.Location = new System.Drawing.Point(554, 6);
+            this.buttonSaveCalTables.Name = "buttonSaveCalTables";
+            this.buttonSaveCalTables.Size = new System.Drawing.Size(90, 25);
+            this.buttonSaveCalTables.TabIndex = 6;
+            this.buttonSaveCalTables.Text = "Save Tables";
+            this.buttonSaveCalTables.Click += new System.EventHandler(this.buttonSaveCalTables_Click);
+            // 
+            // labelDecayAverage
+            // 
+            this.labelDecayAverage.AutoSize = true;
+            this.labelDecayAverage.Location = new System.Drawing.Point(660, 12);
+            this.labelDecayAverage.Name = "labelDecayAverage";
+            this.labelDecayAverage.TabIndex = 7;
+            this.labelDecayAverage.Text = "Average";
+            // 
+            // textBoxDecayAverage
+            // 
+            this.textBoxDecayAverage.ReadOnly = true;
+            this.textBoxDecayAverage.Location = new System.Drawing.Point(712, 8);
+            this.textBoxDecayAverage.Name = "textBoxDecayAverage";
+            this.textBoxDecayAverage.Size = new System.Drawing.Size(100, 20);
+            this.textBoxDecayAverage.TabIndex = 8;
+            // 
+            // labelDecayTime
+            // 
+            this.labelDecayTime.AutoSize = true;
+            this.labelDecayTime.Location = new System.Drawing.Point(824, 12);
+            this.labelDecayTime.Name = "labelDecayTime";
+            this.labelDecayTime.TabIndex = 9;
+            this.labelDecayTime.Text = "Decay Time";
+            // 
+            // textBoxDecayTime
+            // 
+            this.textBoxDecayTime.ReadOnly = true;
+            this.textBoxDecayTime.Location = new System.Drawing.Point(890, 8);
+            this.textBoxDecayTime.Name = "textBoxDecayTime";
+            this.textBoxDecayTime.Size = new System.Drawing.Size(94, 20);
+            this.textBoxDecayTime.TabIndex = 10;
+            // 
+            // chartDecayTime
+            // 
+            chartArea1.Name = "ChartArea1";
+            this.chartDecayTime.ChartAreas.Add(chartArea1);
+            this.chartDecayTime.Location = new System.Drawing.Point(8, 40);
+            this.chartDecayTime.Name = "chartDecayTime";
+            series1.ChartArea = "ChartArea1";
+            series1.ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line;
+            series1.Name = "Decay Time";
+            this.chartDecayTime.Series.Add(series1);
+            series2.ChartArea = "ChartArea1";
+            series2.ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line;
+            series2.Name = "Average";
+            this.chartDecayTime.Series.Add(series2);
+            this.chartDecayTime.Size = new System.Drawing.Size(484, 280);
+            this.chartDecayTime.TabIndex = 11;
+            // 
+            // chartProbeReading
+            // 
+            chartArea2.Name = "ChartArea1";
+            this.chartProbeReading.ChartAreas.Add(chartArea2);
+            this.chartProbeReading.Location = new System.Drawing.Point(500, 40);
+            this.chartProbeReading.Name = "chartProbeReading";
+            series3.ChartArea = "ChartArea1";
+            series3.ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line;
+            series3.Name = "Temperature";
+            this.chartProbeReading.Series.Add(series3);
+            series4.ChartArea = "ChartArea1";
+            series4.ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line;
+            series4.Name = "Series2";
+            this.chartProbeReading.Series.Add(series4);
+            series5.ChartArea = "ChartArea1";
+            series5.ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line;
+            series5.Name = "Series3";
+            this.chartProbeReading.Series.Add(series5);
+            series6.ChartArea = "ChartArea1";
+            series6.ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line;
+            series6.Name = "Series4";
+            this.chartProbeReading.Series.Add(series6);
+            this.chartProbeReading.Size = new System.Drawing.Size(484, 280);
+            this.chartProbeReading.TabIndex = 12;
+            // 
+            // dataGridViewProbeOffsets
+            // 
+            this.dataGridViewProbeOffsets.AllowUserToAddRows = false;
+            this.dataGridViewProbeOffsets.AllowUserToDeleteRows = false;
+            this.dataGridViewProbeOffsets.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.columnOffsetName,
+            this.columnOffsetValue});
+            this.dataGridViewProbeOffsets.Location = new System.Drawing.Point(8, 328);
+            this.dataGridViewProbeOffsets.Name = "dataGridViewProbeOffsets";
+            this.dataGridViewProbeOffsets.ReadOnly = true;
+            this.dataGridViewProbeOffsets.RowHeadersVisible = false;
+            this.dataGridViewProbeOffsets.Size = new System.Drawing.Size(200, 298);
+            this.dataGridViewProbeOffsets.TabIndex = 13;
+            // 
+            // columnOffsetName
+            // 
+            this.columnOffsetName.HeaderText = "Offset";
+            this.columnOffsetName.Name = "columnOffsetName";
+            this.columnOffsetName.Width = 125;
+            // 
+            // columnOffsetValue
+            // 
+            this.columnOffsetValue.HeaderText = "Value";
+            this.columnOffsetValue.Name = "columnOffsetValue";
+            this.columnOffsetValue.Width = 70;
+            // 
+            // labelCalTable1
+            // 
+            this.labelCalTable1.AutoSize = true;
+            this.labelCalTable1.Location = new System.Drawing.Point(216, 328);
+            this.labelCalTable1.Name = "labelCalTable1";
+            this.labelCalTable1.TabIndex = 14;
+            this.labelCalTable1.Text = "Probe 1 Table";
+            // 
+            // dataGridViewCalTable1
+            // 
+            this.dataGridViewCalTable1.AllowUserToAddRows = false;
+            this.dataGridViewCalTable1.AllowUserToDeleteRows = false;
+            this.dataGridViewCalTable1.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.columnCalPoint1,
+            this.columnCalTemperature1,
+            this.columnCalDecayTime1});
+            this.dataGridViewCalTable1.Location = new System.Drawing.Point(216, 344);
+            this.dataGridViewCalTable1.Name = "dataGridViewCalTable1";
+            this.dataGridViewCalTable1.RowHeadersVisible = false;
+            this.dataGridViewCalTable1.Size = new System.Drawing.Size(186, 282);
+            this.dataGridViewCalTable1.TabIndex = 15;
+            // 
+            // columnCalPoint1
+            // 
+            this.columnCalPoint1.HeaderText = "Point";
+            this.columnCalPoint1.Name = "columnCalPoint1";
+            this.columnCalPoint1.ReadOnly = true;
+            this.columnCalPoint1.Width = 40;
+            // 
+            // columnCalTemperature1
+            // 
+            this.columnCalTemperature1.HeaderText = "Temperature";
+            this.columnCalTemperature1.Name = "columnCalTemperature1";
+            this.columnCalTemperature1.Width = 70;
+            // 
+            // columnCalDecayTime1
+            // 
+            this.columnCalDecayTime1.HeaderText = "Decay Time";
+            this.columnCalDecayTime1.Name = "columnCalDecayTime1";
+            this.columnCalDecayTime1.Width = 70;
+            // 
+            // labelCalTable2
+            // 
+            this.labelCalTable2.AutoSize = true;
+            this.labelCalTable2.Location = new System.Drawing.Point(408, 328);
+            this.labelCalTable2.Name = "labelCalTable2";
+            this.labelCalTable2.TabIndex = 16;
+            this.labelCalTable2.Text = "Probe 2 Table";
+            // 
+            // dataGridViewCalTable2
+            // 
+            this.dataGridViewCalTable2.AllowUserToAddRows = false;
+            this.dataGridViewCalTable2.AllowUserToDeleteRows = false;
+            this.dataGridViewCalTable2.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.columnCalPoint2,
+            this.columnCalTemperature2,
+            this.columnCalDecayTime2});
+            this.dataGridViewCalTable2.Location = new System.Drawing.Point(408, 344);
+            this.dataGridViewCalTable2.Name = "dataGridViewCalTable2";
+            this.dataGridViewCalTable2.RowHeadersVisible = false;
+            this.dataGridViewCalTable2.Size = new System.Drawing.Size(186, 282);
+            this.dataGridViewCalTable2.TabIndex = 17;
+            // 
+            // columnCalPoint2
+            // 
+            this.columnCalPoint2.HeaderText = "Point";
+            this.columnCalPoint2.Name = "columnCalPoint2";
+            this.columnCalPoint2.ReadOnly = true;
+            this.columnCalPoint2.Width = 40;
+            // 
+            // columnCalTemperature2
+            // 
+            this.columnCalTemperature2.HeaderText = "Temperature";
+            this.columnCalTemperature2.Name = "columnCalTemperature2";
+            this.columnCalTemperature2.Width = 70;
+            // 
+            // columnCalDecayTime2
+            // 
+            this.columnCalDecayTime2.HeaderText = "Decay Time";
+            this.columnCalDecayTime2.Name = "columnCalDecayTime2";
+            this.columnCalDecayTime2.Width = 70;
+            // 
+            // labelCalTable3
+            // 
+            this.labelCalTable3.AutoSize = true;
+            this.labelCalTable3.Location = new System.Drawing.Point(600, 328);
+            this.labelCalTable3.Name = "labelCalTable3";
+            this.labelCalTable3.TabIndex = 18;
+            this.labelCalTable3.Text = "Probe 3 Table";
+            // 
+            // dataGridViewCalTable3
+            // 
+            this.dataGridViewCalTable3.AllowUserToAddRows = false;
+            this.dataGridViewCalTable3.AllowUserToDeleteRows = false;
+            this.dataGridViewCalTable3.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.columnCalPoint3,
+            this.columnCalTemperature3,
+            this.columnCalDecayTime3});
+            this.dataGridViewCalTable3.Location = new System.Drawing.Point(600, 344);
+            this.dataGridViewCalTable3.Name = "dataGridViewCalTable3";
+            this.dataGridViewCalTable3.RowHeadersVisible = false;
+            this.dataGridViewCalTable3.Size = new System.Drawing.Size(186, 282);
+            this.dataGridViewCalTable3.TabIndex = 19;
+            // 
+            // columnCalPoint3
+            // 
+            this.columnCalPoint3.HeaderText = "Point";
+            this.columnCalPoint3.Name = "columnCalPoint3";
+            this.columnCalPoint3.ReadOnly = true;
+            this.columnCalPoint3.Width = 40;
+            // 
+            // columnCalTemperature3
+            // 
+            this.columnCalTemperature3.HeaderText = "Temperature";
+            this.columnCalTemperature3.Name = "columnCalTemperature3";
+            this.columnCalTemperature3.Width = 70;
+            // 
+            // columnCalDecayTime3
+            // 
+            this.columnCalDecayTime3.HeaderText = "Decay Time";
+            this.columnCalDecayTime3.Name = "columnCalDecayTime3";
+            this.columnCalDecayTime3.Width = 70;
+            // 
+            // labelCalTable4
+            // 
+            this.labelCalTable4.AutoSize = true;
+            this.labelCalTable4.Location = new System.Drawing.Point(792, 328);
+            this.labelCalTable4.Name = "labelCalTable4";
+            this.labelCalTable4.TabIndex = 20;
+            this.labelCalTable4.Text = "Probe 4 Table";
+            // 
+            // dataGridViewCalTable4
+            // 
+            this.dataGridViewCalTable4.AllowUserToAddRows = false;
+            this.dataGridViewCalTable4.AllowUserToDeleteRows = false;
+            this.dataGridViewCalTable4.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.columnCalPoint4,
+            this.columnCalTemperature4,
+            this.columnCalDecayTime4});
+            this.dataGridViewCalTable4.Location = new System.Drawing.Point(792, 344);
+            this.dataGridViewCalTable4.Name = "dataGridViewCalTable4";
+            this.dataGridViewCalTable4.RowHeadersVisible = false;
+            this.dataGridViewCalTable4.Size = new System.Drawing.Size(186, 282);
+            this.dataGridViewCalTable4.TabIndex = 21;
+            // 
+            // columnCalPoint4
+            // 
+            this.columnCalPoint4.HeaderText = "Point";
+            this.columnCalPoint4.Name = "columnCalPoint4";
+            this.columnCalPoint4.ReadOnly = true;
+            this.columnCalPoint4.Width = 40;
+            // 
+            // columnCalTemperature4
+            // 
+            this.columnCalTemperature4.HeaderText = "Temperature";
+            this.columnCalTemperature4.Name = "columnCalTemperature4";
+            this.columnCalTemperature4.Width = 70;
+            // 
+            // columnCalDecayTime4
+            // 
+            this.columnCalDecayTime4.HeaderText = "Decay Time";
+            this.columnCalDecayTime4.Name = "columnCalDecayTime4";
+            this.columnCalDecayTime4.Width = 70;
+            // 
+            // labelProductionChannel
+            // 
+            this.labelProductionChannel.AutoSize = true;
+            this.labelProductionChannel.Location = new System.Drawing.Point(8, 12);
+            this.labelProductionChannel.Name = "labelProductionChannel";
+            this.labelProductionChannel.TabIndex = 0;
+            this.labelProductionChannel.Text = "Channel";
+            // 
+            // comboBoxProductionChannel
+            // 
+            this.comboBoxProductionChannel.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxProductionChannel.Items.AddRange(new object[] {
+            "1",
+            "2",
+            "3",
+            "4"});
+            this.comboBoxProductionChannel.Location = new System.Drawing.Point(60, 8);
+            this.comboBoxProductionChannel.Name = "comboBoxProductionChannel";
+            this.comboBoxProductionChannel.Size = new System.Drawing.Size(50, 21);
+            this.comboBoxProductionChannel.TabIndex = 1;
+            // 
+            // buttonProductionStart
+            // 
+            this.buttonProductionStart.Location = new System.Drawing.Point(120, 6);
+            this.buttonProductionStart.Name = "buttonProductionStart";
+            this.buttonProductionStart.Size = new System.Drawing.Size(80, 25);
+            this.buttonProductionStart.TabIndex = 2;
+            this.buttonProductionStart.Text = "Start";
+            this.buttonProductionStart.Click += new System.EventHandler(this.buttonProductionStart_Click);
+            // 
+            // buttonProductionStop
+            // 
+            this.buttonProductionStop.Location = new System.Drawing.Point(206, 6);
+            this.buttonProductionStop.Name = "buttonProductionStop";
+            this.buttonProductionStop.Size = new System.Drawing.Size(80, 25);
+            this.buttonProductionStop.TabIndex = 3;
+            this.buttonProductionStop.Text = "Stop";
+            this.buttonProductionStop.Click += new System.EventHandler(this.buttonProductionStop_Click);
+            // 
+            // buttonCaptureTemp
+            // 
+            this.buttonCaptureTemp.Location = new System.Drawing.Point(292, 6);
+            this.buttonCaptureTemp.Name = "buttonCaptureTemp";
+            this.buttonCaptureTemp.Size = new System.Drawing.Size(130, 25);
+            this.buttonCaptureTemp.TabIndex = 4;
+            this.buttonCaptureTemp.Text = "Capture Temperature";
+            this.buttonCaptureTemp.Click += new System.EventHandler(this.buttonCaptureTemp_Click);
+            // 
+            // buttonCaptureCurrent
+            // 
+            this.buttonCaptureCurrent.Location = new System.Drawing.Point(428, 6);
+            this.buttonCaptureCurrent.Name = "buttonCaptureCurrent";
+            this.buttonCaptureCurrent.Size = new System.Drawing.Size(110, 25);
+            this.buttonCaptureCurrent.TabIndex = 5;
+            this.buttonCaptureCurrent.Text = "Capture Current";
+            this.buttonCaptureCurrent.Click += new System.EventHandler(this.buttonCaptureCurrent_Click);
+            // 
+            // labelRevision
+            // 
+            this.labelRevision.AutoSize = true;
+            this.labelRevision.Location = new System.Drawing.Point(8, 45);
+            this.labelRevision.Name = "labelRevision";
+            this.labelRevision.TabIndex = 6;
+            this.labelRevision.Text = "Revision";
+            // 
+            // textBoxRevision
+            // 
+            this.textBoxRevision.Location = new System.Drawing.Point(70, 42);
+            this.textBoxRevision.Name = "textBoxRevision";
+            this.textBoxRevision.Size = new System.Drawing.Size(80, 20);
+            this.textBoxRevision.TabIndex = 7;
+            // 
+            // labelDateCode
+            // 
+            this.labelDateCode.AutoSize = true;
+            this.labelDateCode.Location = new System.Drawing.Point(164, 45);
+            this.labelDateCode.Name = "labelDateCode";
+            this.labelDateCode.TabIndex = 8;
+            this.labelDateCode.Text = "Date Code";
+            // 
+            // textBoxDateCode
+            // 
+            this.textBoxDateCode.Location = new System.Drawing.Point(230, 42);
+            this.textBoxDateCode.Name = "textBoxDateCode";
+            this.textBoxDateCode.Size = new System.Drawing.Size(80, 20);
+            this.textBoxDateCode.TabIndex = 9;
+            // 
+            // labelProbeSerial
+            // 
+            this.labelProbeSerial.AutoSize = true;
+            this.labelProbeSerial.Location = new System.Drawing.Point(324, 45);
+            this.labelProbeSerial.Name = "labelProbeSerial";
+            this.labelProbeSerial.TabIndex = 10;
+            this.labelProbeSerial.Text = "Serial Number";
+            // 
+            // textBoxProbeSerial
+            // 
+            this.textBoxProbeSerial.Location = new System.Drawing.Point(410, 42);
+            this.textBoxProbeSerial.Name = "textBoxProbeSerial";
+            this.textBoxProbeSerial.Size = new System.Drawing.Size(120, 20);
+            this.textBoxProbeSerial.TabIndex = 11;
+            // 
+            // buttonCaptureAndLog
+            // 
+            this.buttonCaptureAndLog.Location = new System.Drawing.Point(544, 40);
+            this.buttonCaptureAndLog.Name = "buttonCaptureAndLog";
+            this.buttonCaptureAndLog.Size = new System.Drawing.Size(120, 25);
+            this.buttonCaptureAndLog.TabIndex = 12;
+            this.buttonCaptureAndLog.Text = "Capture And Log";
+            this.buttonCaptureAndLog.Click += new System.EventHandler(this.buttonCaptureAndLog_Click);
+            // 
+            // chartProduction
+            // 
+            chartArea3.Name = "ChartArea1";
+            this.chartProduction.ChartAreas.Add(chartArea3);
+            this.chartProduction.Location = new System.Drawing.Point(8, 74);
+            this.chartProduction.Name = "chartProduction";
+            series7.ChartArea = "ChartArea1";
+            series7.ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line;
+            series7.Name = "Temperature";
+            this.chartProduction.Series.Add(series7);
+            this.chartProduction.Size = new System.Drawing.Size(976, 260);
+            this.chartProduction.TabIndex = 13;
+            // 
+            // dataGridViewProductionLog
+            // 
+            this.dataGridViewProductionLog.AllowUserToAddRows = false;
+            this.dataGridViewProductionLog.AllowUserToDeleteRows = false;
+            this.dataGridViewProductionLog.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.dataGridViewProductionLog.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.columnLogRevision,
+            this.columnLogDateCode,
+            this.columnLogTime,
+            this.columnLogSerial,
+            this.columnLogTemperature,
+            this.columnLogCurrent});
+            this.dataGridViewProductionLog.Location = new System.Drawing.Point(8, 342);
+            this.dataGridViewProductionLog.Name = "dataGridViewProductionLog";
+            this.dataGridViewProductionLog.ReadOnly = true;
+            this.dataGridViewProductionLog.RowHeadersVisible = false;
+            this.dataGridViewProductionLog.Size = new System.Drawing.Size(976, 284);
+            this.dataGridViewProductionLog.TabIndex = 14;
+            // 
+            // columnLogRevision
+            // 
+            this.columnLogRevision.HeaderText = "Revision";
+            this.columnLogRevision.Name = "columnLogRevision";
+            this.columnLogRevision.Width = 100;
+            // 
+            // columnLogDateCode
+            // 
+            this.columnLogDateCode.HeaderText = "Date Code";
+            this.columnLogDateCode.Name = "columnLogDateCode";
+            this.columnLogDateCode.Width = 100;
+            // 
+            // columnLogTime
+            // 
+            this.columnLogTime.HeaderText = "Time";
+            this.columnLogTime.Name = "columnLogTime";
+            this.columnLogTime.Width = 160;
+            // 
+            // columnLogSerial
+            // 
+            this.columnLogSerial.HeaderText = "Serial Number";
+            this.columnLogSerial.Name = "columnLogSerial";
+            this.columnLogSerial.Width = 140;
+            // 
+            // columnLogTemperature
+            // 
+            this.columnLogTemperature.HeaderText = "Temperature";
+            this.columnLogTemperature.Name = "columnLogTemperature";
+            this.columnLogTemperature.Width = 100;
+            // 
+            // columnLogCurrent
+            // 
+            this.columnLogCurrent.HeaderText = "LED Current";
+            this.columnLogCurrent.Name = "columnLogCurrent";
+            this.columnLogCurrent.Width = 100;
+            // 
+            // dataGridViewPid
+            // 
+            this.dataGridViewPid.AllowUserToAddRows = false;
+            this.dataGridViewPid.AllowUserToDeleteRows = false;
+            this.dataGridViewPid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.columnPidName,
+            this.columnPidValue});
+            this.dataGridViewPid.Location = new System.Drawing.Point(8, 8);
+            this.dataGridViewPid.Name = "dataGridViewPid";
+            this.dataGridViewPid.RowHeadersVisible = false;
+            this.dataGridViewPid.Size = new System.Drawing.Size(320, 120);
+            this.dataGridViewPid.TabIndex = 0;
+            // 
+            // columnPidName
+            // 
+            this.columnPidName.HeaderText = "PID";
+            this.columnPidName.Name = "columnPidName";
+            this.columnPidName.ReadOnly = true;
+            this.columnPidName.Width = 150;
+            // 
+            // columnPidValue
+            // 
+            this.columnPidValue.HeaderText = "Value";
+            this.columnPidValue.Name = "columnPidValue";
+            this.columnPidValue.Width = 150;
+            // 
+            // dataGridViewInputValues
+            // 
+            this.dataGridViewInputValues.AllowUserToAddRows = false;
+            this.dataGridViewInputValues.AllowUserToDeleteRows = false;
+            this.dataGridViewInputValues.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.columnInputName,
+            this.columnInputValue});
+            this.dataGridViewInputValues.Location = new System.Drawing.Point(8, 136);
+            this.dataGridViewInputValues.Name = "dataGridViewInputValues";
+            this.dataGridViewInputValues.RowHeadersVisible = false;
+            this.dataGridViewInputValues.Size = new System.Drawing.Size(320, 170);
+            this.dataGridViewInputValues.TabIndex = 1;
+            // 
+            // columnInputName
+            // 
+            this.columnInputName.HeaderText = "Input";
+            this.columnInputName.Name = "columnInputName";
+            this.columnInputName.ReadOnly = true;
+            this.columnInputName.Width = 150;
+            // 
+            // columnInputValue
+            // 
+            this.columnInputValue.HeaderText = "Value";
+            this.columnInputValue.Name = "columnInputValue";
+            this.columnInputValue.Width = 150;
+            // 
+            // chartInput
+            // 
+            chartArea4.Name = "ChartArea1";
+            this.chartInput.ChartAreas.Add(chartArea4);
+            this.chartInput.Location = new System.Drawing.Point(336, 8);
+            this.chartInput.Name = "chartInput";
+            series8.ChartArea = "ChartArea1";
+            series8.ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line;
+            series8.Name = "Input";
+            this.chartInput.Series.Add(series8);
+            series9.ChartArea = "ChartArea1";
+            series9.ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line;
+            series9.Name = "Set Point";
+            this.chartInput.Series.Add(series9);
+            this.chartInput.Size = new System.Drawing.Size(648, 618);
+            this.chartInput.TabIndex = 2;
+            // 
+            // tabPageProbeCal
+            // 
+            this.tabPageProbeCal.Controls.Add(this.labelOpticChannel);
+            this.tabPageProbeCal.Controls.Add(this.comboBoxOpticChannel);
+            this.tabPageProbeCal.Controls.Add(this.buttonProbeCalStart);
+            this.tabPageProbeCal.Controls.Add(this.buttonProbeCalStop);
+            this.tabPageProbeCal.Controls.Add(this.buttonRestartAverage);
+            this.tabPageProbeCal.Controls.Add(this.buttonWriteCalTables);
+            this.tabPageProbeCal.Controls.Add(this.buttonSaveCalTables);
+            this.tabPageProbeCal.Controls.Add(this.labelDecayAverage);
+            this.tabPageProbeCal.Controls.Add(this.textBoxDecayAverage);
+            this.tabPageProbeCal.Controls.Add(this.labelDecayTime);
+            this.tabPageProbeCal.Controls.Add(this.textBoxDecayTime);
+            this.tabPageProbeCal.Controls.Add(this.chartDecayTime);
+            this.tabPageProbeCal.Controls.Add(this.chartProbeReading);
+            this.tabPageProbeCal.Controls.Add(this.dataGridViewProbeOffsets);
+            this.tabPageProbeCal.Controls.Add(this.labelCalTable1);
+            this.tabPageProbeCal.Controls.Add(this.dataGridViewCalTable1);
+            this.tabPageProbeCal.Controls.Add(this.labelCalTable2);
+            this.tabPageProbeCal.Controls.Add(this.dataGridViewCalTable2);
+            this.tabPageProbeCal.Controls.Add(this.labelCalTable3);
+            this.tabPageProbeCal.Controls.Add(this.dataGridViewCalTable3);
+            this.tabPageProbeCal.Controls.Add(this.labelCalTable4);
+            this.tabPageProbeCal.Controls.Add(this.dataGridViewCalTable4);
+            this.tabPageProbeCal.Location = new System.Drawing.Point(4, 22);
+            this.tabPageProbeCal.Name = "tabPageProbeCal";
+            this.tabPageProbeCal.Size = new System.Drawing.Size(992, 634);
+            this.tabPageProbeCal.TabIndex = 2;
+            this.tabPageProbeCal.Text = "Probe Calibration";
+            // 
+            // tabPageProbeProduction
+            // 
+            this.tabPageProbeProduction.Controls.Add(this.labelProductionChannel);
+            this.tabPageProbeProduction.Controls.Add(this.comboBoxProductionChannel);
+            this.tabPageProbeProduction.Controls.Add(this.buttonProductionStart);
+            this.tabPageProbeProduction.Controls.Add(this.buttonProductionStop);
+            this.tabPageProbeProduction.Controls.Add(this.buttonCaptureTemp);
+            this.tabPageProbeProduction.Controls.Add(this.buttonCaptureCurrent);
+            this.tabPageProbeProduction.Controls.Add(this.labelRevision);
+            this.tabPageProbeProduction.Controls.Add(this.textBoxRevision);
+            this.tabPageProbeProduction.Controls.Add(this.labelDateCode);
+            this.tabPageProbeProduction.Controls.Add(this.textBoxDateCode);
+            this.tabPageProbeProduction.Controls.Add(this.labelProbeSerial);
+            this.tabPageProbeProduction.Controls.Add(this.textBoxProbeSerial);
+            this.tabPageProbeProduction.Controls.Add(this.buttonCaptureAndLog);
+            this.tabPageProbeProduction.Controls.Add(this.chartProduction);
+            this.tabPageProbeProduction.Controls.Add(this.dataGridViewProductionLog);
+            this.tabPageProbeProduction.Location = new System.Drawing.Point(4, 22);
+            this.tabPageProbeProduction.Name = "tabPageProbeProduction";
+            this.tabPageProbeProduction.Size = new System.Drawing.Size(992, 634);
+            this.tabPageProbeProduction.TabIndex = 3;
+            this.tabPageProbeProduction.Text = "Probe Production";
+            // 
+            // tabPageLoopTuning
+            // 
+            this.tabPageLoopTuning.Controls.Add(this.dataGridViewPid);
+            this.tabPageLoopTuning.Controls.Add(this.dataGridViewInputValues);
+            this.tabPageLoopTuning.Controls.Add(this.chartInput);
+            this.tabPageLoopTuning.Location = new System.Drawing.Point(4, 22);
+            this.tabPageLoopTuning.Name = "tabPageLoopTuning";
+            this.tabPageLoopTuning.Size = new System.Drawing.Size(992, 634);
+            this.tabPageLoopTuning.TabIndex = 4;
+            this.tabPageLoopTuning.Text = "Loop Tuning";
+            ((System.ComponentModel.ISupportInitialize)(this.chartDecayTime)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chartProbeReading)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewProbeOffsets)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewCalTable1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewCalTable2)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewCalTable3)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewCalTable4)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chartProduction)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewProductionLog)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewPid)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewInputValues)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chartInput)).EndInit();
+            this.tabPageProbeCal.ResumeLayout(false);
+            this.tabPageProbeCal.PerformLayout();
+            this.tabPageProbeProduction.ResumeLayout(false);
+            this.tabPageProbeProduction.PerformLayout();
+            this.tabPageLoopTuning.ResumeLayout(false);
+            this.tabPageLoopTuning.PerformLayout();
             // 
             // timer1
             // 
@@ -497,5 +1261,72 @@ namespace Talvevan
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemValidateDataTypes;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemValidateAccess;
         private System.Windows.Forms.Timer timer1;
+        private System.Windows.Forms.TabPage tabPageProbeCal;
+        private System.Windows.Forms.TabPage tabPageProbeProduction;
+        private System.Windows.Forms.TabPage tabPageLoopTuning;
+        private System.Windows.Forms.Label labelOpticChannel;
+        private System.Windows.Forms.ComboBox comboBoxOpticChannel;
+        private System.Windows.Forms.Button buttonProbeCalStart;
+        private System.Windows.Forms.Button buttonProbeCalStop;
+        private System.Windows.Forms.Button buttonRestartAverage;
+        private System.Windows.Forms.Button buttonWriteCalTables;
+        private System.Windows.Forms.Button buttonSaveCalTables;
+        private System.Windows.Forms.Label labelDecayAverage;
+        private System.Windows.Forms.TextBox textBoxDecayAverage;
+        private System.Windows.Forms.Label labelDecayTime;
+        private System.Windows.Forms.TextBox textBoxDecayTime;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartDecayTime;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartProbeReading;
+        private System.Windows.Forms.DataGridView dataGridViewProbeOffsets;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnOffsetName;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnOffsetValue;
+        private System.Windows.Forms.Label labelCalTable1;
+        private System.Windows.Forms.DataGridView dataGridViewCalTable1;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnCalPoint1;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnCalTemperature1;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnCalDecayTime1;
+        private System.Windows.Forms.Label labelCalTable2;
+        private System.Windows.Forms.DataGridView dataGridViewCalTable2;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnCalPoint2;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnCalTemperature2;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnCalDecayTime2;
+        private System.Windows.Forms.Label labelCalTable3;
+        private System.Windows.Forms.DataGridView dataGridViewCalTable3;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnCalPoint3;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnCalTemperature3;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnCalDecayTime3;
+        private System.Windows.Forms.Label labelCalTable4;
+        private System.Windows.Forms.DataGridView dataGridViewCalTable4;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnCalPoint4;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnCalTemperature4;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnCalDecayTime4;
+        private System.Windows.Forms.Label labelProductionChannel;
+        private System.Windows.Forms.ComboBox comboBoxProductionChannel;
+        private System.Windows.Forms.Button buttonProductionStart;
+        private System.Windows.Forms.Button buttonProductionStop;
+        private System.Windows.Forms.Button buttonCaptureTemp;
+        private System.Windows.Forms.Button buttonCaptureCurrent;
+        private System.Windows.Forms.Label labelRevision;
+        private System.Windows.Forms.TextBox textBoxRevision;
+        private System.Windows.Forms.Label labelDateCode;
+        private System.Windows.Forms.TextBox textBoxDateCode;
+        private System.Windows.Forms.Label labelProbeSerial;
+        private System.Windows.Forms.TextBox textBoxProbeSerial;
+        private System.Windows.Forms.Button buttonCaptureAndLog;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartProduction;
+        private System.Windows.Forms.DataGridView dataGridViewProductionLog;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnLogRevision;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnLogDateCode;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnLogTime;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnLogSerial;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnLogTemperature;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnLogCurrent;
+        private System.Windows.Forms.DataGridView dataGridViewPid;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnPidName;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnPidValue;
+        private System.Windows.Forms.DataGridView dataGridViewInputValues;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnInputName;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnInputValue;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartInput;
     }
 }

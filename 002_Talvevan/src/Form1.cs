@@ -65,6 +65,7 @@ namespace Talvevan
             if (!FeatureSet.Setup) tabControl1.TabPages.Remove(tabPageSetup);
             toolStripMenuItemSetModelNumber.Visible = FeatureSet.ChangeModelNumber;
             comboBoxGroupBy.SelectedIndex = 0;
+            SetupProbeAndLoopTabs();
         }
 
         /// <summary>
@@ -386,6 +387,106 @@ namespace Talvevan
             PollingEngine.Terminate();
             TransManager.Terminate();
             EtherCatClient.EcatMaster.Running = false;
+            ProbeCal.Stop();
+            ProbeProduction.Stop();
+        }
+
+        // Probe calibration, probe production and loop tuning tabs (issue 17).
+        internal ProbeCalibrator ProbeCal;
+        internal ProbeProductionClass ProbeProduction;
+        internal cLoopTuning LoopTuning;
+
+        /// <summary>
+        /// The probe calibration and production tabs show when ProbeCal is set, loop tuning when
+        /// ControlLoops is. The probe pages work on the device selected in the device tree when
+        /// their Start is pressed.
+        /// </summary>
+        private void SetupProbeAndLoopTabs()
+        {
+            ProbeCal = new ProbeCalibrator();
+            ProbeCal.TransManagerRef = TransManager;
+            ProbeCal.comboOpticChannel = comboBoxOpticChannel;
+            ProbeCal.DecayTimeChart = chartDecayTime;
+            ProbeCal.ProbeReadingChart = chartProbeReading;
+            ProbeCal.MyOffsetGrid = dataGridViewProbeOffsets;
+            ProbeCal.MyCalTableGrids.AddRange(new DataGridView[] { dataGridViewCalTable1, dataGridViewCalTable2, dataGridViewCalTable3, dataGridViewCalTable4 });
+            ProbeCal.AveTextBox = textBoxDecayAverage;
+            ProbeCal.CurrentValueTextBox = textBoxDecayTime;
+            comboBoxOpticChannel.SelectedIndex = 0;
+
+            ProbeProduction = new ProbeProductionClass();
+            ProbeProduction.MyGrid = dataGridViewProductionLog;
+            ProbeProduction.MyChart = chartProduction;
+            ProbeProduction.TransManagerRef = TransManager;
+            comboBoxProductionChannel.SelectedIndex = 0;
+
+            LoopTuning = new cLoopTuning();
+            LoopTuning.PidGrid = dataGridViewPid;
+            LoopTuning.InputValuesGrid = dataGridViewInputValues;
+            LoopTuning.InputChart = chartInput;
+            LoopTuning.SetupGridsAndCharts();
+
+            if (!FeatureSet.ProbeCal)
+            {
+                tabControl1.TabPages.Remove(tabPageProbeCal);
+                tabControl1.TabPages.Remove(tabPageProbeProduction);
+            }
+            if (!FeatureSet.ControlLoops) tabControl1.TabPages.Remove(tabPageLoopTuning);
+        }
+
+        private void buttonProbeCalStart_Click(object sender, EventArgs e)
+        {
+            ProbeCal.MyDevice = DeviceOfNode(treeViewDevices.SelectedNode);
+            ProbeCal.Start();
+        }
+
+        private void buttonProbeCalStop_Click(object sender, EventArgs e)
+        {
+            ProbeCal.Stop();
+        }
+
+        private void buttonRestartAverage_Click(object sender, EventArgs e)
+        {
+            ProbeCal.RestartAverage();
+        }
+
+        private void buttonWriteCalTables_Click(object sender, EventArgs e)
+        {
+            // The tables fill only once a device has been started.
+            ProbeCal.WriteTablesToDevice();
+        }
+
+        private void buttonSaveCalTables_Click(object sender, EventArgs e)
+        {
+            if (ProbeCal.MyDevice != null)
+                ProbeCal.SaveTables();
+        }
+
+        private void buttonProductionStart_Click(object sender, EventArgs e)
+        {
+            ProbeProduction.MyDevice = DeviceOfNode(treeViewDevices.SelectedNode);
+            ProbeProduction.ProbeChannel = byte.Parse(comboBoxProductionChannel.Text);
+            ProbeProduction.Start();
+        }
+
+        private void buttonProductionStop_Click(object sender, EventArgs e)
+        {
+            ProbeProduction.Stop();
+        }
+
+        private void buttonCaptureTemp_Click(object sender, EventArgs e)
+        {
+            ProbeProduction.CaptureTemp();
+        }
+
+        private void buttonCaptureCurrent_Click(object sender, EventArgs e)
+        {
+            ProbeProduction.CaptureCurrent();
+        }
+
+        private void buttonCaptureAndLog_Click(object sender, EventArgs e)
+        {
+            ProbeProduction.CaptureAndLog(textBoxRevision.Text, textBoxDateCode.Text, textBoxProbeSerial.Text);
         }
     } // Form1 ...
 

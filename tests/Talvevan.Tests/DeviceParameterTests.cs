@@ -115,12 +115,16 @@ namespace Talvevan.Tests
         /// <summary>
         /// The value DeviceSim holds, asked with a Watbus GetValue frame of its own.
         /// </summary>
-        static object SimValue(byte classId, byte member, byte instance)
+        internal static object SimValue(byte classId, byte member, byte instance)
         {
             using (UdpClient udp = new UdpClient())
             {
                 udp.Client.ReceiveTimeout = 2000;
                 udp.Connect(IPAddress.Loopback, 44820);
+                // Mono opens sockets with SO_REUSEADDR, so this one may be given DeviceSim's port
+                // and would read back its own frame: then ask from another
+                if (((IPEndPoint)udp.Client.LocalEndPoint).Port == 44820)
+                    return SimValue(classId, member, instance);
                 udp.Send(new byte[] { 1, 3, 1, classId, member, instance }, 6);
                 IPEndPoint from = null;
                 byte[] reply = udp.Receive(ref from);
