@@ -76,6 +76,7 @@ namespace DeviceSim
                         GetRandomAttributes(frame, reply);
                         break;
                     default:
+                        if (Bootloader.Handle(frame, reply)) break;
                         throw new SimException(SimException.UnknownFunction, "function " + function + " not supported");
                 }
             }
