@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
 using System.Text;
@@ -47,6 +48,10 @@ namespace Talvevan.Services
         /// lines and the progress bar.
         /// </summary>
         private String State;
+        /// <summary>
+        /// The processor's detailed log, queued on its thread and written out by the GUI timer.
+        /// </summary>
+        private Queue<String> StatusLines = new Queue<String>();
 
         public FlashLoadGuiClass()
         {
@@ -143,6 +148,7 @@ namespace Talvevan.Services
             Processor.FileName = FileNameBox.Text;
             Processor.SelectDevice(SelectedDevice.WatbusDevice);
             Processor.SetConnection(SelectedDevice.MyWatbusConnection);
+            Processor.Status += new SRecordProcessor.StatusEventHandler(Processor_Status);
             Processor.LoadComplete += new SRecordProcessor.LoadCompleteEventHandler(Processor_LoadComplete);
             Processor.RecordSent += new SRecordProcessor.RecordSentEventHandler(Processor_RecordSent);
             Processor.UpdateComplete += new SRecordProcessor.UpdateCompleteEventHandler(Processor_UpdateComplete);
@@ -283,11 +289,15 @@ namespace Talvevan.Services
         /// </summary>
         void GuiUpdater_Tick(object sender, EventArgs e)
         {
+            lock (StatusLines)
+            {
+                while (StatusLines.Count > 0) ListBoxStatus.Items.Add(StatusLines.Dequeue());
+            }
             if (State == "LoadComplete")
             {
                 ListBoxStatus.Items.Add("File Loaded");
                 ListBoxStatus.Items.Add("Erasing Flash");
-                State = "Erasing...";
+                State = "Erasing";
             }
             else if (State == "Erasing")
             {
@@ -329,6 +339,11 @@ namespace Talvevan.Services
         {
             State = "ProgramComplete";
 
+        }
+
+        void Processor_Status(object sender, StatusEventArgs e)
+        {
+            lock (StatusLines) StatusLines.Enqueue(e.Message);
         }
 
         void Processor_UpdateFailed(object sender, UpdateFailedEventArgs e)
