@@ -432,6 +432,85 @@ namespace Talvevan
             this.timer1.Interval = 200;
             this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
             // 
+            // tabPageFlash
+            // 
+            this.tabPageFlash = new System.Windows.Forms.TabPage();
+            this.treeViewFlash = new System.Windows.Forms.TreeView();
+            this.buttonFlashSetup = new System.Windows.Forms.Button();
+            this.buttonFlashSelectFile = new System.Windows.Forms.Button();
+            this.buttonFlashload = new System.Windows.Forms.Button();
+            this.labelFlashDevice = new System.Windows.Forms.Label();
+            this.labelFlashFile = new System.Windows.Forms.Label();
+            this.textBoxFlashFile = new System.Windows.Forms.TextBox();
+            this.listBoxFlashStatus = new System.Windows.Forms.ListBox();
+            this.progressBarFlash = new System.Windows.Forms.ProgressBar();
+            this.tabControl1.Controls.Add(this.tabPageFlash);
+            this.tabPageFlash.Controls.Add(this.treeViewFlash);
+            this.tabPageFlash.Controls.Add(this.buttonFlashSetup);
+            this.tabPageFlash.Controls.Add(this.buttonFlashSelectFile);
+            this.tabPageFlash.Controls.Add(this.buttonFlashload);
+            this.tabPageFlash.Controls.Add(this.labelFlashDevice);
+            this.tabPageFlash.Controls.Add(this.labelFlashFile);
+            this.tabPageFlash.Controls.Add(this.textBoxFlashFile);
+            this.tabPageFlash.Controls.Add(this.listBoxFlashStatus);
+            this.tabPageFlash.Controls.Add(this.progressBarFlash);
+            this.tabPageFlash.Location = new System.Drawing.Point(4, 22);
+            this.tabPageFlash.Name = "tabPageFlash";
+            this.tabPageFlash.Size = new System.Drawing.Size(992, 634);
+            this.tabPageFlash.TabIndex = 2;
+            this.tabPageFlash.Text = "Flash";
+            this.treeViewFlash.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left)));
+            this.treeViewFlash.Location = new System.Drawing.Point(8, 8);
+            this.treeViewFlash.Name = "treeViewFlash";
+            this.treeViewFlash.Size = new System.Drawing.Size(300, 618);
+            this.treeViewFlash.TabIndex = 0;
+            this.buttonFlashSetup.Location = new System.Drawing.Point(316, 8);
+            this.buttonFlashSetup.Name = "buttonFlashSetup";
+            this.buttonFlashSetup.Size = new System.Drawing.Size(100, 28);
+            this.buttonFlashSetup.TabIndex = 1;
+            this.buttonFlashSetup.Text = "Setup";
+            this.buttonFlashSetup.Click += new System.EventHandler(this.buttonFlashSetup_Click);
+            this.buttonFlashSelectFile.Location = new System.Drawing.Point(424, 8);
+            this.buttonFlashSelectFile.Name = "buttonFlashSelectFile";
+            this.buttonFlashSelectFile.Size = new System.Drawing.Size(100, 28);
+            this.buttonFlashSelectFile.TabIndex = 2;
+            this.buttonFlashSelectFile.Text = "Select File...";
+            this.buttonFlashSelectFile.Click += new System.EventHandler(this.buttonFlashSelectFile_Click);
+            this.buttonFlashload.Location = new System.Drawing.Point(532, 8);
+            this.buttonFlashload.Name = "buttonFlashload";
+            this.buttonFlashload.Size = new System.Drawing.Size(100, 28);
+            this.buttonFlashload.TabIndex = 3;
+            this.buttonFlashload.Text = "Flash";
+            this.buttonFlashload.Click += new System.EventHandler(this.buttonFlashload_Click);
+            this.labelFlashDevice.Location = new System.Drawing.Point(316, 44);
+            this.labelFlashDevice.Name = "labelFlashDevice";
+            this.labelFlashDevice.Size = new System.Drawing.Size(320, 64);
+            this.labelFlashDevice.TabIndex = 4;
+            this.labelFlashFile.Location = new System.Drawing.Point(644, 44);
+            this.labelFlashFile.Name = "labelFlashFile";
+            this.labelFlashFile.Size = new System.Drawing.Size(340, 64);
+            this.labelFlashFile.TabIndex = 5;
+            this.textBoxFlashFile.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBoxFlashFile.Location = new System.Drawing.Point(316, 112);
+            this.textBoxFlashFile.Name = "textBoxFlashFile";
+            this.textBoxFlashFile.Size = new System.Drawing.Size(668, 20);
+            this.textBoxFlashFile.TabIndex = 6;
+            this.listBoxFlashStatus.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.listBoxFlashStatus.Location = new System.Drawing.Point(316, 140);
+            this.listBoxFlashStatus.Name = "listBoxFlashStatus";
+            this.listBoxFlashStatus.Size = new System.Drawing.Size(668, 446);
+            this.listBoxFlashStatus.TabIndex = 7;
+            this.progressBarFlash.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.progressBarFlash.Location = new System.Drawing.Point(316, 598);
+            this.progressBarFlash.Name = "progressBarFlash";
+            this.progressBarFlash.Size = new System.Drawing.Size(668, 28);
+            this.progressBarFlash.TabIndex = 8;
+            // 
             // Form1
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
@@ -497,5 +576,15 @@ namespace Talvevan
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemValidateDataTypes;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemValidateAccess;
         private System.Windows.Forms.Timer timer1;
+        private System.Windows.Forms.TabPage tabPageFlash;
+        private System.Windows.Forms.TreeView treeViewFlash;
+        private System.Windows.Forms.Button buttonFlashSetup;
+        private System.Windows.Forms.Button buttonFlashSelectFile;
+        private System.Windows.Forms.Button buttonFlashload;
+        private System.Windows.Forms.Label labelFlashDevice;
+        private System.Windows.Forms.Label labelFlashFile;
+        private System.Windows.Forms.TextBox textBoxFlashFile;
+        private System.Windows.Forms.ListBox listBoxFlashStatus;
+        private System.Windows.Forms.ProgressBar progressBarFlash;
     }
 }

@@ -61,6 +61,7 @@ namespace Talvevan
             LiveWatch = new LiveCharting();
 
             FileViewer = new FileViewerClass(treeViewFiles);
+            CreateFlashLoad();
 
             if (!FeatureSet.Setup) tabControl1.TabPages.Remove(tabPageSetup);
             toolStripMenuItemSetModelNumber.Visible = FeatureSet.ChangeModelNumber;
@@ -116,6 +117,7 @@ namespace Talvevan
                         }
                     }
                     TreeViewer.RequestRefresh();
+                    FlashLoad.RefreshTree();
                     SetupPage.RefreshSetupTab();
                 }
                 if (Message == "DiscoveryComplete" && !EtherCatConnected)
@@ -126,6 +128,7 @@ namespace Talvevan
                 if (Message.StartsWith("ChangeTreeMessage="))
                     TreeViewer.SetMessage(Message.Replace("ChangeTreeMessage=", ""));
             }
+            ReclaimTreeNodes();
             TreeViewer.Refresh();
             TreeViewer.ManageNodeDetailsTick();
             List<DeviceClass> TickedDevices;
@@ -386,6 +389,56 @@ namespace Talvevan
             PollingEngine.Terminate();
             TransManager.Terminate();
             EtherCatClient.EcatMaster.Running = false;
+        }
+
+        // The Flash tab: firmware loading through a device's bootloader.
+        internal FlashLoadGuiClass FlashLoad;
+
+        /// <summary>
+        /// Joins the flash loader to the Flash tab. Its tree lists the devices with a Watbus link,
+        /// the link a flash goes through.
+        /// </summary>
+        private void CreateFlashLoad()
+        {
+            FlashLoad = new FlashLoadGuiClass();
+            FlashLoad.DevicesTree.MyTreeView = treeViewFlash;
+            FlashLoad.DevicesTree.MyDevicesReference = Devices;
+            FlashLoad.DevicesTree.AddNetworkFilter("StandardBus");
+            FlashLoad.DevicesTree.AddNetworkFilter("Ethernet");
+            FlashLoad.DevicesTree.AddNetworkFilter("USB");
+            FlashLoad.DeviceLabel = labelFlashDevice;
+            FlashLoad.FileLabel = labelFlashFile;
+            FlashLoad.FileNameBox = textBoxFlashFile;
+            FlashLoad.ListBoxStatus = listBoxFlashStatus;
+            FlashLoad.ProgressBar = progressBarFlash;
+        }
+
+        /// <summary>
+        /// A device tree that is built points each device's TreeNode at its own node: once the
+        /// Flash tab's tree has been built, the Devices tab's tree is built again to take them back.
+        /// </summary>
+        private void ReclaimTreeNodes()
+        {
+            lock (Devices)
+            {
+                if (Devices.Exists(D => D.TreeNode != null && D.TreeNode.TreeView == treeViewFlash))
+                    TreeViewer.RequestRefresh();
+            }
+        }
+
+        private void buttonFlashSetup_Click(object sender, EventArgs e)
+        {
+            FlashLoad.Setup();
+        }
+
+        private void buttonFlashSelectFile_Click(object sender, EventArgs e)
+        {
+            FlashLoad.SelectFile();
+        }
+
+        private void buttonFlashload_Click(object sender, EventArgs e)
+        {
+            FlashLoad.DoFlashload();
         }
     } // Form1 ...
 
