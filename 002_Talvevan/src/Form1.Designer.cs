@@ -445,6 +445,7 @@ namespace Talvevan
             this.listBoxFlashStatus = new System.Windows.Forms.ListBox();
             this.progressBarFlash = new System.Windows.Forms.ProgressBar();
             this.tabControl1.Controls.Add(this.tabPageFlash);
+            this.tabControl1.Selected += new System.Windows.Forms.TabControlEventHandler(this.tabControl1_Selected);
             this.tabPageFlash.Controls.Add(this.treeViewFlash);
             this.tabPageFlash.Controls.Add(this.buttonFlashSetup);
             this.tabPageFlash.Controls.Add(this.buttonFlashSelectFile);

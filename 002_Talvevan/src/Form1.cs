@@ -61,7 +61,6 @@ namespace Talvevan
             LiveWatch = new LiveCharting();
 
             FileViewer = new FileViewerClass(treeViewFiles);
-            CreateFlashLoad();
 
             if (!FeatureSet.Setup) tabControl1.TabPages.Remove(tabPageSetup);
             toolStripMenuItemSetModelNumber.Visible = FeatureSet.ChangeModelNumber;
@@ -117,7 +116,7 @@ namespace Talvevan
                         }
                     }
                     TreeViewer.RequestRefresh();
-                    FlashLoad.RefreshTree();
+                    if (FlashLoad != null) FlashLoad.RefreshTree();
                     SetupPage.RefreshSetupTab();
                 }
                 if (Message == "DiscoveryComplete" && !EtherCatConnected)
@@ -393,6 +392,16 @@ namespace Talvevan
 
         // The Flash tab: firmware loading through a device's bootloader.
         internal FlashLoadGuiClass FlashLoad;
+
+        /// <summary>
+        /// The flash loader is made when its tab is first shown: its device tree, once built, holds
+        /// the devices' TreeNode until the Devices tab's tree is built again (ReclaimTreeNodes).
+        /// </summary>
+        private void tabControl1_Selected(object sender, TabControlEventArgs e)
+        {
+            if (e.TabPage == tabPageFlash && FlashLoad == null)
+                CreateFlashLoad();
+        }
 
         /// <summary>
         /// Joins the flash loader to the Flash tab. Its tree lists the devices with a Watbus link,
