@@ -123,6 +123,7 @@ namespace Talvevan
                         }
                     }
                     TreeViewer.RequestRefresh();
+                    if (FlashLoad != null) FlashLoad.RefreshTree();
                     SetupPage.RefreshSetupTab();
                 }
                 if (Message == "DiscoveryComplete" && !EtherCatConnected)
@@ -133,6 +134,7 @@ namespace Talvevan
                 if (Message.StartsWith("ChangeTreeMessage="))
                     TreeViewer.SetMessage(Message.Replace("ChangeTreeMessage=", ""));
             }
+            ReclaimTreeNodes();
             TreeViewer.Refresh();
             TreeViewer.ManageNodeDetailsTick();
             AssemblyBuilder.RefreshGUIs_Tick();
@@ -820,6 +822,66 @@ namespace Talvevan
         private void buttonCaptureAndLog_Click(object sender, EventArgs e)
         {
             ProbeProduction.CaptureAndLog(textBoxRevision.Text, textBoxDateCode.Text, textBoxProbeSerial.Text);
+        }
+
+        // The Flash tab: firmware loading through a device's bootloader.
+        internal FlashLoadGuiClass FlashLoad;
+
+        /// <summary>
+        /// The flash loader is made when its tab is first shown: its device tree, once built, holds
+        /// the devices' TreeNode until the Devices tab's tree is built again (ReclaimTreeNodes).
+        /// </summary>
+        private void tabControl1_Selected(object sender, TabControlEventArgs e)
+        {
+            if (e.TabPage == tabPageFlash && FlashLoad == null)
+                CreateFlashLoad();
+        }
+
+        /// <summary>
+        /// Joins the flash loader to the Flash tab. Its tree lists the devices with a Watbus link,
+        /// the link a flash goes through.
+        /// </summary>
+        private void CreateFlashLoad()
+        {
+            FlashLoad = new FlashLoadGuiClass();
+            FlashLoad.DevicesTree.MyTreeView = treeViewFlash;
+            FlashLoad.DevicesTree.MyDevicesReference = Devices;
+            FlashLoad.DevicesTree.AddNetworkFilter("StandardBus");
+            FlashLoad.DevicesTree.AddNetworkFilter("Ethernet");
+            FlashLoad.DevicesTree.AddNetworkFilter("USB");
+            FlashLoad.DeviceLabel = labelFlashDevice;
+            FlashLoad.FileLabel = labelFlashFile;
+            FlashLoad.FileNameBox = textBoxFlashFile;
+            FlashLoad.ListBoxStatus = listBoxFlashStatus;
+            FlashLoad.ProgressBar = progressBarFlash;
+        }
+
+        /// <summary>
+        /// A device tree that is built points each device's TreeNode at its own node: once the
+        /// Flash tab's tree has been built, the Devices tab's tree is built again to take them back.
+        /// </summary>
+        private void ReclaimTreeNodes()
+        {
+            lock (Devices)
+            {
+                if (Devices.Exists(D => D.TreeNode != null && D.TreeNode.TreeView == treeViewFlash))
+                    TreeViewer.RequestRefresh();
+            }
+        }
+
+        private void buttonFlashSetup_Click(object sender, EventArgs e)
+        {
+            FlashLoad.Setup();
+        }
+
+        private void buttonFlashSelectFile_Click(object sender, EventArgs e)
+        {
+            FlashLoad.SelectFile();
+        }
+
+        private void buttonFlashload_Click(object sender, EventArgs e)
+        {
+            FlashLoad.DoFlashload();
         }
     } // Form1 ...
 

@@ -85,6 +85,7 @@ namespace DeviceSim
                         HandleLibraryFrame(frame, reply);
                         break;
                     default:
+                        if (Bootloader.Handle(frame, reply)) break;
                         throw new SimException(SimException.UnknownFunction, "function " + function + " not supported");
                 }
             }
