@@ -9,6 +9,8 @@ fi
 export MONO_IOMAP=all
 dotnet build Dashboard.sln -nologo -v q
 # the simulated controller (stubs/DeviceSim) answers on 127.0.0.1 while Dashboard runs
+# (the controller at zone 1 and the pedestal controller at zone 2 of the serial stand-in)
+export SERIALLINK_ZONES=2
 (cd stubs/DeviceSim/bin/Debug/net48 && exec mono DeviceSim.exe) &
 trap 'kill $! 2>/dev/null' EXIT
 cd 002_Talvevan/bin/Debug/net48

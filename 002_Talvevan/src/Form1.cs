@@ -63,6 +63,7 @@ namespace Talvevan
             FileViewer = new FileViewerClass(treeViewFiles);
 
             if (!FeatureSet.Setup) tabControl1.TabPages.Remove(tabPageSetup);
+            SetupPedestal();
             toolStripMenuItemSetModelNumber.Visible = FeatureSet.ChangeModelNumber;
             comboBoxGroupBy.SelectedIndex = 0;
         }
@@ -128,6 +129,7 @@ namespace Talvevan
             }
             TreeViewer.Refresh();
             TreeViewer.ManageNodeDetailsTick();
+            StartPedestal();
             List<DeviceClass> TickedDevices;
             lock (Devices)
             {
@@ -383,9 +385,412 @@ namespace Talvevan
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
             timer1.Enabled = false;
+            if (Pedestal != null) Pedestal.Stop();
             PollingEngine.Terminate();
             TransManager.Terminate();
             EtherCatClient.EcatMaster.Running = false;
+        }
+
+        // Pedestal tab (IxvaTix pages): PedestalClass drives the pages of the pedestal controller
+        // (device type PGL or PED) that discovery finds at its selected zone.
+        internal PedestalClass Pedestal;
+        bool PedestalStarted;
+
+        private void SetupPedestal()
+        {
+            if (!FeatureSet.IxvaTix)
+            {
+                tabControl1.TabPages.Remove(tabPagePedestal);
+                return;
+            }
+            Pedestal = new PedestalClass();
+            Pedestal.DiscoveredDevices = Discovery;
+            Pedestal.AllDevices = Devices;
+            Pedestal.MyLiveGrid = dataGridViewPedLive;
+            Pedestal.MyLiveChart = chartPedLive;
+            Pedestal.EventLogList = listBoxPedEventLog;
+            Pedestal.MyCalGrid = dataGridViewPedCal;
+            Pedestal.TcrGrid = dataGridViewPedTcr1;
+            Pedestal.PowerDelivery.Grid = dataGridViewPedPower;
+            Pedestal.PowerDelivery.CurrentLimitChart = chartPedCurrentLimit;
+            Pedestal.PowerDelivery.VoltageLimitChart = chartPedVoltageLimit;
+            Pedestal.PowerDelivery.SlewChart = chartPedSlew;
+            Pedestal.PowerDelivery.PowerDeliverChart = chartPedPowerDelivery;
+            Pedestal.Ats.Grid = dataGridViewPedAts;
+            Pedestal.Ats.Chart = chartPedAts;
+            Pedestal.SpScaling.Grid = dataGridViewPedScaling;
+            Pedestal.SpScaling.RateGrid = dataGridViewPedRate;
+            Pedestal.Sources.Grid = dataGridViewPedSources;
+            DataGridView[] MetrologyGrids = { dataGridViewPedMetrology1, dataGridViewPedMetrology2, dataGridViewPedMetrology3,
+                dataGridViewPedMetrology4, dataGridViewPedMetrology5, dataGridViewPedMetrology6 };
+            for (int i = 0; i < MetrologyGrids.Length && i < Pedestal.Metrology.Grid.Count; i++)
+                Pedestal.Metrology.Grid[i] = MetrologyGrids[i];
+            Pedestal.Metrology.MetricsGrid = dataGridViewPedMetrics;
+            Pedestal.Metrology.Chart = chartPedMetrology;
+            Pedestal.Protection.Grid = dataGridViewPedProtection;
+            Pedestal.Protection.ZoneToZoneChart = chartPedZoneToZone;
+            Pedestal.Protection.ZoneToTcChart = chartPedZoneToTc;
+            Pedestal.Protection.RateChart = chartPedRate;
+            Pedestal.Protection.LoadVoltageChart = chartPedLoadVoltage;
+            Pedestal.Protection.OverCurrentChart = chartPedOverCurrent;
+            Pedestal.Protection.HeatsinkChart = chartPedHeatsink;
+            Pedestal.Faults.MitigationGrid = dataGridViewPedMitigation;
+            Pedestal.Faults.FaultsGrid = dataGridViewPedFaults;
+            Pedestal.Faults.ReadingsGrid = dataGridViewPedReadings;
+            Pedestal.ModelPid[0].Prints.Grid = dataGridViewPedPrints1;
+            Pedestal.ModelPid[1].Prints.Grid = dataGridViewPedPrints2;
+            Pedestal.MyPrintGrids.Add(dataGridViewPedPrints1);
+            Pedestal.MyPrintGrids.Add(dataGridViewPedPrints2);
+            Pedestal.AllZonesGui.Grid = dataGridViewPedAllZones;
+            Pedestal.AllZonesGui.AllZonesChart = chartPedAllZones;
+            Pedestal.Setup();
+            // Setup makes one R-to-T channel per zone; each gets its tables and charts here.
+            DataGridView[] RtoTGrids = { dataGridViewPedRtoT1, dataGridViewPedRtoT2 };
+            DataGridView[] RtoRoGrids = { dataGridViewPedRtoRo1, dataGridViewPedRtoRo2 };
+            DataGridView[] TcrGrids = { dataGridViewPedTcr1, dataGridViewPedTcr2 };
+            System.Windows.Forms.DataVisualization.Charting.Chart[] OffsetCharts = { chartPedOffset1, chartPedOffset2 };
+            for (int i = 0; i < RtoTGrids.Length && i < Pedestal.RtoT.Zone.Count; i++)
+            {
+                Pedestal.RtoT.Zone[i].Grid = RtoTGrids[i];
+                Pedestal.RtoT.Zone[i].RtoRoGrid = RtoRoGrids[i];
+                Pedestal.RtoT.Zone[i].TcrMetricsGrid = TcrGrids[i];
+                Pedestal.RtoT.Zone[i].OffsetChart = OffsetCharts[i];
+                Pedestal.RtoT.Zone[i].RvsTChart = chartPedRvsT;
+                Pedestal.RtoT.Zone[i].PPMvsTChart = chartPedPpm;
+                Pedestal.RtoT.Zone[i].Setup();
+            }
+        }
+
+        /// <summary>
+        /// Starts the pages once discovery has found the pedestal controller and read its classes.
+        /// </summary>
+        private void StartPedestal()
+        {
+            if (Pedestal == null || PedestalStarted) return;
+            lock (Devices)
+            {
+                if (!Devices.Exists(d => (d.Type == "PGL" || d.Type == "PED") && d.DiscoveryState == "Complete")) return;
+            }
+            PedestalStarted = Pedestal.Start();
+        }
+
+        private void tabPagePedestal_VisibleChanged(object sender, EventArgs e)
+        {
+            if (!PedestalStarted) return;
+            if (tabPagePedestal.Visible) Pedestal.Resume();
+            else Pedestal.Pause();
+        }
+
+        private void buttonPedWriteLive_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.WriteNewLiveGrid();
+        }
+
+        private void buttonPedClearFaults_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.ClearFaults();
+        }
+
+        private void buttonPedControlRefTc_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.SetControlToRefTC();
+        }
+
+        private void buttonPedControlTwoWire_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.SetControlToTwoWire();
+        }
+
+        private void buttonPedLiveMaxPlus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.LiveChartMaxPlus();
+        }
+
+        private void buttonPedLiveMaxMinus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.LiveChartMaxMinus();
+        }
+
+        private void buttonPedLiveMinPlus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.LiveChartMinPlus();
+        }
+
+        private void buttonPedLiveMinMinus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.LiveChartMinMinus();
+        }
+
+        private void buttonPedLiveTimePlus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.LiveChartTimeOriginPlus();
+        }
+
+        private void buttonPedLiveTimeMinus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.LiveChartTimeOriginMinus();
+        }
+
+        private void buttonPedLiveZeroTime_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.ZeroChartOrigin();
+        }
+
+        private void buttonPedWritePower_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.PowerDelivery.WriteGrid(Pedestal.Device);
+        }
+
+        private void buttonPedAtsMaxPlus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Ats.ChartIncMax();
+        }
+
+        private void buttonPedAtsMaxMinus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Ats.ChartDecMax();
+        }
+
+        private void buttonPedAtsMinPlus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Ats.ChartIncMin();
+        }
+
+        private void buttonPedAtsMinMinus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Ats.ChartDecMin();
+        }
+
+        private void buttonPedAtsTimePlus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Ats.ChartIncTime();
+        }
+
+        private void buttonPedAtsTimeMinus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Ats.ChartDecTime();
+        }
+
+        private void buttonPedAtsZeroTime_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Ats.ChartZeroTime();
+        }
+
+        private void buttonPedWriteCal_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.WriteNewCalGrid();
+        }
+
+        private void buttonPedCommitCal1_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.CommitCal(0);
+        }
+
+        private void buttonPedCommitCal2_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.CommitCal(1);
+        }
+
+        private void buttonPedToggleCal_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.ToggleCalEnable();
+        }
+
+        private void buttonPedLegacyCal_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.TransferLegacyCal();
+        }
+
+        private void buttonPedCaptureLow_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Cal.CaptureLow();
+        }
+
+        private void buttonPedCaptureHigh_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Cal.CaptureHigh();
+        }
+
+        private void buttonPedWriteScaling_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.SpScaling.WriteGrid();
+        }
+
+        private void buttonPedWriteRates_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.SpScaling.WriteRateGrid();
+        }
+
+        private void buttonPedWriteSources_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Sources.WriteGrid();
+        }
+
+        private void buttonPedWriteMetrology_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Metrology.WriteChanges();
+        }
+
+        private void buttonPedWriteMetrics_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Metrology.WriteMetricsChanges();
+        }
+
+        private void buttonPedClearMetrologyErrors_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Metrology.ClearErrors();
+        }
+
+        private void buttonPedWriteProtection_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Protection.WriteChanges();
+        }
+
+        private void buttonPedClearProtection_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Protection.ClearChanges();
+        }
+
+        private void buttonPedFaultLog_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Protection.ViewFaultLog();
+        }
+
+        private void buttonPedWriteFaults_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Faults.WriteChanges();
+        }
+
+        private void buttonPedClearFaults2_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.ClearFaults();
+        }
+
+        private void buttonPedSavePrints1_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.ModelPid[0].Prints.SaveToDevice();
+        }
+
+        private void buttonPedSavePrints2_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.ModelPid[1].Prints.SaveToDevice();
+        }
+
+        private void buttonPedCopyPrints12_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.CopyPrintsInnerToOuter();
+        }
+
+        private void buttonPedCopyPrints21_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.CopyPrintsOuterToInner();
+        }
+
+        private void buttonPedCopyPrintsAll_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.CopyPrintsSourceToAll(0);
+        }
+
+        private void buttonPedReadRtoT1_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.RtoT.ReadRtoT(1, "Now");
+        }
+
+        private void buttonPedReadRtoT2_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.RtoT.ReadRtoT(2, "Now");
+        }
+
+        private void buttonPedWriteRtoT1_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.RtoT.WriteRtoT(1);
+        }
+
+        private void buttonPedWriteRtoT2_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.RtoT.WriteRtoT(2);
+        }
+
+        private void buttonPedWriteTcr1_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.RtoT.Zone[0].WriteTcrMetricsGrid();
+        }
+
+        private void buttonPedWriteTcr2_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.RtoT.Zone[1].WriteTcrMetricsGrid();
+        }
+
+        private void buttonPedNewCurve1_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.RtoT.Zone[0].NewCurve(1);
+        }
+
+        private void buttonPedNewCurve2_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.RtoT.Zone[1].NewCurve(2);
+        }
+
+        private void buttonPedStartLogging_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Logging.StartLogging();
+        }
+
+        private void buttonPedStopLogging_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Logging.StopLogging();
         }
     } // Form1 ...
 

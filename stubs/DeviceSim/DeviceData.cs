@@ -118,13 +118,49 @@ namespace DeviceSim
 
         public static DeviceData Load(string path)
         {
+            return Load(path, 1);
+        }
+
+        /// <summary>
+        /// The zones the file holds a controller for: zone 1 (the lines before any "zone" line)
+        /// and each zone a "zone N" line starts.
+        /// </summary>
+        public static List<int> Zones(string path)
+        {
+            List<int> zones = new List<int> { 1 };
+            foreach (string rawLine in File.ReadAllLines(path))
+            {
+                if (rawLine.Trim().StartsWith("zone "))
+                {
+                    zones.Add((int)ParseNumber(rawLine.Trim().Substring(5).Trim()));
+                }
+            }
+            return zones;
+        }
+
+        /// <summary>
+        /// The controller at the given zone: the lines before any "zone" line are zone 1's, and a
+        /// line "zone N" starts the lines of the controller at zone N.
+        /// </summary>
+        public static DeviceData Load(string path, int zone)
+        {
             DeviceData data = new DeviceData();
             int lineNumber = 0;
+            int lineZone = 1;
             foreach (string rawLine in File.ReadAllLines(path))
             {
                 lineNumber++;
                 string line = rawLine.Trim();
                 if (line.Length == 0 || line.StartsWith("#"))
+                {
+                    continue;
+                }
+                if (line.StartsWith("zone "))
+                {
+                    lineZone = (int)ParseNumber(line.Substring(5).Trim());
+                    continue;
+                }
+                if (lineZone != zone)
                 {
                     continue;
                 }

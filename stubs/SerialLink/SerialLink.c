@@ -8,6 +8,8 @@
  * Settings (environment): SERIALLINK_PORT, the port number it answers for (default 0, as
  * /dev/ttyS0);
  * SERIALLINK_ADDRESS, the simulated bus address (default 16, the controller at zone 1);
+ * SERIALLINK_ZONES, how many zones from that address answer (default 1): the controller at the
+ * address plus N goes to DeviceSim's port plus N;
  * DEVICESIM_PORT, DeviceSim's UDP port (default 44820).
  */
 #include <arpa/inet.h>
@@ -47,12 +49,14 @@ static void transfer(void)
     uint8_t reply[1024];
     ssize_t got = -1;
 
-    if (frameDestination == (uint8_t)setting("SERIALLINK_ADDRESS", 16))
+    int zone = frameDestination - setting("SERIALLINK_ADDRESS", 16);
+
+    if (zone >= 0 && zone < setting("SERIALLINK_ZONES", 1))
     {
         struct sockaddr_in sim;
         memset(&sim, 0, sizeof(sim));
         sim.sin_family = AF_INET;
-        sim.sin_port = htons((uint16_t)setting("DEVICESIM_PORT", 44820));
+        sim.sin_port = htons((uint16_t)(setting("DEVICESIM_PORT", 44820) + zone));
         sim.sin_addr.s_addr = htonl(INADDR_LOOPBACK);
 
         /* a reply that came too late for an earlier frame is dropped */

@@ -115,12 +115,12 @@ namespace Talvevan.Tests
         /// <summary>
         /// The value DeviceSim holds, asked with a Watbus GetValue frame of its own.
         /// </summary>
-        static object SimValue(byte classId, byte member, byte instance)
+        internal static object SimValue(byte classId, byte member, byte instance, int port = 44820)
         {
             using (UdpClient udp = new UdpClient())
             {
                 udp.Client.ReceiveTimeout = 2000;
-                udp.Connect(IPAddress.Loopback, 44820);
+                udp.Connect(IPAddress.Loopback, port);
                 udp.Send(new byte[] { 1, 3, 1, classId, member, instance }, 6);
                 IPEndPoint from = null;
                 byte[] reply = udp.Receive(ref from);

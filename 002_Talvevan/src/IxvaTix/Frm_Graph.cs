@@ -412,7 +412,8 @@ namespace Talvevan.IxvaTix
         }
 
         /// <summary>
-        /// Works when no file was ever opened, because Writer is checked for null.
+        /// Works when no file was ever opened or it was closed already, because Writer is checked
+        /// for null.
         /// </summary>
         public void StopLogging()
         {
@@ -421,6 +422,7 @@ namespace Talvevan.IxvaTix
             {
                 Writer.Flush();
                 Writer.Close();
+                Writer = null;
             }
         }
 

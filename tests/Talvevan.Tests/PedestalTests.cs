@@ -1,0 +1,215 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Talvevan;
+using Talvevan.IxvaTix;
+using Xunit;
+
+namespace Talvevan.Tests
+{
+    /// <summary>
+    /// The Pedestal tab as Form1 joins PedestalClass, on the pedestal controller that DeviceSim
+    /// holds at zone 2 of the serial bus (answering on its port + 1).
+    /// </summary>
+    [Collection("DeviceSim")]
+    public class PedestalTests
+    {
+        const int PedestalPort = 44821;
+
+        /// <summary>
+        /// The pedestal controller's discovery and the first reads of the pages take a while on
+        /// the serial stand-in.
+        /// </summary>
+        static void PumpUntil(Func<bool> done)
+        {
+            DashboardCoreTests.PumpUntil(done, 120000);
+        }
+
+        /// <summary>
+        /// Opens the main window with zones 1 and 2 of the serial stand-in answering, shows the
+        /// page of the Pedestal tab, and waits until the tab has started on the pedestal
+        /// controller.
+        /// </summary>
+        static void OnPedestal(string page, Action<Form1, PedestalClass> check)
+        {
+            Environment.SetEnvironmentVariable("SERIALLINK_ZONES", "2");
+            try
+            {
+                DashboardCoreTests.WithDashboard(s => s.SerialPort = "COM0", form =>
+                {
+                    ShowPage(form, page);
+                    PumpUntil(() => form.Pedestal.Device != null);
+                    Assert.Equal("PGL", form.Pedestal.Device.Type);
+                    check(form, form.Pedestal);
+                });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("SERIALLINK_ZONES", null);
+            }
+        }
+
+        static void ShowPage(Form1 form, string page)
+        {
+            TabControl main = (TabControl)form.Controls.Find("tabControl1", true)[0];
+            main.SelectedTab = (TabPage)form.Controls.Find("tabPagePedestal", true)[0];
+            TabControl pages = (TabControl)form.Controls.Find("tabControlPedestal", true)[0];
+            pages.SelectedTab = (TabPage)form.Controls.Find("tabPagePed" + page, true)[0];
+        }
+
+        static void Click(Form1 form, string button)
+        {
+            ((Button)form.Controls.Find(button, true)[0]).PerformClick();
+        }
+
+        static DataGridViewRow Row(DataGridView grid, string item)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (r.Cells[0].Value ?? "").ToString() == item);
+        }
+
+        static string Cell(DataGridView grid, string item, int column)
+        {
+            DataGridViewRow row = Row(grid, item);
+            return row == null ? null : (row.Cells[column].Value ?? "").ToString();
+        }
+
+        static object Sim(byte classId, byte member, byte instance)
+        {
+            return DeviceParameterTests.SimValue(classId, member, instance, PedestalPort);
+        }
+
+        [Fact]
+        public void LivePageShowsBothZonesAndWritesNewValuesPastADeletedWatchPoint()
+        {
+            OnPedestal("Live", (form, ped) =>
+            {
+                DataGridView live = ped.MyLiveGrid;
+                PumpUntil(() => Cell(live, "Control PV", ColDef.InnerZone) == "249.800" && Cell(live, "Control PV", ColDef.OuterZone) == "239.600");
+                Assert.Equal("Running", Cell(live, "State", ColDef.InnerZone));
+                Assert.Equal("Pedestal TC", Cell(live, "Control via", ColDef.OuterZone));
+
+                // a deleted watch point leaves a row without zone entries above the set point
+                live.Rows[0].Cells[ColDef.Name].Tag = null;
+                Row(live, "Local SP").Cells[ColDef.NewOuterZone].Value = "242.5";
+                Click(form, "buttonPedWriteLive");
+                PumpUntil(() => (float)Sim(0x81, 29, 2) == 242.5f);
+                Assert.Equal(242.5f, (float)Sim(0x81, 29, 2));
+                Assert.Equal(250f, (float)Sim(0x81, 29, 1));
+                PumpUntil(() => Cell(live, "Local SP", ColDef.OuterZone) == "242.5");
+                Assert.Equal("242.5", Cell(live, "Local SP", ColDef.OuterZone));
+
+                // the control sensor goes to every zone's model instance
+                Click(form, "buttonPedControlRefTc");
+                PumpUntil(() => (int)Sim(0x81, 34, 1) == 1329 && (int)Sim(0x81, 34, 2) == 1329);
+                Assert.Equal(1329, (int)Sim(0x81, 34, 2));
+
+                Click(form, "buttonPedClearFaults");
+                PumpUntil(() => (int)Sim(0x81, 44, 1) == 1);
+                Assert.Equal(1, (int)Sim(0x81, 44, 1));
+            });
+        }
+
+        [Fact]
+        public void RtoTTablesReadByMemberAndAChangedCurveIsWrittenBack()
+        {
+            OnPedestal("RtoT", (form, ped) =>
+            {
+                RtoTChannelClass zone1 = ped.RtoT.Zone[0];
+                PumpUntil(() => zone1.Table[15].Filament == 475f && zone1.R_Ro_Table[7].PPM == 3900f);
+                Assert.Equal(175f, zone1.Table[3].Filament);
+                Assert.Equal(1.5f, zone1.Table[3].Offset);
+                Assert.Equal(174f, zone1.Table[3].Tc);
+                Assert.Equal(10f, zone1.R_Ro_Table[0].Ro);
+                Assert.Equal(100f, zone1.R_Ro_Table[1].Filament);
+                Assert.Equal(12.925f, zone1.R_Ro_Table[1].R, 3);
+                Assert.Equal(0f, zone1.R_Ro_Table[0].PPM);
+                PumpUntil(() => ped.RtoT.Zone[1].Table[15].Offset == 3.75f);
+                Assert.Equal(1.25f, ped.RtoT.Zone[1].Table[5].Offset);
+
+                // a new curve marks its rows pending; a read meanwhile keeps them
+                var curve = zone1.Table.Select((row, i) => new RotTCurveClass { Filament = row.Filament, Offset = 2f + i }).ToList();
+                zone1.BuildNewCurve(25f, 3900f, 25f, curve);
+                Click(form, "buttonPedReadRtoT1");
+                Click(form, "buttonPedWriteRtoT1");
+                PumpUntil(() => (float)Sim(0x82, 33 + 8 * 15, 1) == 17f);
+                Assert.Equal(2f, (float)Sim(0x82, 33, 1));
+                Assert.Equal(7f, (float)Sim(0x82, 33 + 8 * 5, 1));
+                Assert.Equal(1.25f, (float)Sim(0x82, 33 + 8 * 5, 2));
+                Assert.False(zone1.Table[5].WritePending);
+
+                // an R/Ro cell is written from its grid text
+                zone1.RtoRoGrid.Rows[2].Cells[2].Value = "16.5";
+                zone1.R_Ro_Table[2].R_WritePending = true;
+                Click(form, "buttonPedWriteRtoT1");
+                PumpUntil(() => (float)Sim(0x82, 23, 1) == 16.5f);
+                Assert.Equal(16.5f, (float)Sim(0x82, 23, 1));
+                Click(form, "buttonPedReadRtoT1");
+                PumpUntil(() => zone1.Table[5].Offset == 7f && zone1.R_Ro_Table[2].R == 16.5f);
+                Assert.Equal(7f, zone1.Table[5].Offset);
+            });
+        }
+
+        [Fact]
+        public void PowerDeliveryAndMetrologyShowTheirMembersAndWriteAnEditedCell()
+        {
+            OnPedestal("PowerDelivery", (form, ped) =>
+            {
+                DataGridView power = ped.PowerDelivery.Grid;
+                PumpUntil(() => Cell(power, "Max Load Voltage", Col.Inner) == "208.0" && Cell(power, "Heater Voltage", Col.Outer) == "118.5");
+                Assert.Equal("208.0", Cell(power, "Max Load Voltage", Col.Inner));
+                DataGridViewCell limit = Row(power, "Max Load Voltage").Cells[Col.Outer];
+                limit.Value = "200";
+                limit.Style.ForeColor = System.Drawing.Color.Red;
+                Click(form, "buttonPedWritePower");
+                PumpUntil(() => (float)Sim(0x81, 71, 2) == 200f);
+                Assert.Equal(200f, (float)Sim(0x81, 71, 2));
+                Assert.Equal(208f, (float)Sim(0x81, 71, 1));
+
+                // group statistics come from the members above the 17 sensors of class 134
+                ShowPage(form, "Metrology");
+                DataGridView metrics = ped.Metrology.MetricsGrid;
+                PumpUntil(() => Cell(metrics, "Average", 1) == "249.45" && Cell(metrics, "Max", 2) == "249.90");
+                Assert.Equal("0.39", Cell(metrics, "StdDev", 1));
+                Assert.Equal("4", Cell(metrics, "Max Sensor", 1));
+                DataGridView group1 = ped.Metrology.Grid[0];
+                PumpUntil(() => (group1.Rows.Count > 4 ? (group1.Rows[3].Cells[MetrologyCol.Value].Value ?? "").ToString() : "") == "249.90");
+                Assert.Equal("TC Sensor", group1.Rows[0].Cells[MetrologyCol.Source].Value);
+                // a sensor whose source is not present shows "None"
+                Assert.Equal("None", group1.Rows[4].Cells[MetrologyCol.Source].Value);
+            });
+        }
+
+        [Fact]
+        public void LoggingWritesRowsToACsvInPedDataLogs()
+        {
+            OnPedestal("Logging", (form, ped) =>
+            {
+                string folder = Path.GetFullPath("PedDataLogs");
+                if (Directory.Exists(folder)) Directory.Delete(folder, true);
+                Click(form, "buttonPedStartLogging");
+                Func<string[]> lines = () => Directory.Exists(folder) ? Directory.GetFiles(folder, "*.csv").SelectMany(f =>
+                {
+                    using (var reader = new StreamReader(new FileStream(f, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                        return reader.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                }).ToArray() : new string[0];
+                PumpUntil(() => lines().Length >= 3);
+                Click(form, "buttonPedStopLogging");
+                string[] all = lines();
+                Assert.True(all.Length >= 3);
+                Assert.Contains("249.8", all.Last());
+            });
+        }
+
+        [Fact]
+        public void WithoutAPedestalAtTheSelectedZoneNothingStarts()
+        {
+            DashboardCoreTests.WithDashboard(s => s.SerialPort = "COM0", form =>
+            {
+                DashboardCoreTests.PumpUntil(() => form.Devices.Count == 1 && form.Devices[0].DiscoveryState == "Complete");
+                Assert.Null(form.Pedestal.Device);
+                Assert.False(form.Pedestal.Start());
+            });
+        }
+    }
+}
