@@ -97,6 +97,21 @@ namespace Talvevan
                     }
                     break;
 
+                case "ReadRandom":
+                    // Each point is an entry of its class instance's object, the subindex being
+                    // the member id; points the slave lacks are left out.
+                    foreach (Cmi Item in Trans.ReadRandomRequestList)
+                    {
+                        ClassDataClass Instance = Trans.Device.FindClassInstance((byte)Item.ClassId, (byte)Item.InstanceId);
+                        if (Instance == null || EcatMaster.ReadSingle(EcatDevInfo, Instance.CoeIndex, (byte)Item.MemberId, ref BufferArray) != WatloweCatMasterClass.eCatMasterRC.EC_NOERROR)
+                            continue;
+                        Trans.Class = (byte)Item.ClassId;
+                        Trans.CoeIndex = Instance.CoeIndex;
+                        Trans.Member = (byte)Item.MemberId;
+                        ParseSingleResponse(BufferArray, Trans);
+                    }
+                    break;
+
                 case "GetClassInstances":
                     // The instances are the objects that answer, CoeOffset apart from the class's
                     // base index; a class without an offset has one.

@@ -88,6 +88,9 @@ namespace Talvevan.Tests
                 PumpUntil(() => Cell(live, "Control PV", ColDef.InnerZone) == "249.800" && Cell(live, "Control PV", ColDef.OuterZone) == "239.600");
                 Assert.Equal("Running", Cell(live, "State", ColDef.InnerZone));
                 Assert.Equal("Pedestal TC", Cell(live, "Control via", ColDef.OuterZone));
+                // the All Zones page lists each pedestal controller's first zone
+                PumpUntil(() => Cell(ped.AllZonesGui.Grid, "PV1", 1) == "249.8");
+                Assert.Equal("250.0", Cell(ped.AllZonesGui.Grid, "SP1", 1));
 
                 // a deleted watch point leaves a row without zone entries above the set point
                 live.Rows[0].Cells[ColDef.Name].Tag = null;

@@ -157,10 +157,9 @@ namespace Talvevan.IxvaTix
 		public void ReadAllZonesResponse(Transaction Trans)
 		{
 			DeviceClass Device = Trans.Device;
-			int Z = Device.WatbusDevice.zone;
-			// Device zone numbers are 1-based, so zone 1 maps to AllZones[0]. A zone outside the
-			// list throws inside the try and the reading is dropped.
-			int ZoneIndex = Z - 1;
+			// The reading goes to the entry the poll handed this device; a device without one
+			// throws inside the try and the reading is dropped.
+			AllZonesClass Zone = AllZones.Find(x => x.DevRef == Device);
 
 			
 			try
@@ -170,8 +169,8 @@ namespace Talvevan.IxvaTix
 					switch (point.Member)
 					{
 						// Member 35 is taken as PV and member 27 as SP.
-						case 35: AllZones[ZoneIndex].Pv = point.FloatValue; break;
-						case 27: AllZones[ZoneIndex].Sp = point.FloatValue; break;
+						case 35: Zone.Pv = point.FloatValue; break;
+						case 27: Zone.Sp = point.FloatValue; break;
 					}
 				}
 			}
