@@ -21,17 +21,22 @@ namespace DeviceSim
         private const int cRESET_SILENCE_MS = 3000;
         private static readonly byte[] ResetKey = { 0x22, 0x33, 0x44, 0x55 };
 
-        private string dataPath;
+        private List<string> dataPaths;
         private List<DeviceData> devices;
         private List<Responder> responders;
         private List<DateTime> silentUntil;
 
-        public Bus(string dataPath)
+        public Bus(List<string> dataPaths)
         {
-            this.dataPath = dataPath;
-            devices = DeviceData.LoadBus(dataPath);
+            this.dataPaths = dataPaths;
+            devices = Load();
             responders = devices.Select(d => new Responder(d)).ToList();
             silentUntil = devices.Select(d => DateTime.MinValue).ToList();
+        }
+
+        private List<DeviceData> Load()
+        {
+            return dataPaths.SelectMany(p => DeviceData.LoadBus(p)).ToList();
         }
 
         /// <summary>
@@ -39,7 +44,7 @@ namespace DeviceSim
         /// </summary>
         private void Start(int index)
         {
-            devices[index] = DeviceData.LoadBus(dataPath)[index];
+            devices[index] = Load()[index];
             responders[index] = new Responder(devices[index]);
         }
 

@@ -1,9 +1,11 @@
 // DeviceSim is a stand-in for a real temperature controller: it answers Watbus request frames
 // sent as UDP datagrams to 127.0.0.1, one frame per datagram, with replies computed from its data
-// file. Usage: DeviceSim.exe [--port N] [--data PATH]; the port falls back to DEVICESIM_PORT,
-// then 44820, and the data file to DeviceSim.txt beside the exe.
+// file. Usage: DeviceSim.exe [--port N] [--data PATH]...; the port falls back to DEVICESIM_PORT,
+// then 44820, and the data file to DeviceSim.txt beside the exe. The devices of every data file
+// given are on the one bus.
 // Datagrams from the serial link stand-in carry the bus address before the frame (Bus.cs).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -17,7 +19,7 @@ namespace DeviceSim
         public static int Main(string[] args)
         {
             string portText = Environment.GetEnvironmentVariable("DEVICESIM_PORT");
-            string dataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceSim.txt");
+            List<string> dataPaths = new List<string>();
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--port")
@@ -26,7 +28,7 @@ namespace DeviceSim
                 }
                 else if (args[i] == "--data")
                 {
-                    dataPath = args[i + 1];
+                    dataPaths.Add(args[i + 1]);
                 }
                 else
                 {
@@ -36,10 +38,14 @@ namespace DeviceSim
             }
             int port = string.IsNullOrEmpty(portText) ? cDEFAULT_PORT : int.Parse(portText);
 
-            Bus bus = new Bus(dataPath);
+            if (dataPaths.Count == 0)
+            {
+                dataPaths.Add(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceSim.txt"));
+            }
+            Bus bus = new Bus(dataPaths);
             using (UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, port)))
             {
-                Console.WriteLine("DeviceSim: listening on 127.0.0.1:" + port + ", data " + dataPath);
+                Console.WriteLine("DeviceSim: listening on 127.0.0.1:" + port + ", data " + string.Join(", ", dataPaths));
                 while (true)
                 {
                     IPEndPoint sender = new IPEndPoint(IPAddress.Any, 0);

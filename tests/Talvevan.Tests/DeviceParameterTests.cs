@@ -115,16 +115,16 @@ namespace Talvevan.Tests
         /// <summary>
         /// The value DeviceSim holds, asked with a Watbus GetValue frame of its own.
         /// </summary>
-        internal static object SimValue(byte classId, byte member, byte instance)
+        internal static object SimValue(byte classId, byte member, byte instance, int port = 44820)
         {
             using (UdpClient udp = new UdpClient())
             {
                 udp.Client.ReceiveTimeout = 2000;
-                udp.Connect(IPAddress.Loopback, 44820);
+                udp.Connect(IPAddress.Loopback, port);
                 // Mono opens sockets with SO_REUSEADDR, so this one may be given DeviceSim's port
                 // and would read back its own frame: then ask from another
-                if (((IPEndPoint)udp.Client.LocalEndPoint).Port == 44820)
-                    return SimValue(classId, member, instance);
+                if (((IPEndPoint)udp.Client.LocalEndPoint).Port == port)
+                    return SimValue(classId, member, instance, port);
                 udp.Send(new byte[] { 1, 3, 1, classId, member, instance }, 6);
                 IPEndPoint from = null;
                 byte[] reply = udp.Receive(ref from);

@@ -22,7 +22,16 @@ namespace Talvevan.Tests
 
         public DeviceSimFixture()
         {
-            sim = Process.Start(new ProcessStartInfo("mono", "DeviceSim.exe --data DeviceSim.txt")
+            sim = StartSim(44820, "--data DeviceSim.txt");
+            WatbusFactory.AddLocation("127.0.0.1", "DeviceSim");
+        }
+
+        /// <summary>
+        /// Starts a DeviceSim at the port with the data files given, once it answers.
+        /// </summary>
+        internal static Process StartSim(int port, string data)
+        {
+            Process sim = Process.Start(new ProcessStartInfo("mono", "DeviceSim.exe --port " + port + " " + data)
             {
                 UseShellExecute = false,
                 WorkingDirectory = Path.GetDirectoryName(typeof(DeviceSimFixture).Assembly.Location)
@@ -30,7 +39,7 @@ namespace Talvevan.Tests
             using (UdpClient probe = new UdpClient())
             {
                 probe.Client.ReceiveTimeout = 200;
-                probe.Connect(IPAddress.Loopback, 44820);
+                probe.Connect(IPAddress.Loopback, port);
                 for (int i = 0; i < 100; i++)
                 {
                     try
@@ -46,7 +55,7 @@ namespace Talvevan.Tests
                     }
                 }
             }
-            WatbusFactory.AddLocation("127.0.0.1", "DeviceSim");
+            return sim;
         }
 
         public void Dispose()
