@@ -8,9 +8,10 @@ if [ -z "$DISPLAY" ]; then
 fi
 export MONO_IOMAP=all
 dotnet build Dashboard.sln -nologo -v q
-# the simulated controller (stubs/DeviceSim) answers on 127.0.0.1 while Dashboard runs
-# (DEVICESIM_DATA=Pedestals.txt: the four pedestal controllers of the Quad and Dual pages instead)
-(cd stubs/DeviceSim/bin/Debug/net48 && exec mono DeviceSim.exe ${DEVICESIM_DATA:+--data $DEVICESIM_DATA}) &
+# the simulated controllers (stubs/DeviceSim) answer on 127.0.0.1 while Dashboard runs: the
+# controller at zone 1 and the pedestal controller at zone 2 of the serial stand-in's bus, or
+# with DEVICESIM_DATA=Quad.txt the four pedestal controllers of the Quad page (and Modbus TCP)
+(cd stubs/DeviceSim/bin/Debug/net48 && exec mono DeviceSim.exe --data ${DEVICESIM_DATA:-DeviceSim.txt --data Pedestal.txt} --modbus ModbusTCP.csv) &
 trap 'kill $! 2>/dev/null' EXIT
 cd 002_Talvevan/bin/Debug/net48
 mono Dashboard.exe "$@"

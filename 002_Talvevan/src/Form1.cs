@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using System.Windows.Forms.DataVisualization.Charting;
 using CommonTools;
 using ModbusProtocol;
 using Talvevan.EZZone.Watbus;
@@ -61,13 +63,18 @@ namespace Talvevan
             Discovery.PortSettings = SetupPage.PortSettings;
 
             LiveWatch = new LiveCharting();
+            SetupLiveWatch();
 
             FileViewer = new FileViewerClass(treeViewFiles);
 
             if (!FeatureSet.Setup) tabControl1.TabPages.Remove(tabPageSetup);
             if (FeatureSet.Quad || FeatureSet.Dual) SetupQuadTab(); else tabControl1.TabPages.Remove(tabPageQuad);
+            SetupPedestal();
             toolStripMenuItemSetModelNumber.Visible = FeatureSet.ChangeModelNumber;
             comboBoxGroupBy.SelectedIndex = 0;
+            SetupRmzMapping();
+            CreateFilePages();
+            SetupProbeAndLoopTabs();
         }
 
         /// <summary>
@@ -119,6 +126,7 @@ namespace Talvevan
                         }
                     }
                     TreeViewer.RequestRefresh();
+                    if (FlashLoad != null) FlashLoad.RefreshTree();
                     SetupPage.RefreshSetupTab();
                 }
                 if (Message == "DiscoveryComplete" && Quad != null)
@@ -131,8 +139,11 @@ namespace Talvevan
                 if (Message.StartsWith("ChangeTreeMessage="))
                     TreeViewer.SetMessage(Message.Replace("ChangeTreeMessage=", ""));
             }
+            ReclaimTreeNodes();
             TreeViewer.Refresh();
             TreeViewer.ManageNodeDetailsTick();
+            AssemblyBuilder.RefreshGUIs_Tick();
+            StartPedestal();
             List<DeviceClass> TickedDevices;
             lock (Devices)
             {
@@ -169,6 +180,7 @@ namespace Talvevan
                 Discovery.TreeMessage = "";
             while (ErrorLogDevice != null && ErrorLogShown < ErrorLogDevice.DeviceErrorLog.Count)
                 Log(ErrorLogDevice, ErrorLogDevice.DeviceErrorLog[ErrorLogShown++]);
+            ReadPipeCommands();
         }
 
         private void Log(DeviceClass Device, string Text)
@@ -403,11 +415,884 @@ namespace Talvevan
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
             timer1.Enabled = false;
+            if (Pedestal != null) Pedestal.Stop();
             PollingEngine.Terminate();
             TransManager.Terminate();
             EtherCatClient.EcatMaster.Running = false;
+            LiveWatch.Stop();
+            ProbeCal.Stop();
+            ProbeProduction.Stop();
             if (Quad != null)
                 CloseQuad();
+        }
+
+        // ---- Live Watch tab and the remote commands of the pipe ----------------------------------
+
+        // The pipe has one server a process (a second one of the same name is refused), so the
+        // first window makes the queue and starts the server's thread.
+        static ConcurrentQueue<string> PipeCommands;
+        // A command's name, while its value has not arrived yet.
+        string PipeCommand;
+
+        private void SetupLiveWatch()
+        {
+            LiveWatch.Devices = Devices;
+            LiveWatch.MyChart = chartLiveWatch;
+            LiveWatch.TreeGridHome = panelLiveWatchGrid;
+            LiveWatch.Setup();
+            if (!FeatureSet.LiveWatch) tabControl1.TabPages.Remove(tabPageLiveWatch);
+            checkBoxLiveWatchLog.Visible = FeatureSet.DataLogging;
+
+            if (FeatureSet.PipeServerEnable && PipeCommands == null)
+            {
+                PipeCommands = new ConcurrentQueue<string>();
+                Thread pipeThread = new Thread(() => new PipeServerClass().StartPipe(PipeCommands));
+                pipeThread.IsBackground = true;
+                pipeThread.Start();
+            }
+        }
+
+        /// <summary>
+        /// CLEAR comes alone; every other command comes as its name, then its value.
+        /// </summary>
+        private void ReadPipeCommands()
+        {
+            string Item;
+            while (PipeCommands != null && PipeCommands.TryDequeue(out Item))
+            {
+                if (PipeCommand == null && Item == "CLEAR")
+                {
+                    foreach (Series ChartSeries in chartLiveWatch.Series)
+                        ChartSeries.Points.Clear();
+                    chartLiveWatch.ChartAreas[0].AxisX.StripLines.Clear();
+                    chartLiveWatch.Titles.Clear();
+                }
+                else if (PipeCommand == null)
+                    PipeCommand = Item;
+                else
+                {
+                    if (PipeCommand == "YMAX")
+                        chartLiveWatch.ChartAreas[0].AxisY.Maximum = Convert.ToInt32(Item);
+                    else if (PipeCommand == "YMIN")
+                        chartLiveWatch.ChartAreas[0].AxisY.Minimum = Convert.ToInt32(Item);
+                    else if (PipeCommand == "STARTLIVEWATCH")
+                        LiveWatch.Start();
+                    else if (PipeCommand == "STOPLIVEWATCH")
+                        LiveWatch.Stop();
+                    PipeCommand = null;
+                }
+            }
+        }
+
+        private void buttonLiveWatchStart_Click(object sender, EventArgs e)
+        {
+            LiveWatch.Start();
+        }
+
+        private void buttonLiveWatchStop_Click(object sender, EventArgs e)
+        {
+            LiveWatch.Stop();
+        }
+
+        private void numericUpDownLiveWatchInterval_ValueChanged(object sender, EventArgs e)
+        {
+            LiveWatch.UserInterval = (int)numericUpDownLiveWatchInterval.Value;
+        }
+
+        private void checkBoxLiveWatchLog_CheckedChanged(object sender, EventArgs e)
+        {
+            LiveWatch.LoggingRequest = checkBoxLiveWatchLog.Checked;
+        }
+
+        private void buttonLiveWatchSave_Click(object sender, EventArgs e)
+        {
+            LiveWatch.SaveToDisk();
+        }
+
+        private void buttonLiveWatchLoad_Click(object sender, EventArgs e)
+        {
+            LiveWatch.LoadFromDisk("LiveWatch.csv");
+        }
+
+        private void buttonLiveWatchClear_Click(object sender, EventArgs e)
+        {
+            // The list is emptied and saved as the default file.
+            LiveWatch.DefaultFile();
+            LiveWatch.BuildGrid();
+        }
+
+        private void buttonLiveWatchXDown_Click(object sender, EventArgs e)
+        {
+            ShowXOrigin(LiveWatch.DecreaseXOrigin());
+        }
+
+        private void buttonLiveWatchXUp_Click(object sender, EventArgs e)
+        {
+            ShowXOrigin(LiveWatch.IncreaseXOrigin());
+        }
+
+        private void numericUpDownLiveWatchXOrigin_ValueChanged(object sender, EventArgs e)
+        {
+            ShowXOrigin(LiveWatch.ChangeXOrigin((double)numericUpDownLiveWatchXOrigin.Value));
+        }
+
+        /// <summary>
+        /// Shows the origin the chart took; an axis that has not been drawn yet has none.
+        /// </summary>
+        private void ShowXOrigin(double Origin)
+        {
+            if (!double.IsNaN(Origin))
+                numericUpDownLiveWatchXOrigin.Value = Math.Max(0, (decimal)Origin);
+        }
+
+        private void buttonLiveWatchXReset_Click(object sender, EventArgs e)
+        {
+            LiveWatch.ResetXOrgin();
+            numericUpDownLiveWatchXOrigin.Value = 0;
+        }
+
+        private void buttonLiveWatchMinYDown_Click(object sender, EventArgs e)
+        {
+            LiveWatch.DecreaseMinY();
+        }
+
+        private void buttonLiveWatchMinYUp_Click(object sender, EventArgs e)
+        {
+            LiveWatch.IncreaseMinY();
+        }
+
+        private void buttonLiveWatchMaxYDown_Click(object sender, EventArgs e)
+        {
+            LiveWatch.DecreaseMaxY();
+        }
+
+        private void buttonLiveWatchMaxYUp_Click(object sender, EventArgs e)
+        {
+            LiveWatch.IncreaseMaxY();
+        }
+
+        // ---- RMZ Mapping tab ----------------------------------------------------------------------
+
+        internal Mapping.LoopSummaryClass RmzLoopSummary;
+        internal Mapping.ControlMappingClass RmzLoopMapping;
+        internal Mapping.LimitMappingClass RmzLimitMapping;
+        internal Mapping.CtMappingClass RmzCtMapping;
+        internal Mapping.HeatDigMappingClass RmzHeatDigMapping;
+        internal Mapping.HeatAnalogMappingClass RmzHeatAnalogMapping;
+        internal Mapping.AuxSensorMappingClass RmzAuxSensorMapping;
+        internal Mapping.DinMappingClass RmzDinMapping;
+        internal Mapping.DoutMappingClass RmzDoutMapping;
+        internal Mapping.Alarm1MappingClass RmzAlarm1Mapping;
+        internal Mapping.Alarm2MappingClass RmzAlarm2Mapping;
+        internal Mapping.AuxAnalogMappingClass RmzAuxAnalogMapping;
+
+        /// <summary>
+        /// Each RMZ mapping class fills the panel of its page with its grid and watches the device
+        /// list for the RMZ device on its own timer while its page shows. The loop summary opens the
+        /// other pages by their names.
+        /// </summary>
+        private void SetupRmzMapping()
+        {
+            RmzLoopSummary = new Mapping.LoopSummaryClass(panelLoopSummary, Devices);
+            RmzLoopMapping = new Mapping.ControlMappingClass(panelLoop, Devices);
+            RmzLimitMapping = new Mapping.LimitMappingClass(panelLimit, Devices);
+            RmzCtMapping = new Mapping.CtMappingClass(panelCt, Devices);
+            RmzHeatDigMapping = new Mapping.HeatDigMappingClass(panelHeatDO, Devices);
+            RmzHeatAnalogMapping = new Mapping.HeatAnalogMappingClass(panelHeatAO, Devices);
+            RmzAuxSensorMapping = new Mapping.AuxSensorMappingClass(panelAuxSensor, Devices);
+            RmzDinMapping = new Mapping.DinMappingClass(panelDin, Devices);
+            RmzDoutMapping = new Mapping.DoutMappingClass(panelDout, Devices);
+            RmzAlarm1Mapping = new Mapping.Alarm1MappingClass(panelAlarm1, Devices);
+            RmzAlarm2Mapping = new Mapping.Alarm2MappingClass(panelAlarm2, Devices);
+            RmzAuxAnalogMapping = new Mapping.AuxAnalogMappingClass(panelAuxAnalog, Devices);
+        }
+
+        // The Compare, Assembly Builder, Gateway Map and Templates pages.
+        internal CompareServiceClass Compare;
+        internal AssemblyBuilderClass AssemblyBuilder;
+        internal GatewayBuilderClass GatewayBuilder;
+        internal TemplateViewerClass TemplateViewer;
+
+        /// <summary>
+        /// Hands each page its controls: the compare trees are filled before its Setup, which
+        /// expands them; the assembly builder's device tree shows Form1's device list.
+        /// </summary>
+        private void CreateFilePages()
+        {
+            Compare = new CompareServiceClass();
+            Compare.NewFileTree = treeViewCompareNew;
+            Compare.ReferenceFileTree = treeViewCompareReference;
+            Compare.Grid = dataGridViewCompare;
+            Compare.LoadNewFileTree();
+            Compare.LoadReferenceFileTree();
+            Compare.Setup();
+
+            AssemblyBuilder = new AssemblyBuilderClass();
+            AssemblyBuilder.MyReadGrid = dataGridViewAssemblyRead;
+            AssemblyBuilder.MyWriteGrid = dataGridViewAssemblyWrite;
+            AssemblyBuilder.TransManagerRef = TransManager;
+            AssemblyBuilder.MyDeviceTree.MyTreeView = treeViewAssemblyDevices;
+            AssemblyBuilder.MyDeviceTree.MyDevicesReference = Devices;
+
+            GatewayBuilder = new GatewayBuilderClass();
+            GatewayBuilder.ChooserTree = treeViewGatewayChooser;
+            GatewayBuilder.CsvGrid = dataGridViewGatewayCsv;
+            GatewayBuilder.Devices = Devices;
+
+            TemplateViewer = new TemplateViewerClass(treeViewTemplates);
+            TemplateViewer.PopulateTreeView();
+        }
+
+        private void buttonCompareAll_Click(object sender, EventArgs e)
+        {
+            Compare.Compare(true);
+        }
+
+        private void buttonCompareWritable_Click(object sender, EventArgs e)
+        {
+            Compare.Compare(false);
+        }
+
+        private void buttonCompareSwap_Click(object sender, EventArgs e)
+        {
+            Compare.SwapVal1andVal2();
+        }
+
+        private void buttonCompareRefresh_Click(object sender, EventArgs e)
+        {
+            Compare.RefreshFile1Tree();
+            Compare.RefreshFile2Tree();
+        }
+
+        private void buttonCompareDocumentation_Click(object sender, EventArgs e)
+        {
+            Compare.CreateDocumention();
+        }
+
+        private void buttonCompareSaveDelta_Click(object sender, EventArgs e)
+        {
+            Compare.SaveDeltaAsNewCsv(false);
+        }
+
+        private void buttonCompareSaveShort_Click(object sender, EventArgs e)
+        {
+            Compare.SaveShortCsvWithHeader();
+        }
+
+        private void buttonAssemblyChooser_Click(object sender, EventArgs e)
+        {
+            AssemblyBuilder.BuildDeviceChooser();
+        }
+
+        private void buttonAssemblyReadAll_Click(object sender, EventArgs e)
+        {
+            AssemblyBuilder.ReadAllFromDevice();
+        }
+
+        // Instance 2 of the assembly classes is the read assembly, 1 the write assembly.
+        private void buttonAssemblyReadAccept_Click(object sender, EventArgs e)
+        {
+            AssemblyBuilder.AcceptChanges(2);
+        }
+
+        private void buttonAssemblyReadSetup_Click(object sender, EventArgs e)
+        {
+            AssemblyBuilder.WriteToDevice(2);
+        }
+
+        private void buttonAssemblyReadValues_Click(object sender, EventArgs e)
+        {
+            AssemblyBuilder.WriteValueToDevice(2);
+        }
+
+        private void buttonAssemblyWriteAccept_Click(object sender, EventArgs e)
+        {
+            AssemblyBuilder.AcceptChanges(1);
+        }
+
+        private void buttonAssemblyWriteSetup_Click(object sender, EventArgs e)
+        {
+            AssemblyBuilder.WriteToDevice(1);
+        }
+
+        private void buttonAssemblyWriteValues_Click(object sender, EventArgs e)
+        {
+            AssemblyBuilder.WriteValueToDevice(1);
+        }
+
+        private void buttonGatewaySetup_Click(object sender, EventArgs e)
+        {
+            GatewayBuilder.Setup();
+        }
+
+        private void buttonGatewayLoadCsv_Click(object sender, EventArgs e)
+        {
+            GatewayBuilder.LoadCsvFile();
+        }
+
+        private void buttonTemplatesRefresh_Click(object sender, EventArgs e)
+        {
+            TemplateViewer.RefreshTreeView();
+        }
+
+        // Probe calibration, probe production and loop tuning tabs (issue 17).
+        internal ProbeCalibrator ProbeCal;
+        internal ProbeProductionClass ProbeProduction;
+        internal cLoopTuning LoopTuning;
+
+        /// <summary>
+        /// The probe calibration and production tabs show when ProbeCal is set, loop tuning when
+        /// ControlLoops is. The probe pages work on the device selected in the device tree when
+        /// their Start is pressed.
+        /// </summary>
+        private void SetupProbeAndLoopTabs()
+        {
+            ProbeCal = new ProbeCalibrator();
+            ProbeCal.TransManagerRef = TransManager;
+            ProbeCal.comboOpticChannel = comboBoxOpticChannel;
+            ProbeCal.DecayTimeChart = chartDecayTime;
+            ProbeCal.ProbeReadingChart = chartProbeReading;
+            ProbeCal.MyOffsetGrid = dataGridViewProbeOffsets;
+            ProbeCal.MyCalTableGrids.AddRange(new DataGridView[] { dataGridViewCalTable1, dataGridViewCalTable2, dataGridViewCalTable3, dataGridViewCalTable4 });
+            ProbeCal.AveTextBox = textBoxDecayAverage;
+            ProbeCal.CurrentValueTextBox = textBoxDecayTime;
+            comboBoxOpticChannel.SelectedIndex = 0;
+
+            ProbeProduction = new ProbeProductionClass();
+            ProbeProduction.MyGrid = dataGridViewProductionLog;
+            ProbeProduction.MyChart = chartProduction;
+            ProbeProduction.TransManagerRef = TransManager;
+            comboBoxProductionChannel.SelectedIndex = 0;
+
+            LoopTuning = new cLoopTuning();
+            LoopTuning.PidGrid = dataGridViewPid;
+            LoopTuning.InputValuesGrid = dataGridViewInputValues;
+            LoopTuning.InputChart = chartInput;
+            LoopTuning.SetupGridsAndCharts();
+
+            if (!FeatureSet.ProbeCal)
+            {
+                tabControl1.TabPages.Remove(tabPageProbeCal);
+                tabControl1.TabPages.Remove(tabPageProbeProduction);
+            }
+            if (!FeatureSet.ControlLoops) tabControl1.TabPages.Remove(tabPageLoopTuning);
+        }
+
+        private void buttonProbeCalStart_Click(object sender, EventArgs e)
+        {
+            ProbeCal.MyDevice = DeviceOfNode(treeViewDevices.SelectedNode);
+            ProbeCal.Start();
+        }
+
+        private void buttonProbeCalStop_Click(object sender, EventArgs e)
+        {
+            ProbeCal.Stop();
+        }
+
+        private void buttonRestartAverage_Click(object sender, EventArgs e)
+        {
+            ProbeCal.RestartAverage();
+        }
+
+        private void buttonWriteCalTables_Click(object sender, EventArgs e)
+        {
+            // The tables fill only once a device has been started.
+            ProbeCal.WriteTablesToDevice();
+        }
+
+        private void buttonSaveCalTables_Click(object sender, EventArgs e)
+        {
+            if (ProbeCal.MyDevice != null)
+                ProbeCal.SaveTables();
+        }
+
+        private void buttonProductionStart_Click(object sender, EventArgs e)
+        {
+            ProbeProduction.MyDevice = DeviceOfNode(treeViewDevices.SelectedNode);
+            ProbeProduction.ProbeChannel = byte.Parse(comboBoxProductionChannel.Text);
+            ProbeProduction.Start();
+        }
+
+        private void buttonProductionStop_Click(object sender, EventArgs e)
+        {
+            ProbeProduction.Stop();
+        }
+
+        private void buttonCaptureTemp_Click(object sender, EventArgs e)
+        {
+            ProbeProduction.CaptureTemp();
+        }
+
+        private void buttonCaptureCurrent_Click(object sender, EventArgs e)
+        {
+            ProbeProduction.CaptureCurrent();
+        }
+
+        private void buttonCaptureAndLog_Click(object sender, EventArgs e)
+        {
+            ProbeProduction.CaptureAndLog(textBoxRevision.Text, textBoxDateCode.Text, textBoxProbeSerial.Text);
+        }
+
+        // The Flash tab: firmware loading through a device's bootloader.
+        internal FlashLoadGuiClass FlashLoad;
+
+        /// <summary>
+        /// The flash loader is made when its tab is first shown: its device tree, once built, holds
+        /// the devices' TreeNode until the Devices tab's tree is built again (ReclaimTreeNodes).
+        /// </summary>
+        private void tabControl1_Selected(object sender, TabControlEventArgs e)
+        {
+            if (e.TabPage == tabPageFlash && FlashLoad == null)
+                CreateFlashLoad();
+        }
+
+        /// <summary>
+        /// Joins the flash loader to the Flash tab. Its tree lists the devices with a Watbus link,
+        /// the link a flash goes through.
+        /// </summary>
+        private void CreateFlashLoad()
+        {
+            FlashLoad = new FlashLoadGuiClass();
+            FlashLoad.DevicesTree.MyTreeView = treeViewFlash;
+            FlashLoad.DevicesTree.MyDevicesReference = Devices;
+            FlashLoad.DevicesTree.AddNetworkFilter("StandardBus");
+            FlashLoad.DevicesTree.AddNetworkFilter("Ethernet");
+            FlashLoad.DevicesTree.AddNetworkFilter("USB");
+            FlashLoad.DeviceLabel = labelFlashDevice;
+            FlashLoad.FileLabel = labelFlashFile;
+            FlashLoad.FileNameBox = textBoxFlashFile;
+            FlashLoad.ListBoxStatus = listBoxFlashStatus;
+            FlashLoad.ProgressBar = progressBarFlash;
+        }
+
+        /// <summary>
+        /// A device tree that is built points each device's TreeNode at its own node: once the
+        /// Flash tab's tree has been built, the Devices tab's tree is built again to take them back.
+        /// </summary>
+        private void ReclaimTreeNodes()
+        {
+            lock (Devices)
+            {
+                if (Devices.Exists(D => D.TreeNode != null && D.TreeNode.TreeView == treeViewFlash))
+                    TreeViewer.RequestRefresh();
+            }
+        }
+
+        private void buttonFlashSetup_Click(object sender, EventArgs e)
+        {
+            FlashLoad.Setup();
+        }
+
+        private void buttonFlashSelectFile_Click(object sender, EventArgs e)
+        {
+            FlashLoad.SelectFile();
+        }
+
+        private void buttonFlashload_Click(object sender, EventArgs e)
+        {
+            FlashLoad.DoFlashload();
+        }
+
+        // Pedestal tab (IxvaTix pages): PedestalClass drives the pages of the pedestal controller
+        // (device type PGL or PED) that discovery finds at its selected zone.
+        internal PedestalClass Pedestal;
+        bool PedestalStarted;
+
+        private void SetupPedestal()
+        {
+            if (!FeatureSet.IxvaTix)
+            {
+                tabControl1.TabPages.Remove(tabPagePedestal);
+                return;
+            }
+            Pedestal = new PedestalClass();
+            Pedestal.DiscoveredDevices = Discovery;
+            Pedestal.AllDevices = Devices;
+            Pedestal.MyLiveGrid = dataGridViewPedLive;
+            Pedestal.MyLiveChart = chartPedLive;
+            Pedestal.EventLogList = listBoxPedEventLog;
+            Pedestal.MyCalGrid = dataGridViewPedCal;
+            Pedestal.TcrGrid = dataGridViewPedTcr1;
+            Pedestal.PowerDelivery.Grid = dataGridViewPedPower;
+            Pedestal.PowerDelivery.CurrentLimitChart = chartPedCurrentLimit;
+            Pedestal.PowerDelivery.VoltageLimitChart = chartPedVoltageLimit;
+            Pedestal.PowerDelivery.SlewChart = chartPedSlew;
+            Pedestal.PowerDelivery.PowerDeliverChart = chartPedPowerDelivery;
+            Pedestal.Ats.Grid = dataGridViewPedAts;
+            Pedestal.Ats.Chart = chartPedAts;
+            Pedestal.SpScaling.Grid = dataGridViewPedScaling;
+            Pedestal.SpScaling.RateGrid = dataGridViewPedRate;
+            Pedestal.Sources.Grid = dataGridViewPedSources;
+            DataGridView[] MetrologyGrids = { dataGridViewPedMetrology1, dataGridViewPedMetrology2, dataGridViewPedMetrology3,
+                dataGridViewPedMetrology4, dataGridViewPedMetrology5, dataGridViewPedMetrology6 };
+            for (int i = 0; i < MetrologyGrids.Length && i < Pedestal.Metrology.Grid.Count; i++)
+                Pedestal.Metrology.Grid[i] = MetrologyGrids[i];
+            Pedestal.Metrology.MetricsGrid = dataGridViewPedMetrics;
+            Pedestal.Metrology.Chart = chartPedMetrology;
+            Pedestal.Protection.Grid = dataGridViewPedProtection;
+            Pedestal.Protection.ZoneToZoneChart = chartPedZoneToZone;
+            Pedestal.Protection.ZoneToTcChart = chartPedZoneToTc;
+            Pedestal.Protection.RateChart = chartPedRate;
+            Pedestal.Protection.LoadVoltageChart = chartPedLoadVoltage;
+            Pedestal.Protection.OverCurrentChart = chartPedOverCurrent;
+            Pedestal.Protection.HeatsinkChart = chartPedHeatsink;
+            Pedestal.Faults.MitigationGrid = dataGridViewPedMitigation;
+            Pedestal.Faults.FaultsGrid = dataGridViewPedFaults;
+            Pedestal.Faults.ReadingsGrid = dataGridViewPedReadings;
+            Pedestal.ModelPid[0].Prints.Grid = dataGridViewPedPrints1;
+            Pedestal.ModelPid[1].Prints.Grid = dataGridViewPedPrints2;
+            Pedestal.MyPrintGrids.Add(dataGridViewPedPrints1);
+            Pedestal.MyPrintGrids.Add(dataGridViewPedPrints2);
+            Pedestal.AllZonesGui.Grid = dataGridViewPedAllZones;
+            Pedestal.AllZonesGui.AllZonesChart = chartPedAllZones;
+            Pedestal.Setup();
+            // Setup makes one R-to-T channel per zone; each gets its tables and charts here.
+            DataGridView[] RtoTGrids = { dataGridViewPedRtoT1, dataGridViewPedRtoT2 };
+            DataGridView[] RtoRoGrids = { dataGridViewPedRtoRo1, dataGridViewPedRtoRo2 };
+            DataGridView[] TcrGrids = { dataGridViewPedTcr1, dataGridViewPedTcr2 };
+            System.Windows.Forms.DataVisualization.Charting.Chart[] OffsetCharts = { chartPedOffset1, chartPedOffset2 };
+            for (int i = 0; i < RtoTGrids.Length && i < Pedestal.RtoT.Zone.Count; i++)
+            {
+                Pedestal.RtoT.Zone[i].Grid = RtoTGrids[i];
+                Pedestal.RtoT.Zone[i].RtoRoGrid = RtoRoGrids[i];
+                Pedestal.RtoT.Zone[i].TcrMetricsGrid = TcrGrids[i];
+                Pedestal.RtoT.Zone[i].OffsetChart = OffsetCharts[i];
+                Pedestal.RtoT.Zone[i].RvsTChart = chartPedRvsT;
+                Pedestal.RtoT.Zone[i].PPMvsTChart = chartPedPpm;
+                Pedestal.RtoT.Zone[i].Setup();
+            }
+        }
+
+        /// <summary>
+        /// Starts the pages once discovery has found the pedestal controller and read its classes.
+        /// </summary>
+        private void StartPedestal()
+        {
+            if (Pedestal == null || PedestalStarted) return;
+            lock (Devices)
+            {
+                if (!Devices.Exists(d => (d.Type == "PGL" || d.Type == "PED") && d.DiscoveryState == "Complete")) return;
+            }
+            PedestalStarted = Pedestal.Start();
+        }
+
+        private void tabPagePedestal_VisibleChanged(object sender, EventArgs e)
+        {
+            if (!PedestalStarted) return;
+            if (tabPagePedestal.Visible) Pedestal.Resume();
+            else Pedestal.Pause();
+        }
+
+        private void buttonPedWriteLive_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.WriteNewLiveGrid();
+        }
+
+        private void buttonPedClearFaults_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.ClearFaults();
+        }
+
+        private void buttonPedControlRefTc_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.SetControlToRefTC();
+        }
+
+        private void buttonPedControlTwoWire_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.SetControlToTwoWire();
+        }
+
+        private void buttonPedLiveMaxPlus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.LiveChartMaxPlus();
+        }
+
+        private void buttonPedLiveMaxMinus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.LiveChartMaxMinus();
+        }
+
+        private void buttonPedLiveMinPlus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.LiveChartMinPlus();
+        }
+
+        private void buttonPedLiveMinMinus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.LiveChartMinMinus();
+        }
+
+        private void buttonPedLiveTimePlus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.LiveChartTimeOriginPlus();
+        }
+
+        private void buttonPedLiveTimeMinus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.LiveChartTimeOriginMinus();
+        }
+
+        private void buttonPedLiveZeroTime_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.ZeroChartOrigin();
+        }
+
+        private void buttonPedWritePower_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.PowerDelivery.WriteGrid(Pedestal.Device);
+        }
+
+        private void buttonPedAtsMaxPlus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Ats.ChartIncMax();
+        }
+
+        private void buttonPedAtsMaxMinus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Ats.ChartDecMax();
+        }
+
+        private void buttonPedAtsMinPlus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Ats.ChartIncMin();
+        }
+
+        private void buttonPedAtsMinMinus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Ats.ChartDecMin();
+        }
+
+        private void buttonPedAtsTimePlus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Ats.ChartIncTime();
+        }
+
+        private void buttonPedAtsTimeMinus_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Ats.ChartDecTime();
+        }
+
+        private void buttonPedAtsZeroTime_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Ats.ChartZeroTime();
+        }
+
+        private void buttonPedWriteCal_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.WriteNewCalGrid();
+        }
+
+        private void buttonPedCommitCal1_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.CommitCal(0);
+        }
+
+        private void buttonPedCommitCal2_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.CommitCal(1);
+        }
+
+        private void buttonPedToggleCal_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.ToggleCalEnable();
+        }
+
+        private void buttonPedLegacyCal_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.TransferLegacyCal();
+        }
+
+        private void buttonPedCaptureLow_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Cal.CaptureLow();
+        }
+
+        private void buttonPedCaptureHigh_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Cal.CaptureHigh();
+        }
+
+        private void buttonPedWriteScaling_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.SpScaling.WriteGrid();
+        }
+
+        private void buttonPedWriteRates_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.SpScaling.WriteRateGrid();
+        }
+
+        private void buttonPedWriteSources_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Sources.WriteGrid();
+        }
+
+        private void buttonPedWriteMetrology_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Metrology.WriteChanges();
+        }
+
+        private void buttonPedWriteMetrics_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Metrology.WriteMetricsChanges();
+        }
+
+        private void buttonPedClearMetrologyErrors_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Metrology.ClearErrors();
+        }
+
+        private void buttonPedWriteProtection_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Protection.WriteChanges();
+        }
+
+        private void buttonPedClearProtection_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Protection.ClearChanges();
+        }
+
+        private void buttonPedFaultLog_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Protection.ViewFaultLog();
+        }
+
+        private void buttonPedWriteFaults_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Faults.WriteChanges();
+        }
+
+        private void buttonPedClearFaults2_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.ClearFaults();
+        }
+
+        private void buttonPedSavePrints1_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.ModelPid[0].Prints.SaveToDevice();
+        }
+
+        private void buttonPedSavePrints2_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.ModelPid[1].Prints.SaveToDevice();
+        }
+
+        private void buttonPedCopyPrints12_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.CopyPrintsInnerToOuter();
+        }
+
+        private void buttonPedCopyPrints21_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.CopyPrintsOuterToInner();
+        }
+
+        private void buttonPedCopyPrintsAll_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.CopyPrintsSourceToAll(0);
+        }
+
+        private void buttonPedReadRtoT1_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.RtoT.ReadRtoT(1, "Now");
+        }
+
+        private void buttonPedReadRtoT2_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.RtoT.ReadRtoT(2, "Now");
+        }
+
+        private void buttonPedWriteRtoT1_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.RtoT.WriteRtoT(1);
+        }
+
+        private void buttonPedWriteRtoT2_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.RtoT.WriteRtoT(2);
+        }
+
+        private void buttonPedWriteTcr1_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.RtoT.Zone[0].WriteTcrMetricsGrid();
+        }
+
+        private void buttonPedWriteTcr2_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.RtoT.Zone[1].WriteTcrMetricsGrid();
+        }
+
+        private void buttonPedNewCurve1_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.RtoT.Zone[0].NewCurve(1);
+        }
+
+        private void buttonPedNewCurve2_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.RtoT.Zone[1].NewCurve(2);
+        }
+
+        private void buttonPedStartLogging_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Logging.StartLogging();
+        }
+
+        private void buttonPedStopLogging_Click(object sender, EventArgs e)
+        {
+            if (Pedestal == null) return;
+            Pedestal.Logging.StopLogging();
         }
 
         // ---- Quad tab (QuadClass): up to four pedestal controllers, Dual: the first two ----

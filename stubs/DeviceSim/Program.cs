@@ -1,11 +1,13 @@
 // DeviceSim is a stand-in for a real temperature controller: it answers Watbus request frames
 // sent as UDP datagrams to 127.0.0.1, one frame per datagram, with replies computed from its data
-// file. Usage: DeviceSim.exe [--port N] [--data PATH] [--address A] [--modbus PATH]; the port
-// falls back to DEVICESIM_PORT, then 44820, the data file to DeviceSim.txt beside the exe, the
-// address to 127.0.0.1 (another 127.0.0.x stands for another Ethernet device) and the Modbus
-// register map to ModbusTCP.csv beside the exe (Modbus.cs); Stream.cs streams to UDP subscribers.
+// file. Usage: DeviceSim.exe [--port N] [--data PATH]... [--address A] [--modbus PATH]; the
+// port falls back to DEVICESIM_PORT, then 44820, and the data file to DeviceSim.txt beside the
+// exe. The devices of every data file given are on the one bus. The address falls back to
+// 127.0.0.1 (another 127.0.0.x stands for another Ethernet device); with --modbus, the bus also
+// answers Modbus TCP by that register map (Modbus.cs); Stream.cs streams to UDP subscribers.
 // Datagrams from the serial link stand-in carry the bus address before the frame (Bus.cs).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -19,8 +21,8 @@ namespace DeviceSim
         public static int Main(string[] args)
         {
             string portText = Environment.GetEnvironmentVariable("DEVICESIM_PORT");
-            string dataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceSim.txt");
-            string modbusPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ModbusTCP.csv");
+            List<string> dataPaths = new List<string>();
+            string modbusPath = null;
             IPAddress address = IPAddress.Loopback;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
@@ -30,7 +32,7 @@ namespace DeviceSim
                 }
                 else if (args[i] == "--data")
                 {
-                    dataPath = args[i + 1];
+                    dataPaths.Add(args[i + 1]);
                 }
                 else if (args[i] == "--address")
                 {
@@ -48,10 +50,14 @@ namespace DeviceSim
             }
             int port = string.IsNullOrEmpty(portText) ? cDEFAULT_PORT : int.Parse(portText);
 
-            Bus bus = new Bus(dataPath);
+            if (dataPaths.Count == 0)
+            {
+                dataPaths.Add(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceSim.txt"));
+            }
+            Bus bus = new Bus(dataPaths);
             using (UdpClient udp = new UdpClient(new IPEndPoint(address, port)))
             {
-                Console.WriteLine("DeviceSim: listening on " + address + ":" + port + ", data " + dataPath);
+                Console.WriteLine("DeviceSim: listening on " + address + ":" + port + ", data " + string.Join(", ", dataPaths));
                 bus.StartModbus(address, modbusPath);
                 bus.StartStreaming(udp);
                 while (true)

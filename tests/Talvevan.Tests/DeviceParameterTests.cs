@@ -31,7 +31,7 @@ namespace Talvevan.Tests
             DashboardCoreTests.PumpUntil(done);
         }
 
-        static void OnSerial(Action<Form1, DeviceClass> check)
+        internal static void OnSerial(Action<Form1, DeviceClass> check)
         {
             DashboardCoreTests.WithDashboard(s => s.SerialPort = "COM0", form =>
             {
@@ -41,7 +41,7 @@ namespace Talvevan.Tests
             });
         }
 
-        static T Find<T>(Form1 form, string name) where T : Control
+        internal static T Find<T>(Form1 form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true)[0];
         }
@@ -64,7 +64,7 @@ namespace Talvevan.Tests
         /// Reads the device into a tab from the device menu and waits until every class instance
         /// has answered (only class reads carry writable members).
         /// </summary>
-        static void Upload(Form1 form, DeviceClass device)
+        internal static void Upload(Form1 form, DeviceClass device)
         {
             Click(form, device, "toolStripMenuItemUploadToTab");
             Func<bool> read = () => device.ClassesInfo.All(c => c.ClassData.All(d => d.MemberData.Any(m => m.Access == "RW" && m.Value.DataType != null)));
@@ -92,7 +92,7 @@ namespace Talvevan.Tests
         /// <summary>
         /// Clicks an item of the parameter grid's menu, built for the focused row.
         /// </summary>
-        static void GridMenu(DeviceClass device, string text)
+        internal static void GridMenu(DeviceClass device, string text)
         {
             ContextMenuStrip menu = device.TreeGrid.ContextMenuStrip;
             typeof(DeviceClass).GetMethod("BuildRightClickPopopMenu", Hidden).Invoke(device, new object[] { menu });
@@ -115,18 +115,19 @@ namespace Talvevan.Tests
         /// <summary>
         /// The value DeviceSim holds, asked with a Watbus GetValue frame of its own.
         /// </summary>
-        static object SimValue(byte classId, byte member, byte instance)
+        internal static object SimValue(byte classId, byte member, byte instance, int port = 44820)
         {
             using (UdpClient udp = new UdpClient())
             {
                 udp.Client.ReceiveTimeout = 2000;
-                udp.Connect(IPAddress.Loopback, 44820);
+                udp.Connect(IPAddress.Loopback, port);
+                // Mono opens sockets with SO_REUSEADDR, so this one may be given DeviceSim's port
+                // and would read back its own frame: then ask from another
+                if (((IPEndPoint)udp.Client.LocalEndPoint).Port == port)
+                    return SimValue(classId, member, instance, port);
                 udp.Send(new byte[] { 1, 3, 1, classId, member, instance }, 6);
                 IPEndPoint from = null;
                 byte[] reply = udp.Receive(ref from);
-                // a late reply to a closed link whose port this client got again is skipped
-                while (reply.Length < 7 || reply[1] != 3 || reply[3] != classId || reply[4] != member || reply[5] != instance)
-                    reply = udp.Receive(ref from);
                 // reply: 2, 3, read type, class, member, instance, representation, value
                 switch ((DataRepresentation)reply[6])
                 {
@@ -151,7 +152,7 @@ namespace Talvevan.Tests
         /// <summary>
         /// The 32-bit entry the EtherCAT slave holds at the object's subindex.
         /// </summary>
-        static byte[] SlaveEntry(DeviceClass slave, ushort index, byte subIndex)
+        internal static byte[] SlaveEntry(DeviceClass slave, ushort index, byte subIndex)
         {
             byte[] data = new byte[8];
             WatloweCatMasterClass.eCatMasterRC rc = slave.EtherCATDevice.MyEtherCatMaster.eCatGetSDO(new WatloweCatMasterClass.tSdoParams

@@ -14,21 +14,21 @@ using Xunit;
 namespace Talvevan.Tests
 {
     /// <summary>
-    /// Starts DeviceSim on the four pedestal controllers of Pedestals.txt (its Watbus end on port
+    /// Starts DeviceSim on the four pedestal controllers of Quad.txt (its Watbus end on port
     /// 44830, which the serial link stand-in is pointed at, and its Modbus TCP end on port 502).
     /// </summary>
-    public class PedestalsFixture : IDisposable
+    public class QuadFixture : IDisposable
     {
         Process sim;
         string savedPort = Environment.GetEnvironmentVariable("DEVICESIM_PORT");
 
-        public PedestalsFixture()
+        public QuadFixture()
         {
             Environment.SetEnvironmentVariable("DEVICESIM_PORT", "44830");
-            sim = Process.Start(new ProcessStartInfo("mono", "DeviceSim.exe --data Pedestals.txt")
+            sim = Process.Start(new ProcessStartInfo("mono", "DeviceSim.exe --data Quad.txt --modbus ModbusTCP.csv")
             {
                 UseShellExecute = false,
-                WorkingDirectory = Path.GetDirectoryName(typeof(PedestalsFixture).Assembly.Location)
+                WorkingDirectory = Path.GetDirectoryName(typeof(QuadFixture).Assembly.Location)
             });
             for (int i = 0; i < 100; i++)
             {
@@ -51,16 +51,16 @@ namespace Talvevan.Tests
         }
     }
 
-    [CollectionDefinition("Pedestals")]
-    public class PedestalsCollection : ICollectionFixture<PedestalsFixture>
+    [CollectionDefinition("Quad")]
+    public class QuadCollection : ICollectionFixture<QuadFixture>
     {
     }
 
     /// <summary>
     /// The Quad page as Form1 joins it, and its Modbus TCP polling, on the pedestal controllers
-    /// of Pedestals.txt (Modbus registers per the shipped ModbusTCP/ModbusTCP.csv).
+    /// of Quad.txt (Modbus registers per the shipped ModbusTCP/ModbusTCP.csv).
     /// </summary>
-    [Collection("Pedestals")]
+    [Collection("Quad")]
     public class QuadTests
     {
         static void WaitFor(Func<bool> done)

@@ -22,7 +22,16 @@ namespace Talvevan.Tests
 
         public DeviceSimFixture()
         {
-            sim = Process.Start(new ProcessStartInfo("mono", "DeviceSim.exe --data DeviceSim.txt")
+            sim = StartSim(44820, "--data DeviceSim.txt");
+            WatbusFactory.AddLocation("127.0.0.1", "DeviceSim");
+        }
+
+        /// <summary>
+        /// Starts a DeviceSim at the port with the data files given, once it answers.
+        /// </summary>
+        internal static Process StartSim(int port, string data)
+        {
+            Process sim = Process.Start(new ProcessStartInfo("mono", "DeviceSim.exe --port " + port + " " + data)
             {
                 UseShellExecute = false,
                 WorkingDirectory = Path.GetDirectoryName(typeof(DeviceSimFixture).Assembly.Location)
@@ -30,7 +39,7 @@ namespace Talvevan.Tests
             using (UdpClient probe = new UdpClient())
             {
                 probe.Client.ReceiveTimeout = 200;
-                probe.Connect(IPAddress.Loopback, 44820);
+                probe.Connect(IPAddress.Loopback, port);
                 for (int i = 0; i < 100; i++)
                 {
                     try
@@ -46,7 +55,7 @@ namespace Talvevan.Tests
                     }
                 }
             }
-            WatbusFactory.AddLocation("127.0.0.1", "DeviceSim");
+            return sim;
         }
 
         public void Dispose()
@@ -188,7 +197,7 @@ namespace Talvevan.Tests
                 List<int> functions = Call<List<int>>(done => wc.DiscoverFunctions(Controller, 1, (f, s) => done(f)));
                 Assert.Contains(0x03, functions);
                 List<int> classes = Call<List<int>>(done => wc.DiscoverClasses(Controller, 1, (c, s) => done(c)));
-                Assert.Equal(new[] { 1, 4, 0x66, 0x81, 0x83, 0xE2 }, classes.OrderBy(c => c));
+                Assert.Equal(new[] { 1, 4, 0x0F, 0x12, 19, 20, 0x3D, 0x66, 0x81, 0x83, 0xD2, 0xD3, 0xE2 }, classes.OrderBy(c => c));
                 List<int> instances = Call<List<int>>(done => wc.DiscoverInstances(Controller, 1, 0x81, (c, i, s) => done(i)));
                 Assert.Equal(new[] { 1, 2 }, instances);
                 List<int> members = Call<List<int>>(done => wc.DiscoverMembers(Controller, 1, 0x83, (c, m, s) => done(m)));

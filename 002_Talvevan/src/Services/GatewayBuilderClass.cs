@@ -144,6 +144,22 @@ namespace Talvevan.Services
         {
             ChooserTree.AfterSelect += new TreeViewEventHandler(SelectionMovedHandler);
             if (Device.DeviceInfo.ModelNumber == null) return;
+
+            // The device node carries the device; under it one node per class instance, and
+            // under that one node per member, carrying the member.
+            TreeNode DeviceNode = ChooserTree.Nodes.Add(Device.DeviceInfo.ModelNumber);
+            DeviceNode.Tag = Device;
+            foreach (ClassInfoClass ClassInfo in Device.ClassesInfo)
+            {
+                foreach (ClassDataClass ClassData in ClassInfo.ClassData)
+                {
+                    TreeNode ClassNode = DeviceNode.Nodes.Add(ClassData.Name);
+                    foreach (MemberDataClass Member in ClassData.MemberData)
+                    {
+                        ClassNode.Nodes.Add(Member.Name).Tag = Member;
+                    }
+                }
+            }
         }
 
 
@@ -153,6 +169,9 @@ namespace Talvevan.Services
             if (e.Action == TreeViewAction.Expand || e.Action == TreeViewAction.Collapse) return;
             if (e.Node.Text == "") return;
             if (e.Node.Tag == null) return;
+            // The device node carries its device too, and has no rack above it; the tree selects
+            // it as soon as it gets the focus.
+            if (e.Node.Parent == null || e.Node.Parent.Parent == null) return;
 
             // Tagged nodes are expected two levels below a rack node whose Tag is a DeviceClass.
             TreeNode Rack = e.Node.Parent.Parent;
