@@ -4,7 +4,6 @@ using System.Linq;
 using Tftp.Net;
 using System.Windows.Forms;
 using System.IO;
-using WatFlashLoadLibrary;
 using CommonTools;
 
 
@@ -133,11 +132,11 @@ namespace Talvevan.Tftp
 
 
             String sourceFile = "ram:\\Directory.csv";
-            String DestPath = Path.GetDirectoryName(Application.ExecutablePath) + "\\WorkingFiles\\" + TargetDevice.DeviceInfo.SerialNumber + "_" + TargetDevice.DeviceInfo.Location;
+            String DestPath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "WorkingFiles", TargetDevice.DeviceInfo.SerialNumber + "_" + TargetDevice.DeviceInfo.Location);
 
             if (!Directory.Exists(DestPath)) Directory.CreateDirectory(DestPath);
 
-            String destFile = DestPath + "\\Directory.csv";
+            String destFile = Path.Combine(DestPath, "Directory.csv");
 
             this.Client = new TftpClient(IpAddress);
             ITftpTransfer transfer = this.Client.Download(sourceFile);
@@ -195,11 +194,12 @@ namespace Talvevan.Tftp
                     if (TargetDevice == null) return;
 
                     FileNameWithPath = (string)DirTree.FocusedNode.Tag;
-                    String FileName = Path.GetFileName(FileNameWithPath);
+                    // Device paths such as "ram:\Logs\a.txt" always use backslashes.
+                    String FileName = FileNameWithPath.Substring(FileNameWithPath.LastIndexOf('\\') + 1);
                     if (!Directory.Exists("WorkingFiles/")) Directory.CreateDirectory("WorkingFiles/");
                     SaveFileDialog saveFileDialog1 = new SaveFileDialog();
 
-                    saveFileDialog1.InitialDirectory = Path.GetDirectoryName(Application.ExecutablePath) + "\\WorkingFiles\\" + TargetDevice.DeviceInfo.SerialNumber + "_" + TargetDevice.DeviceInfo.Location;
+                    saveFileDialog1.InitialDirectory = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "WorkingFiles", TargetDevice.DeviceInfo.SerialNumber + "_" + TargetDevice.DeviceInfo.Location);
                     saveFileDialog1.FileName = FileName;
                     DialogResult result = saveFileDialog1.ShowDialog();
                     if (result != DialogResult.OK) return;
@@ -281,7 +281,7 @@ namespace Talvevan.Tftp
             if (DevicesTree.MyTreeView.SelectedNode.Tag == null) return;
             DeviceClass TargetDevice = (DeviceClass)DevicesTree.MyTreeView.SelectedNode.Tag;
 
-            var fileStream = new FileStream(Path.GetDirectoryName(Application.ExecutablePath) + "\\WorkingFiles\\" + TargetDevice.DeviceInfo.SerialNumber + "_" + TargetDevice.DeviceInfo.Location + "\\Directory.csv", FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            var fileStream = new FileStream(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "WorkingFiles", TargetDevice.DeviceInfo.SerialNumber + "_" + TargetDevice.DeviceInfo.Location, "Directory.csv"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
             StreamReader Reader = new StreamReader(fileStream);
             PathClass FoundRoot = null;
