@@ -11,6 +11,15 @@ dotnet build Dashboard.sln -nologo -v q
 # the simulated controller (stubs/DeviceSim) answers on 127.0.0.1 while Dashboard runs
 (cd stubs/DeviceSim/bin/Debug/net48 && exec mono DeviceSim.exe) &
 trap 'kill $! 2>/dev/null' EXIT
+SIM=$!
+# the simulated Ethernet bus, an RMA gateway, answers on 127.0.0.2 (EthernetNodes.txt), and
+# tftpd-hpa serves the gateway's files on TFTP_PORT (6969 unless set)
+export TFTP_PORT=${TFTP_PORT:-6969}
+(cd stubs/DeviceSim/bin/Debug/net48 && exec mono DeviceSim.exe --address 127.0.0.2 --data DeviceSimEthernet.txt) &
+ETHSIM=$!
+in.tftpd -4 -L -s -a :$TFTP_PORT -m "$PWD/stubs/DeviceSim/tftpd.remap" "$PWD/stubs/DeviceSim/TftpRoot" &
+TFTPD=$!
+trap 'kill $SIM $ETHSIM $TFTPD 2>/dev/null' EXIT
 cd 002_Talvevan/bin/Debug/net48
 # Mono's libgdiplus lays out text without a lock, and the splash has its own UI thread
 # (Program.cs), so a start can crash at once; it is started again when that happens.

@@ -132,6 +132,14 @@ namespace Talvevan
             DiscoveryState = "Devices";
             List<WatbusInterface> Interfaces = new System.Collections.Generic.List<WatbusInterface>();
             List<WatbusLocation> Locations = new System.Collections.Generic.List<WatbusLocation>();
+            // With Ethernet on, the locations that EthernetNodes.txt adds or removes are handed to
+            // the link library before it lists its interfaces; a location's unique id is its address.
+            if (Settings.UseEthernet)
+            {
+                LoadEthernetNodeList();
+                foreach (WatbusEtherNode Node in AddNodes) WatbusFactory.AddLocation(Node.Address, Node.Name);
+                foreach (WatbusEtherNode Node in RemoveNodes) WatbusFactory.RemoveLocation(new WatbusLocation(InterfaceType.Ethernet, Node.Address, Node.Name, Node.Address, Node.Address));
+            }
             Interfaces = WatbusFactory.AvailableInterfaces();
 
             foreach (WatbusInterface N in Interfaces)
@@ -565,7 +573,7 @@ namespace Talvevan
 
             if (!File.Exists("EthernetNodes.txt"))
             {
-                File.Create("EthernetNodes.txt");
+                File.Create("EthernetNodes.txt").Close();
             }
             else
             {
@@ -597,6 +605,7 @@ namespace Talvevan
                         }
                     }
                 }
+                sr.Close();
             }
         }
         public DeviceClass FindDeviceByModelNumber(String ModelNumber)

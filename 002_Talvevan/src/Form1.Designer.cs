@@ -432,6 +432,29 @@ namespace Talvevan
             this.timer1.Interval = 200;
             this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
             // 
+            // tabPageTftp: the devices whose files TFTP reads, and the directory of the selected one
+            // 
+            this.tabPageTftp = new System.Windows.Forms.TabPage();
+            this.treeViewTftpDevices = new System.Windows.Forms.TreeView();
+            this.panelTftp = new System.Windows.Forms.Panel();
+            this.tabControl1.Controls.Add(this.tabPageTftp);
+            this.tabPageTftp.Controls.Add(this.panelTftp);
+            this.tabPageTftp.Controls.Add(this.treeViewTftpDevices);
+            this.tabPageTftp.Location = new System.Drawing.Point(4, 22);
+            this.tabPageTftp.Name = "tabPageTftp";
+            this.tabPageTftp.Size = new System.Drawing.Size(992, 634);
+            this.tabPageTftp.Text = "TFTP";
+            this.treeViewTftpDevices.Dock = System.Windows.Forms.DockStyle.Left;
+            this.treeViewTftpDevices.HideSelection = false;
+            this.treeViewTftpDevices.Name = "treeViewTftpDevices";
+            this.treeViewTftpDevices.Size = new System.Drawing.Size(240, 634);
+            this.treeViewTftpDevices.TabIndex = 0;
+            this.treeViewTftpDevices.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeViewTftpDevices_AfterSelect);
+            this.panelTftp.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panelTftp.Name = "panelTftp";
+            this.panelTftp.Size = new System.Drawing.Size(752, 634);
+            this.panelTftp.TabIndex = 1;
+            // 
             // Form1
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
@@ -497,5 +520,8 @@ namespace Talvevan
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemValidateDataTypes;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemValidateAccess;
         private System.Windows.Forms.Timer timer1;
+        private System.Windows.Forms.TabPage tabPageTftp;
+        private System.Windows.Forms.TreeView treeViewTftpDevices;
+        private System.Windows.Forms.Panel panelTftp;
     }
 }

@@ -7,6 +7,7 @@ using CommonTools;
 using Talvevan.EZZone.Watbus;
 using Talvevan.EZZone.Watbus.Connection;
 using Talvevan.Services;
+using Talvevan.Tftp;
 
 namespace Talvevan
 {
@@ -61,6 +62,11 @@ namespace Talvevan
             LiveWatch = new LiveCharting();
 
             FileViewer = new FileViewerClass(treeViewFiles);
+
+            TftpDirectory = new TftpDirectoryClass();
+            TftpDirectory.GuiPanel = panelTftp;
+            TftpDirectory.DevicesTree.MyTreeView = treeViewTftpDevices;
+            TftpDirectory.DevicesTree.MyDevicesReference = Devices;
 
             if (!FeatureSet.Setup) tabControl1.TabPages.Remove(tabPageSetup);
             toolStripMenuItemSetModelNumber.Visible = FeatureSet.ChangeModelNumber;
@@ -123,6 +129,8 @@ namespace Talvevan
                     EtherCatConnected = true;
                     Discovery.ConnectViaEtherCAT(SetupPage.PortSettings);
                 }
+                if (Message == "SetupTftp")
+                    TftpDirectory.Setup();
                 if (Message.StartsWith("ChangeTreeMessage="))
                     TreeViewer.SetMessage(Message.Replace("ChangeTreeMessage=", ""));
             }
@@ -379,6 +387,20 @@ namespace Talvevan
         {
             SetupPage.SaveSettings();
         }
+
+        #region TFTP tab
+        internal TftpDirectoryClass TftpDirectory;
+
+        /// <summary>
+        /// Selecting a device reads its file directory into the TFTP tab.
+        /// </summary>
+        private void treeViewTftpDevices_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            DeviceClass Device = e.Node.Tag as DeviceClass;
+            if (Device != null)
+                TftpDirectory.GetDirectory(Device.DeviceInfo.Location);
+        }
+        #endregion
 
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {

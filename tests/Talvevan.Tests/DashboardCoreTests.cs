@@ -39,6 +39,7 @@ namespace Talvevan.Tests
         {
             Form1 form = new Form1();
             form.SetupPage.PortSettings.UseEtherCAT = false;
+            form.SetupPage.PortSettings.UseEthernet = false;
             settings(form.SetupPage.PortSettings);
             form.Show();
             try

@@ -74,6 +74,7 @@ namespace Talvevan.Tests
             {
                 // no discovery: the serial port stays free for the other tests
                 form.SetupPage.PortSettings.UseSerial = false;
+                form.SetupPage.PortSettings.UseEthernet = false;
                 form.Show();
                 Application.DoEvents();
                 Assert.True(form.Visible);
