@@ -4,8 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using System.Windows.Forms;
 using CommonTools;
 using Talvevan.EZZone.Watbus;
@@ -38,25 +36,7 @@ namespace Talvevan.Tests
                 UseShellExecute = false,
                 WorkingDirectory = folder
             });
-            using (UdpClient probe = new UdpClient())
-            {
-                probe.Client.ReceiveTimeout = 200;
-                probe.Connect(IPAddress.Parse("127.0.0.2"), 44820);
-                for (int i = 0; i < 100; i++)
-                {
-                    try
-                    {
-                        probe.Send(new byte[] { 1, 3, 1, 1, 1, 1 }, 6);
-                        IPEndPoint from = null;
-                        probe.Receive(ref from);
-                        break;
-                    }
-                    catch (SocketException)
-                    {
-                        Thread.Sleep(200);
-                    }
-                }
-            }
+            DeviceSimFixture.WaitForDeviceSim(IPAddress.Parse("127.0.0.2"));
         }
 
         public void Dispose()

@@ -27,10 +27,19 @@ namespace Talvevan.Tests
                 UseShellExecute = false,
                 WorkingDirectory = Path.GetDirectoryName(typeof(DeviceSimFixture).Assembly.Location)
             });
+            WaitForDeviceSim(IPAddress.Loopback);
+            WatbusFactory.AddLocation("127.0.0.1", "DeviceSim");
+        }
+
+        /// <summary>
+        /// Waits until the DeviceSim on the given address answers a frame.
+        /// </summary>
+        internal static void WaitForDeviceSim(IPAddress address)
+        {
             using (UdpClient probe = new UdpClient())
             {
                 probe.Client.ReceiveTimeout = 200;
-                probe.Connect(IPAddress.Loopback, 44820);
+                probe.Connect(address, 44820);
                 for (int i = 0; i < 100; i++)
                 {
                     try
@@ -46,7 +55,6 @@ namespace Talvevan.Tests
                     }
                 }
             }
-            WatbusFactory.AddLocation("127.0.0.1", "DeviceSim");
         }
 
         public void Dispose()
