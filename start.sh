@@ -13,5 +13,14 @@ dotnet build Dashboard.sln -nologo -v q
 # with DEVICESIM_DATA=Quad.txt the four pedestal controllers of the Quad page (and Modbus TCP)
 (cd stubs/DeviceSim/bin/Debug/net48 && exec mono DeviceSim.exe --data ${DEVICESIM_DATA:-DeviceSim.txt --data Pedestal.txt} --modbus ModbusTCP.csv) &
 trap 'kill $! 2>/dev/null' EXIT
+SIM=$!
+# the simulated Ethernet bus, an RMA gateway, answers on 127.0.0.2 (EthernetNodes.txt), and
+# tftpd-hpa serves the gateway's files on TFTP_PORT (6969 unless set)
+export TFTP_PORT=${TFTP_PORT:-6969}
+(cd stubs/DeviceSim/bin/Debug/net48 && exec mono DeviceSim.exe --address 127.0.0.2 --data DeviceSimEthernet.txt) &
+ETHSIM=$!
+in.tftpd -4 -L -s -a :$TFTP_PORT -m "$PWD/stubs/DeviceSim/tftpd.remap" "$PWD/stubs/DeviceSim/TftpRoot" &
+TFTPD=$!
+trap 'kill $SIM $ETHSIM $TFTPD 2>/dev/null' EXIT
 cd 002_Talvevan/bin/Debug/net48
 mono Dashboard.exe "$@"

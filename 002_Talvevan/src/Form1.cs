@@ -11,6 +11,7 @@ using ModbusProtocol;
 using Talvevan.EZZone.Watbus;
 using Talvevan.EZZone.Watbus.Connection;
 using Talvevan.Services;
+using Talvevan.Tftp;
 
 namespace Talvevan
 {
@@ -66,6 +67,11 @@ namespace Talvevan
             SetupLiveWatch();
 
             FileViewer = new FileViewerClass(treeViewFiles);
+
+            TftpDirectory = new TftpDirectoryClass();
+            TftpDirectory.GuiPanel = panelTftp;
+            TftpDirectory.DevicesTree.MyTreeView = treeViewTftpDevices;
+            TftpDirectory.DevicesTree.MyDevicesReference = Devices;
 
             if (!FeatureSet.Setup) tabControl1.TabPages.Remove(tabPageSetup);
             if (FeatureSet.Quad || FeatureSet.Dual) SetupQuadTab(); else tabControl1.TabPages.Remove(tabPageQuad);
@@ -136,6 +142,8 @@ namespace Talvevan
                     EtherCatConnected = true;
                     Discovery.ConnectViaEtherCAT(SetupPage.PortSettings);
                 }
+                if (Message == "SetupTftp")
+                    TftpDirectory.Setup();
                 if (Message.StartsWith("ChangeTreeMessage="))
                     TreeViewer.SetMessage(Message.Replace("ChangeTreeMessage=", ""));
             }
@@ -411,6 +419,20 @@ namespace Talvevan
         {
             SetupPage.SaveSettings();
         }
+
+        #region TFTP tab
+        internal TftpDirectoryClass TftpDirectory;
+
+        /// <summary>
+        /// Selecting a device reads its file directory into the TFTP tab.
+        /// </summary>
+        private void treeViewTftpDevices_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            DeviceClass Device = e.Node.Tag as DeviceClass;
+            if (Device != null)
+                TftpDirectory.GetDirectory(Device.DeviceInfo.Location);
+        }
+        #endregion
 
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {

@@ -36,10 +36,19 @@ namespace Talvevan.Tests
                 UseShellExecute = false,
                 WorkingDirectory = Path.GetDirectoryName(typeof(DeviceSimFixture).Assembly.Location)
             });
+            WaitForDeviceSim(IPAddress.Loopback, port);
+            return sim;
+        }
+
+        /// <summary>
+        /// Waits until the DeviceSim on the given address answers a frame.
+        /// </summary>
+        internal static void WaitForDeviceSim(IPAddress address, int port = 44820)
+        {
             using (UdpClient probe = new UdpClient())
             {
                 probe.Client.ReceiveTimeout = 200;
-                probe.Connect(IPAddress.Loopback, port);
+                probe.Connect(address, port);
                 for (int i = 0; i < 100; i++)
                 {
                     try
@@ -55,7 +64,6 @@ namespace Talvevan.Tests
                     }
                 }
             }
-            return sim;
         }
 
         public void Dispose()
