@@ -534,12 +534,17 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 this.owner = owner;
             }
 
+            /// <summary>
+            /// Draws the panes itself: ZedGraphControl.OnPaint also sets its scroll bars, which
+            /// the facade does not show, and under Mono a scroll bar that moves waits for an X
+            /// event that another UI thread (the splash) may take first, so the window hangs.
+            /// </summary>
             protected override void OnPaint(PaintEventArgs e)
             {
                 owner.UpdateLayout();
                 lock (owner.layoutLock)
                 {
-                    base.OnPaint(e);
+                    MasterPane.Draw(e.Graphics);
                 }
             }
         }
