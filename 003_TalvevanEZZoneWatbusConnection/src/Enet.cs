@@ -10,8 +10,9 @@ namespace Talvevan.EZZone.Watbus.Connection
     /// <summary>
     /// Watbus link over Ethernet: each request frame goes as one UDP datagram to the location's
     /// host on the Watbus UDP port, and the reply datagram is the reply frame. A location reaches
-    /// one device, the controller at zone 1; a request for any other address has nothing to reach
-    /// and is answered at once as timed out.
+    /// the controllers at their zones: a frame for a controller goes with its bus address before
+    /// it (0x00, 15 + zone), as the serial link puts it on the bus; a request for another device
+    /// type has nothing to reach and is answered at once as timed out.
     /// </summary>
     public class Enet : IWatbusLink
     {
@@ -225,11 +226,15 @@ namespace Talvevan.EZZone.Watbus.Connection
         private void Transfer(SendPacketInfo request)
         {
             bool expectingReply = request.frameType == WatbusLinkFrameType.RequestExpectingReply;
-            if (expectingReply && !(request.deviceType == DeviceType.Controller && request.zone == 1))
+            if (expectingReply && request.deviceType != DeviceType.Controller)
             {
                 Deliver(request, WatbusLinkFrameType.ReplyTimeout, request.packet);
                 return;
             }
+
+            byte[] datagram = request.packet;
+            if (request.deviceType == DeviceType.Controller)
+                datagram = new byte[] { 0x00, (byte)(ControllerAddressBase + request.zone) }.Concat(request.packet).ToArray();
 
             DateTime start = DateTime.Now;
             for (int tries = 0; tries < request.maxTries; tries++)
@@ -241,7 +246,7 @@ namespace Talvevan.EZZone.Watbus.Connection
                     udpClient.Receive(ref ignored);
                 }
 
-                udpClient.Send(request.packet, request.packet.Length);
+                udpClient.Send(datagram, datagram.Length);
                 Interlocked.Increment(ref totalSentItems);
                 if (!expectingReply)
                     return;
@@ -251,7 +256,8 @@ namespace Talvevan.EZZone.Watbus.Connection
                     IPEndPoint from = null;
                     byte[] reply = udpClient.Receive(ref from);
                     typicalRequestTime = DateTime.Now.Subtract(start);
-                    Deliver(request, FrameTypeOf(reply), reply);
+                    // an empty reply: no controller at that address answered
+                    Deliver(request, FrameTypeOf(reply), reply.Length > 0 ? reply : request.packet);
                     return;
                 }
                 catch (SocketException)
@@ -381,6 +387,7 @@ namespace Talvevan.EZZone.Watbus.Connection
         /// </summary>
         private const int WatbusUdpPort = 44820;
         private const int replyTimeoutMs = 300;
+        private const int ControllerAddressBase = 15;
 
         private static List<WatbusLocation> availableLocations = new List<WatbusLocation>();
         private static int portScanTime = 10000;

@@ -1,9 +1,9 @@
 // DeviceSim is a stand-in for a real temperature controller. This file is the simulated bus
 // around the devices of its data file. A datagram is either a plain Watbus frame (Watbus over UDP:
-// it reaches the first device, whatever its zone) or, from the serial link stand-in, 0x00, the
-// bus address, then the frame. A controller answers on the bus at address 15 + its zone (the
-// controller band of 003's Serial); the zone starts as the data file's zone line gives it and
-// moves when ChangeZone writes class 0x11 member 1. A frame for an address where no device is, or
+// it reaches the first device, whatever its zone) or, from the serial link stand-in and 003's Enet
+// link, 0x00, the bus address, then the frame. A controller answers on the bus at address 15 + its
+// zone (the controller band of 003's Serial); the zone starts as the data file's zone line gives
+// it and moves when ChangeZone writes class 0x11 member 1. A frame for an address where no device is, or
 // for a device while it is resetting, gets an empty datagram back when it asks for a reply:
 // nothing answered on the bus.
 // The reset frame (0xEF with key 22 33 44 55) silences the device for a few seconds and starts

@@ -8,14 +8,16 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using ModbusProtocol;
+using Talvevan.EZZone.Watbus;
+using Talvevan.EZZone.Watbus.Connection;
 using Talvevan.Services;
 using Xunit;
 
 namespace Talvevan.Tests
 {
     /// <summary>
-    /// Starts DeviceSim on the four pedestal controllers of Quad.txt (its Watbus end on port
-    /// 44830, which the serial link stand-in is pointed at, and its Modbus TCP end on port 502).
+    /// Starts DeviceSim on the four pedestal controllers of Quad.txt to Quad4.txt (its Watbus end on
+    /// port 44830, which the serial link stand-in is pointed at, and its Modbus TCP end on port 502).
     /// </summary>
     public class QuadFixture : IDisposable
     {
@@ -25,7 +27,7 @@ namespace Talvevan.Tests
         public QuadFixture()
         {
             Environment.SetEnvironmentVariable("DEVICESIM_PORT", "44830");
-            sim = Process.Start(new ProcessStartInfo("mono", "DeviceSim.exe --data Quad.txt --modbus ModbusTCP.csv")
+            sim = Process.Start(new ProcessStartInfo("mono", "DeviceSim.exe --data Quad.txt --data Quad2.txt --data Quad3.txt --data Quad4.txt --modbus ModbusTCP.csv")
             {
                 UseShellExecute = false,
                 WorkingDirectory = Path.GetDirectoryName(typeof(QuadFixture).Assembly.Location)
@@ -167,6 +169,45 @@ namespace Talvevan.Tests
             finally
             {
                 FeatureSet.Quad = false;
+            }
+        }
+
+        [Fact]
+        public void TheQuadPageFillsItsFourControllersFromTheirStreamsOverUdp()
+        {
+            // each controller an Ethernet device of its own address, as UDP streaming reaches them
+            Process[] sims = Enumerable.Range(1, 4).Select(n => Process.Start(new ProcessStartInfo("mono", "DeviceSim.exe --port 44820 --address 127.0.0.1" + n + " --data " + (n == 1 ? "Quad.txt" : "Quad" + n + ".txt"))
+            {
+                UseShellExecute = false,
+                WorkingDirectory = Path.GetDirectoryName(typeof(QuadFixture).Assembly.Location)
+            })).ToArray();
+            string saved = File.ReadAllText("EthernetNodes.txt");
+            FeatureSet.Quad = true;
+            FeatureSet.UdpStreaming = true;
+            try
+            {
+                for (int n = 1; n <= 4; n++)
+                    DeviceSimFixture.WaitForDeviceSim(IPAddress.Parse("127.0.0.1" + n));
+                File.WriteAllText("EthernetNodes.txt", "Add\n127.0.0.11\n127.0.0.12\n127.0.0.13\n127.0.0.14\n");
+                DashboardCoreTests.WithDashboard(s => { s.UseEthernet = true; s.UseSerial = false; }, form =>
+                {
+                    DataGridView grid = form.Controls.Find("dataGridViewQuad34", true).Cast<DataGridView>().Single();
+                    Func<string, DataGridViewRow> row = item => grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (string)r.Cells[0].Value == item);
+                    DashboardCoreTests.PumpUntil(() => form.Quad.Udp != null && form.Quad.Udp.Metrics.CountDev4 > 2 && row("State") != null && (string)row("State").Cells[2].Value == "Running");
+                    // every slot has its own controller's stream
+                    Assert.True(form.Quad.Udp.Metrics.CountDev1 > 0 && form.Quad.Udp.Metrics.CountDev2 > 0 && form.Quad.Udp.Metrics.CountDev3 > 0);
+                    Assert.Equal("Running", row("State").Cells[2].Value);
+                });
+            }
+            finally
+            {
+                FeatureSet.Quad = false;
+                FeatureSet.UdpStreaming = false;
+                File.WriteAllText("EthernetNodes.txt", saved);
+                foreach (string address in new[] { "127.0.0.11", "127.0.0.12", "127.0.0.13", "127.0.0.14" })
+                    WatbusFactory.RemoveLocation(new WatbusLocation(InterfaceType.Ethernet, address, "", address, address));
+                foreach (Process sim in sims)
+                    sim.Kill();
             }
         }
     }

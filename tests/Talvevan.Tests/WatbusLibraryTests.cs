@@ -199,7 +199,8 @@ namespace Talvevan.Tests
                         {
                             IPEndPoint from = null;
                             byte[] request = device.Receive(ref from);
-                            byte[] reply = request[1] == 0x0F ? new byte[] { 2, 0x8F, 2 } : new byte[] { 2, request[1] };
+                            // the frame follows the bus address (0x00, 15 + zone)
+                            byte[] reply = request[3] == 0x0F ? new byte[] { 2, 0x8F, 2 } : new byte[] { 2, request[3] };
                             device.Send(reply, reply.Length, from);
                         }
                     }
