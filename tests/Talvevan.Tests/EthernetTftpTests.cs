@@ -31,12 +31,7 @@ namespace Talvevan.Tests
                 UseShellExecute = false,
                 WorkingDirectory = folder
             });
-            sim = Process.Start(new ProcessStartInfo("mono", "DeviceSim.exe --address 127.0.0.2 --data DeviceSimEthernet.txt")
-            {
-                UseShellExecute = false,
-                WorkingDirectory = folder
-            });
-            DeviceSimFixture.WaitForDeviceSim(IPAddress.Parse("127.0.0.2"));
+            sim = DeviceSimFixture.StartSim("127.0.0.2", 44820, "--data DeviceSimEthernet.txt");
         }
 
         public void Dispose()

@@ -35,7 +35,7 @@ namespace Talvevan.Tests
         /// </summary>
         static void OnPedestal(string page, Action<Form1, PedestalClass> check)
         {
-            Process sim = DeviceSimFixture.StartSim(PedestalPort, "--data Pedestal.txt --data DeviceSim.txt");
+            Process sim = DeviceSimFixture.StartSim("127.0.0.1", PedestalPort, "--data Pedestal.txt --data DeviceSim.txt");
             Environment.SetEnvironmentVariable("DEVICESIM_PORT", PedestalPort.ToString());
             try
             {

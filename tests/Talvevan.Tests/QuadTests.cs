@@ -176,18 +176,12 @@ namespace Talvevan.Tests
         public void TheQuadPageFillsItsFourControllersFromTheirStreamsOverUdp()
         {
             // each controller an Ethernet device of its own address, as UDP streaming reaches them
-            Process[] sims = Enumerable.Range(1, 4).Select(n => Process.Start(new ProcessStartInfo("mono", "DeviceSim.exe --port 44820 --address 127.0.0.1" + n + " --data " + (n == 1 ? "Quad.txt" : "Quad" + n + ".txt"))
-            {
-                UseShellExecute = false,
-                WorkingDirectory = Path.GetDirectoryName(typeof(QuadFixture).Assembly.Location)
-            })).ToArray();
+            Process[] sims = Enumerable.Range(1, 4).Select(n => DeviceSimFixture.StartSim("127.0.0.1" + n, 44820, "--data " + (n == 1 ? "Quad.txt" : "Quad" + n + ".txt"))).ToArray();
             string saved = File.ReadAllText("EthernetNodes.txt");
             FeatureSet.Quad = true;
             FeatureSet.UdpStreaming = true;
             try
             {
-                for (int n = 1; n <= 4; n++)
-                    DeviceSimFixture.WaitForDeviceSim(IPAddress.Parse("127.0.0.1" + n));
                 File.WriteAllText("EthernetNodes.txt", "Add\n127.0.0.11\n127.0.0.12\n127.0.0.13\n127.0.0.14\n");
                 DashboardCoreTests.WithDashboard(s => { s.UseEthernet = true; s.UseSerial = false; }, form =>
                 {

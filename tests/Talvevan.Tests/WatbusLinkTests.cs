@@ -22,28 +22,28 @@ namespace Talvevan.Tests
 
         public DeviceSimFixture()
         {
-            sim = StartSim(44820, "--data DeviceSim.txt");
+            sim = StartSim("127.0.0.1", 44820, "--data DeviceSim.txt");
             WatbusFactory.AddLocation("127.0.0.1", "DeviceSim");
         }
 
         /// <summary>
-        /// Starts a DeviceSim at the port with the data files given, once it answers.
+        /// Starts a DeviceSim at the address and port with the data files given, once it answers.
         /// </summary>
-        internal static Process StartSim(int port, string data)
+        internal static Process StartSim(string address, int port, string data)
         {
-            Process sim = Process.Start(new ProcessStartInfo("mono", "DeviceSim.exe --port " + port + " " + data)
+            Process sim = Process.Start(new ProcessStartInfo("mono", "DeviceSim.exe --address " + address + " --port " + port + " " + data)
             {
                 UseShellExecute = false,
                 WorkingDirectory = Path.GetDirectoryName(typeof(DeviceSimFixture).Assembly.Location)
             });
-            WaitForDeviceSim(IPAddress.Loopback, port);
+            WaitForDeviceSim(IPAddress.Parse(address), port);
             return sim;
         }
 
         /// <summary>
         /// Waits until the DeviceSim on the given address answers a frame.
         /// </summary>
-        internal static void WaitForDeviceSim(IPAddress address, int port = 44820)
+        static void WaitForDeviceSim(IPAddress address, int port)
         {
             using (UdpClient probe = new UdpClient())
             {
