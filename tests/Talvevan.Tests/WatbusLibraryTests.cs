@@ -177,6 +177,7 @@ namespace Talvevan.Tests
                 WatbusAttributes[] read = lv.sGetRandomAttributes(Controller, 1, new[] { 0x83, 3, 1, 0x81, 0x22, 2 }, new[] { AttributeId.Value }, Celsius);
                 Assert.Equal(new[] { 5, 6 }, read[0].ValueAsListOfNumbers);
                 Assert.Equal(81.5f, read[1].ValueAsFloat);
+                lv.sSetValue(Controller, 1, 0x83, 1, 3, DataRepresentation.ListOfBytes, new[] { 1, 2, 3, 4 }, Celsius);
 
                 // an exception reply makes the blocking form throw
                 Assert.Throws<ApplicationException>(() => lv.sGetValue(Controller, 1, 0x81, 1, 0x99, Celsius, eReadType.eREAD_TYPE_VALUE_ONLY));
