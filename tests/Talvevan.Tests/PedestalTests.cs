@@ -218,5 +218,30 @@ namespace Talvevan.Tests
                 Assert.False(form.Pedestal.Start());
             });
         }
+
+        [Fact]
+        public void AtsShowsItsReadingsAndCalibrationWritesANewGain()
+        {
+            OnPedestal("Ats", (form, ped) =>
+            {
+                DataGridView ats = ped.Ats.Grid;
+                PumpUntil(() => Cell(ats, "Line Voltage", 1) == "208.0" && Cell(ats, "TC Sensor Temp.", 2) == "239.7");
+                Assert.Equal("41.5", Cell(ats, "HeatSink Temp", 1));
+                Assert.Equal("735.0", Cell(ats, "Wattage", 2));
+
+                // the gains of class 211 are read per zone and written from the zone's New column
+                ShowPage(form, "Calibration");
+                DataGridView cal = ped.MyCalGrid;
+                PumpUntil(() => Cell(cal, "Load Voltage Gain", 1) == "0.0125" && Cell(cal, "Current Gain", 2) == "0.002");
+                Assert.Equal("118.500", Cell(cal, "Heater Voltage", 2));
+                Row(cal, "Load Voltage Gain").Cells[5].Value = "0.014";
+                Click(form, "buttonPedWriteCal");
+                PumpUntil(() => (float)Sim(0xD3, 84, 2) == 0.014f);
+                Assert.Equal(0.0125f, (float)Sim(0xD3, 84, 1));
+                Assert.Equal("", Cell(cal, "Load Voltage Gain", 5));
+                PumpUntil(() => Cell(cal, "Load Voltage Gain", 2) == "0.014");
+                Assert.Equal("0.014", Cell(cal, "Load Voltage Gain", 2));
+            });
+        }
     }
 }
