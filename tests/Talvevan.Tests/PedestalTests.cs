@@ -243,5 +243,57 @@ namespace Talvevan.Tests
                 Assert.Equal("0.014", Cell(cal, "Load Voltage Gain", 2));
             });
         }
+
+        [Fact]
+        public void ScalingAndSourcesWriteAnEditedRow()
+        {
+            OnPedestal("Scaling", (form, ped) =>
+            {
+                DataGridView scaling = ped.SpScaling.Grid;
+                PumpUntil(() => scaling.Rows.Count == 8 && (scaling.Rows[7].Cells[2].Value ?? "").ToString() == "1.000");
+                // an edited row (CellBeginEdit tags it) writes members 2n+1 and 2n+2 of table 1
+                scaling.Rows[2].Cells[0].Tag = "Edited";
+                scaling.Rows[2].Cells[1].Value = "2.5";
+                Click(form, "buttonPedWriteScaling");
+                PumpUntil(() => (float)Sim(0x83, 5, 1) == 2.5f);
+                Assert.Equal(1f, (float)Sim(0x83, 6, 1));
+                Assert.Equal(1f, (float)Sim(0x83, 5, 2));
+                PumpUntil(() => scaling.Rows[2].Cells[1].Value.ToString() == "2.5");
+
+                // a new control sensor of heater 2 goes to its model instance as a token
+                ShowPage(form, "Sources");
+                DataGridView sources = ped.Sources.Grid;
+                Func<string> selected = () => sources.Rows.Count > 10 ? (sources.Rows[10].Cells[SourceCol.Selected].Value ?? "").ToString() : "";
+                PumpUntil(() => selected() == "Pedestal TC");
+                Assert.Equal("Control Sensor", sources.Rows[10].Cells[SourceCol.Item].Value);
+                Assert.Equal("239.6", sources.Rows[10].Cells[SourceCol.Value].Value);
+                sources.Rows[10].Cells[SourceCol.NewSelection].Value = "Filament";
+                Click(form, "buttonPedWriteSources");
+                PumpUntil(() => (int)Sim(0x81, 34, 2) == 1183);
+                Assert.Equal(95, (int)Sim(0x81, 34, 1));
+                PumpUntil(() => selected() == "Filament");
+                Assert.Equal("Filament", selected());
+            });
+        }
+
+        [Fact]
+        public void ProtectionWritesAnEditedLimit()
+        {
+            OnPedestal("Protection", (form, ped) =>
+            {
+                DataGridView grid = ped.Protection.Grid;
+                PumpUntil(() => Cell(grid, "Inner to Outer PV", 5) == "10.20");
+                Assert.Equal("OK", Cell(grid, "Inner to Outer PV", 1));
+                // an ended edit marks the cell red; Write sends the red cells to their members
+                DataGridViewCell max = Row(grid, "Inner to Outer PV").Cells[8];
+                max.Value = "15";
+                max.Style.ForeColor = System.Drawing.Color.Red;
+                Click(form, "buttonPedWriteProtection");
+                PumpUntil(() => (float)Sim(0x84, 24, 1) == 15f);
+                Assert.Equal(0f, (float)Sim(0x84, 24, 2));
+                Assert.Equal(System.Drawing.Color.Black, max.Style.ForeColor);
+                PumpUntil(() => Cell(grid, "Inner to Outer PV", 8) == "15.0");
+            });
+        }
     }
 }
