@@ -295,5 +295,27 @@ namespace Talvevan.Tests
                 PumpUntil(() => Cell(grid, "Inner to Outer PV", 8) == "15.0");
             });
         }
+
+        [Fact]
+        public void ModelPidShowsEachZonesPrintsAndSavesAChangedPropband()
+        {
+            OnPedestal("Prints", (form, ped) =>
+            {
+                DataGridView prints1 = ped.ModelPid[0].Prints.Grid, prints2 = ped.ModelPid[1].Prints.Grid;
+                PumpUntil(() => Cell(prints1, "Propband", 1) == "15.0" && Cell(prints2, "Propband", 1) == "12.5");
+                Assert.Equal("PID", Cell(prints1, "Type", 1));
+                Assert.Equal("Off", Cell(prints1, "Type", 3));
+                Assert.Equal("1.00", Cell(prints1, "Integral", 1));
+                Assert.Equal("None", Cell(prints1, "Exit Condition 1", 1));
+
+                Row(prints1, "Propband").Cells[1].Value = "20";
+                Click(form, "buttonPedSavePrints1");
+                PumpUntil(() => (float)Sim(0xC8, 22, 1) == 20f);
+                Assert.Equal(3, (int)Sim(0xC8, 17, 1));
+                Assert.Equal(12.5f, (float)Sim(0xC8, 22, 9));
+                PumpUntil(() => Cell(prints1, "Propband", 1) == "20.0");
+                Assert.Equal("20.0", Cell(prints1, "Propband", 1));
+            });
+        }
     }
 }
