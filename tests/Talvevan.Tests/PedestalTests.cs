@@ -218,5 +218,104 @@ namespace Talvevan.Tests
                 Assert.False(form.Pedestal.Start());
             });
         }
+
+        [Fact]
+        public void AtsShowsItsReadingsAndCalibrationWritesANewGain()
+        {
+            OnPedestal("Ats", (form, ped) =>
+            {
+                DataGridView ats = ped.Ats.Grid;
+                PumpUntil(() => Cell(ats, "Line Voltage", 1) == "208.0" && Cell(ats, "TC Sensor Temp.", 2) == "239.7");
+                Assert.Equal("41.5", Cell(ats, "HeatSink Temp", 1));
+                Assert.Equal("735.0", Cell(ats, "Wattage", 2));
+
+                // the gains of class 211 are read per zone and written from the zone's New column
+                ShowPage(form, "Calibration");
+                DataGridView cal = ped.MyCalGrid;
+                PumpUntil(() => Cell(cal, "Load Voltage Gain", 1) == "0.0125" && Cell(cal, "Current Gain", 2) == "0.002");
+                Assert.Equal("118.500", Cell(cal, "Heater Voltage", 2));
+                Row(cal, "Load Voltage Gain").Cells[5].Value = "0.014";
+                Click(form, "buttonPedWriteCal");
+                PumpUntil(() => (float)Sim(0xD3, 84, 2) == 0.014f);
+                Assert.Equal(0.0125f, (float)Sim(0xD3, 84, 1));
+                Assert.Equal("", Cell(cal, "Load Voltage Gain", 5));
+                PumpUntil(() => Cell(cal, "Load Voltage Gain", 2) == "0.014");
+                Assert.Equal("0.014", Cell(cal, "Load Voltage Gain", 2));
+            });
+        }
+
+        [Fact]
+        public void ScalingAndSourcesWriteAnEditedRow()
+        {
+            OnPedestal("Scaling", (form, ped) =>
+            {
+                DataGridView scaling = ped.SpScaling.Grid;
+                PumpUntil(() => scaling.Rows.Count == 8 && (scaling.Rows[7].Cells[2].Value ?? "").ToString() == "1.000");
+                // an edited row (CellBeginEdit tags it) writes members 2n+1 and 2n+2 of table 1
+                scaling.Rows[2].Cells[0].Tag = "Edited";
+                scaling.Rows[2].Cells[1].Value = "2.5";
+                Click(form, "buttonPedWriteScaling");
+                PumpUntil(() => (float)Sim(0x83, 5, 1) == 2.5f);
+                Assert.Equal(1f, (float)Sim(0x83, 6, 1));
+                Assert.Equal(1f, (float)Sim(0x83, 5, 2));
+                PumpUntil(() => scaling.Rows[2].Cells[1].Value.ToString() == "2.5");
+
+                // a new control sensor of heater 2 goes to its model instance as a token
+                ShowPage(form, "Sources");
+                DataGridView sources = ped.Sources.Grid;
+                Func<string> selected = () => sources.Rows.Count > 10 ? (sources.Rows[10].Cells[SourceCol.Selected].Value ?? "").ToString() : "";
+                PumpUntil(() => selected() == "Pedestal TC");
+                Assert.Equal("Control Sensor", sources.Rows[10].Cells[SourceCol.Item].Value);
+                Assert.Equal("239.6", sources.Rows[10].Cells[SourceCol.Value].Value);
+                sources.Rows[10].Cells[SourceCol.NewSelection].Value = "Filament";
+                Click(form, "buttonPedWriteSources");
+                PumpUntil(() => (int)Sim(0x81, 34, 2) == 1183);
+                Assert.Equal(95, (int)Sim(0x81, 34, 1));
+                PumpUntil(() => selected() == "Filament");
+                Assert.Equal("Filament", selected());
+            });
+        }
+
+        [Fact]
+        public void ProtectionWritesAnEditedLimit()
+        {
+            OnPedestal("Protection", (form, ped) =>
+            {
+                DataGridView grid = ped.Protection.Grid;
+                PumpUntil(() => Cell(grid, "Inner to Outer PV", 5) == "10.20");
+                Assert.Equal("OK", Cell(grid, "Inner to Outer PV", 1));
+                // an ended edit marks the cell red; Write sends the red cells to their members
+                DataGridViewCell max = Row(grid, "Inner to Outer PV").Cells[8];
+                max.Value = "15";
+                max.Style.ForeColor = System.Drawing.Color.Red;
+                Click(form, "buttonPedWriteProtection");
+                PumpUntil(() => (float)Sim(0x84, 24, 1) == 15f);
+                Assert.Equal(0f, (float)Sim(0x84, 24, 2));
+                Assert.Equal(System.Drawing.Color.Black, max.Style.ForeColor);
+                PumpUntil(() => Cell(grid, "Inner to Outer PV", 8) == "15.0");
+            });
+        }
+
+        [Fact]
+        public void ModelPidShowsEachZonesPrintsAndSavesAChangedPropband()
+        {
+            OnPedestal("Prints", (form, ped) =>
+            {
+                DataGridView prints1 = ped.ModelPid[0].Prints.Grid, prints2 = ped.ModelPid[1].Prints.Grid;
+                PumpUntil(() => Cell(prints1, "Propband", 1) == "15.0" && Cell(prints2, "Propband", 1) == "12.5");
+                Assert.Equal("PID", Cell(prints1, "Type", 1));
+                Assert.Equal("Off", Cell(prints1, "Type", 3));
+                Assert.Equal("1.00", Cell(prints1, "Integral", 1));
+                Assert.Equal("None", Cell(prints1, "Exit Condition 1", 1));
+
+                Row(prints1, "Propband").Cells[1].Value = "20";
+                Click(form, "buttonPedSavePrints1");
+                PumpUntil(() => (float)Sim(0xC8, 22, 1) == 20f);
+                Assert.Equal(3, (int)Sim(0xC8, 17, 1));
+                Assert.Equal(12.5f, (float)Sim(0xC8, 22, 9));
+                PumpUntil(() => Cell(prints1, "Propband", 1) == "20.0");
+                Assert.Equal("20.0", Cell(prints1, "Propband", 1));
+            });
+        }
     }
 }
