@@ -71,7 +71,7 @@ namespace EcMasterDotNet
             {
                 uint[] adwValues = new uint[ParamMembers];
                 adwValues[0x04 - 1] = 250;                                                  // Heat Power
-                adwValues[0x12 - 1] = 25;                                                   // Output Percent
+                adwValues[0x1A - 1] = 25;                                                   // Output Percent
                 adwValues[0x22 - 1] = BitConverter.ToUInt32(BitConverter.GetBytes(75.0f), 0); // Set Point
                 adwValues[0x23 - 1] = BitConverter.ToUInt32(BitConverter.GetBytes(72.5f), 0); // Process Value
                 adwValues[0x24 - 1] = 62;                                                   // Loop Mode: Off

@@ -189,8 +189,8 @@ namespace Talvevan.Tests
             ComplexValue real = load(0x81, 0x22, "81.5");
             Assert.Equal(81.5f, real.Float);
             Assert.Equal("REAL", real.DataType);
-            Assert.Equal(-5, load(0x81, 0x12, "-5").Int32);
-            Assert.Equal("SINT", load(0x81, 0x12, "-5").DataType);
+            Assert.Equal(-5, load(0x81, 0x1A, "-5").Int32);
+            Assert.Equal("SINT", load(0x81, 0x1A, "-5").DataType);
             Assert.Equal(-300, load(0x81, 0x04, "-300").Int32);
             Assert.Equal(-250, load(0x83, 1, "-250").Int32);
             Assert.Equal(1234567u, load(1, 7, "1234567").UInt32);

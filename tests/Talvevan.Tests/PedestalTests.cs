@@ -92,6 +92,7 @@ namespace Talvevan.Tests
                 PumpUntil(() => Cell(live, "Control PV", ColDef.InnerZone) == "249.800" && Cell(live, "Control PV", ColDef.OuterZone) == "239.600");
                 Assert.Equal("Running", Cell(live, "State", ColDef.InnerZone));
                 Assert.Equal("Pedestal TC", Cell(live, "Control via", ColDef.OuterZone));
+                Assert.Equal("10.00", Cell(live, "Rate SP", ColDef.InnerZone));
                 // the All Zones page lists each pedestal controller's first zone
                 PumpUntil(() => Cell(ped.AllZonesGui.Grid, "PV1", 1) == "249.8");
                 Assert.Equal("250.0", Cell(ped.AllZonesGui.Grid, "SP1", 1));

@@ -224,7 +224,7 @@ namespace Talvevan.Tests
             {
                 Assert.Equal(-250, Get(wc, 0x83, 1, 1).ValueAsLong);
                 Assert.Equal(250, Get(wc, 0x81, 1, 0x04).ValueAsLong);
-                Assert.Equal(25, Get(wc, 0x81, 1, 0x12).ValueAsLong);
+                Assert.Equal(25, Get(wc, 0x81, 1, 0x1A).ValueAsLong);
                 Assert.Equal(0x00010200, Get(wc, 0x83, 1, 6).ValueAsLong);
                 Assert.Equal(1234, Get(wc, 0x83, 1, 5).ValueAsLong);
                 Assert.Equal(new[] { 1, 2, 3, 4 }, Get(wc, 0x83, 1, 3).ValueAsListOfNumbers);
