@@ -4345,6 +4345,135 @@ namespace Talvevan
             this.numericUpDownQuadInterval.Maximum = 60000;
             this.numericUpDownQuadInterval.Increment = 100;
             this.numericUpDownQuadInterval.Value = 1000;
+            // Quad tab, the pages of the lowest-zone controller: ATS grid and trend chart, protection
+            // grid and its six charts, power-delivery grid and its four charts, the set-point
+            // scaling and rate grids, and the all-zones grid and chart; each page in a table
+            this.tableLayoutPanelQuadAts = new System.Windows.Forms.TableLayoutPanel();
+            this.dataGridViewQuadAts = new System.Windows.Forms.DataGridView();
+            this.chartQuadAts = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.tableLayoutPanelQuadProtection = new System.Windows.Forms.TableLayoutPanel();
+            this.dataGridViewQuadProtection = new System.Windows.Forms.DataGridView();
+            this.chartQuadZoneToZone = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.chartQuadZoneToTc = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.chartQuadRate = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.chartQuadLoadVoltage = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.chartQuadOverCurrent = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.chartQuadHeatsink = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.tableLayoutPanelQuadPower = new System.Windows.Forms.TableLayoutPanel();
+            this.dataGridViewQuadPower = new System.Windows.Forms.DataGridView();
+            this.chartQuadCurrentLimit = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.chartQuadVoltageLimit = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.chartQuadSlew = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.chartQuadPowerDelivery = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.tableLayoutPanelQuadScaling = new System.Windows.Forms.TableLayoutPanel();
+            this.dataGridViewQuadScaling = new System.Windows.Forms.DataGridView();
+            this.dataGridViewQuadRate = new System.Windows.Forms.DataGridView();
+            this.tableLayoutPanelQuadAllZones = new System.Windows.Forms.TableLayoutPanel();
+            this.dataGridViewQuadAllZones = new System.Windows.Forms.DataGridView();
+            this.chartQuadAllZones = new System.Windows.Forms.DataVisualization.Charting.Chart();
+            this.tabControlQuad.TabPages.Add("ATS");
+            this.tabControlQuad.TabPages.Add("Protection");
+            this.tabControlQuad.TabPages.Add("Power");
+            this.tabControlQuad.TabPages.Add("Scaling");
+            this.tabControlQuad.TabPages.Add("All Zones");
+            this.tabControlQuad.TabPages[6].Controls.Add(this.tableLayoutPanelQuadAts);
+            this.tabControlQuad.TabPages[7].Controls.Add(this.tableLayoutPanelQuadProtection);
+            this.tabControlQuad.TabPages[8].Controls.Add(this.tableLayoutPanelQuadPower);
+            this.tabControlQuad.TabPages[9].Controls.Add(this.tableLayoutPanelQuadScaling);
+            this.tabControlQuad.TabPages[10].Controls.Add(this.tableLayoutPanelQuadAllZones);
+            this.tableLayoutPanelQuadAts.Name = "tableLayoutPanelQuadAts";
+            this.tableLayoutPanelQuadAts.ColumnCount = 2;
+            this.tableLayoutPanelQuadAts.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
+            this.tableLayoutPanelQuadAts.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
+            this.tableLayoutPanelQuadAts.Controls.Add(this.dataGridViewQuadAts, 0, 0);
+            this.tableLayoutPanelQuadAts.Controls.Add(this.chartQuadAts, 1, 0);
+            // the protection grid's page sets the width of its first column itself (1030 or 1160)
+            this.tableLayoutPanelQuadProtection.Name = "tableLayoutPanelQuadProtection";
+            this.tableLayoutPanelQuadProtection.ColumnCount = 4;
+            this.tableLayoutPanelQuadProtection.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 1030F));
+            this.tableLayoutPanelQuadProtection.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 33F));
+            this.tableLayoutPanelQuadProtection.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 33F));
+            this.tableLayoutPanelQuadProtection.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 33F));
+            this.tableLayoutPanelQuadProtection.RowCount = 2;
+            this.tableLayoutPanelQuadProtection.Controls.Add(this.dataGridViewQuadProtection, 0, 0);
+            this.tableLayoutPanelQuadProtection.SetRowSpan(this.dataGridViewQuadProtection, 2);
+            this.tableLayoutPanelQuadProtection.Controls.Add(this.chartQuadZoneToZone, 1, 0);
+            this.tableLayoutPanelQuadProtection.Controls.Add(this.chartQuadZoneToTc, 2, 0);
+            this.tableLayoutPanelQuadProtection.Controls.Add(this.chartQuadRate, 3, 0);
+            this.tableLayoutPanelQuadProtection.Controls.Add(this.chartQuadLoadVoltage, 1, 1);
+            this.tableLayoutPanelQuadProtection.Controls.Add(this.chartQuadOverCurrent, 2, 1);
+            this.tableLayoutPanelQuadProtection.Controls.Add(this.chartQuadHeatsink, 3, 1);
+            this.tableLayoutPanelQuadPower.Name = "tableLayoutPanelQuadPower";
+            this.tableLayoutPanelQuadPower.ColumnCount = 3;
+            this.tableLayoutPanelQuadPower.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 40F));
+            this.tableLayoutPanelQuadPower.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 30F));
+            this.tableLayoutPanelQuadPower.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 30F));
+            this.tableLayoutPanelQuadPower.RowCount = 2;
+            this.tableLayoutPanelQuadPower.Controls.Add(this.dataGridViewQuadPower, 0, 0);
+            this.tableLayoutPanelQuadPower.SetRowSpan(this.dataGridViewQuadPower, 2);
+            this.tableLayoutPanelQuadPower.Controls.Add(this.chartQuadCurrentLimit, 1, 0);
+            this.tableLayoutPanelQuadPower.Controls.Add(this.chartQuadVoltageLimit, 2, 0);
+            this.tableLayoutPanelQuadPower.Controls.Add(this.chartQuadSlew, 1, 1);
+            this.tableLayoutPanelQuadPower.Controls.Add(this.chartQuadPowerDelivery, 2, 1);
+            this.tableLayoutPanelQuadScaling.Name = "tableLayoutPanelQuadScaling";
+            this.tableLayoutPanelQuadScaling.ColumnCount = 2;
+            this.tableLayoutPanelQuadScaling.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
+            this.tableLayoutPanelQuadScaling.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
+            this.tableLayoutPanelQuadScaling.Controls.Add(this.dataGridViewQuadScaling, 0, 0);
+            this.tableLayoutPanelQuadScaling.Controls.Add(this.dataGridViewQuadRate, 1, 0);
+            this.tableLayoutPanelQuadAllZones.Name = "tableLayoutPanelQuadAllZones";
+            this.tableLayoutPanelQuadAllZones.ColumnCount = 2;
+            this.tableLayoutPanelQuadAllZones.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 70F));
+            this.tableLayoutPanelQuadAllZones.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 30F));
+            this.tableLayoutPanelQuadAllZones.Controls.Add(this.chartQuadAllZones, 0, 0);
+            this.tableLayoutPanelQuadAllZones.Controls.Add(this.dataGridViewQuadAllZones, 1, 0);
+            foreach (System.Windows.Forms.TableLayoutPanel Table in new[] { this.tableLayoutPanelQuadAts, this.tableLayoutPanelQuadProtection, this.tableLayoutPanelQuadPower, this.tableLayoutPanelQuadScaling, this.tableLayoutPanelQuadAllZones })
+            {
+                Table.Dock = System.Windows.Forms.DockStyle.Fill;
+                if (Table.RowCount == 2)
+                {
+                    Table.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 50F));
+                    Table.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 50F));
+                }
+                else
+                {
+                    Table.RowCount = 1;
+                    Table.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
+                }
+            }
+            this.dataGridViewQuadAts.Name = "dataGridViewQuadAts";
+            this.dataGridViewQuadProtection.Name = "dataGridViewQuadProtection";
+            this.dataGridViewQuadPower.Name = "dataGridViewQuadPower";
+            this.dataGridViewQuadScaling.Name = "dataGridViewQuadScaling";
+            this.dataGridViewQuadRate.Name = "dataGridViewQuadRate";
+            this.dataGridViewQuadAllZones.Name = "dataGridViewQuadAllZones";
+            foreach (System.Windows.Forms.DataGridView Grid in new[] { this.dataGridViewQuadAts, this.dataGridViewQuadProtection, this.dataGridViewQuadPower, this.dataGridViewQuadScaling, this.dataGridViewQuadRate, this.dataGridViewQuadAllZones })
+            {
+                Grid.Dock = System.Windows.Forms.DockStyle.Fill;
+                Grid.AllowUserToAddRows = false;
+                Grid.RowHeadersVisible = false;
+                Grid.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
+            }
+            foreach (string Header in new[] { "Item", "Zone 1", "Zone 2", "Units", "Show", "Zone 3", "Zone 4", "Zone 5", "Zone 6" })
+                this.dataGridViewQuadAts.Columns.Add(Header == "Show" ? (System.Windows.Forms.DataGridViewColumn)new System.Windows.Forms.DataGridViewCheckBoxColumn { HeaderText = Header } : new System.Windows.Forms.DataGridViewTextBoxColumn { HeaderText = Header });
+            foreach (string Header in new[] { "Name", "Status", "Value", "Ref Value", "Units", "Delta", "Leading", "Lagging", "Max", "Min", "Delay", "Warning High", "Warning Low", "Relax", "Override State", "Override Command" })
+                this.dataGridViewQuadProtection.Columns.Add(Header.Replace(" ", ""), Header);
+            foreach (string Header in new[] { "Item", "Zone 1", "Zone 2", "Zone 3", "Zone 4", "Zone 5", "Zone 6", "Units", "New 1", "New 2" })
+                this.dataGridViewQuadPower.Columns[this.dataGridViewQuadPower.Columns.Add(Header.Replace(" ", ""), Header)].Visible = !Header.StartsWith("Zone") || Header == "Zone 1" || Header == "Zone 2";
+            foreach (string Header in new[] { "Item", "Zone 1", "Zone 2", "Units" })
+            {
+                this.dataGridViewQuadScaling.Columns.Add(Header.Replace(" ", ""), Header);
+                this.dataGridViewQuadRate.Columns.Add(Header.Replace(" ", ""), Header);
+            }
+            foreach (string Header in new[] { "Item", "Value" })
+                this.dataGridViewQuadAllZones.Columns.Add(Header, Header);
+            foreach (System.Windows.Forms.DataVisualization.Charting.Chart Chart in new[] { this.chartQuadAts, this.chartQuadZoneToZone, this.chartQuadZoneToTc, this.chartQuadRate, this.chartQuadLoadVoltage, this.chartQuadOverCurrent, this.chartQuadHeatsink,
+                this.chartQuadCurrentLimit, this.chartQuadVoltageLimit, this.chartQuadSlew, this.chartQuadPowerDelivery, this.chartQuadAllZones })
+            {
+                Chart.Dock = System.Windows.Forms.DockStyle.Fill;
+                Chart.ChartAreas.Add(new System.Windows.Forms.DataVisualization.Charting.ChartArea());
+                Chart.Legends.Add(new System.Windows.Forms.DataVisualization.Charting.Legend());
+            }
             this.Controls.Add(this.tabControl1);
             this.Name = "Form1";
             this.Text = "Dashboard";
@@ -5173,5 +5302,28 @@ namespace Talvevan
         private System.Windows.Forms.TabPage tabPageTftp;
         private System.Windows.Forms.TreeView treeViewTftpDevices;
         private System.Windows.Forms.Panel panelTftp;
+        private System.Windows.Forms.TableLayoutPanel tableLayoutPanelQuadAts;
+        private System.Windows.Forms.DataGridView dataGridViewQuadAts;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartQuadAts;
+        private System.Windows.Forms.TableLayoutPanel tableLayoutPanelQuadProtection;
+        private System.Windows.Forms.DataGridView dataGridViewQuadProtection;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartQuadZoneToZone;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartQuadZoneToTc;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartQuadRate;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartQuadLoadVoltage;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartQuadOverCurrent;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartQuadHeatsink;
+        private System.Windows.Forms.TableLayoutPanel tableLayoutPanelQuadPower;
+        private System.Windows.Forms.DataGridView dataGridViewQuadPower;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartQuadCurrentLimit;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartQuadVoltageLimit;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartQuadSlew;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartQuadPowerDelivery;
+        private System.Windows.Forms.TableLayoutPanel tableLayoutPanelQuadScaling;
+        private System.Windows.Forms.DataGridView dataGridViewQuadScaling;
+        private System.Windows.Forms.DataGridView dataGridViewQuadRate;
+        private System.Windows.Forms.TableLayoutPanel tableLayoutPanelQuadAllZones;
+        private System.Windows.Forms.DataGridView dataGridViewQuadAllZones;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chartQuadAllZones;
     }
 }

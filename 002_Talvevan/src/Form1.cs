@@ -152,6 +152,7 @@ namespace Talvevan
             TreeViewer.ManageNodeDetailsTick();
             AssemblyBuilder.RefreshGUIs_Tick();
             StartPedestal();
+            if (Quad != null) RefreshQuadPages();
             List<DeviceClass> TickedDevices;
             lock (Devices)
             {
@@ -1359,6 +1360,24 @@ namespace Talvevan
             Quad.MyCalGrid = dataGridViewQuadCal;
             Quad.TcrGrid = dataGridViewQuadTcr;
             Quad.AutoCalGrid = dataGridViewQuadAutoCal;
+            Quad.Ats[0].Grid = dataGridViewQuadAts;
+            Quad.Ats[0].Chart = chartQuadAts;
+            Quad.Protection[0].Grid = dataGridViewQuadProtection;
+            Quad.Protection[0].ZoneToZoneChart = chartQuadZoneToZone;
+            Quad.Protection[0].ZoneToTcChart = chartQuadZoneToTc;
+            Quad.Protection[0].RateChart = chartQuadRate;
+            Quad.Protection[0].LoadVoltageChart = chartQuadLoadVoltage;
+            Quad.Protection[0].OverCurrentChart = chartQuadOverCurrent;
+            Quad.Protection[0].HeatsinkChart = chartQuadHeatsink;
+            Quad.PowerDelivery.Grid = dataGridViewQuadPower;
+            Quad.PowerDelivery.CurrentLimitChart = chartQuadCurrentLimit;
+            Quad.PowerDelivery.VoltageLimitChart = chartQuadVoltageLimit;
+            Quad.PowerDelivery.SlewChart = chartQuadSlew;
+            Quad.PowerDelivery.PowerDeliverChart = chartQuadPowerDelivery;
+            Quad.SpScaling.Grid = dataGridViewQuadScaling;
+            Quad.SpScaling.RateGrid = dataGridViewQuadRate;
+            Quad.AllZonesGui.Grid = dataGridViewQuadAllZones;
+            Quad.AllZonesGui.AllZonesChart = chartQuadAllZones;
             Quad.Setup();
 
             for (int i = 0; i < (FeatureSet.Dual ? 2 : 4); i++)
@@ -1390,6 +1409,11 @@ namespace Talvevan
             AddQuadButton("Time +", () => Quad.LiveChartTimeOriginPlus());
             AddQuadButton("Time -", () => Quad.LiveChartTimeOriginMinus());
             AddQuadButton("Time 0", () => Quad.ZeroChartOrigin());
+            AddQuadButton("Write Protection", () => Quad.Protection[0].WriteChanges());
+            AddQuadButton("Undo Protection", () => Quad.Protection[0].ClearChanges());
+            AddQuadButton("Write Power", () => Quad.PowerDelivery.WriteGrid(Quad.PowerDelivery.Device));
+            AddQuadButton("Write Scaling", () => Quad.SpScaling.WriteGrid());
+            AddQuadButton("Write Rate", () => Quad.SpScaling.WriteRateGrid());
             flowLayoutPanelQuad.Controls.Add(new Label { Text = "Log notes", AutoSize = true });
             flowLayoutPanelQuad.Controls.Add(textBoxQuadNotes);
             flowLayoutPanelQuad.Controls.Add(new Label { Text = "Interval ms", AutoSize = true });
@@ -1402,6 +1426,25 @@ namespace Talvevan
             });
             AddQuadButton("Stop Logging", () => Quad.Logging.StopLogging());
             textBoxQuadNotes.TextChanged += (s, e) => Quad.Logging.LoggingNotes = textBoxQuadNotes.Text;
+        }
+
+        /// <summary>
+        /// The Quad tab's pages of the lowest-zone controller, from what its device holds, once
+        /// Start has handed them that device.
+        /// </summary>
+        void RefreshQuadPages()
+        {
+            if (Quad.PowerDelivery.Device == null) return;
+            Quad.Ats[0].RefreshGrid();
+            Quad.Protection[0].Refresh();
+            Quad.PowerDelivery.RefreshGrid();
+            Quad.PowerDelivery.RefreshCurrentLimitChart();
+            Quad.PowerDelivery.RefreshVoltageLimitChart();
+            Quad.PowerDelivery.RefreshSlewChart();
+            Quad.PowerDelivery.RefeshPowerDeliveryChart();
+            Quad.SpScaling.RefreshGrid();
+            Quad.AllZonesGui.RefreshGrid();
+            Quad.AllZonesGui.RefreshChart();
         }
 
         void AddQuadButton(string Text, Action Click)

@@ -373,6 +373,10 @@ namespace Talvevan
             // from this class.
             TransManagerRef = Device.TransManagerRef;
             PowerDelivery.TransManagerRef = TransManagerRef;
+            PowerDelivery.Device = Device;
+            SpScaling.TransManagerRef = TransManagerRef;
+            SpScaling.DeviceRef = Device;
+            Ats[0].Device = Device;
             Protection[0].DeviceRef = Device;
             Protection[1].DeviceRef = Device;
             Protection[2].DeviceRef = Device;
@@ -490,9 +494,10 @@ namespace Talvevan
         /// <summary>
         /// Runs one step of the round-robin Watbus poll and sets the next tick's interval from the
         /// transmit queue depth. Each device takes nine ticks: eight reads (model 1 and 2, Ats 1
-        /// and 2, metrology, model 1 and 2 again, protection 1) and one tick that moves on without
-        /// reading. At 70 ms with four devices a full pass is 36 ticks, about 2.5 s. In Dual mode
-        /// only devices 0 and 1 are polled, which is 18 ticks, about 1.3 s.
+        /// and 2, metrology, model 1 and 2 again, and last protection 1 and 2 with the effort
+        /// limits, the scaling table and one controller's all-zones values) and one tick that moves
+        /// on without reading. At 70 ms with four devices a full pass is 36 ticks, about 2.5 s. In
+        /// Dual mode only devices 0 and 1 are polled, which is 18 ticks, about 1.3 s.
         /// </summary>
         private void WatbusPolling()
         {
@@ -570,6 +575,11 @@ namespace Talvevan
                     break;
                 case 7:
                     DoPollProtection(1, Device);
+                    DoPollProtection(2, Device);
+                    DoPollEffortLimit(1, Device);
+                    DoPollEffortLimit(2, Device);
+                    SpScaling.DoPoll(Device, SpScaling.EditTable);
+                    DoPollAllZones();
                     PollingItem++;
                     break;
 

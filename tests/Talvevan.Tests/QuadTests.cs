@@ -173,6 +173,53 @@ namespace Talvevan.Tests
         }
 
         [Fact]
+        public void TheQuadPagesOfTheLowestZoneShowItsValuesAndWriteAProtectionLimit()
+        {
+            FeatureSet.Quad = true;
+            try
+            {
+                DashboardCoreTests.WithDashboard(s => s.SerialPort = "COM0", form =>
+                {
+                    Func<string, string, DataGridViewRow> row = (name, item) => form.Controls.Find(name, true).Cast<DataGridView>().Single()
+                        .Rows.Cast<DataGridViewRow>().FirstOrDefault(r => r.Cells[0].Value != null && r.Cells[0].Value.ToString() == item);
+                    // the scaling table is read while its page is shown
+                    TabControl pages = form.Controls.Find("tabControlQuad", true).Cast<TabControl>().Single();
+                    ((TabControl)pages.Parent.Parent).SelectedTab = (TabPage)pages.Parent;
+                    pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == "Scaling");
+                    Func<string, string, object> shown = (name, item) => row(name, item) == null ? null : row(name, item).Cells[1].Value;
+                    DashboardCoreTests.PumpUntil(() => (string)shown("dataGridViewQuadScaling", "1") == "100.0" && (string)shown("dataGridViewQuadAllZones", "SP1") == "240.0"
+                        && row("dataGridViewQuadAts", "Line Voltage") != null && row("dataGridViewQuadProtection", "Outer to Inner PV") != null);
+                    Assert.Equal("240.0", shown("dataGridViewQuadAllZones", "SP1"));
+                    Assert.Equal("208.0", shown("dataGridViewQuadAts", "Line Voltage"));
+                    Assert.Equal("120.00", shown("dataGridViewQuadPower", "Output Level"));
+                    Assert.Equal("100.0", shown("dataGridViewQuadScaling", "1"));
+
+                    // an edited limit of the outer zone (instance 2) is written; the page's own poll
+                    // brings back what the controller holds
+                    DeviceClass zone1 = form.Devices.Single(d => d.DeviceInfo.Zone == 1);
+                    MemberDataClass max = zone1.FindParamViaCMI(132, 24, 2);
+                    float before = max.Value.Float;
+                    Button write = form.Controls.Find("flowLayoutPanelQuad", true).Single().Controls.OfType<Button>().Single(b => b.Text == "Write Protection");
+                    foreach (float value in new[] { before + 5, before })
+                    {
+                        DataGridViewCell cell = row("dataGridViewQuadProtection", "Outer to Inner PV").Cells[8];
+                        cell.Value = value.ToString("F1");
+                        cell.Style.ForeColor = System.Drawing.Color.Red;
+                        write.PerformClick();
+                        DashboardCoreTests.PumpUntil(() => max.Value.Float == value);
+                        max.Value.Float = -1;
+                        DashboardCoreTests.PumpUntil(() => max.Value.Float == value && (string)cell.Value == value.ToString("F1"));
+                        Assert.Equal(value.ToString("F1"), cell.Value);
+                    }
+                });
+            }
+            finally
+            {
+                FeatureSet.Quad = false;
+            }
+        }
+
+        [Fact]
         public void TheQuadPageFillsItsFourControllersFromTheirStreamsOverUdp()
         {
             // each controller an Ethernet device of its own address, as UDP streaming reaches them
