@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using ModbusProtocol;
@@ -169,6 +170,55 @@ namespace Talvevan.Tests
             finally
             {
                 FeatureSet.Quad = false;
+            }
+        }
+
+        [Fact]
+        public void TheQuadPageReadsItsControllersAndWritesALiveGridValueOverModbusTcp()
+        {
+            string saved = File.ReadAllText("Settings.txt");
+            FeatureSet.Quad = true;
+            try
+            {
+                // the user's switch, and the Setup page's Ethernet address, where DeviceSim answers
+                File.WriteAllText("ModbusTCP/Enabled.txt", "");
+                File.WriteAllText("Settings.txt", Regex.Replace(saved, "EthernetPort=.*", "EthernetPort=127.0.0.1"));
+                DashboardCoreTests.WithDashboard(s => s.SerialPort = "COM0", form =>
+                {
+                    DataGridView grid = form.Controls.Find("dataGridViewQuad12", true).Cast<DataGridView>().Single();
+                    Func<string, DataGridViewRow> row = item => grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (string)r.Cells[0].Value == item);
+                    DeviceClass zone1 = form.Devices.Single(d => d.DeviceInfo.Zone == 1);
+                    // the registers polled over Modbus TCP become the values of their zone's controller,
+                    // which the page shows ("---" before, as discovery reads no values of the class)
+                    OnLineElementClass setPoint = form.QuadModbus.OnLineDictionary.GetEntryFromZCMI(1, 129, 29, 1);
+                    DashboardCoreTests.PumpUntil(() => setPoint.MemberData != null && row("Set Point") != null && (string)row("Set Point").Cells[2].Value == setPoint.Value.Float.ToString("F1"));
+                    Assert.Same(setPoint.Value, zone1.FindParamViaCMI(129, 29, 1).Value);
+                    float before = setPoint.Value.Float;
+                    Assert.Equal(before.ToString("F1"), row("Set Point").Cells[2].Value);
+
+                    // an edited 1A cell goes to the controller over Modbus TCP; a Watbus read shows it holds it
+                    foreach (float value in new[] { before + 1.5f, before })
+                    {
+                        DataGridViewCell cell = row("Set Point").Cells[2];
+                        cell.Value = value.ToString("F1");
+                        cell.Style.ForeColor = System.Drawing.Color.Red;
+                        form.Quad.WriteNewLiveGrid(grid, 1);
+                        int polls = 0;
+                        DashboardCoreTests.PumpUntil(() =>
+                        {
+                            if (polls++ % 25 == 0)
+                                zone1.ReadClassOptimally(129, 0, 1);
+                            return zone1.FindParamViaCMI(129, 29, 1).Value.Float == value;
+                        });
+                        Assert.Equal(value, zone1.FindParamViaCMI(129, 29, 1).Value.Float);
+                    }
+                });
+            }
+            finally
+            {
+                FeatureSet.Quad = false;
+                File.Delete("ModbusTCP/Enabled.txt");
+                File.WriteAllText("Settings.txt", saved);
             }
         }
 
