@@ -1455,11 +1455,12 @@ namespace Talvevan
         }
 
         /// <summary>
-        /// Ends the Quad page's worker threads: the Modbus poller and its socket thread, and the
-        /// UDP streaming threads.
+        /// Ends the Quad page's polling and worker threads: the Modbus poller and its socket
+        /// thread, and the UDP streaming threads.
         /// </summary>
         void CloseQuad()
         {
+            Quad.Pause();
             Quad.Logging.StopLogging();
             QuadModbus.Terminate();
             if (Quad.Udp != null)
