@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using ModbusProtocol;
@@ -164,6 +165,102 @@ namespace Talvevan.Tests
                     form.Quad.ClearFaults();
                     DashboardCoreTests.PumpUntil(() => form.Devices.All(d => d.FindParamViaCMI(129, 44, 1) != null && d.FindParamViaCMI(129, 44, 1).Value.Int32 == 1), 10000);
                     Assert.All(form.Devices, d => Assert.Equal(1, d.FindParamViaCMI(129, 44, 1).Value.Int32));
+                });
+            }
+            finally
+            {
+                FeatureSet.Quad = false;
+            }
+        }
+
+        [Fact]
+        public void TheQuadPageReadsItsControllersAndWritesALiveGridValueOverModbusTcp()
+        {
+            string saved = File.ReadAllText("Settings.txt");
+            FeatureSet.Quad = true;
+            try
+            {
+                // the user's switch, and the Setup page's Ethernet address, where DeviceSim answers
+                File.WriteAllText("ModbusTCP/Enabled.txt", "");
+                File.WriteAllText("Settings.txt", Regex.Replace(saved, "EthernetPort=.*", "EthernetPort=127.0.0.1"));
+                DashboardCoreTests.WithDashboard(s => s.SerialPort = "COM0", form =>
+                {
+                    DataGridView grid = form.Controls.Find("dataGridViewQuad12", true).Cast<DataGridView>().Single();
+                    Func<string, DataGridViewRow> row = item => grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (string)r.Cells[0].Value == item);
+                    DeviceClass zone1 = form.Devices.Single(d => d.DeviceInfo.Zone == 1);
+                    // the registers polled over Modbus TCP become the values of their zone's controller,
+                    // which the page shows ("---" before, as discovery reads no values of the class)
+                    OnLineElementClass setPoint = form.QuadModbus.OnLineDictionary.GetEntryFromZCMI(1, 129, 29, 1);
+                    DashboardCoreTests.PumpUntil(() => setPoint.MemberData != null && row("Set Point") != null && (string)row("Set Point").Cells[2].Value == setPoint.Value.Float.ToString("F1"));
+                    Assert.Same(setPoint.Value, zone1.FindParamViaCMI(129, 29, 1).Value);
+                    float before = setPoint.Value.Float;
+                    Assert.Equal(before.ToString("F1"), row("Set Point").Cells[2].Value);
+
+                    // an edited 1A cell goes to the controller over Modbus TCP; a Watbus read shows it holds it
+                    foreach (float value in new[] { before + 1.5f, before })
+                    {
+                        DataGridViewCell cell = row("Set Point").Cells[2];
+                        cell.Value = value.ToString("F1");
+                        cell.Style.ForeColor = System.Drawing.Color.Red;
+                        form.Quad.WriteNewLiveGrid(grid, 1);
+                        int polls = 0;
+                        DashboardCoreTests.PumpUntil(() =>
+                        {
+                            if (polls++ % 25 == 0)
+                                zone1.ReadClassOptimally(129, 0, 1);
+                            return zone1.FindParamViaCMI(129, 29, 1).Value.Float == value;
+                        });
+                        Assert.Equal(value, zone1.FindParamViaCMI(129, 29, 1).Value.Float);
+                    }
+                });
+            }
+            finally
+            {
+                FeatureSet.Quad = false;
+                File.Delete("ModbusTCP/Enabled.txt");
+                File.WriteAllText("Settings.txt", saved);
+            }
+        }
+
+        [Fact]
+        public void TheQuadPagesOfTheLowestZoneShowItsValuesAndWriteAProtectionLimit()
+        {
+            FeatureSet.Quad = true;
+            try
+            {
+                DashboardCoreTests.WithDashboard(s => s.SerialPort = "COM0", form =>
+                {
+                    Func<string, string, DataGridViewRow> row = (name, item) => form.Controls.Find(name, true).Cast<DataGridView>().Single()
+                        .Rows.Cast<DataGridViewRow>().FirstOrDefault(r => r.Cells[0].Value != null && r.Cells[0].Value.ToString() == item);
+                    // the scaling table is read while its page is shown
+                    TabControl pages = form.Controls.Find("tabControlQuad", true).Cast<TabControl>().Single();
+                    ((TabControl)pages.Parent.Parent).SelectedTab = (TabPage)pages.Parent;
+                    pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == "Scaling");
+                    Func<string, string, object> shown = (name, item) => row(name, item) == null ? null : row(name, item).Cells[1].Value;
+                    DashboardCoreTests.PumpUntil(() => (string)shown("dataGridViewQuadScaling", "1") == "100.0" && (string)shown("dataGridViewQuadAllZones", "SP1") == "240.0"
+                        && row("dataGridViewQuadAts", "Line Voltage") != null && row("dataGridViewQuadProtection", "Outer to Inner PV") != null);
+                    Assert.Equal("240.0", shown("dataGridViewQuadAllZones", "SP1"));
+                    Assert.Equal("208.0", shown("dataGridViewQuadAts", "Line Voltage"));
+                    Assert.Equal("120.00", shown("dataGridViewQuadPower", "Output Level"));
+                    Assert.Equal("100.0", shown("dataGridViewQuadScaling", "1"));
+
+                    // an edited limit of the outer zone (instance 2) is written; the page's own poll
+                    // brings back what the controller holds
+                    DeviceClass zone1 = form.Devices.Single(d => d.DeviceInfo.Zone == 1);
+                    MemberDataClass max = zone1.FindParamViaCMI(132, 24, 2);
+                    float before = max.Value.Float;
+                    Button write = form.Controls.Find("flowLayoutPanelQuad", true).Single().Controls.OfType<Button>().Single(b => b.Text == "Write Protection");
+                    foreach (float value in new[] { before + 5, before })
+                    {
+                        DataGridViewCell cell = row("dataGridViewQuadProtection", "Outer to Inner PV").Cells[8];
+                        cell.Value = value.ToString("F1");
+                        cell.Style.ForeColor = System.Drawing.Color.Red;
+                        write.PerformClick();
+                        DashboardCoreTests.PumpUntil(() => max.Value.Float == value);
+                        max.Value.Float = -1;
+                        DashboardCoreTests.PumpUntil(() => max.Value.Float == value && (string)cell.Value == value.ToString("F1"));
+                        Assert.Equal(value.ToString("F1"), cell.Value);
+                    }
                 });
             }
             finally
