@@ -70,7 +70,6 @@ namespace EcMasterDotNet
             for (int n = 1; n <= ParamInstances; n++)
             {
                 uint[] adwValues = new uint[ParamMembers];
-                adwValues[0x04 - 1] = 250;                                                  // Heat Power
                 adwValues[0x1A - 1] = 25;                                                   // Output Percent
                 adwValues[0x22 - 1] = BitConverter.ToUInt32(BitConverter.GetBytes(75.0f), 0); // Set Point
                 adwValues[0x23 - 1] = BitConverter.ToUInt32(BitConverter.GetBytes(72.5f), 0); // Process Value

@@ -191,7 +191,7 @@ namespace Talvevan.Tests
             Assert.Equal("REAL", real.DataType);
             Assert.Equal(-5, load(0x81, 0x1A, "-5").Int32);
             Assert.Equal("SINT", load(0x81, 0x1A, "-5").DataType);
-            Assert.Equal(-300, load(0x81, 0x04, "-300").Int32);
+            Assert.Equal(-300, load(0x81, 0x30, "-300").Int32);
             Assert.Equal(-250, load(0x83, 1, "-250").Int32);
             Assert.Equal(1234567u, load(1, 7, "1234567").UInt32);
 
@@ -490,7 +490,7 @@ namespace Talvevan.Tests
 
                     Upload(form, slave);
                     Assert.Equal(75.0f, slave.FindParamViaCMI(0x81, 0x22, 1).Value.Float);
-                    Assert.Equal(250, slave.FindParamViaCMI(0x81, 0x04, 2).Value.Int32);
+                    Assert.Equal(25, slave.FindParamViaCMI(0x81, 0x1A, 2).Value.Int32);
                     Assert.Equal("Off", slave.FindParamViaCMI(0x81, 0x24, 1).Value.EnumString);
                     Assert.Equal(1500, slave.FindParamViaCMI(0x81, 0x25, 1).Value.EnumValue);
 

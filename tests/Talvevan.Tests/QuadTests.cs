@@ -195,6 +195,9 @@ namespace Talvevan.Tests
                     Assert.Same(setPoint.Value, zone1.FindParamViaCMI(129, 29, 1).Value);
                     float before = setPoint.Value.Float;
                     Assert.Equal(before.ToString("F1"), row("Set Point").Cells[2].Value);
+                    // each register takes the catalogue's type of its member: Ped TC (129/4) is a float
+                    DashboardCoreTests.PumpUntil(() => (string)row("Ped TC Sensor").Cells[2].Value == "239.60");
+                    Assert.Equal("239.60", row("Ped TC Sensor").Cells[2].Value);
 
                     // an edited 1A cell goes to the controller over Modbus TCP; a Watbus read shows it holds it
                     foreach (float value in new[] { before + 1.5f, before })

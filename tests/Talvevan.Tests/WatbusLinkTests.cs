@@ -223,7 +223,7 @@ namespace Talvevan.Tests
             With(InterfaceType.Serial, wc =>
             {
                 Assert.Equal(-250, Get(wc, 0x83, 1, 1).ValueAsLong);
-                Assert.Equal(250, Get(wc, 0x81, 1, 0x04).ValueAsLong);
+                Assert.Equal(250, Get(wc, 0x81, 1, 0x30).ValueAsLong);
                 Assert.Equal(25, Get(wc, 0x81, 1, 0x1A).ValueAsLong);
                 Assert.Equal(0x00010200, Get(wc, 0x83, 1, 6).ValueAsLong);
                 Assert.Equal(1234, Get(wc, 0x83, 1, 5).ValueAsLong);
@@ -266,7 +266,7 @@ namespace Talvevan.Tests
                 Assert.Empty(errors.Item1);
 
                 var attributes = Call<List<WatbusAttributes>>(done =>
-                    wc.GetRandomAttributes(Controller, 1, new List<Cmi> { new Cmi(0x83, 1, 1), new Cmi(0x81, 0x04, 2) },
+                    wc.GetRandomAttributes(Controller, 1, new List<Cmi> { new Cmi(0x83, 1, 1), new Cmi(0x81, 0x30, 2) },
                         new List<AttributeId> { AttributeId.Value, AttributeId.MinValue }, Celsius, (l, s) => done(l)));
                 Assert.Equal(-7, attributes[0].ValueAsLong);
                 Assert.Equal(-100000, attributes[0].MinLongValue);
