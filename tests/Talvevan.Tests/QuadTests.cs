@@ -151,13 +151,14 @@ namespace Talvevan.Tests
                     Assert.Equal("270.0", row("Set Point").Cells[2].Value);
                     Assert.Equal("Running", row("State").Cells[2].Value);
 
-                    // an edited cell turns red and Write 3/4 sends it; the read-back shows it
+                    // an edited cell turns red and Write 3/4 sends it; the read-back shows it, and
+                    // so does the grid's refresh once the poll has read the new value
                     DataGridViewCell cell = row("Set Point").Cells[2];
                     cell.Value = "275.5";
                     cell.Style.ForeColor = System.Drawing.Color.Red;
                     form.Quad.WriteNewLiveGrid(grid, 2);
                     DeviceClass zone3 = form.Devices.Single(d => d.DeviceInfo.Zone == 3);
-                    DashboardCoreTests.PumpUntil(() => zone3.FindParamViaCMI(129, 29, 1) != null && zone3.FindParamViaCMI(129, 29, 1).Value.Float == 275.5f && cell.Style.ForeColor != System.Drawing.Color.Orange);
+                    DashboardCoreTests.PumpUntil(() => zone3.FindParamViaCMI(129, 29, 1) != null && zone3.FindParamViaCMI(129, 29, 1).Value.Float == 275.5f && cell.Style.ForeColor != System.Drawing.Color.Orange && (string)cell.Value == "275.5");
                     Assert.Equal(275.5f, zone3.FindParamViaCMI(129, 29, 1).Value.Float);
                     Assert.Equal("275.5", cell.Value);
 
