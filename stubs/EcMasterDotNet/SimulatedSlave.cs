@@ -38,7 +38,7 @@ namespace EcMasterDotNet
         public const ushort ParamBaseIndex = 0x2000;
         public const ushort ParamIndexStep = 0x10;
         public const int ParamInstances = 2;
-        public const int ParamMembers = 0x25;
+        public const int ParamMembers = 0x2D;
 
         /// <summary>store-to-non-volatile command object; sub 1 takes the 4 signature bytes</summary>
         public const ushort SaveNvIndex = 0xFBF2;
@@ -71,7 +71,7 @@ namespace EcMasterDotNet
             {
                 uint[] adwValues = new uint[ParamMembers];
                 adwValues[0x1A - 1] = 25;                                                   // Output Percent
-                adwValues[0x22 - 1] = BitConverter.ToUInt32(BitConverter.GetBytes(75.0f), 0); // Set Point
+                adwValues[0x2D - 1] = BitConverter.ToUInt32(BitConverter.GetBytes(75.0f), 0); // Set Point
                 adwValues[0x23 - 1] = BitConverter.ToUInt32(BitConverter.GetBytes(72.5f), 0); // Process Value
                 adwValues[0x24 - 1] = 62;                                                   // Loop Mode: Off
                 adwValues[0x25 - 1] = 1500;                                                 // Tune State: Idle

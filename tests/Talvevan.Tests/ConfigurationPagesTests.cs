@@ -17,8 +17,8 @@ namespace Talvevan.Tests
     public class ConfigurationPagesTests
     {
         const string Reference = "Calibration Offset,0.5,,4,Analog Input,12,2,REAL,RW,0x0000,0x0C,True,\n"
-            + "Set Point,75.0,,129,Loop,34,1,REAL,RW,0x2000,0x22,True,\n"
-            + "Set Point,75.0,,129,Loop,34,2,REAL,RW,0x2010,0x22,True,\n"
+            + "Set Point,75.0,,129,Loop,45,1,REAL,RW,0x2000,0x2D,True,\n"
+            + "Set Point,75.0,,129,Loop,45,2,REAL,RW,0x2010,0x2D,True,\n"
             + "Process Value,72.5,,129,Loop,35,1,REAL,R,0x2000,0x23,False,\n"
             + "Calibration Offset,-250,,131,Setup,1,1,DINT,RW,0x0000,0x01,True,\n"
             + "Source Parameter,129|35|1,,131,Setup,2,1,CMI,RW,0x0000,0x02,True,\n";
@@ -128,7 +128,7 @@ namespace Talvevan.Tests
         public void TwoSavedFilesAreComparedDocumentedAndTheirDeltaSaved()
         {
             string reference = WriteConfigFile("reference", text => text);
-            string changed = WriteConfigFile("new", text => text.Replace("Set Point,75.0,,129,Loop,34,2", "Set Point,80.5,,129,Loop,34,2"));
+            string changed = WriteConfigFile("new", text => text.Replace("Set Point,75.0,,129,Loop,45,2", "Set Point,80.5,,129,Loop,45,2"));
             string html = Path.GetFullPath("compare-" + Guid.NewGuid() + ".html");
             string delta = Path.GetFullPath("delta-" + Guid.NewGuid() + ".csv");
             try
@@ -153,7 +153,7 @@ namespace Talvevan.Tests
                         Press(form, "buttonCompareSaveDelta");
                     string[] lines = File.ReadAllLines(delta);
                     Assert.Equal(2, lines.Length);
-                    Assert.StartsWith("Set Point,80.5,,0x81,Loop,0x22,2,", lines[1]);
+                    Assert.StartsWith("Set Point,80.5,,0x81,Loop,0x2D,2,", lines[1]);
                 });
             }
             finally
@@ -166,7 +166,7 @@ namespace Talvevan.Tests
         public void AMemberOnlyTheReferenceHasIsListedMissingAndSwapFollowsTheSortedRows()
         {
             string reference = WriteConfigFile("reference", text => text);
-            string changed = WriteConfigFile("new", text => text.Replace("Set Point,75.0,,129,Loop,34,1", "Set Point,80.5,,129,Loop,34,1")
+            string changed = WriteConfigFile("new", text => text.Replace("Set Point,75.0,,129,Loop,45,1", "Set Point,80.5,,129,Loop,45,1")
                 .Replace("Offset,0.5", "Offset,1.5").Replace("Source Parameter,129|35|1,,131,Setup,2,1,CMI,RW,0x0000,0x02,True,\n", ""));
             string delta = Path.GetFullPath("delta-" + Guid.NewGuid() + ".csv");
             try
@@ -228,13 +228,13 @@ namespace Talvevan.Tests
                 DashboardCoreTests.PumpUntil(() => Find<DataGridView>(form, "dataGridViewAssemblyWrite").Rows.Count == 40);
                 DataGridViewRow row = AssemblyRow(form, "dataGridViewAssemblyWrite", 1);
                 row.Cells["columnAssemblyWriteClass"].Value = "129";
-                row.Cells["columnAssemblyWriteMember"].Value = "34";
+                row.Cells["columnAssemblyWriteMember"].Value = "45";
                 row.Cells["columnAssemblyWriteInstance"].Value = "2";
                 Press(form, "buttonAssemblyWriteAccept");
                 Assert.EndsWith(" : Set Point", (string)row.Cells["columnAssemblyWriteName"].Value);
                 Press(form, "buttonAssemblyWriteSetup");
 
-                string live = DeviceParameterTests.SimValue(0x81, 0x22, 2).ToString();
+                string live = DeviceParameterTests.SimValue(0x81, 0x2D, 2).ToString();
                 Press(form, "buttonAssemblyReadAll");
                 DashboardCoreTests.PumpUntil(() => (string)AssemblyRow(form, "dataGridViewAssemblyWrite", 1).Cells["columnAssemblyWriteValue"].Value == live);
                 row = AssemblyRow(form, "dataGridViewAssemblyWrite", 1);
@@ -244,7 +244,7 @@ namespace Talvevan.Tests
                 row.Cells["columnAssemblyWriteWriteValue"].Value = "64.5";
                 Press(form, "buttonAssemblyWriteValues");
                 DashboardCoreTests.PumpUntil(() => (string)AssemblyRow(form, "dataGridViewAssemblyWrite", 1).Cells["columnAssemblyWriteValue"].Value == "64.5");
-                Assert.Equal(64.5f, DeviceParameterTests.SimValue(0x81, 0x22, 2));
+                Assert.Equal(64.5f, DeviceParameterTests.SimValue(0x81, 0x2D, 2));
                 Assert.Equal("64.5", AssemblyRow(form, "dataGridViewAssemblyWrite", 1).Cells["columnAssemblyWriteValue"].Value);
             });
         }
@@ -282,7 +282,7 @@ namespace Talvevan.Tests
                     Press(form, "buttonGatewaySetup");
                     TreeNode deviceNode = Assert.Single(Find<TreeView>(form, "treeViewGatewayChooser").Nodes.Cast<TreeNode>());
                     Assert.Same(device, deviceNode.Tag);
-                    MemberDataClass setPoint = device.FindParamViaCMI(0x81, 0x22, 2);
+                    MemberDataClass setPoint = device.FindParamViaCMI(0x81, 0x2D, 2);
                     TreeNode instance = deviceNode.Nodes.Cast<TreeNode>().Single(n => n.Nodes.Cast<TreeNode>().Any(m => m.Tag == setPoint));
                     Assert.Null(instance.Tag);
                     Assert.Equal(setPoint.Name, instance.Nodes.Cast<TreeNode>().Single(m => m.Tag == setPoint).Text);

@@ -170,7 +170,7 @@ namespace Talvevan.Tests
             File.WriteAllLines(path, new[]
             {
                 "#Format,2", "#Model,PM3C1CA-AAAAAAA", Header,
-                "Set Point,75.0,,129,Loop,34,1,REAL,RW,0x2000,0x22,True,",
+                "Set Point,75.0,,129,Loop,45,1,REAL,RW,0x2000,0x2D,True,",
                 "Process Value,72.5,,129,Loop,35,1,REAL,R,0x2000,0x23,False,",
                 "Loop Mode,62,Off,129,Loop,36,1,ENUM,RW,0x2000,0x24,True,62|Off&63|Auto",
                 "Tune State,1501,Tuning,129,Loop,37,1,WIDE_ENUM,RW,0x2000,0x25,True,",
@@ -186,7 +186,7 @@ namespace Talvevan.Tests
             WatbusDictionaryClass dictionary = new WatbusDictionaryClass();
             Func<byte, byte, string, ComplexValue> load = (c, m, text) => new ComplexValue(dictionary).LoadViaTextValue(c, m, text);
 
-            ComplexValue real = load(0x81, 0x22, "81.5");
+            ComplexValue real = load(0x81, 0x2D, "81.5");
             Assert.Equal(81.5f, real.Float);
             Assert.Equal("REAL", real.DataType);
             Assert.Equal(-5, load(0x81, 0x1A, "-5").Int32);
@@ -328,11 +328,11 @@ namespace Talvevan.Tests
             OnSerial((form, device) =>
             {
                 Upload(form, device);
-                EditParameterForm edit = Enter(device, device.FindParamViaCMI(0x81, 0x22, 1));
+                EditParameterForm edit = Enter(device, device.FindParamViaCMI(0x81, 0x2D, 1));
                 edit.textBoxValue.Text = "81.5";
                 Send(edit);
-                PumpUntil(() => (float)SimValue(0x81, 0x22, 1) == 81.5f);
-                Assert.Equal(81.5f, SimValue(0x81, 0x22, 1));
+                PumpUntil(() => (float)SimValue(0x81, 0x2D, 1) == 81.5f);
+                Assert.Equal(81.5f, SimValue(0x81, 0x2D, 1));
 
                 MemberDataClass mode = device.FindParamViaCMI(0x81, 0x24, 1);
                 int other = mode.Value.EnumValue == 62 ? 63 : 62;
@@ -344,9 +344,9 @@ namespace Talvevan.Tests
 
                 Assert.Null(Enter(device, device.FindParamViaCMI(0x81, 0x23, 1)));
 
-                device.TreeGrid.FocusedNode = device.FindParamViaCMI(0x81, 0x22, 1).TreeNode;
+                device.TreeGrid.FocusedNode = device.FindParamViaCMI(0x81, 0x2D, 1).TreeNode;
                 GridMenu(device, "Copy");
-                Assert.Equal("Name,Class,Instance,Member,Value" + Environment.NewLine + "Set Point,129,1,34,81.5" + Environment.NewLine, Clipboard.GetText());
+                Assert.Equal("Name,Class,Instance,Member,Value" + Environment.NewLine + "Set Point,129,1,45,81.5" + Environment.NewLine, Clipboard.GetText());
 
                 // defaults of the focused instance: member 255
                 device.TreeGrid.FocusedNode = device.FindClassInstance(0x81, 1).TreeNode;
@@ -366,13 +366,13 @@ namespace Talvevan.Tests
 
                 // copy the focused value to the selected rows, then write what is pending
                 Find<ComboBox>(form, "comboBoxGroupBy").SelectedItem = "Parameter: All Instances";
-                device.TreeGrid.FocusedNode = device.FindParamViaCMI(0x81, 0x22, 1).TreeNode;
-                device.TreeGrid.NodesSelection.Add(device.FindParamViaCMI(0x81, 0x22, 2).TreeNode);
+                device.TreeGrid.FocusedNode = device.FindParamViaCMI(0x81, 0x2D, 1).TreeNode;
+                device.TreeGrid.NodesSelection.Add(device.FindParamViaCMI(0x81, 0x2D, 2).TreeNode);
                 GridMenu(device, "Copy Highlighted to All Selected");
-                Assert.Equal(8, device.FindParamViaCMI(0x81, 0x22, 2).TreeNode.ImageId);
+                Assert.Equal(8, device.FindParamViaCMI(0x81, 0x2D, 2).TreeNode.ImageId);
                 GridMenu(device, "Write Any Pending");
-                PumpUntil(() => (float)SimValue(0x81, 0x22, 2) == 81.5f);
-                Assert.Equal(81.5f, SimValue(0x81, 0x22, 2));
+                PumpUntil(() => (float)SimValue(0x81, 0x2D, 2) == 81.5f);
+                Assert.Equal(81.5f, SimValue(0x81, 0x2D, 2));
             });
         }
 
@@ -416,15 +416,15 @@ namespace Talvevan.Tests
                     Upload(form, device);
                     form.LoadFile(SaveToConfigFiles(form, device, name), null);
                     DeviceClass file = form.FileDevices.Last();
-                    EditParameterForm edit = Enter(file, file.FindParamViaCMI(0x81, 0x22, 1));
+                    EditParameterForm edit = Enter(file, file.FindParamViaCMI(0x81, 0x2D, 1));
                     edit.textBoxValue.Text = "66.5";
                     Send(edit);
 
                     MemberDataClass offset = file.FindParamViaCMI(0x83, 1, 1);
                     offset.Value.Int32 = offset.Value.Int32 - 1;
                     Click(form, device, "toolStripMenuItemWriteTabToDevice");
-                    PumpUntil(() => (float)SimValue(0x81, 0x22, 1) == 66.5f);
-                    Assert.Equal(66.5f, SimValue(0x81, 0x22, 1));
+                    PumpUntil(() => (float)SimValue(0x81, 0x2D, 1) == 66.5f);
+                    Assert.Equal(66.5f, SimValue(0x81, 0x2D, 1));
                     PumpUntil(() => (int)SimValue(0x83, 1, 1) == offset.Value.Int32);
                     Assert.Equal(offset.Value.Int32, SimValue(0x83, 1, 1));
 
@@ -461,8 +461,8 @@ namespace Talvevan.Tests
                     typeof(Form1).GetMethod("treeViewDevices_DragDrop", Hidden).Invoke(form, new object[] { tree, new DragEventArgs(new DataObject(node), 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy) });
 
                     Assert.Same(device, form.FileDevices.Last().SecondActionTarget);
-                    PumpUntil(() => (float)SimValue(0x81, 0x22, 2) == 55.5f);
-                    Assert.Equal(55.5f, SimValue(0x81, 0x22, 2));
+                    PumpUntil(() => (float)SimValue(0x81, 0x2D, 2) == 55.5f);
+                    Assert.Equal(55.5f, SimValue(0x81, 0x2D, 2));
                 });
             }
             finally
@@ -489,33 +489,33 @@ namespace Talvevan.Tests
                     Assert.Equal(new byte[] { 1, 2 }, slave.FindClass(0x81).InstanceList);
 
                     Upload(form, slave);
-                    Assert.Equal(75.0f, slave.FindParamViaCMI(0x81, 0x22, 1).Value.Float);
+                    Assert.Equal(75.0f, slave.FindParamViaCMI(0x81, 0x2D, 1).Value.Float);
                     Assert.Equal(25, slave.FindParamViaCMI(0x81, 0x1A, 2).Value.Int32);
                     Assert.Equal("Off", slave.FindParamViaCMI(0x81, 0x24, 1).Value.EnumString);
                     Assert.Equal(1500, slave.FindParamViaCMI(0x81, 0x25, 1).Value.EnumValue);
 
-                    EditParameterForm edit = Enter(slave, slave.FindParamViaCMI(0x81, 0x22, 1));
+                    EditParameterForm edit = Enter(slave, slave.FindParamViaCMI(0x81, 0x2D, 1));
                     edit.textBoxValue.Text = "77.5";
                     Send(edit);
-                    PumpUntil(() => BitConverter.ToSingle(SlaveEntry(slave, 0x2000, 0x22), 0) == 77.5f);
-                    Assert.Equal(77.5f, BitConverter.ToSingle(SlaveEntry(slave, 0x2000, 0x22), 0));
+                    PumpUntil(() => BitConverter.ToSingle(SlaveEntry(slave, 0x2000, 0x2D), 0) == 77.5f);
+                    Assert.Equal(77.5f, BitConverter.ToSingle(SlaveEntry(slave, 0x2000, 0x2D), 0));
 
                     form.LoadFile(SaveToConfigFiles(form, slave, name), null);
                     DeviceClass file = form.FileDevices.Last();
-                    edit = Enter(file, file.FindParamViaCMI(0x81, 0x22, 2));
+                    edit = Enter(file, file.FindParamViaCMI(0x81, 0x2D, 2));
                     edit.textBoxValue.Text = "70.5";
                     Send(edit);
                     file.FindParamViaCMI(0x81, 0x25, 2).Value.EnumValue = 1502;
                     Click(form, slave, "toolStripMenuItemWriteTabToDevice");
-                    PumpUntil(() => BitConverter.ToSingle(SlaveEntry(slave, 0x2010, 0x22), 0) == 70.5f);
-                    Assert.Equal(70.5f, BitConverter.ToSingle(SlaveEntry(slave, 0x2010, 0x22), 0));
+                    PumpUntil(() => BitConverter.ToSingle(SlaveEntry(slave, 0x2010, 0x2D), 0) == 70.5f);
+                    Assert.Equal(70.5f, BitConverter.ToSingle(SlaveEntry(slave, 0x2010, 0x2D), 0));
                     Assert.Equal(1502, BitConverter.ToInt32(SlaveEntry(slave, 0x2010, 0x25), 0));
-                    Assert.Equal(77.5f, BitConverter.ToSingle(SlaveEntry(slave, 0x2000, 0x22), 0));
+                    Assert.Equal(77.5f, BitConverter.ToSingle(SlaveEntry(slave, 0x2000, 0x2D), 0));
 
                     // the file as saved, dropped on the slave, is written to it
                     form.LoadFile(Find<TreeView>(form, "treeViewFiles").Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == name), slave);
-                    PumpUntil(() => BitConverter.ToSingle(SlaveEntry(slave, 0x2010, 0x22), 0) == 75.0f);
-                    Assert.Equal(75.0f, BitConverter.ToSingle(SlaveEntry(slave, 0x2010, 0x22), 0));
+                    PumpUntil(() => BitConverter.ToSingle(SlaveEntry(slave, 0x2010, 0x2D), 0) == 75.0f);
+                    Assert.Equal(75.0f, BitConverter.ToSingle(SlaveEntry(slave, 0x2010, 0x2D), 0));
 
                     Click(form, slave, "toolStripMenuItemSaveNonVolatile");
                     PumpUntil(() => SlaveEntry(slave, 0xFBF2, 1)[0] != 0);

@@ -103,17 +103,17 @@ namespace Talvevan.Tests
                 DeviceClass controller = form.Devices.First(d => d.ConnectionType == "Watbus");
                 DeviceClass slave = form.Devices.First(d => d.ConnectionType == "EtherCAT");
                 DeviceParameterTests.Upload(form, controller);
-                AddToLiveWatch(controller, 0x81, 0x22, 1);
+                AddToLiveWatch(controller, 0x81, 0x2D, 1);
                 DeviceParameterTests.Upload(form, slave);
-                AddToLiveWatch(slave, 0x81, 0x22, 2);
+                AddToLiveWatch(slave, 0x81, 0x2D, 2);
                 ShowLiveWatch(form);
                 Click(form, "buttonLiveWatchStart");
 
                 // values changed behind the program's back reach the grid and the chart only by
                 // polling: over Watbus for the controller, over EtherCAT for the slave
-                float controllerValue = (float)Math.Floor((float)DeviceParameterTests.SimValue(0x81, 0x22, 1)) + 1.5f;
-                SetSimValue(0x81, 0x22, 1, controllerValue);
-                slave.EtherCATDevice.MyEtherCatMaster.WriteSingle(slave.EtherCATDevice, 0x2010, 0x22, BitConverter.GetBytes(71.5f));
+                float controllerValue = (float)Math.Floor((float)DeviceParameterTests.SimValue(0x81, 0x2D, 1)) + 1.5f;
+                SetSimValue(0x81, 0x2D, 1, controllerValue);
+                slave.EtherCATDevice.MyEtherCatMaster.WriteSingle(slave.EtherCATDevice, 0x2010, 0x2D, BitConverter.GetBytes(71.5f));
                 string[] expected = { controllerValue.ToString(), "71.5" };
                 PumpUntil(() => GridValues(form).SequenceEqual(expected));
                 Assert.Equal(expected, GridValues(form));
@@ -138,7 +138,7 @@ namespace Talvevan.Tests
                     AddToLiveWatch(device, 0x81, 0x23, 1);
                     Click(form, "buttonLiveWatchSave");
                     // a controller at zone 5 is not on the link
-                    File.AppendAllText("LiveWatch.csv", "Set Point,129,34,1,5,REAL,Watbus,False,PM3C1CA-AAAAAAA" + Environment.NewLine);
+                    File.AppendAllText("LiveWatch.csv", "Set Point,129,45,1,5,REAL,Watbus,False,PM3C1CA-AAAAAAA" + Environment.NewLine);
                     Click(form, "buttonLiveWatchLoad");
                     Assert.Equal(new[] { "Off-Line", "Off-Line" }, GridValues(form));
                     PumpUntil(() => GridValues(form)[0] == "On-Line");

@@ -196,9 +196,11 @@ namespace Talvevan.Tests
                     Assert.Same(setPoint.Value, zone1.FindParamViaCMI(129, 29, 1).Value);
                     float before = setPoint.Value.Float;
                     Assert.Equal(before.ToString("F1"), row("Set Point").Cells[2].Value);
-                    // each register takes the catalogue's type of its member: Ped TC (129/4) is a float
-                    DashboardCoreTests.PumpUntil(() => (string)row("Ped TC Sensor").Cells[2].Value == "239.60");
+                    // each register takes the catalogue's type of its member: Ped TC (129/4) is a float,
+                    // the control sensor (129/34) a wide enum
+                    DashboardCoreTests.PumpUntil(() => (string)row("Ped TC Sensor").Cells[2].Value == "239.60" && (string)row("Control via").Cells[2].Value == "Pedestal TC");
                     Assert.Equal("239.60", row("Ped TC Sensor").Cells[2].Value);
+                    Assert.Equal("Pedestal TC", row("Control via").Cells[2].Value);
 
                     // an edited 1A cell goes to the controller over Modbus TCP; a Watbus read shows it holds it
                     foreach (float value in new[] { before + 1.5f, before })

@@ -61,7 +61,7 @@ namespace Talvevan.Tests
         {
             With(InterfaceType.Serial, wc =>
             {
-                WatbusAttributes setPoint = new WatbusAttributes { ClassId = 0x81, MemberId = 0x22, Instance = 1, Representation = DataRepresentation.FloatingPoint, ValueAsFloat = 60f };
+                WatbusAttributes setPoint = new WatbusAttributes { ClassId = 0x81, MemberId = 0x2D, Instance = 1, Representation = DataRepresentation.FloatingPoint, ValueAsFloat = 60f };
                 var written = Call<Tuple<string, CallbackStatusInfo>>(done => wc.WriteCustomDefaults(Controller, 1, new List<WatbusAttributes> { setPoint },
                     (instance, bank, offset, length, name, s) => done(Tuple.Create(instance + "/" + bank + "/" + offset + "/" + length + "/" + name, s)), 0));
                 Assert.Equal(Success, written.Item2.Status);
@@ -89,7 +89,7 @@ namespace Talvevan.Tests
 
                 var elements = Call<Tuple<List<Cmi>, CallbackStatusInfo>>(done => wc.GetMenuElements(Controller, 1, 0, 1, 2, (set, menu, instance, e, s) => done(Tuple.Create(e, s))));
                 Assert.Equal(Success, elements.Item2.Status);
-                Assert.Equal(new[] { "129/35/2", "129/34/2", "129/36/2" }, elements.Item1.Select(c => c.ClassId + "/" + c.MemberId + "/" + c.InstanceId));
+                Assert.Equal(new[] { "129/35/2", "129/45/2", "129/36/2" }, elements.Item1.Select(c => c.ClassId + "/" + c.MemberId + "/" + c.InstanceId));
             });
         }
 
@@ -171,10 +171,10 @@ namespace Talvevan.Tests
                 Dictionary<int, WatbusEventArgs> devices = lv.sDiscoverDevices(Controller, 1, 2);
                 Assert.Equal(1234567, Assert.Single(devices).Value.serialNumber);
 
-                lv.sSetValue(Controller, 1, 0x81, 2, 0x22, 81.5f, Celsius);
-                Assert.Equal(81.5f, lv.sGetValue(Controller, 1, 0x81, 2, 0x22, Celsius, eReadType.eREAD_TYPE_VALUE_ONLY).ValueAsFloat);
+                lv.sSetValue(Controller, 1, 0x81, 2, 0x2D, 81.5f, Celsius);
+                Assert.Equal(81.5f, lv.sGetValue(Controller, 1, 0x81, 2, 0x2D, Celsius, eReadType.eREAD_TYPE_VALUE_ONLY).ValueAsFloat);
                 lv.sSetValue(Controller, 1, 0x83, 1, 3, DataRepresentation.ListOfBytes, new[] { 5, 6 }, Celsius);
-                WatbusAttributes[] read = lv.sGetRandomAttributes(Controller, 1, new[] { 0x83, 3, 1, 0x81, 0x22, 2 }, new[] { AttributeId.Value }, Celsius);
+                WatbusAttributes[] read = lv.sGetRandomAttributes(Controller, 1, new[] { 0x83, 3, 1, 0x81, 0x2D, 2 }, new[] { AttributeId.Value }, Celsius);
                 Assert.Equal(new[] { 5, 6 }, read[0].ValueAsListOfNumbers);
                 Assert.Equal(81.5f, read[1].ValueAsFloat);
                 lv.sSetValue(Controller, 1, 0x83, 1, 3, DataRepresentation.ListOfBytes, new[] { 1, 2, 3, 4 }, Celsius);

@@ -212,7 +212,7 @@ namespace Talvevan.Tests
                 Assert.Equal(Enumerable.Range(1, 7), members);
                 int nameId = Call<int>(done => wc.DiscoverName(Controller, 1, 0x81, (c, n, s) => done(n)));
                 Assert.Equal(0x8100, nameId);
-                WatbusAttributes max = Call<WatbusAttributes>(done => wc.DiscoverAttribute(Controller, 1, 0x81, 1, 0x22, AttributeId.MaxValue, (a, v, s) => done(v)));
+                WatbusAttributes max = Call<WatbusAttributes>(done => wc.DiscoverAttribute(Controller, 1, 0x81, 1, 0x2D, AttributeId.MaxValue, (a, v, s) => done(v)));
                 Assert.Equal(1000f, max.ValueAsFloat);
             });
         }
@@ -230,8 +230,8 @@ namespace Talvevan.Tests
                 Assert.Equal(new[] { 1, 2, 3, 4 }, Get(wc, 0x83, 1, 3).ValueAsListOfNumbers);
                 Assert.Equal(0x23, Get(wc, 0x83, 1, 2).ValueAsCmi.MemberId);
 
-                Assert.Equal(CallbackStatus.CompletedSuccessfully, SetAndCheck(wc, r => wc.SetValue(Controller, 1, 0x81, 2, 0x22, 80.5f, Celsius, r)).Status);
-                Assert.Equal(80.5f, Get(wc, 0x81, 2, 0x22).ValueAsFloat);
+                Assert.Equal(CallbackStatus.CompletedSuccessfully, SetAndCheck(wc, r => wc.SetValue(Controller, 1, 0x81, 2, 0x2D, 80.5f, Celsius, r)).Status);
+                Assert.Equal(80.5f, Get(wc, 0x81, 2, 0x2D).ValueAsFloat);
                 Assert.Equal(CallbackStatus.CompletedSuccessfully, SetAndCheck(wc, r => wc.SetValue(Controller, 1, 0x81, 2, 0x24, DataRepresentation.EnumeratedList, 63, Celsius, r)).Status);
                 Assert.Equal(63, Get(wc, 0x81, 2, 0x24).ValueAsLong);
                 Assert.Equal(CallbackStatus.CompletedSuccessfully, SetAndCheck(wc, r => wc.SetValue(Controller, 1, 0x81, 2, 0x25, DataRepresentation.WideEnumerationList, 1502, Celsius, r)).Status);
@@ -253,11 +253,11 @@ namespace Talvevan.Tests
                 Assert.Equal(CallbackStatus.CompletedSuccessfully, cls.Item2.Status);
                 Assert.Equal(72.5f, cls.Item1[0x23].ValueAsFloat);
 
-                WatbusAttributes setPoint = new WatbusAttributes { ClassId = 0x81, Instance = 1, MemberId = 0x22, Representation = DataRepresentation.FloatingPoint, ValueAsFloat = 90f };
+                WatbusAttributes setPoint = new WatbusAttributes { ClassId = 0x81, Instance = 1, MemberId = 0x2D, Representation = DataRepresentation.FloatingPoint, ValueAsFloat = 90f };
                 var set = Call<CallbackStatusInfo>(done =>
                     wc.SetClass(Controller, 1, 0x81, 1, new List<WatbusAttributes> { setPoint }, Celsius, (d, z, m, s) => done(s)));
                 Assert.Equal(CallbackStatus.CompletedSuccessfully, set.Status);
-                Assert.Equal(90f, Get(wc, 0x81, 1, 0x22).ValueAsFloat);
+                Assert.Equal(90f, Get(wc, 0x81, 1, 0x2D).ValueAsFloat);
 
                 WatbusAttributes calibration = new WatbusAttributes { ClassId = 0x83, Instance = 1, MemberId = 1, Representation = DataRepresentation.Signed32Bit, ValueAsLong = -7 };
                 var errors = Call<Tuple<List<Cmi>, CallbackStatusInfo>>(done =>
@@ -284,7 +284,7 @@ namespace Talvevan.Tests
                 CallbackStatusInfo readOnly = SetAndCheck(wc, r => wc.SetValue(Controller, 1, 0x81, 1, 0x23, 1f, Celsius, r));
                 Assert.Equal(CallbackStatus.CompletedException, readOnly.Status);
 
-                CallbackStatusInfo silent = Call<CallbackStatusInfo>(done => wc.GetValue(Controller, 3, 0x81, 1, 0x22, Celsius, (GetSetValueResponse)((a, s) => done(s))));
+                CallbackStatusInfo silent = Call<CallbackStatusInfo>(done => wc.GetValue(Controller, 3, 0x81, 1, 0x2D, Celsius, (GetSetValueResponse)((a, s) => done(s))));
                 Assert.Equal(CallbackStatus.Timeout, silent.Status);
             });
         }
