@@ -374,6 +374,7 @@ namespace Talvevan
             TransManagerRef = Device.TransManagerRef;
             PowerDelivery.TransManagerRef = TransManagerRef;
             PowerDelivery.Device = Device;
+            Cal.Device = Device;
             SpScaling.TransManagerRef = TransManagerRef;
             SpScaling.DeviceRef = Device;
             Ats[0].Device = Device;

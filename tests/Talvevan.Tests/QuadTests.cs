@@ -229,7 +229,7 @@ namespace Talvevan.Tests
         }
 
         [Fact]
-        public void TheQuadPagesOfTheLowestZoneShowItsValuesAndWriteAProtectionLimit()
+        public void TheQuadPagesOfTheLowestZoneShowItsValuesAndWriteAProtectionLimitAndACalValue()
         {
             FeatureSet.Quad = true;
             try
@@ -266,6 +266,21 @@ namespace Talvevan.Tests
                         max.Value.Float = -1;
                         DashboardCoreTests.PumpUntil(() => max.Value.Float == value && (string)cell.Value == value.ToString("F1"));
                         Assert.Equal(value.ToString("F1"), cell.Value);
+                    }
+
+                    // a Manual Power typed into New 1 of the cal page is written to 129/33; the page
+                    // shows what the poll brings back from the controller
+                    MemberDataClass manual = zone1.FindParamViaCMI(129, 33, 1);
+                    Button writeCal = form.Controls.Find("flowLayoutPanelQuad", true).Single().Controls.OfType<Button>().Single(b => b.Text == "Write Cal");
+                    foreach (float value in new[] { 12.5f, 0f })
+                    {
+                        DashboardCoreTests.PumpUntil(() => row("dataGridViewQuadCal", "Manual Power") != null);
+                        row("dataGridViewQuadCal", "Manual Power").Cells[4].Value = value.ToString();
+                        writeCal.PerformClick();
+                        DashboardCoreTests.PumpUntil(() => manual.Value.Float == value);
+                        manual.Value.Float = -1;
+                        DashboardCoreTests.PumpUntil(() => manual.Value.Float == value && (string)shown("dataGridViewQuadCal", "Manual Power") == value.ToString("F2"));
+                        Assert.Equal(value.ToString("F2"), shown("dataGridViewQuadCal", "Manual Power"));
                     }
                 });
             }
