@@ -4328,7 +4328,7 @@ namespace Talvevan
                 Grid.RowHeadersVisible = false;
                 Grid.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             }
-            foreach (string Header in new[] { "Name", "Ch 1", "Ch 2", "Units" })
+            foreach (string Header in new[] { "Name", "Ch 1", "Ch 2", "Units", "New 1", "New 2" })
                 this.dataGridViewQuadCal.Columns.Add(Header.Replace(" ", ""), Header);
             foreach (string Header in new[] { "Metric", "Value" })
             {

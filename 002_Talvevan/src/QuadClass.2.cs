@@ -377,6 +377,9 @@ namespace Talvevan
             SpScaling.TransManagerRef = TransManagerRef;
             SpScaling.DeviceRef = Device;
             Ats[0].Device = Device;
+            Cal.Device = Device;
+            DoPollCal(1, Device);
+            DoPollCal(2, Device);
             Protection[0].DeviceRef = Device;
             Protection[1].DeviceRef = Device;
             Protection[2].DeviceRef = Device;
@@ -1869,18 +1872,21 @@ namespace Talvevan
             }
         }
         /// <summary>
-        /// Writes both cal channels to the lowest-zone device.
+        /// Writes both cal channels to the lowest-zone device, then reads them back into the grid.
         /// </summary>
         public void WriteNewCalGrid()
         {
             DeviceClass Device = GetCurrentDevice();
             Cal.WriteGrid(0, TransManagerRef, Device, MyCalGrid);
             Cal.WriteGrid(1, TransManagerRef, Device, MyCalGrid);
+            DoPollCal(1, Device);
+            DoPollCal(2, Device);
         }
         public void CommitCal(byte Channel)
         {
             DeviceClass Device = GetCurrentDevice();
             Cal.Commit(Channel, TransManagerRef, Device);
+            DoPollCal((byte)(Channel + 1), Device);
         }
 
         /// <summary>
@@ -1999,6 +2005,29 @@ namespace Talvevan
 
         private void MetrologyPollComplete(Transaction Trans)
         {
+        }
+
+        /// <summary>
+        /// Reads one cal channel (class 211) into Cal, which the cal grid shows. It queues behind
+        /// the cal writes, so it reads what they wrote.
+        /// </summary>
+        private void DoPollCal(byte Instance, DeviceClass Device)
+        {
+            if (Device == null) return;
+            Transaction Trans = new Transaction();
+            Trans.Command = "ReadClass";
+            Trans.Instance = Instance;
+            Trans.Class = 211;
+            Trans.ReadCallback = Cal.ReadResponse;
+            Trans.CoeIndex = 211;
+            Trans.Device = Device;
+            Trans.Address = Device.DeviceInfo.Zone;
+            Trans.EcatDevice = Device.EtherCATDevice;
+            if (Trans.EcatDevice != null)
+                Trans.EcatAddress = Device.EtherCATDevice.FixedAddress;
+            Trans.WatbusDevice = Device.WatbusDevice;
+            Trans.Connection = Device.MyWatbusConnection;
+            TransManagerRef.QueueRequest(Trans);
         }
 
         private void DoPollAts(byte Instance, DeviceClass Device)

@@ -138,7 +138,7 @@ namespace Talvevan.Tests
         }
     
         [Fact]
-        public void TheQuadPageShowsTheControllersAndWritesALiveGridValueOverWatbus()
+        public void TheQuadPageShowsTheControllersAndWritesALiveGridAndACalValueOverWatbus()
         {
             FeatureSet.Quad = true;
             try
@@ -166,6 +166,21 @@ namespace Talvevan.Tests
                     form.Quad.ClearFaults();
                     DashboardCoreTests.PumpUntil(() => form.Devices.All(d => d.FindParamViaCMI(129, 44, 1) != null && d.FindParamViaCMI(129, 44, 1).Value.Int32 == 1), 10000);
                     Assert.All(form.Devices, d => Assert.Equal(1, d.FindParamViaCMI(129, 44, 1).Value.Int32));
+
+                    // the cal grid shows the lowest-zone controller's cal class (211), read at Start;
+                    // a value in New 2 goes to instance 2 with Write Cal and the read-back shows it,
+                    // and the old value is written back the same way
+                    DataGridView cal = form.Controls.Find("dataGridViewQuadCal", true).Cast<DataGridView>().Single();
+                    Func<DataGridViewRow> gain = () => cal.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (string)r.Cells[0].Value == "Load Voltage Gain");
+                    DashboardCoreTests.PumpUntil(() => gain() != null && (string)gain().Cells[2].Value == "0.013");
+                    Assert.Equal("0.013", gain().Cells[2].Value);
+                    foreach (string value in new[] { "0.0133", "0.013" })
+                    {
+                        gain().Cells[5].Value = value;
+                        form.Quad.WriteNewCalGrid();
+                        DashboardCoreTests.PumpUntil(() => (string)gain().Cells[2].Value == value);
+                        Assert.Equal(value, gain().Cells[2].Value);
+                    }
                 });
             }
             finally
