@@ -138,7 +138,7 @@ namespace Talvevan.Tests
         }
     
         [Fact]
-        public void TheQuadPageShowsTheControllersAndWritesALiveGridValueOverWatbus()
+        public void TheQuadPageShowsTheControllersAndWritesALiveGridAndACalValueOverWatbus()
         {
             FeatureSet.Quad = true;
             try
@@ -166,6 +166,21 @@ namespace Talvevan.Tests
                     form.Quad.ClearFaults();
                     DashboardCoreTests.PumpUntil(() => form.Devices.All(d => d.FindParamViaCMI(129, 44, 1) != null && d.FindParamViaCMI(129, 44, 1).Value.Int32 == 1), 10000);
                     Assert.All(form.Devices, d => Assert.Equal(1, d.FindParamViaCMI(129, 44, 1).Value.Int32));
+
+                    // the cal grid shows the lowest-zone controller's cal class (211), read at Start;
+                    // a value in New 2 goes to instance 2 with Write Cal and the read-back shows it,
+                    // and the old value is written back the same way
+                    DataGridView cal = form.Controls.Find("dataGridViewQuadCal", true).Cast<DataGridView>().Single();
+                    Func<DataGridViewRow> gain = () => cal.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (string)r.Cells[0].Value == "Load Voltage Gain");
+                    DashboardCoreTests.PumpUntil(() => gain() != null && (string)gain().Cells[2].Value == "0.013");
+                    Assert.Equal("0.013", gain().Cells[2].Value);
+                    foreach (string value in new[] { "0.0133", "0.013" })
+                    {
+                        gain().Cells[5].Value = value;
+                        form.Quad.WriteNewCalGrid();
+                        DashboardCoreTests.PumpUntil(() => (string)gain().Cells[2].Value == value);
+                        Assert.Equal(value, gain().Cells[2].Value);
+                    }
                 });
             }
             finally
@@ -229,7 +244,7 @@ namespace Talvevan.Tests
         }
 
         [Fact]
-        public void TheQuadPagesOfTheLowestZoneShowItsValuesAndWriteAProtectionLimitAndACalValue()
+        public void TheQuadPagesOfTheLowestZoneShowItsValuesAndWriteAProtectionLimit()
         {
             FeatureSet.Quad = true;
             try
@@ -266,21 +281,6 @@ namespace Talvevan.Tests
                         max.Value.Float = -1;
                         DashboardCoreTests.PumpUntil(() => max.Value.Float == value && (string)cell.Value == value.ToString("F1"));
                         Assert.Equal(value.ToString("F1"), cell.Value);
-                    }
-
-                    // a Manual Power typed into New 1 of the cal page is written to 129/33; the page
-                    // shows what the poll brings back from the controller
-                    MemberDataClass manual = zone1.FindParamViaCMI(129, 33, 1);
-                    Button writeCal = form.Controls.Find("flowLayoutPanelQuad", true).Single().Controls.OfType<Button>().Single(b => b.Text == "Write Cal");
-                    foreach (float value in new[] { 12.5f, 0f })
-                    {
-                        DashboardCoreTests.PumpUntil(() => row("dataGridViewQuadCal", "Manual Power") != null);
-                        row("dataGridViewQuadCal", "Manual Power").Cells[4].Value = value.ToString();
-                        writeCal.PerformClick();
-                        DashboardCoreTests.PumpUntil(() => manual.Value.Float == value);
-                        manual.Value.Float = -1;
-                        DashboardCoreTests.PumpUntil(() => manual.Value.Float == value && (string)shown("dataGridViewQuadCal", "Manual Power") == value.ToString("F2"));
-                        Assert.Equal(value.ToString("F2"), shown("dataGridViewQuadCal", "Manual Power"));
                     }
                 });
             }
