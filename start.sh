@@ -4,7 +4,7 @@
 set -e
 cd "$(dirname "$0")"
 if [ -z "$DISPLAY" ]; then
-    exec xvfb-run -a -s "-screen 0 1280x800x24" bash start.sh "$@"
+    exec xvfb-run -a -s "-screen 0 1920x1080x24" bash start.sh "$@"
 fi
 export MONO_IOMAP=all
 dotnet build Dashboard.sln -nologo -v q

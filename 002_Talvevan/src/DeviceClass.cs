@@ -2480,7 +2480,7 @@ namespace Talvevan
             }
 
             if (Cmis.Count > 0)
-                ReadRandom(Cmis, AttributesToRequest, new Callback(ReadRandomValueResponse));
+                ReadRandom(Cmis, AttributesToRequest, new Callback(ReadRandomValueResponse), UserHandler);
 
         }
 

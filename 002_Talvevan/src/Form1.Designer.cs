@@ -114,14 +114,13 @@ namespace Talvevan
             this.buttonPedWriteRates = new System.Windows.Forms.Button();
             this.dataGridViewPedScaling = new System.Windows.Forms.DataGridView();
             this.columnPedScalingItem = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.columnPedScalingZone1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.columnPedScalingZone2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.columnPedScalingUnits = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnPedScalingTemperature = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnPedScalingScale = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.dataGridViewPedRate = new System.Windows.Forms.DataGridView();
             this.columnPedRateItem = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.columnPedRateZone1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.columnPedRateZone2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.columnPedRateUnits = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnPedRateRampPv = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnPedRateRateUp = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnPedRateRateDown = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.tabPagePedSources = new System.Windows.Forms.TabPage();
             this.tableLayoutPanelPedSources = new System.Windows.Forms.TableLayoutPanel();
             this.flowLayoutPanelPedSources = new System.Windows.Forms.FlowLayoutPanel();
@@ -2191,15 +2190,12 @@ namespace Talvevan
             this.dataGridViewPedScaling.Columns.Add(this.columnPedScalingItem);
             this.columnPedScalingItem.HeaderText = "Item";
             this.columnPedScalingItem.Name = "Item";
-            this.dataGridViewPedScaling.Columns.Add(this.columnPedScalingZone1);
-            this.columnPedScalingZone1.HeaderText = "Zone 1";
-            this.columnPedScalingZone1.Name = "Zone1";
-            this.dataGridViewPedScaling.Columns.Add(this.columnPedScalingZone2);
-            this.columnPedScalingZone2.HeaderText = "Zone 2";
-            this.columnPedScalingZone2.Name = "Zone2";
-            this.dataGridViewPedScaling.Columns.Add(this.columnPedScalingUnits);
-            this.columnPedScalingUnits.HeaderText = "Units";
-            this.columnPedScalingUnits.Name = "Units";
+            this.dataGridViewPedScaling.Columns.Add(this.columnPedScalingTemperature);
+            this.columnPedScalingTemperature.HeaderText = "Temperature";
+            this.columnPedScalingTemperature.Name = "Temperature";
+            this.dataGridViewPedScaling.Columns.Add(this.columnPedScalingScale);
+            this.columnPedScalingScale.HeaderText = "Scale";
+            this.columnPedScalingScale.Name = "Scale";
             this.tableLayoutPanelPedScaling.Controls.Add(this.dataGridViewPedRate, 1, 0);
             this.dataGridViewPedRate.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dataGridViewPedRate.Name = "dataGridViewPedRate";
@@ -2209,15 +2205,15 @@ namespace Talvevan
             this.dataGridViewPedRate.Columns.Add(this.columnPedRateItem);
             this.columnPedRateItem.HeaderText = "Item";
             this.columnPedRateItem.Name = "Item";
-            this.dataGridViewPedRate.Columns.Add(this.columnPedRateZone1);
-            this.columnPedRateZone1.HeaderText = "Zone 1";
-            this.columnPedRateZone1.Name = "Zone1";
-            this.dataGridViewPedRate.Columns.Add(this.columnPedRateZone2);
-            this.columnPedRateZone2.HeaderText = "Zone 2";
-            this.columnPedRateZone2.Name = "Zone2";
-            this.dataGridViewPedRate.Columns.Add(this.columnPedRateUnits);
-            this.columnPedRateUnits.HeaderText = "Units";
-            this.columnPedRateUnits.Name = "Units";
+            this.dataGridViewPedRate.Columns.Add(this.columnPedRateRampPv);
+            this.columnPedRateRampPv.HeaderText = "Ramp PV";
+            this.columnPedRateRampPv.Name = "RampPV";
+            this.dataGridViewPedRate.Columns.Add(this.columnPedRateRateUp);
+            this.columnPedRateRateUp.HeaderText = "Rate Up";
+            this.columnPedRateRateUp.Name = "RateUp";
+            this.dataGridViewPedRate.Columns.Add(this.columnPedRateRateDown);
+            this.columnPedRateRateDown.HeaderText = "Rate Down";
+            this.columnPedRateRateDown.Name = "RateDown";
             // 
             // tabPagePedSources
             // 
@@ -2649,8 +2645,9 @@ namespace Talvevan
             this.buttonPedFaultLog.Name = "buttonPedFaultLog";
             this.buttonPedFaultLog.Text = "View Fault Log";
             this.buttonPedFaultLog.Click += new System.EventHandler(this.buttonPedFaultLog_Click);
+            // the protection grid's page sets the width of its first column itself (1030 or 1160)
             this.tableLayoutPanelPedProtection.ColumnCount = 4;
-            this.tableLayoutPanelPedProtection.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 40F));
+            this.tableLayoutPanelPedProtection.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 1030F));
             this.tableLayoutPanelPedProtection.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 20F));
             this.tableLayoutPanelPedProtection.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 20F));
             this.tableLayoutPanelPedProtection.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 20F));
@@ -4460,11 +4457,10 @@ namespace Talvevan
                 this.dataGridViewQuadProtection.Columns.Add(Header.Replace(" ", ""), Header);
             foreach (string Header in new[] { "Item", "Zone 1", "Zone 2", "Zone 3", "Zone 4", "Zone 5", "Zone 6", "Units", "New 1", "New 2" })
                 this.dataGridViewQuadPower.Columns[this.dataGridViewQuadPower.Columns.Add(Header.Replace(" ", ""), Header)].Visible = !Header.StartsWith("Zone") || Header == "Zone 1" || Header == "Zone 2";
-            foreach (string Header in new[] { "Item", "Zone 1", "Zone 2", "Units" })
-            {
+            foreach (string Header in new[] { "Item", "Temperature", "Scale" })
                 this.dataGridViewQuadScaling.Columns.Add(Header.Replace(" ", ""), Header);
+            foreach (string Header in new[] { "Item", "Ramp PV", "Rate Up", "Rate Down" })
                 this.dataGridViewQuadRate.Columns.Add(Header.Replace(" ", ""), Header);
-            }
             foreach (string Header in new[] { "Item", "Value" })
                 this.dataGridViewQuadAllZones.Columns.Add(Header, Header);
             foreach (System.Windows.Forms.DataVisualization.Charting.Chart Chart in new[] { this.chartQuadAts, this.chartQuadZoneToZone, this.chartQuadZoneToTc, this.chartQuadRate, this.chartQuadLoadVoltage, this.chartQuadOverCurrent, this.chartQuadHeatsink,
@@ -5007,14 +5003,13 @@ namespace Talvevan
         private System.Windows.Forms.Button buttonPedWriteRates;
         private System.Windows.Forms.DataGridView dataGridViewPedScaling;
         private System.Windows.Forms.DataGridViewTextBoxColumn columnPedScalingItem;
-        private System.Windows.Forms.DataGridViewTextBoxColumn columnPedScalingZone1;
-        private System.Windows.Forms.DataGridViewTextBoxColumn columnPedScalingZone2;
-        private System.Windows.Forms.DataGridViewTextBoxColumn columnPedScalingUnits;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnPedScalingTemperature;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnPedScalingScale;
         private System.Windows.Forms.DataGridView dataGridViewPedRate;
         private System.Windows.Forms.DataGridViewTextBoxColumn columnPedRateItem;
-        private System.Windows.Forms.DataGridViewTextBoxColumn columnPedRateZone1;
-        private System.Windows.Forms.DataGridViewTextBoxColumn columnPedRateZone2;
-        private System.Windows.Forms.DataGridViewTextBoxColumn columnPedRateUnits;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnPedRateRampPv;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnPedRateRateUp;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnPedRateRateDown;
         private System.Windows.Forms.TabPage tabPagePedSources;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanelPedSources;
         private System.Windows.Forms.FlowLayoutPanel flowLayoutPanelPedSources;

@@ -122,6 +122,10 @@ namespace Tftp.Net
                     byte[] reply;
                     try
                     {
+                        // Mono restarts a receive that a signal (its garbage collector's, in a busy
+                        // program) interrupts, with the whole ReceiveTimeout again: Poll keeps time
+                        if (!udp.Client.Poll((int)RetryTimeout.TotalMilliseconds * 1000, SelectMode.SelectRead))
+                            throw new SocketException((int)SocketError.TimedOut);
                         reply = udp.Receive(ref from);
                     }
                     catch (SocketException)

@@ -295,6 +295,13 @@ namespace Talvevan.Tests
                     DataGridView grid = Find<DataGridView>(form, "dataGridViewGatewayCsv");
                     Assert.Equal(new[] { "40001", "1", "1", "1", "129", "1", "34" }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value));
                     Assert.Equal(5, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+
+                    // a second map replaces the first
+                    File.WriteAllText(path, "Register,Bus,Segment,Zone,Class,Instance,Member\n40011,1,1,2,129,1,34\n40013,1,1,2,129,1,35\n");
+                    using (AnswerFileDialog(path, "Open"))
+                        Press(form, "buttonGatewayLoadCsv");
+                    Assert.Equal(2, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+                    Assert.Equal("40011", grid.Rows[0].Cells[0].Value);
                 });
             }
             finally

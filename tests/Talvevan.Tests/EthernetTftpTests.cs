@@ -155,8 +155,24 @@ namespace Talvevan.Tests
                 ((TabControl)page.Parent).SelectedTab = page;
                 TreeNode node = TftpDeviceNode(form);
                 Assert.Same(gateway, node.Tag);
-                form.TftpDirectory.DevicesTree.MyTreeView.SelectedNode = node;
+                TreeView devices = form.TftpDirectory.DevicesTree.MyTreeView;
                 TreeListView dir = form.TftpDirectory.DirTree;
+                // a read that no server answers ends in the error lines, and the device can be
+                // read again; the collections stand for a busy program's, whose signals
+                // interrupt the wait for an answer
+                Environment.SetEnvironmentVariable("TFTP_PORT", "6970");
+                try
+                {
+                    devices.SelectedNode = node;
+                    DashboardCoreTests.PumpUntil(() => { GC.Collect(); return Texts(dir.Nodes).Count == 2; });
+                    Assert.Equal(new[] { "Error||", "No directory Found||" }, Texts(dir.Nodes));
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("TFTP_PORT", "6969");
+                }
+                devices.SelectedNode = null;
+                devices.SelectedNode = node;
                 DashboardCoreTests.PumpUntil(() => Texts(dir.Nodes).Count == 7);
                 Assert.Equal(new[] { "ram:||", "Logs||", "|Events.txt|117", "|Old.txt|120", "|Temperature.csv|2592", "Config||", "|Network.txt|53" }, Texts(dir.Nodes));
                 Assert.Equal("ram:\\Logs\\Temperature.csv", dir.Nodes[0].Nodes[0].Nodes[2].Tag);

@@ -119,6 +119,8 @@ namespace Talvevan.Tests
                 Assert.Equal(2, Entry(rmz, Slot(0x8000, 3), 17));
                 // a zone above 127 goes out and comes back as the unsigned byte it is
                 SaveMapping(edit, rmz, 3, 0x12, 200, 1);
+                // the saved mapping moves the form on to the next slot, which it now shows
+                Assert.Equal("Slot 4", edit.labelSlot.Text);
                 Node row = form.RmzLoopMapping.TreeGrid.Nodes[2];
                 DashboardCoreTests.PumpUntil(() => "200".Equals(row[3]));
                 Assert.Equal(new object[] { "1 Backplane", "200", "1" }, new[] { row[2], row[3], row[4] });

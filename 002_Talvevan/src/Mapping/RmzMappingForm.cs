@@ -20,7 +20,24 @@ namespace Talvevan.Mapping
         public List<DeviceClass> Devices;
         public DeviceClass RmzDevice;
         public NodesSelection NodeList;
-        public Node SelectedNode;
+
+        /// <summary>
+        /// The slot the form edits: setting it shows that slot's caption; past the last slot,
+        /// where it becomes null, no slot is left to edit and the form closes.
+        /// </summary>
+        public Node SelectedNode
+        {
+            get { return selectedNode; }
+            set
+            {
+                selectedNode = value;
+                if (value == null)
+                    Close();
+                else
+                    labelSlot.Text = value[0].ToString();
+            }
+        }
+        private Node selectedNode;
 
         public ChangesCompleteDelegate SaveMapping;
         public ChangesCompleteDelegate SaveSettings;

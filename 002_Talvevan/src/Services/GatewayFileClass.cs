@@ -46,8 +46,7 @@ namespace Talvevan.Services
         }
 
         /// <summary>
-        /// Load must run first, because ParseHeader reads CsvHeader. ParsedContents is never
-        /// cleared, so calling Parse twice adds every row again.
+        /// Load must run first, because ParseHeader reads CsvHeader.
         /// </summary>
         public void Parse()
         {
@@ -83,6 +82,7 @@ namespace Talvevan.Services
 
         public void ParseContents()
         {
+            ParsedContents.Clear();
             foreach (String i in RawCsvContents)
             {
                 ParseLineToTokens(i);
