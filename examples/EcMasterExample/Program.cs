@@ -76,10 +76,10 @@ namespace EcMasterExample
                     Array.Copy(data, entries, length);
                     CMyApp.SetPdByte(image, 0, ref entries);
                     byte[] outputPercent;
-                    CMyApp.GetPdByte(image, (0x12 - 1) * 4, 1, out outputPercent);
-                    Console.WriteLine(string.Format("slave {0}: parameters, {1} bytes: heat power {2}, output percent {3}, set point {4}, process value {5}",
-                        slave, length, CMyApp.GetPdWord(image, (0x04 - 1) * 2), outputPercent[0],
-                        BitConverter.ToSingle(BitConverter.GetBytes(CMyApp.GetPdDWord(image, 0x22 - 1)), 0),
+                    CMyApp.GetPdByte(image, (0x1A - 1) * 4, 1, out outputPercent);
+                    Console.WriteLine(string.Format("slave {0}: parameters, {1} bytes: output percent {2}, set point {3}, process value {4}",
+                        slave, length, outputPercent[0],
+                        BitConverter.ToSingle(BitConverter.GetBytes(CMyApp.GetPdDWord(image, 0x2D - 1)), 0),
                         BitConverter.ToSingle(BitConverter.GetBytes(CMyApp.GetPdDWord(image, 0x23 - 1)), 0)));
                 }
                 finally

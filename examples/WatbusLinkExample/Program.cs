@@ -102,7 +102,7 @@ namespace WatbusLinkExample
 
             var value = Wait<Tuple<WatbusAttributes, CallbackStatusInfo>>(done => wc.GetValue(Controller, zone, 0x81, 1, 0x23, Celsius, (GetSetValueResponse)((a, s) => done(Tuple.Create(a, s)))));
             Console.WriteLine("loop 1 process value: " + value.Item1.ValueAsFloat + ", " + Status(value.Item2));
-            var written = Wait<Tuple<WatbusAttributes, CallbackStatusInfo>>(done => wc.SetValue(Controller, zone, 0x81, 1, 0x22, 80.5f, Celsius, (a, s) => done(Tuple.Create(a, s))));
+            var written = Wait<Tuple<WatbusAttributes, CallbackStatusInfo>>(done => wc.SetValue(Controller, zone, 0x81, 1, 0x2D, 80.5f, Celsius, (a, s) => done(Tuple.Create(a, s))));
             Console.WriteLine("loop 1 set point written: " + written.Item1.ValueAsFloat + ", " + Status(written.Item2));
 
             var pages = Wait<Tuple<List<PageStructure>, CallbackStatusInfo>>(done => wc.GetUiPageInfo(Controller, zone, 0, (set, p, s) => done(Tuple.Create(p, s))));

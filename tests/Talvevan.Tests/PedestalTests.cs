@@ -124,7 +124,8 @@ namespace Talvevan.Tests
             OnPedestal("RtoT", (form, ped) =>
             {
                 RtoTChannelClass zone1 = ped.RtoT.Zone[0];
-                PumpUntil(() => zone1.Table[15].Filament == 475f && zone1.R_Ro_Table[7].PPM == 3900f);
+                PumpUntil(() => zone1.Table[15].Filament == 475f && zone1.R_Ro_Table[7].Filament == 550f);
+                Assert.Equal(27.55f, zone1.R_Ro_Table[6].R);
                 Assert.Equal(175f, zone1.Table[3].Filament);
                 Assert.Equal(1.5f, zone1.Table[3].Offset);
                 Assert.Equal(174f, zone1.Table[3].Tc);
@@ -185,6 +186,12 @@ namespace Talvevan.Tests
                 Assert.Equal("TC Sensor", group1.Rows[0].Cells[MetrologyCol.Source].Value);
                 // a sensor whose source is not present shows "None"
                 Assert.Equal("None", group1.Rows[4].Cells[MetrologyCol.Source].Value);
+
+                // Clear Errors writes Clear (129) to each group's error clear member
+                Assert.Equal(61, (int)Sim(0x86, 151, 1));
+                Click(form, "buttonPedClearMetrologyErrors");
+                PumpUntil(() => (int)Sim(0x86, 151, 2) == 129);
+                Assert.Equal(129, (int)Sim(0x86, 151, 1));
             });
         }
 
