@@ -2517,7 +2517,7 @@ namespace Talvevan
             }
 
             if (Cmis.Count > 0)
-                ReadRandom(Cmis, AttributesToRequest, new Callback(ReadRandomValueResponse));
+                ReadRandom(Cmis, AttributesToRequest, new Callback(ReadRandomValueResponse), UserHandler);
 
         }
 
