@@ -1,5 +1,6 @@
 #!/bin/bash
-# Builds every project and runs the xunit tests under Mono (under Xvfb when there is no screen).
+# Builds every project and runs the xunit tests under Mono on a screen of their own (Xvfb), so a
+# DISPLAY that is set but has no server behind it does not fail them.
 set -e
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
@@ -9,8 +10,4 @@ export TMPDIR="$(mktemp -d)"
 trap 'rm -rf "$TMPDIR"' EXIT
 RUNNER="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 cd tests/Talvevan.Tests/bin/Debug/net48
-if [ -n "$DISPLAY" ]; then
-    timeout 1200 mono "$RUNNER" Talvevan.Tests.dll -noshadow -parallel none -appdomains denied
-else
-    timeout 1200 xvfb-run -a -s "-screen 0 1280x800x24" mono "$RUNNER" Talvevan.Tests.dll -noshadow -parallel none -appdomains denied
-fi
+timeout 1200 xvfb-run -a -s "-screen 0 1280x800x24" mono "$RUNNER" Talvevan.Tests.dll -noshadow -parallel none -appdomains denied
