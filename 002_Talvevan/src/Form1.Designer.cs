@@ -4470,9 +4470,20 @@ namespace Talvevan
                 Chart.ChartAreas.Add(new System.Windows.Forms.DataVisualization.Charting.ChartArea());
                 Chart.Legends.Add(new System.Windows.Forms.DataVisualization.Charting.Legend());
             }
+            // the series ProtectionClass looks up by name on the protection charts (it adds the Zone 2 ones itself)
+            foreach (System.Windows.Forms.DataVisualization.Charting.Chart Chart in new[] { this.chartPedZoneToZone, this.chartPedZoneToTc, this.chartQuadZoneToZone, this.chartQuadZoneToTc })
+                foreach (string Name in new[] { "InnerMax", "InnerMin", "InnerValue", "OuterMax", "OuterMin", "OuterValue" })
+                    Chart.Series.Add(Name);
+            foreach (System.Windows.Forms.DataVisualization.Charting.Chart Chart in new[] { this.chartPedRate, this.chartPedOverCurrent, this.chartPedHeatsink, this.chartQuadRate, this.chartQuadOverCurrent, this.chartQuadHeatsink })
+                foreach (string Name in new[] { "InnerMax", "InnerValue", "OuterMax", "OuterValue" })
+                    Chart.Series.Add(Name);
+            foreach (System.Windows.Forms.DataVisualization.Charting.Chart Chart in new[] { this.chartPedLoadVoltage, this.chartQuadLoadVoltage })
+                foreach (string Name in new[] { "InnerMax", "InnerMin", "InnerDelta", "OuterMax", "OuterMin", "OuterDelta" })
+                    Chart.Series.Add(Name);
             this.Controls.Add(this.tabControl1);
             this.Name = "Form1";
             this.Text = "Dashboard";
+            this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form1_FormClosing);
             this.Load += new System.EventHandler(this.Form1_Load);
             // 

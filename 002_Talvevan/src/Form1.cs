@@ -91,6 +91,8 @@ namespace Talvevan
         /// </summary>
         private void Form1_Load(object sender, EventArgs e)
         {
+            // Mono without a window manager does not maximize: the window takes the screen itself
+            Bounds = Screen.PrimaryScreen.WorkingArea;
             foreach (TabPage page in tabControl1.TabPages)
             {
                 if (page.Text == FeatureSet.StartTab)

@@ -301,6 +301,9 @@ namespace Talvevan.Tests
                 Assert.Equal(0f, (float)Sim(0x84, 24, 2));
                 Assert.Equal(System.Drawing.Color.Black, max.Style.ForeColor);
                 PumpUntil(() => Cell(grid, "Inner to Outer PV", 8) == "15.0");
+                // the Zone to Zone chart's InnerMax line follows the written limit
+                var innerMax = ped.Protection.ZoneToZoneChart.Series["InnerMax"].Points;
+                PumpUntil(() => innerMax.Count > 0 && innerMax.Last().YValues[0] == 15);
             });
         }
 
