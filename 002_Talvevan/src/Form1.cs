@@ -137,8 +137,12 @@ namespace Talvevan
                     if (FlashLoad != null) FlashLoad.RefreshTree();
                     SetupPage.RefreshSetupTab();
                 }
-                if (Message == "DiscoveryComplete" && Quad != null)
+                // the Quad page starts once, at the first message by which a PGL device is found
+                if (Message == "DiscoveryComplete" && Quad != null && !QuadStarted)
+                {
                     Quad.Start();
+                    QuadStarted = Quad.PGDevices.Exists(d => d != null);
+                }
                 if (Message == "DiscoveryComplete" && !EtherCatConnected)
                 {
                     EtherCatConnected = true;
@@ -922,6 +926,7 @@ namespace Talvevan
         // (device type PGL or PED) that discovery finds at its selected zone.
         internal PedestalClass Pedestal;
         bool PedestalStarted;
+        bool QuadStarted;
 
         private void SetupPedestal()
         {

@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
+using EcatMaster;
 using ModbusProtocol;
 using Talvevan.EZZone.Watbus;
 using Talvevan.EZZone.Watbus.Connection;
@@ -249,7 +250,14 @@ namespace Talvevan.Tests
             FeatureSet.Quad = true;
             try
             {
-                DashboardCoreTests.WithDashboard(s => s.SerialPort = "COM0", form =>
+                // with EtherCAT on, as start.sh runs it, discovery posts "DiscoveryComplete" again
+                // after the EtherCAT round
+                DashboardCoreTests.WithDashboard(s =>
+                {
+                    s.SerialPort = "COM0";
+                    s.UseEtherCAT = true;
+                    s.EtherCATPort = new WatloweCatMasterClass().eCatGetNetworkDevices().First().Description;
+                }, form =>
                 {
                     Func<string, string, DataGridViewRow> row = (name, item) => form.Controls.Find(name, true).Cast<DataGridView>().Single()
                         .Rows.Cast<DataGridViewRow>().FirstOrDefault(r => r.Cells[0].Value != null && r.Cells[0].Value.ToString() == item);
@@ -264,10 +272,13 @@ namespace Talvevan.Tests
                     Assert.Equal("208.0", shown("dataGridViewQuadAts", "Line Voltage"));
                     Assert.Equal("120.00", shown("dataGridViewQuadPower", "Output Level"));
                     Assert.Equal("100.0", shown("dataGridViewQuadScaling", "1"));
+                    // the page starts once: its protection rows are listed once after both rounds
+                    DashboardCoreTests.PumpUntil(() => form.Devices.Count(d => d.ConnectionType == "EtherCAT") == 2 && form.Discovery.DiscoveryState == "Complete" && form.ActionMessages.Count == 0);
+                    Assert.Single(form.Controls.Find("dataGridViewQuadProtection", true).Cast<DataGridView>().Single().Rows.Cast<DataGridViewRow>(), r => (string)r.Cells[0].Value == "Outer to Inner PV");
 
                     // an edited limit of the outer zone (instance 2) is written; the page's own poll
                     // brings back what the controller holds
-                    DeviceClass zone1 = form.Devices.Single(d => d.DeviceInfo.Zone == 1);
+                    DeviceClass zone1 = form.Devices.Single(d => d.ConnectionType == "Watbus" && d.DeviceInfo.Zone == 1);
                     MemberDataClass max = zone1.FindParamViaCMI(132, 24, 2);
                     float before = max.Value.Float;
                     Button write = form.Controls.Find("flowLayoutPanelQuad", true).Single().Controls.OfType<Button>().Single(b => b.Text == "Write Protection");
