@@ -971,7 +971,7 @@ namespace Talvevan
             this.toolStripMenuItemValidateAccess.Size = new System.Drawing.Size(219, 22);
             this.toolStripMenuItemValidateAccess.Text = "Validate Access";
             this.toolStripMenuItemValidateAccess.Click += new System.EventHandler(this.toolStripMenuItemValidateAccess_Click);
-            // Probe calibration, probe production and loop tuning tabs (issue 17).
+            // Probe calibration, probe production and loop tuning tabs.
             System.Windows.Forms.DataVisualization.Charting.ChartArea chartArea1 = new System.Windows.Forms.DataVisualization.Charting.ChartArea();
             System.Windows.Forms.DataVisualization.Charting.Series series1 = new System.Windows.Forms.DataVisualization.Charting.Series();
             System.Windows.Forms.DataVisualization.Charting.Series series2 = new System.Windows.Forms.DataVisualization.Charting.Series();

@@ -764,7 +764,7 @@ namespace Talvevan
             TemplateViewer.RefreshTreeView();
         }
 
-        // Probe calibration, probe production and loop tuning tabs (issue 17).
+        // Probe calibration, probe production and loop tuning tabs.
         internal ProbeCalibrator ProbeCal;
         internal ProbeProductionClass ProbeProduction;
         internal cLoopTuning LoopTuning;
