@@ -21,7 +21,7 @@ namespace Talvevan.IxvaTix
             float value;
             // The same light yellow is used for the highlighted warning cells, the relax level 1
             // colour and the "WARN" status cells.
-            Color YellowSomething = Color.LightYellow;
+            Color WarningColor = Color.LightYellow;
 
             // Without a device there is nothing to show, so the grid keeps its previous contents
             // unchanged.
@@ -41,16 +41,16 @@ namespace Talvevan.IxvaTix
                 // 1 gives light yellow and 2 gives orange. Any other value, or a lookup that is
                 // not Valid, leaves it white. This one colour is applied to the relax cell of
                 // every row that has one, whichever zone the row belongs to.
-                Color SomethingUnderRelax = Color.White;
+                Color RelaxColor = Color.White;
                 if (DeviceRef.FindParamViaCMI(129, 118, 1).Valid)
                 {
                     if (DeviceRef.FindParamViaCMI(129, 118, 1).Value.Byte == 1)
                     {
-                        SomethingUnderRelax = Color.LightYellow;
+                        RelaxColor = Color.LightYellow;
                     }
                     else if (DeviceRef.FindParamViaCMI(129, 118, 1).Value.Byte == 2)
                     {
-                        SomethingUnderRelax = Color.Orange;
+                        RelaxColor = Color.Orange;
                     }
                 }
 
@@ -112,7 +112,7 @@ namespace Talvevan.IxvaTix
                 Grid.Rows[ROW_INNER_OUTER_PV].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 24, 1);
                 Grid.Rows[ROW_INNER_OUTER_PV].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 25, 1);
                 Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 26, 1);
-                Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_RELAX].Style.BackColor = SomethingUnderRelax;
+                Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_RELAX].Style.BackColor = RelaxColor;
                 Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_RELAX].Tag = DeviceRef.FindParamViaCMI(132, 18, 1);
                 // The same override mask is passed to the status text, to the status colour and
                 // into the command cell's Tag. Change all three together so that the state shown
@@ -148,7 +148,7 @@ namespace Talvevan.IxvaTix
                         // This highlight replaces any background set earlier, so the else branch
                         // must remain; without it, a highlight would stay after the lock byte
                         // changes.
-                        Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -159,7 +159,7 @@ namespace Talvevan.IxvaTix
                     // byte cannot be 3 and 4 at once, at most one cell is yellow.
                     if ((int)warningLock == 4)
                     {
-                        Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_WARNING_LOW].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_WARNING_LOW].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -202,7 +202,7 @@ namespace Talvevan.IxvaTix
                 Grid.Rows[ROW_OUTER_INNER_PV].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 25, 2);
                 Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 26, 2);
                 Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_RELAX].Tag = DeviceRef.FindParamViaCMI(132, 79, 2);
-                Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_RELAX].Style.BackColor = SomethingUnderRelax;
+                Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_RELAX].Style.BackColor = RelaxColor;
                 Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(MASK_ZONE_ZONE);
                 Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(MASK_ZONE_ZONE);
                 Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_OVERRIDE_COMMAND].Tag = MASK_ZONE_ZONE;
@@ -223,7 +223,7 @@ namespace Talvevan.IxvaTix
                     byte warningLock = DeviceRef.FindParamViaCMI(132, 96, 2).Value.Byte;
                     if ((int)warningLock == 3)
                     {
-                        Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -232,7 +232,7 @@ namespace Talvevan.IxvaTix
 
                     if ((int)warningLock == 4)
                     {
-                        Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_WARNING_LOW].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_WARNING_LOW].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -281,7 +281,7 @@ namespace Talvevan.IxvaTix
                     Grid.Rows[ROW_Z3_LT_PV].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 25, 3);
                     Grid.Rows[ROW_Z3_LT_PV].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 26, 3);
                     Grid.Rows[ROW_Z3_LT_PV].Cells[COL_RELAX].Tag = DeviceRef.FindParamViaCMI(132, 79, 3);
-                    Grid.Rows[ROW_Z3_LT_PV].Cells[COL_RELAX].Style.BackColor = SomethingUnderRelax;
+                    Grid.Rows[ROW_Z3_LT_PV].Cells[COL_RELAX].Style.BackColor = RelaxColor;
                     Grid.Rows[ROW_Z3_LT_PV].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(MASK_ZONE_ZONE);
                     Grid.Rows[ROW_Z3_LT_PV].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(MASK_ZONE_ZONE);
                     Grid.Rows[ROW_Z3_LT_PV].Cells[COL_OVERRIDE_COMMAND].Tag = MASK_ZONE_ZONE;
@@ -302,7 +302,7 @@ namespace Talvevan.IxvaTix
                         byte warningLock = DeviceRef.FindParamViaCMI(132, 96, 3).Value.Byte;
                         if ((int)warningLock == 3)
                         {
-                            Grid.Rows[ROW_Z3_LT_PV].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_Z3_LT_PV].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -311,7 +311,7 @@ namespace Talvevan.IxvaTix
 
                         if ((int)warningLock == 4)
                         {
-                            Grid.Rows[ROW_Z3_LT_PV].Cells[COL_WARNING_LOW].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_Z3_LT_PV].Cells[COL_WARNING_LOW].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -359,7 +359,7 @@ namespace Talvevan.IxvaTix
                         Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_RELAX].Value = DeviceRef.FindParamViaCMI(132, 18, 1).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_RELAX].Style.BackColor = SomethingUnderRelax;
+                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_RELAX].Style.BackColor = RelaxColor;
                     Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 144, 1);
                     Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 145, 1);
                     Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 146, 1);
@@ -384,7 +384,7 @@ namespace Talvevan.IxvaTix
                         byte warningLock = DeviceRef.FindParamViaCMI(132, 105, 1).Value.Byte;
                         if ((int)warningLock == 3)
                         {
-                            Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -393,7 +393,7 @@ namespace Talvevan.IxvaTix
 
                         if ((int)warningLock == 4)
                         {
-                            Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_WARNING_LOW].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_WARNING_LOW].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -435,7 +435,7 @@ namespace Talvevan.IxvaTix
                         Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_RELAX].Value = DeviceRef.FindParamViaCMI(132, 79, 2).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_RELAX].Style.BackColor = SomethingUnderRelax;
+                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_RELAX].Style.BackColor = RelaxColor;
                     Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 144, 2);
                     Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 145, 2);
                     Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 146, 2);
@@ -460,7 +460,7 @@ namespace Talvevan.IxvaTix
                         byte warningLock = DeviceRef.FindParamViaCMI(132, 105, 2).Value.Byte;
                         if ((int)warningLock == 3)
                         {
-                            Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -469,7 +469,7 @@ namespace Talvevan.IxvaTix
 
                         if ((int)warningLock == 4)
                         {
-                            Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_WARNING_LOW].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_WARNING_LOW].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -514,7 +514,7 @@ namespace Talvevan.IxvaTix
                         Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_RELAX].Value = DeviceRef.FindParamViaCMI(132, 79, 3).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_RELAX].Style.BackColor = SomethingUnderRelax;
+                    Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_RELAX].Style.BackColor = RelaxColor;
                     Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 144, 3);
                     Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 145, 3);
                     Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 146, 3);
@@ -539,7 +539,7 @@ namespace Talvevan.IxvaTix
                         byte warningLock = DeviceRef.FindParamViaCMI(132, 105, 3).Value.Byte;
                         if ((int)warningLock == 3)
                         {
-                            Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -548,7 +548,7 @@ namespace Talvevan.IxvaTix
 
                         if ((int)warningLock == 4)
                         {
-                            Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_WARNING_LOW].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_WARNING_LOW].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -587,7 +587,7 @@ namespace Talvevan.IxvaTix
                     Grid.Rows[ROW_INNER_TC].Cells[COL_RELAX].Value = DeviceRef.FindParamViaCMI(132, 19, 1).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_INNER_TC].Cells[COL_RELAX].Style.BackColor = SomethingUnderRelax;
+                Grid.Rows[ROW_INNER_TC].Cells[COL_RELAX].Style.BackColor = RelaxColor;
                 Grid.Rows[ROW_INNER_TC].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 30, 1);
                 Grid.Rows[ROW_INNER_TC].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 31, 1);
                 Grid.Rows[ROW_INNER_TC].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 32, 1);
@@ -614,7 +614,7 @@ namespace Talvevan.IxvaTix
                     byte warningLock = DeviceRef.FindParamViaCMI(132, 97, 1).Value.Byte;
                     if ((int)warningLock == 3)
                     {
-                        Grid.Rows[ROW_INNER_TC].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_INNER_TC].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -623,7 +623,7 @@ namespace Talvevan.IxvaTix
 
                     if ((int)warningLock == 4)
                     {
-                        Grid.Rows[ROW_INNER_TC].Cells[COL_WARNING_LOW].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_INNER_TC].Cells[COL_WARNING_LOW].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -658,7 +658,7 @@ namespace Talvevan.IxvaTix
                 // refresh. That is why its value is written without the red-colour check. Unlike
                 // the inner TC row, no Tag is assigned to it.
                 Grid.Rows[ROW_OUTER_TC].Cells[COL_RELAX].ReadOnly = true;
-                Grid.Rows[ROW_OUTER_TC].Cells[COL_RELAX].Style.BackColor = SomethingUnderRelax;
+                Grid.Rows[ROW_OUTER_TC].Cells[COL_RELAX].Style.BackColor = RelaxColor;
                 if (DeviceRef.FindParamViaCMI(132, 19, 2) != null)
                 {
                     Grid.Rows[ROW_OUTER_TC].Cells[COL_RELAX].Value = DeviceRef.FindParamViaCMI(132, 19, 2).Value.Float.ToString("F1");
@@ -687,7 +687,7 @@ namespace Talvevan.IxvaTix
                     byte warningLock = DeviceRef.FindParamViaCMI(132, 97, 2).Value.Byte;
                     if ((int)warningLock == 3)
                     {
-                        Grid.Rows[ROW_OUTER_TC].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_OUTER_TC].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -696,7 +696,7 @@ namespace Talvevan.IxvaTix
 
                     if ((int)warningLock == 4)
                     {
-                        Grid.Rows[ROW_OUTER_TC].Cells[COL_WARNING_LOW].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_OUTER_TC].Cells[COL_WARNING_LOW].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -730,7 +730,7 @@ namespace Talvevan.IxvaTix
                     }
 
                     Grid.Rows[ROW_Z3_TC].Cells[COL_RELAX].ReadOnly = true;
-                    Grid.Rows[ROW_Z3_TC].Cells[COL_RELAX].Style.BackColor = SomethingUnderRelax;
+                    Grid.Rows[ROW_Z3_TC].Cells[COL_RELAX].Style.BackColor = RelaxColor;
                     if (DeviceRef.FindParamViaCMI(132, 19, 3) != null)
                     {
                         Grid.Rows[ROW_Z3_TC].Cells[COL_RELAX].Value = DeviceRef.FindParamViaCMI(132, 19, 3).Value.Float.ToString("F1");
@@ -759,7 +759,7 @@ namespace Talvevan.IxvaTix
                         byte warningLock = DeviceRef.FindParamViaCMI(132, 97, 3).Value.Byte;
                         if ((int)warningLock == 3)
                         {
-                            Grid.Rows[ROW_Z3_TC].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_Z3_TC].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -768,7 +768,7 @@ namespace Talvevan.IxvaTix
 
                         if ((int)warningLock == 4)
                         {
-                            Grid.Rows[ROW_Z3_TC].Cells[COL_WARNING_LOW].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_Z3_TC].Cells[COL_WARNING_LOW].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -804,7 +804,7 @@ namespace Talvevan.IxvaTix
                     Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_RELAX].Value = DeviceRef.FindParamViaCMI(132, 20, 1).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_RELAX].Style.BackColor = SomethingUnderRelax;
+                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_RELAX].Style.BackColor = RelaxColor;
                 Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 35, 1);
                 Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 36, 1);
                 Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_RELAX].Tag = DeviceRef.FindParamViaCMI(132, 20, 1);
@@ -826,7 +826,7 @@ namespace Talvevan.IxvaTix
                     byte warningLock = DeviceRef.FindParamViaCMI(132, 99, 1).Value.Byte;
                     if ((int)warningLock == 3)
                     {
-                        Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -860,7 +860,7 @@ namespace Talvevan.IxvaTix
                     Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_RELAX].Value = DeviceRef.FindParamViaCMI(132, 20, 2).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_RELAX].Style.BackColor = SomethingUnderRelax;
+                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_RELAX].Style.BackColor = RelaxColor;
                 Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 35, 2);
                 Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 36, 2);
                 Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(4u);
@@ -878,7 +878,7 @@ namespace Talvevan.IxvaTix
                     byte warningLock = DeviceRef.FindParamViaCMI(132, 99, 2).Value.Byte;
                     if ((int)warningLock == 3)
                     {
-                        Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -915,7 +915,7 @@ namespace Talvevan.IxvaTix
                         Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_RELAX].Value = DeviceRef.FindParamViaCMI(132, 20, 3).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_RELAX].Style.BackColor = SomethingUnderRelax;
+                    Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_RELAX].Style.BackColor = RelaxColor;
                     Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 35, 3);
                     Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 36, 3);
                     Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(4u);
@@ -933,7 +933,7 @@ namespace Talvevan.IxvaTix
                         byte warningLock = DeviceRef.FindParamViaCMI(132, 99, 3).Value.Byte;
                         if ((int)warningLock == 3)
                         {
-                            Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -979,7 +979,7 @@ namespace Talvevan.IxvaTix
                     byte warningLock = DeviceRef.FindParamViaCMI(132, 100, 1).Value.Byte;
                     if ((int)warningLock == 3)
                     {
-                        Grid.Rows[ROW_TC_RATE].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_TC_RATE].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -1022,7 +1022,7 @@ namespace Talvevan.IxvaTix
                     byte warningLock = DeviceRef.FindParamViaCMI(132, 100, 2).Value.Byte;
                     if ((int)warningLock == 3)
                     {
-                        Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -1070,7 +1070,7 @@ namespace Talvevan.IxvaTix
                         byte warningLock = DeviceRef.FindParamViaCMI(132, 100, 3).Value.Byte;
                         if ((int)warningLock == 3)
                         {
-                            Grid.Rows[ROW_Z3_TC_RATE].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_Z3_TC_RATE].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -1118,7 +1118,7 @@ namespace Talvevan.IxvaTix
                     byte warningLock = DeviceRef.FindParamViaCMI(132, 102, 1).Value.Byte;
                     if ((int)warningLock == 3)
                     {
-                        Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -1161,7 +1161,7 @@ namespace Talvevan.IxvaTix
                     byte warningLock = DeviceRef.FindParamViaCMI(132, 102, 2).Value.Byte;
                     if ((int)warningLock == 3)
                     {
-                        Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -1209,7 +1209,7 @@ namespace Talvevan.IxvaTix
                         byte warningLock = DeviceRef.FindParamViaCMI(132, 102, 3).Value.Byte;
                         if ((int)warningLock == 3)
                         {
-                            Grid.Rows[ROW_Z3_MAX_TEMP].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_Z3_MAX_TEMP].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -1260,7 +1260,7 @@ namespace Talvevan.IxvaTix
                     byte warningLock = DeviceRef.FindParamViaCMI(132, 104, 1).Value.Byte;
                     if ((int)warningLock == 3)
                     {
-                        Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -1304,7 +1304,7 @@ namespace Talvevan.IxvaTix
                     byte warningLock = DeviceRef.FindParamViaCMI(132, 104, 2).Value.Byte;
                     if ((int)warningLock == 3)
                     {
-                        Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -1352,7 +1352,7 @@ namespace Talvevan.IxvaTix
                         byte warningLock = DeviceRef.FindParamViaCMI(132, 104, 3).Value.Byte;
                         if ((int)warningLock == 3)
                         {
-                            Grid.Rows[ROW_Z3_OVERCURRENT].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_Z3_OVERCURRENT].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -1415,7 +1415,7 @@ namespace Talvevan.IxvaTix
                         byte warningLock = DeviceRef.FindParamViaCMI(132, 98, 1).Value.Byte;
                         if ((int)warningLock == 3)
                         {
-                            Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -1424,7 +1424,7 @@ namespace Talvevan.IxvaTix
 
                         if ((int)warningLock == 4)
                         {
-                            Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_WARNING_LOW].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_WARNING_LOW].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -1482,7 +1482,7 @@ namespace Talvevan.IxvaTix
                         byte warningLock = DeviceRef.FindParamViaCMI(132, 98, 2).Value.Byte;
                         if ((int)warningLock == 3)
                         {
-                            Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -1491,7 +1491,7 @@ namespace Talvevan.IxvaTix
 
                         if ((int)warningLock == 4)
                         {
-                            Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_WARNING_LOW].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_WARNING_LOW].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -1556,7 +1556,7 @@ namespace Talvevan.IxvaTix
                         byte warningLock = DeviceRef.FindParamViaCMI(132, 98, 3).Value.Byte;
                         if ((int)warningLock == 3)
                         {
-                            Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -1565,7 +1565,7 @@ namespace Talvevan.IxvaTix
 
                         if ((int)warningLock == 4)
                         {
-                            Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_WARNING_LOW].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_WARNING_LOW].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -1609,7 +1609,7 @@ namespace Talvevan.IxvaTix
                     byte warningLock = DeviceRef.FindParamViaCMI(132, 103, 1).Value.Byte;
                     if ((int)warningLock == 3)
                     {
-                        Grid.Rows[ROW_HEATSINK_TEMP].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_HEATSINK_TEMP].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -1646,7 +1646,7 @@ namespace Talvevan.IxvaTix
                     byte warningLock = DeviceRef.FindParamViaCMI(132, 103, 2).Value.Byte;
                     if ((int)warningLock == 3)
                     {
-                        Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -1687,7 +1687,7 @@ namespace Talvevan.IxvaTix
                         byte warningLock = DeviceRef.FindParamViaCMI(132, 103, 3).Value.Byte;
                         if ((int)warningLock == 3)
                         {
-                            Grid.Rows[ROW_Z3_TSINK].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_Z3_TSINK].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -1741,7 +1741,7 @@ namespace Talvevan.IxvaTix
                     // and 4, as on the PV rows.
                     if ((int)warningLock == 3)
                     {
-                        Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -1752,7 +1752,7 @@ namespace Talvevan.IxvaTix
                     // leaves it white.
                     if ((int)warningLock == 4)
                     {
-                        Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_WARNING_LOW].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_WARNING_LOW].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -1799,7 +1799,7 @@ namespace Talvevan.IxvaTix
                     byte warningLock = DeviceRef.FindParamViaCMI(132, 101, 2).Value.Byte;
                     if ((int)warningLock == 3)
                     {
-                        Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -1808,7 +1808,7 @@ namespace Talvevan.IxvaTix
 
                     if ((int)warningLock == 4)
                     {
-                        Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_WARNING_LOW].Style.BackColor = YellowSomething;
+                        Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_WARNING_LOW].Style.BackColor = WarningColor;
                     }
                     else
                     {
@@ -1857,7 +1857,7 @@ namespace Talvevan.IxvaTix
                         byte warningLock = DeviceRef.FindParamViaCMI(132, 101, 3).Value.Byte;
                         if ((int)warningLock == 3)
                         {
-                            Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_WARNING_HIGH].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_WARNING_HIGH].Style.BackColor = WarningColor;
                         }
                         else
                         {
@@ -1866,7 +1866,7 @@ namespace Talvevan.IxvaTix
 
                         if ((int)warningLock == 4)
                         {
-                            Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_WARNING_LOW].Style.BackColor = YellowSomething;
+                            Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_WARNING_LOW].Style.BackColor = WarningColor;
                         }
                         else
                         {
