@@ -284,7 +284,7 @@ namespace Talvevan.IxvaTix
             Trans.Command = "WriteSingle";
             Trans.Instance = 1;											
             Trans.Class = 129;												
-            Trans.ReadCallback = WriteRtoTResponse;			
+            Trans.ReadCallback = WriteMemberResponse;			
             Trans.Member = MemberNumber;							
             Trans.CoeIndex = 129;						
             Trans.Device = DeviceRef;
@@ -301,7 +301,7 @@ namespace Talvevan.IxvaTix
             TransManagerRef.QueueRequest(Trans);
         }
 
-        private void WriteRtoTResponse(Transaction Trans)
+        private void WriteMemberResponse(Transaction Trans)
         {
 
         }

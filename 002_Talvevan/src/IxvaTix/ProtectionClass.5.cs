@@ -531,7 +531,7 @@ namespace Talvevan.IxvaTix
             Trans.Command = "WriteSingle";
             Trans.Instance = Instance;
             Trans.Class = 0x84;
-            Trans.ReadCallback = new Callback(WriteRtoTResponse);      
+            Trans.ReadCallback = new Callback(WriteMemberResponse);      
             Trans.Member = MemberNumber;
             // The object index is the class number as well.
             Trans.CoeIndex = 0x84;
@@ -546,7 +546,7 @@ namespace Talvevan.IxvaTix
             Trans.EcatAddress = DeviceRef.EtherCATDevice.FixedAddress;
             Trans.WatbusDevice = DeviceRef.WatbusDevice;
             Trans.Connection = DeviceRef.MyWatbusConnection;
-            // The reply goes to WriteRtoTResponse, which ignores it, so nothing here learns
+            // The reply goes to WriteMemberResponse, which ignores it, so nothing here learns
             // whether the write took effect.
             DeviceRef.TransManagerRef.QueueRequest(Trans);
 
@@ -564,7 +564,7 @@ namespace Talvevan.IxvaTix
             Trans.Command = "WriteSingle";
             Trans.Instance = Instance;
             Trans.Class = 0x84;
-            Trans.ReadCallback = new Callback(WriteRtoTResponse);
+            Trans.ReadCallback = new Callback(WriteMemberResponse);
             Trans.Member = MemberNumber;
             Trans.CoeIndex = 0x84;
             Trans.Device = DeviceRef;
@@ -580,7 +580,7 @@ namespace Talvevan.IxvaTix
 
         }
 
-        void WriteRtoTResponse(Transaction Trans)
+        void WriteMemberResponse(Transaction Trans)
         {
 
         }
@@ -597,7 +597,7 @@ namespace Talvevan.IxvaTix
             Trans.Command = "WriteSingle";
             Trans.Instance = Instance;
             Trans.Class = 0x84;
-            Trans.ReadCallback = new Callback(WriteRtoTResponse);
+            Trans.ReadCallback = new Callback(WriteMemberResponse);
             Trans.Member = MemberNumber;
             Trans.CoeIndex = 0x84;
             Trans.Device = DeviceRef;

@@ -540,17 +540,15 @@ namespace Talvevan.IxvaTix
 		{
 			foreach (DataGridViewRow Row in Grid.Rows)
 			{
-				// Columns 8 and 9 are addressed by number, not by a named constant. Changing the
-				// grid's column order must keep these in step.
-				if (Row.Cells[8].Style.ForeColor == Color.Red)
+				if (Row.Cells[COL_MAX].Style.ForeColor == Color.Red)
 				{
-					ChangeCellValue(Row.Cells[8]);
-					Row.Cells[8].Style.ForeColor = Color.Black;
+					ChangeCellValue(Row.Cells[COL_MAX]);
+					Row.Cells[COL_MAX].Style.ForeColor = Color.Black;
 				}
-				if (Row.Cells[9].Style.ForeColor == Color.Red)
+				if (Row.Cells[COL_MIN].Style.ForeColor == Color.Red)
 				{
-					ChangeCellValue(Row.Cells[9]);
-					Row.Cells[9].Style.ForeColor = Color.Black;
+					ChangeCellValue(Row.Cells[COL_MIN]);
+					Row.Cells[COL_MIN].Style.ForeColor = Color.Black;
 				}
 				if (Row.Cells[COL_DELAY].Style.ForeColor == Color.Red)
 				{

@@ -118,8 +118,7 @@ namespace Talvevan.IxvaTix
         const ushort OverCurrent = 0x0080;  // Load
 
         /// <summary>
-        /// Override bit masks decoded in ReadResponse, which also tests 0x04 and 0x08 as literals
-        /// equal to MASK_RATE and MASK_ZONE_TC.
+        /// Override bit masks decoded in ReadResponse.
         /// </summary>
         const uint MASK_RATE = 0x00000004;
         const uint MASK_ZONE_TC = 0x00000008;
@@ -352,9 +351,9 @@ namespace Talvevan.IxvaTix
             else Data[index].HeatSinkOverride = false;
             if ((Data[index].OverRideBits & MASK_OVER_TEMP) == MASK_OVER_TEMP) Data[index].OverTempOverride = true;
             else Data[index].OverTempOverride = false;
-            if ((Data[index].OverRideBits & 0x04) == 0x04) Data[index].RateOverride = true;
+            if ((Data[index].OverRideBits & MASK_RATE) == MASK_RATE) Data[index].RateOverride = true;
             else Data[index].RateOverride = false;
-            if ((Data[index].OverRideBits & 0x08) == 0x08) Data[index].ZoneTcOverride = true;
+            if ((Data[index].OverRideBits & MASK_ZONE_TC) == MASK_ZONE_TC) Data[index].ZoneTcOverride = true;
             else Data[index].ZoneTcOverride = false;
             if ((Data[index].OverRideBits & MASK_ZONE_ZONE) == MASK_ZONE_ZONE) Data[index].ZoneZoneOverride = true;
             else Data[index].ZoneZoneOverride = false;
@@ -442,7 +441,7 @@ namespace Talvevan.IxvaTix
             if (Instance > 1)
                 return;
             List<AttributeId> members = new List<AttributeId>();
-            members.Add((AttributeId)COL_DELAY);
+            members.Add(AttributeId.Value);
 
             List<Cmi> cmiInfo = new List<Cmi>();
             Cmi Cmi = default(Cmi);
@@ -561,7 +560,7 @@ namespace Talvevan.IxvaTix
             Trans.Command = "WriteSingle";
             Trans.Instance = Instance;
             Trans.Class = 132;
-            Trans.ReadCallback = WriteRtoTResponse;
+            Trans.ReadCallback = WriteMemberResponse;
             Trans.Member = MemberNumber;
             Trans.CoeIndex = 132;
             Trans.Device = DeviceRef;
@@ -587,7 +586,7 @@ namespace Talvevan.IxvaTix
             Trans.Command = "WriteSingle";
             Trans.Instance = Instance;
             Trans.Class = 132;
-            Trans.ReadCallback = WriteRtoTResponse;
+            Trans.ReadCallback = WriteMemberResponse;
             Trans.Member = MemberNumber;
             Trans.CoeIndex = 132;
             Trans.Device = DeviceRef;
@@ -603,7 +602,7 @@ namespace Talvevan.IxvaTix
             DeviceRef.TransManagerRef.QueueRequest(Trans);
         }
 
-        private void WriteRtoTResponse(Transaction Trans)
+        private void WriteMemberResponse(Transaction Trans)
         {
         }
 
@@ -615,7 +614,7 @@ namespace Talvevan.IxvaTix
             Trans.Command = "WriteSingle";
             Trans.Instance = Instance;
             Trans.Class = 132;
-            Trans.ReadCallback = WriteRtoTResponse;
+            Trans.ReadCallback = WriteMemberResponse;
             Trans.Member = MemberNumber;
             Trans.CoeIndex = 132;
             Trans.Device = DeviceRef;
