@@ -14,7 +14,7 @@ namespace EcMasterDotNet
 	  public static readonly uint s_MASK_MasterOk              = 0x0001;
       public static readonly uint s_MASK_MasterStateINIT        = 0x0010;
       public static readonly uint s_MASK_MasterStatePreOP       = 0x0020;
-      public static readonly uint s_MASK_MasterStateSaveOP      = 0x0040;
+      public static readonly uint s_MASK_MasterStateSafeOP      = 0x0040;
       public static readonly uint s_MASK_MasterStateOP          = 0x0080;
       public static readonly uint s_MASK_SlaveInReqState        = 0x0100;
       public static readonly uint s_MASK_MasterInReqState       = 0x0200;
@@ -76,7 +76,7 @@ namespace EcMasterDotNet
 			 masterState	= DN_EC_T_STATE.INIT;
 		 else if(  (dwStatWord & s_MASK_MasterStatePreOP)  ==  s_MASK_MasterStatePreOP  )
 			 masterState	= DN_EC_T_STATE.PREOP;
-		 else if(  (dwStatWord & s_MASK_MasterStateSaveOP) ==  s_MASK_MasterStateSaveOP  )
+		 else if(  (dwStatWord & s_MASK_MasterStateSafeOP) ==  s_MASK_MasterStateSafeOP  )
 			 masterState	= DN_EC_T_STATE.SAFEOP;
 		 else if(  (dwStatWord & s_MASK_MasterStateOP)     ==  s_MASK_MasterStateOP  )
 			 masterState	= DN_EC_T_STATE.OP;
