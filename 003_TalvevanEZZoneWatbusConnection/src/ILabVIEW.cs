@@ -4,7 +4,7 @@ using Talvevan.EZZone.Watbus.Connection;
 namespace Talvevan.EZZone.Watbus.Connection
 {
 	/// <summary>
-	/// This provides a multiple member, blocking interface for the TELEVIEW and similar
+	/// This provides a multiple member, blocking interface for the LabVIEW and similar
 	/// systems. It provides blocking operations because these include multi-member operations
 	/// which are complex and require blocking for efficiency. Therefore, the socket state,
 	/// including the link layer, valid flag, closing operation and exceptional error state

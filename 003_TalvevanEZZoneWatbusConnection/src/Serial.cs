@@ -227,8 +227,8 @@ namespace Talvevan.EZZone.Watbus.Connection
                         {
                             responseHandlerMethod(GetDeviceType((int)rplyPacketInfo.sourceAddress),
                                                   GetZone(rplyPacketInfo.sourceAddress),
-                                                  (WatbusLinkFrameType)rplyPacketInfo.frameType,
-                                                  (int)rplyPacketInfo.packetLength,
+                                                  rplyPacketInfo.frameType,
+                                                  rplyPacketInfo.packetLength,
                                                   rplyPacketInfo.packet,
                                                   rplyPacketInfo.packetId);
                         }
@@ -397,13 +397,12 @@ namespace Talvevan.EZZone.Watbus.Connection
                             {
                                 DateTime currentTime = DateTime.Now;
                                 TimeSpan deltaTime = currentTime.Subtract(lastRequestTime);
-                                TimeSpan averageTimeForCurrentBatch = new TimeSpan(deltaTime.Ticks);
                                 // This is a weighted average with the old value counting 10 to 1.
                                 // For example, 110 ms over 11 packets gives 10 ms per packet; with
                                 // a previous value of 20 ms the result is (10 + 200) / 11, about
                                 // 19.1 ms.
                                 TimeSpan newAverageTime = new TimeSpan(
-                                                                       ((averageTimeForCurrentBatch.Ticks / packetCounter) +
+                                                                       ((deltaTime.Ticks / packetCounter) +
                                                                        (typicalRequestTime.Ticks)*10
                                                                       )/11);
 
@@ -418,9 +417,8 @@ namespace Talvevan.EZZone.Watbus.Connection
                             // folded in with weight 1 to 20. For example, 30 ms over 3 packets
                             // with a previous value of 20 ms gives (10 + 400) / 21, about 19.5 ms.
                             TimeSpan deltaTime = new TimeSpan(DateTime.Now.Subtract(lastRequestTime).Ticks);
-                            TimeSpan averageTimeForCurrentBatch = new TimeSpan(deltaTime.Ticks);
                             TimeSpan newAverageTime = new TimeSpan(
-                                                                   ((averageTimeForCurrentBatch.Ticks / packetCounter) +
+                                                                   ((deltaTime.Ticks / packetCounter) +
                                                                    (typicalRequestTime.Ticks*20)
                                                                   )/21);
 

@@ -542,7 +542,7 @@
                 ListOfConnections = new List<IWatbusData>();
                 LocationsComplete = 0;
 
-                #region step 1. open, connect, query
+                #region Open, connect, query
                 foreach (WatbusLocation Location in ListOfLocations)
                 {
                     if (Location.Interface != InterfaceType.SIM)
@@ -601,7 +601,7 @@
                         i--;
                     }
                 }
-                #endregion step 1
+                #endregion
             }
             static void Static_DiscoveryComplete(object o, WatbusEventArgs e)
             {
@@ -4346,7 +4346,7 @@
                                                 }
                                                 break;
                                         }
-                                        if (errStatus != 0)
+                                        if (errStatus != DecodeError.None)
                                         {
                                             break;
                                         }
@@ -4363,7 +4363,7 @@
                                     errStatus = DecodeError.InvalidPacket;
                                 }
 
-                                if (errStatus != 0)
+                                if (errStatus != DecodeError.None)
                                 {
                                     if (errStatus == DecodeError.UnhandledRepresentation)
                                     {
