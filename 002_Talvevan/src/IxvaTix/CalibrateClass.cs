@@ -1166,7 +1166,7 @@ namespace Talvevan.IxvaTix
 
                 // Read-only rows are greyed. The others take column 2's background again, which
                 // also removes an earlier red error mark.
-                if (B == 0xFF)//READ_ONLY
+                if (B == READ_ONLY)
                     R.Cells[VIdx].Style.BackColor = System.Drawing.Color.LightGray;
                 else
                     R.Cells[VIdx].Style.BackColor = R.Cells[2].Style.BackColor;

@@ -144,7 +144,7 @@ namespace Talvevan.IxvaTix
                     {
                         MemberDataClass md = Device.FindParamViaCMI(134, sensor.SourceMemberId, groups.Instance);
                         sensor.Source = md.Value.EnumValue;
-                        if (sensor.Source != 61) HeaderStr = HeaderStr + sensor.Name + ",";
+                        if (sensor.Source != (ushort)ZoneError.NotPresent) HeaderStr = HeaderStr + sensor.Name + ",";
                     }
                 }
                 foreach (MemberDataClass md in AddOnMembers)
@@ -307,7 +307,7 @@ namespace Talvevan.IxvaTix
                         // reuses it, which keeps the row's sensor cells in step with this header.
                         sensor.Source = md.Value.EnumValue;
                         sensor.SourceText = SourceToString(sensor.Source);
-                        if (sensor.Source != 61 && sensor.Source != 0) HeaderStr = HeaderStr + sensor.Name + ",";
+                        if (sensor.Source != (ushort)ZoneError.NotPresent && sensor.Source != 0) HeaderStr = HeaderStr + sensor.Name + ",";
                     }
                 }
                 // HasPMP must already be set. DelayTimer_Tick sets it before calling this method,
@@ -477,7 +477,7 @@ namespace Talvevan.IxvaTix
                 {
                     foreach (MetrologySensorClass sensor in group.Sensor)
                     {
-                        if (sensor.Source != 61) logstr = logstr + sensor.Value.ToString() + ",";
+                        if (sensor.Source != (ushort)ZoneError.NotPresent) logstr = logstr + sensor.Value.ToString() + ",";
                     }
                 }
 
@@ -662,10 +662,10 @@ namespace Talvevan.IxvaTix
                 {
                     foreach (MetrologySensorClass sensor in group.Sensor)
                     {
-                        // Only sensors whose Source was captured as other than 61 at start get a
-                        // cell. Because Source is not reread here, the column set stays fixed for
-                        // the life of the file even if the device source changes.
-                        if (sensor.Source != 61)
+                        // Only sensors whose Source was captured as other than ZoneError.NotPresent
+                        // at start get a cell. Because Source is not reread here, the column set
+                        // stays fixed for the life of the file even if the device source changes.
+                        if (sensor.Source != (ushort)ZoneError.NotPresent)
                         {
                             // The reading is written only when Error is 61. Every other code
                             // becomes a text marker, so each sensor still fills exactly one cell.
@@ -787,15 +787,15 @@ namespace Talvevan.IxvaTix
         {
             switch (SourceToken)
             {
-                case 61: // Can be odd since it should not allow None, but it does
+                case (ushort)ZoneError.NotPresent: // Can be odd since it should not allow None, but it does
                     return "None (" + SourceToken.ToString() + ")";
-                case 142:
+                case (ushort)ADC_Router.ANALOG_INPUT:
                     return "TC Sensor";
-                case 240:
+                case (ushort)Power_Conversion.MATH:
                     return "Math ";
-                case 241:
+                case (ushort)Power_Conversion.PV_MATH:
                     return "PV Math";
-                case 238:
+                case (ushort)Power_Conversion.LINEARIZATION:
                     return "Linearization";
                 case 242:
                     return "User Closed";

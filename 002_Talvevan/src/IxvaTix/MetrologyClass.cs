@@ -121,7 +121,7 @@ namespace Talvevan.IxvaTix
                 StreamWriter file = new StreamWriter("MetrologySensors.csv");
                 file.WriteLine("Group, GroupInstance, SensorName,Source,Zone,Instance,X,Y");
 
-                for (int i = 0; i < 6; i++)
+                for (int i = 0; i < NumberMetrologyGroups; i++)
                     for (int j = 0; j < Groups[i].NumberMetrologySensors; j++)
                     {
                         GroupClass group = Groups[i];
@@ -261,7 +261,7 @@ namespace Talvevan.IxvaTix
             StreamWriter file = new StreamWriter("MetrologySensors.csv");
             file.WriteLine("GroupInstance, SensorInstance, SensorName,Source,Zone,Instance,X,Y");
 
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < NumberMetrologyGroups; i++)
                 for (int j = 0; j < Groups[0].NumberMetrologySensors; j++)
                     file.WriteLine((i+1).ToString() + "," + (j+1).ToString() + ",TC" + (i + 1).ToString() + "-" + (j + 1).ToString() + ",61,0,1," + i.ToString() + "," + j.ToString());
             file.Close();
@@ -830,7 +830,7 @@ namespace Talvevan.IxvaTix
         public string GetSensorName(byte Zone, byte Instance, ushort Item)
         {
             byte ClassId;
-            if (Item == 142)
+            if (Item == (ushort)ADC_Router.ANALOG_INPUT)
                 ClassId = (byte)ADC_Router.CLASS_ID;
             else
                 ClassId = (byte)ADC_Router.CLASS_ID;

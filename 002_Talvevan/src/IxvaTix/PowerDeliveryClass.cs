@@ -844,7 +844,7 @@ namespace Talvevan.IxvaTix
             Trans.Class = ClassId;
             Trans.ReadCallback = WriteEffortLimitResponse;
             Trans.Member = MemberNumber;
-            Trans.CoeIndex = 128;
+            Trans.CoeIndex = classConst.Power_Control_Feedback;
             Trans.Device = Device;
             Trans.Address = Device.DeviceInfo.WatbusAddress;
             Trans.DataType = Type;
