@@ -49,16 +49,16 @@ namespace Talvevan.IxvaTix
 			if (Device == null) return;
 			// Class 200 holds the print instances read by DoPollPrint, and class 129 the loop
 			// instances read per Instance. Without both, nothing is polled.
-			ClassInfoClass Ci = Device.ClassesInfo.Find(X => X.ClassId == 200);
-			ClassInfoClass Ti = Device.ClassesInfo.Find(X => X.ClassId == 129);
-			if (Ci == null || Ti == null) return;
+			ClassInfoClass PrintClassInfo = Device.ClassesInfo.Find(X => X.ClassId == 200);
+			ClassInfoClass LoopClassInfo = Device.ClassesInfo.Find(X => X.ClassId == 129);
+			if (PrintClassInfo == null || LoopClassInfo == null) return;
 			// With no class-129 instances the device counts as one loop, which also keeps the
 			// division below from being by zero.
-			if (Ti.InstanceList.Count > 0 ) NumberOfLoops = (byte)Ti.InstanceList.Count; else NumberOfLoops = 1;
+			if (LoopClassInfo.InstanceList.Count > 0 ) NumberOfLoops = (byte)LoopClassInfo.InstanceList.Count; else NumberOfLoops = 1;
 			// Prints per loop, by integer division. For example, 16 class-200 instances over 2
 			// loops gives 8 prints each, and 17 would also give 8 because the remainder is
 			// dropped.
-			NumberOfPrints = (byte)(Ci.InstanceList.Count / NumberOfLoops);
+			NumberOfPrints = (byte)(PrintClassInfo.InstanceList.Count / NumberOfLoops);
 			// Prints is resized before any print is read, so the grid always matches this poll's
 			// print count.
 			Prints.OnSizeChange(NumberOfPrints);

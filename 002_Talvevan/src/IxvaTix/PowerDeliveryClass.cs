@@ -451,17 +451,17 @@ namespace Talvevan.IxvaTix
                 {
 					// Needed to know if output was limited by volts or current - in both cases adjust output to show what is correctly being sent when limited.
 
-					float pwrPcnt = 0;
-					float voltPcnt = 0;
+					float CurrentOutLevel2 = 0;
+					float CurrentVolts2 = 0;
 					Grid.Rows[RowIndex].Cells[Col.Units].Value = "%V";
 					float CurrentOutLevel = Device.FindParamViaCMI(classConst.Power_Control, 16, 1).Value.Float;
 					// The instance 2 values stay 0 when their member is invalid, which makes the
 					// Outer column show "0.00".
 					if (Device.FindParamViaCMI(classConst.Power_Control, 16, 2).Valid)
-						pwrPcnt = Device.FindParamViaCMI(classConst.Power_Control, 16, 2).Value.Float;
+						CurrentOutLevel2 = Device.FindParamViaCMI(classConst.Power_Control, 16, 2).Value.Float;
 					float CurrentVolts = Device.FindParamViaCMI(classConst.Power_Control, 71, 1).Value.Float; 
 					if (Device.FindParamViaCMI(classConst.Power_Control, 71, 2).Valid)
-						voltPcnt = Device.FindParamViaCMI(classConst.Power_Control, 71, 2).Value.Float;
+						CurrentVolts2 = Device.FindParamViaCMI(classConst.Power_Control, 71, 2).Value.Float;
 
                     // Better check for the pwr and volt % because volts could be 0 due to being limited,
                     //  causing "Inf" to be shown. If 0 then don't do math and show what pwr is.
@@ -474,15 +474,15 @@ namespace Talvevan.IxvaTix
                         CurrentMaxOut = 100 * CurrentOutLevel / CurrentVolts;
                     else
                         CurrentMaxOut = CurrentOutLevel; // If volts is at 0 then we want to show current power send to heaters so user has idea of what they are actually doing.
-					float CurrentPwrMaxOut;
+					float CurrentMaxOut2;
 
-					if (voltPcnt > 0)
-						CurrentPwrMaxOut = 100 * pwrPcnt / voltPcnt; 
+					if (CurrentVolts2 > 0)
+						CurrentMaxOut2 = 100 * CurrentOutLevel2 / CurrentVolts2; 
 					else
-						CurrentPwrMaxOut = pwrPcnt; // If volts is at 0 then we want to show current power send to heaters so user has idea of what they are actually doing.
+						CurrentMaxOut2 = CurrentOutLevel2; // If volts is at 0 then we want to show current power send to heaters so user has idea of what they are actually doing.
 
 					Grid.Rows[RowIndex].Cells[Col.Inner].Value = CurrentMaxOut.ToString("F2");
-					Grid.Rows[RowIndex].Cells[Col.Outer].Value = CurrentPwrMaxOut.ToString("F2");
+					Grid.Rows[RowIndex].Cells[Col.Outer].Value = CurrentMaxOut2.ToString("F2");
 
 					// Zone3 gets the same ratio, with the same fallback to the raw output at 0
 					// volts.

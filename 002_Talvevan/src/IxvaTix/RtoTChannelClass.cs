@@ -565,16 +565,14 @@ namespace Talvevan.IxvaTix
       ChangeTableValue(cell);
     }
 
-    float DoNullToReference(int TableIndex, float Resistance, float TcValue)
+    float DoNullToReference(int TableIndex, float Offset, float TcValue)
     {
-      var Resistance1 = Resistance;
       var Temp1 = Table[TableIndex].Filament;
       // The new value is the old offset plus (row filament temperature - live TC). For example,
       // offset 1.5, filament 400 and TC 395 give 6.5.
       var CalcedCal = Temp1 - TcValue;
-      var Gain = CalcedCal;
-      var NewResistance = Resistance1 + Gain;
-      return NewResistance;
+      var NewOffset = Offset + CalcedCal;
+      return NewOffset;
     }
 
     void NullToControl(object sender, EventArgs e)

@@ -712,7 +712,7 @@ namespace Talvevan.IxvaTix
         /// </summary>
         public void WriteGrid()
         {
-            byte Bus = 0;
+            byte HeaterNumber = 0;
             byte Zone = 255;
             byte Instance = 255;
 
@@ -741,15 +741,15 @@ namespace Talvevan.IxvaTix
                 // "Sensor12" updates LoggingSensor[11].
                 if (r.Cells[SourceCol.Location].Value.ToString().Contains("Sensor"))
                 {
-                    Bus = READ_ONLY;
+                    HeaterNumber = READ_ONLY;
                     IsLoggingSensor = true;
-                    string stuff = r.Cells[SourceCol.Location].Value.ToString();
-                    stuff = stuff.Replace("Sensor", "");
-                    LoggingSensorNumber = Int32.Parse(stuff) - 1;
+                    string SensorNumberText = r.Cells[SourceCol.Location].Value.ToString();
+                    SensorNumberText = SensorNumberText.Replace("Sensor", "");
+                    LoggingSensorNumber = Int32.Parse(SensorNumberText) - 1;
                 }
                 else
                 {
-                    Bus = Convert.ToByte(r.Cells[SourceCol.Location].Value);
+                    HeaterNumber = Convert.ToByte(r.Cells[SourceCol.Location].Value);
                 }
                 // Copies column 2's back colour onto the four New* cells, which clears the
                 // LightGray. The next RefreshGrid greys the read-only ones again.
@@ -822,35 +822,35 @@ namespace Talvevan.IxvaTix
                         // Member numbers match those read in AddHeaterToGrid for the same row,
                         // e.g. pedestal source 1, zone 3 and instance 2.
                         case "Control Sensor":
-                            if (SourceSelectString != "") WriteModelClassMember(34, SourceSelect, "WideEnum", Bus);
+                            if (SourceSelectString != "") WriteModelClassMember(34, SourceSelect, "WideEnum", HeaterNumber);
                             break;
                         case "Virtual TC":
-                            if (SourceSelectString != "") WriteModelClassMember(82, SourceSelect, "WideEnum", Bus);
+                            if (SourceSelectString != "") WriteModelClassMember(82, SourceSelect, "WideEnum", HeaterNumber);
                             break;
                         case "Calibration Sensor":
-                            if (SourceSelectString != "") WriteModelClassMember(64, SourceSelect, "WideEnum", Bus);
+                            if (SourceSelectString != "") WriteModelClassMember(64, SourceSelect, "WideEnum", HeaterNumber);
                             break;
                         case "Pedestal TC Sensor":
-                            if (SourceString != "") WriteModelClassMember(1, Source, "WideEnum", Bus);
-                            if (Zone != READ_ONLY) WriteModelClassMember(3, Zone, "Byte", Bus);
-                            if (Instance != READ_ONLY) WriteModelClassMember(2, Instance, "Byte", Bus);
+                            if (SourceString != "") WriteModelClassMember(1, Source, "WideEnum", HeaterNumber);
+                            if (Zone != READ_ONLY) WriteModelClassMember(3, Zone, "Byte", HeaterNumber);
+                            if (Instance != READ_ONLY) WriteModelClassMember(2, Instance, "Byte", HeaterNumber);
                             break;
                         case "Set Point Source":
-                            if (SourceSelectString != "") WriteModelClassMember(37, SourceSelect, "WideEnum", Bus);
-                            if (SourceString != "") WriteModelClassMember(6, Source, "WideEnum", Bus);
-                            if (Zone != READ_ONLY) WriteModelClassMember(8, Zone, "Byte", Bus);
-                            if (Instance != READ_ONLY) WriteModelClassMember(7, Instance, "Byte", Bus);
+                            if (SourceSelectString != "") WriteModelClassMember(37, SourceSelect, "WideEnum", HeaterNumber);
+                            if (SourceString != "") WriteModelClassMember(6, Source, "WideEnum", HeaterNumber);
+                            if (Zone != READ_ONLY) WriteModelClassMember(8, Zone, "Byte", HeaterNumber);
+                            if (Instance != READ_ONLY) WriteModelClassMember(7, Instance, "Byte", HeaterNumber);
                             break;
                         case "Wafer TC Sensor":
                         case "Wafer TC (Metrology Group Avg)":
-                            if (SourceString != "") WriteModelClassMember(64, Source, "WideEnum", Bus);
-                            if (Zone != READ_ONLY) WriteModelClassMember(66, Zone, "Byte", Bus);
-                            if (Instance != READ_ONLY) WriteModelClassMember(65, Instance, "Byte", Bus);
+                            if (SourceString != "") WriteModelClassMember(64, Source, "WideEnum", HeaterNumber);
+                            if (Zone != READ_ONLY) WriteModelClassMember(66, Zone, "Byte", HeaterNumber);
+                            if (Instance != READ_ONLY) WriteModelClassMember(65, Instance, "Byte", HeaterNumber);
                             break;
                         case "Remote Power":
-                            if (SourceString != "") WriteModelClassMember(55, Source, "WideEnum", Bus);
-                            if (Zone != READ_ONLY) WriteModelClassMember(57, Zone, "Byte", Bus);
-                            if (Instance != READ_ONLY) WriteModelClassMember(56, Instance, "Byte", Bus);
+                            if (SourceString != "") WriteModelClassMember(55, Source, "WideEnum", HeaterNumber);
+                            if (Zone != READ_ONLY) WriteModelClassMember(57, Zone, "Byte", HeaterNumber);
+                            if (Instance != READ_ONLY) WriteModelClassMember(56, Instance, "Byte", HeaterNumber);
                             break;
                     }
             }
