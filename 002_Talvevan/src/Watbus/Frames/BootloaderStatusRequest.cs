@@ -10,8 +10,8 @@ namespace Talvevan.Watbus.Frames
     {
         private static byte[] Adu = new byte[]
         {
-            1,
-            238     // THIS IS A BOOTLOADER COMMAND ONLY
+            (byte)eAduFrameType.eADU_FRAME_TYPE_UNICAST_REQUEST,
+            (byte)eAduFunctionCode.eADU_FUNCTION_CODE_READ_STATUS     // THIS IS A BOOTLOADER COMMAND ONLY
         };
 
         //Request

@@ -10,8 +10,8 @@ namespace Talvevan.Watbus.Frames
     {
         private static byte[] Adu = new byte[]
         {
-                1,
-                236     // THIS IS A BOOTLOADER COMMAND ONLY
+                (byte)eAduFrameType.eADU_FRAME_TYPE_UNICAST_REQUEST,
+                (byte)eAduFunctionCode.eADU_FUNCTION_CODE_ERASE_APPLICATION     // THIS IS A BOOTLOADER COMMAND ONLY
         };
 
         //Request
