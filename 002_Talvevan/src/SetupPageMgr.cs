@@ -431,7 +431,7 @@ namespace Talvevan
             
             MyGrid.Rows[rowIndex].Cells[1] = serialPort;
 
-            //FY13.10-020 New Serial timeout setup feature
+            //New Serial timeout setup feature
             rowIndex = MyGrid.Rows.Add();
             MyGrid.Rows[rowIndex].Cells[0].Value = "Serial Timeout (ms)";
             MyGrid.Rows[rowIndex].Cells[1].Value = PortSettings.SerialTimeout;
