@@ -889,25 +889,25 @@ namespace Talvevan
 
                 // FileShare.ReadWrite lets the file be read while another program has it open.
                 FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                StreamReader FileStream = new StreamReader(fs);
+                StreamReader Reader = new StreamReader(fs);
 
                 // The first line is a header and is skipped.
-                if (!FileStream.EndOfStream)
+                if (!Reader.EndOfStream)
                 {
-                    string line = FileStream.ReadLine();
+                    string line = Reader.ReadLine();
                 }
 
-                while (!FileStream.EndOfStream)
+                while (!Reader.EndOfStream)
                 {
 
-                    string line = FileStream.ReadLine();
+                    string line = Reader.ReadLine();
                     // Each line is "number,text", and text after a second comma is dropped. A line
                     // without a comma, or a number that does not fit a UInt16, throws out of the
                     // constructor.
-                    string[] SplitLines = line.Split(',');
+                    string[] Fields = line.Split(',');
 
-                    ushort Num = Convert.ToUInt16(SplitLines[0]);
-                    string TextValue = SplitLines[1];
+                    ushort Num = Convert.ToUInt16(Fields[0]);
+                    string TextValue = Fields[1];
 
                     EnumListClass NewEnum = new EnumListClass();
                     NewEnum.EnumNumber = Num;
@@ -916,7 +916,7 @@ namespace Talvevan
                     EnumList.Add(NewEnum);
 
                 }
-                FileStream.Close();
+                Reader.Close();
             }
         }
 

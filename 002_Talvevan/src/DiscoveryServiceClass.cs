@@ -169,9 +169,7 @@ namespace Talvevan
                                 // ignoring case, is probed.
                                 if (L.Description.ToUpper() == Settings.SerialPort.ToUpper())
                                 {
-                                    List<WatbusLocation> TempLoc = new List<WatbusLocation>();
-                                    TempLoc.Add(L);
-                                    Locations.AddRange(TempLoc);
+                                    Locations.Add(L);
                                     break;
                                 }
                             }

@@ -739,13 +739,13 @@ namespace Talvevan
         if (someStream.EndOfStream) { someStream.Close(); return; }
         string header = someStream.ReadLine();
         if (header.Length < 3) { someStream.Close(); return; }
-        string[] delimiters = header.Split(new Char[] { ',', ';' });
+        string[] fields = header.Split(new Char[] { ',', ';' });
         // The file must start with a header whose first field is "Name". Columns are then found by
         // name, so their order may differ from what SaveToDisk writes, and either ',' or ';'
         // separates fields.
-        if (delimiters[0] != "Name") { someStream.Close(); return; }  // The first line is not a header.
+        if (fields[0] != "Name") { someStream.Close(); return; }  // The first line is not a header.
 
-        List<string> headerLine = delimiters.ToList<string>();
+        List<string> headerLine = fields.ToList<string>();
         int NameIndex = headerLine.IndexOf("Name");
         int ClassIndex = headerLine.IndexOf("Class");
         int MemberIndex = headerLine.IndexOf("Member");
@@ -759,43 +759,43 @@ namespace Talvevan
 
         ChartItemClass chartItem;
                 
-        string filePath;
-        byte tempVar, tempVar2;
+        string line;
+        byte zone, instance;
         byte tempB;
-        string strInstance = "RMxx-xxxx-xxxx";
+        string modelNumber = "RMxx-xxxx-xxxx";
         // The list is cleared only after the header has been accepted, so a rejected file leaves
         // the current watch list unchanged.
         ChartItems.Clear();
         while (!someStream.EndOfStream)
         {
-           filePath = someStream.ReadLine();
+           line = someStream.ReadLine();
            // Lines shorter than 3 characters, such as blank trailing lines, are skipped.
-           if (filePath.Length < 3) continue;
-           delimiters = filePath.Split(new Char[] { ',', ';' });
-           string parName = delimiters[NameIndex];
+           if (line.Length < 3) continue;
+           fields = line.Split(new Char[] { ',', ';' });
+           string parName = fields[NameIndex];
            // Class and Member must be numbers from 0 to 255. Anything else makes byte.Parse throw.
-           byte classId = byte.Parse(delimiters[ClassIndex]);
-           byte memberId = byte.Parse(delimiters[MemberIndex]);
-           string connectionType = delimiters[ConnectionIndex];
-           string dataType = delimiters[DataTypeIndex];
+           byte classId = byte.Parse(fields[ClassIndex]);
+           byte memberId = byte.Parse(fields[MemberIndex]);
+           string connectionType = fields[ConnectionIndex];
+           string dataType = fields[DataTypeIndex];
            // When there is no ModelNumber column, every row keeps the initial value of
-           // strInstance.
+           // modelNumber.
            if (ModelNumberIndex > 0)
-             strInstance = delimiters[ModelNumberIndex];
+             modelNumber = fields[ModelNumberIndex];
            // An unparseable Instance falls back to 1. An unparseable Zone falls back to 16.
-           if (byte.TryParse(delimiters[InstanceIndex], out tempB))
-              tempVar2 = tempB; 
-           else tempVar2 = 1;
-           string logPoint = delimiters[LogIndex];           
-           if (byte.TryParse(delimiters[ZoneIndex], out tempB)) tempVar = tempB; else tempVar = 16;
+           if (byte.TryParse(fields[InstanceIndex], out tempB))
+              instance = tempB; 
+           else instance = 1;
+           string logPoint = fields[LogIndex];           
+           if (byte.TryParse(fields[ZoneIndex], out tempB)) zone = tempB; else zone = 16;
 
            chartItem = new ChartItemClass();
            chartItem.FileData.ParameterName = parName;
-           chartItem.FileData.ModelNumber = strInstance;
+           chartItem.FileData.ModelNumber = modelNumber;
            chartItem.FileData.ClassId = classId;
            chartItem.FileData.MemberId = memberId;
-           chartItem.FileData.Instance = tempVar2;
-           chartItem.FileData.Zone = tempVar;
+           chartItem.FileData.Instance = instance;
+           chartItem.FileData.Zone = zone;
            chartItem.FileData.InterfaceBus = connectionType;
            // The DataType column is read, but the stored type and class name come from the
            // dictionary, keyed by class and member.

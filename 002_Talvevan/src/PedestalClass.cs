@@ -282,7 +282,7 @@ namespace Talvevan
         /// </summary>
         private void DeletePgAddOn(List<ZoneEntryClass> Entry)
         {
-            string PrintsFileName = "Features.eff";
+            string FeaturesFileName = "Features.eff";
             string CMI = "";
             StreamReader MyReader;
             StreamWriter MyWriter;
@@ -290,10 +290,10 @@ namespace Talvevan
             string MmemberClassId;
             List<string> Lines = new List<string>();
             bool Show = true;
-            if (File.Exists(PrintsFileName) == false) return;           // Cannot start, no file present.
+            if (File.Exists(FeaturesFileName) == false) return;           // Cannot start, no file present.
             CmemberClassId = "C=" + Entry[0].MemberData.ClassId.ToString();
             MmemberClassId = "M=" + Entry[0].MemberData.MemberId.ToString();
-            MyReader = new StreamReader(PrintsFileName);
+            MyReader = new StreamReader(FeaturesFileName);
             while (!MyReader.EndOfStream)
             {
                 CMI = MyReader.ReadLine();
@@ -314,13 +314,13 @@ namespace Talvevan
                 // The file may be marked read-only, and StreamWriter cannot overwrite it then, so
                 // the flag is cleared first. Any failure while writing is swallowed, and the
                 // caller clears the grid row whether or not the file changed.
-                FileAttributes attributes = File.GetAttributes(PrintsFileName);
+                FileAttributes attributes = File.GetAttributes(FeaturesFileName);
                 if ((attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
                 {
                     attributes = RemoveAttribute(attributes, FileAttributes.ReadOnly);
-                    File.SetAttributes(PrintsFileName, attributes);
+                    File.SetAttributes(FeaturesFileName, attributes);
                 }
-                MyWriter = new StreamWriter(PrintsFileName);
+                MyWriter = new StreamWriter(FeaturesFileName);
                 foreach (var l in Lines)
                 {
                     MyWriter.WriteLine(l);
@@ -1047,12 +1047,12 @@ namespace Talvevan
                 // One ZoneEntryClass per zone, each with its own chart line. There are at least
                 // two, even with Zones at 1. The list is stored on the Name cell and each entry on
                 // its own zone cell.
-                List<ZoneEntryClass> Zone3 = new List<ZoneEntryClass>();
+                List<ZoneEntryClass> RowZones = new List<ZoneEntryClass>();
                 int Row = MyLiveGrid.Rows.Add();
                 // The Temperature and SetPoint are active at the start.
                 if (Row == 7 || Row == 13) StartShowing = true;
                 else StartShowing = false;
-                Zone3 = new List<ZoneEntryClass>();
+                RowZones = new List<ZoneEntryClass>();
                 ThisZone = AddNewZoneEntryClass(StartShowing);
                 ThisZone.ZoneName = "InnerZone";
                 ThisZone.ZoneNumber = 1;
@@ -1061,7 +1061,7 @@ namespace Talvevan
                 ThisZone.Row = MyLiveGrid.Rows[Row];
                 ThisZone.MemberData = null;
                 MyLiveGrid.Rows[Row].Cells[ColDef.InnerZone].Tag = ThisZone;
-                Zone3.Add(ThisZone);
+                RowZones.Add(ThisZone);
                 //
                 ThisZone = AddNewZoneEntryClass(StartShowing);
                 ThisZone.ZoneName = "OuterZone";
@@ -1071,7 +1071,7 @@ namespace Talvevan
                 ThisZone.Row = MyLiveGrid.Rows[Row];
                 ThisZone.MemberData = null;
                 MyLiveGrid.Rows[Row].Cells[ColDef.OuterZone].Tag = ThisZone;
-                Zone3.Add(ThisZone);
+                RowZones.Add(ThisZone);
                 //
                 if (Zones > 2)                      //Zone is 3
                 {
@@ -1083,7 +1083,7 @@ namespace Talvevan
                     ThisZone.Row = MyLiveGrid.Rows[Row];
                     ThisZone.MemberData = null;
                     MyLiveGrid.Rows[Row].Cells[ColDef.Zone3].Tag = ThisZone;
-                    Zone3.Add(ThisZone);
+                    RowZones.Add(ThisZone);
                 }
                 if (Zones > 3)                      // Zone is 4
                 {
@@ -1095,7 +1095,7 @@ namespace Talvevan
                     ThisZone.Row = MyLiveGrid.Rows[Row];
                     ThisZone.MemberData = null;
                     MyLiveGrid.Rows[Row].Cells[ColDef.Zone4].Tag = ThisZone;
-                    Zone3.Add(ThisZone);
+                    RowZones.Add(ThisZone);
                 }
                 if (Zones > 4)                      // Zone is 5
                 {
@@ -1107,7 +1107,7 @@ namespace Talvevan
                     ThisZone.Row = MyLiveGrid.Rows[Row];
                     ThisZone.MemberData = null;
                     MyLiveGrid.Rows[Row].Cells[ColDef.Zone5].Tag = ThisZone;
-                    Zone3.Add(ThisZone);
+                    RowZones.Add(ThisZone);
                 }
                 if (Zones > 5)                      // Zone is 6
                 {
@@ -1119,9 +1119,9 @@ namespace Talvevan
                     ThisZone.Row = MyLiveGrid.Rows[Row];
                     ThisZone.MemberData = null;
                     MyLiveGrid.Rows[Row].Cells[ColDef.Zone6].Tag = ThisZone;
-                    Zone3.Add(ThisZone);
+                    RowZones.Add(ThisZone);
                 }
-                MyLiveGrid.Rows[Row].Cells[ColDef.Name].Tag = Zone3;
+                MyLiveGrid.Rows[Row].Cells[ColDef.Name].Tag = RowZones;
             }
         }
         /// <summary>

@@ -36,15 +36,15 @@ namespace Talvevan
                 // Form2 runs its own message loop on a separate STA thread, so each form must only
                 // be touched from the thread that runs it. It starts once Form1 is built: Mono's
                 // libgdiplus sets up its fonts without a lock.
-                Thread threadAA = new Thread(ThreadStart);
-                threadAA.TrySetApartmentState(ApartmentState.STA);
+                Thread Form2Thread = new Thread(ThreadStart);
+                Form2Thread.TrySetApartmentState(ApartmentState.STA);
 
-                Form Form1AA = new Form1();
-                Form1AA.Tag = args;
-                threadAA.Start();
+                Form MainForm = new Form1();
+                MainForm.Tag = args;
+                Form2Thread.Start();
 
 
-                Application.Run(Form1AA);
+                Application.Run(MainForm);
             }
 
 

@@ -46,31 +46,31 @@ namespace Talvevan.Services
 
 
                 StreamReader sr = new StreamReader(pipeServer);
-                string json = "";
+                string line = "";
                 // A line can carry several commands split by ';', each with arguments after ','.
                 // "YMAX,150;YMIN,20" queues YMAX, 150, YMIN, 20.
-                while ((json = sr.ReadLine()) != null)
+                while ((line = sr.ReadLine()) != null)
                 {
-                    string[] jsona = null;
-                    string[] jsonv = null;
+                    string[] commands = null;
+                    string[] fields = null;
                     try
                     {
-                        jsona = json.ToString().Trim().Split(';');
+                        commands = line.ToString().Trim().Split(';');
                     }
                     catch
                     {
-                        jsona[0] = json.ToString().ToUpper().Trim();
+                        commands[0] = line.ToString().ToUpper().Trim();
                     }
 
-                    foreach (string s in jsona)
+                    foreach (string s in commands)
                     {
                         try
                         {
-                            jsonv = s.ToString().Trim().Split(',');
+                            fields = s.ToString().Trim().Split(',');
                         }
                         catch
                         {
-                            jsonv[0] = s.ToString().ToUpper().Trim();
+                            fields[0] = s.ToString().ToUpper().Trim();
                         }
 
                         int yMaxVal = 0;
@@ -79,7 +79,7 @@ namespace Talvevan.Services
 
                         // Command names are case-insensitive; unknown ones are dropped without
                         // effect.
-                        switch (jsonv[0].ToString().ToUpper())
+                        switch (fields[0].ToString().ToUpper())
                         {
                             case "CLEAR":
                                 inputQueue.Enqueue("CLEAR");
@@ -90,10 +90,10 @@ namespace Talvevan.Services
                                 {
                                     try
                                     {
-                                        if (jsonv.Count() > 1)
+                                        if (fields.Count() > 1)
                                         {
                                             // A missing or non-integer value is sent as "0".
-                                            if (!Int32.TryParse(jsonv[1], out yMaxVal))
+                                            if (!Int32.TryParse(fields[1], out yMaxVal))
                                                 yMaxVal = 0;
                                         }
                                     } catch
@@ -108,9 +108,9 @@ namespace Talvevan.Services
                                 {
                                     try
                                     {
-                                        if (jsonv.Count() > 1)
+                                        if (fields.Count() > 1)
                                         {
-                                            if (!Int32.TryParse(jsonv[1], out yMinVal))
+                                            if (!Int32.TryParse(fields[1], out yMinVal))
                                                 yMinVal = 0;
                                         }
                                     }

@@ -488,16 +488,16 @@ namespace Talvevan.Tftp
             TreeListColumn treePath = new TreeListColumn("treePath");
             treePath.Width = 160;
             treePath.Caption = "Path";
-            TreeListColumn treeCol0 = new TreeListColumn("treeFileName");
-            treeCol0.Width = 200;
-            treeCol0.Caption = "FileName";
-            TreeListColumn treeCol1 = new TreeListColumn("treeSize");
-            treeCol1.Width = 80;
-            treeCol1.Caption = "Size";
+            TreeListColumn treeFileName = new TreeListColumn("treeFileName");
+            treeFileName.Width = 200;
+            treeFileName.Caption = "FileName";
+            TreeListColumn treeSize = new TreeListColumn("treeSize");
+            treeSize.Width = 80;
+            treeSize.Caption = "Size";
 
             DirTree.Columns.Add(treePath);
-            DirTree.Columns.Add(treeCol0);
-            DirTree.Columns.Add(treeCol1);
+            DirTree.Columns.Add(treeFileName);
+            DirTree.Columns.Add(treeSize);
 
         }
 
