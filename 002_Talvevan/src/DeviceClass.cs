@@ -1396,7 +1396,7 @@ namespace Talvevan
 
         private static FileAttributes RemoveAttribute(FileAttributes attributes, FileAttributes attributesToRemove)
         {
-            return (FileAttributes)(attributes & ~attributesToRemove);
+            return attributes & ~attributesToRemove;
         }
 
 

@@ -346,9 +346,9 @@ namespace Talvevan
                     {
                         int ThisRowIndex = MyCalTableGrids[idx].Rows.Add();
                         MyRow = MyCalTableGrids[idx].Rows[ThisRowIndex];
-                        MyRow.Cells[0].Value = (ThisRowIndex + 1).ToString();
-                        MyRow.Cells[1].Value = ThisEntry.Temperature.ToString("F2");
-                        MyRow.Cells[2].Value = ThisEntry.DecayTime.ToString("F2");
+                        MyRow.Cells[NAME_COLUMN].Value = (ThisRowIndex + 1).ToString();
+                        MyRow.Cells[TEMPERATURE_COLUMN].Value = ThisEntry.Temperature.ToString("F2");
+                        MyRow.Cells[TIME_COLUMN].Value = ThisEntry.DecayTime.ToString("F2");
                     }
                 }
                 idx++;

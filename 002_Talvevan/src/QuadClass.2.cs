@@ -690,7 +690,7 @@ namespace Talvevan
                     }
                     if (Prop.DataType == "Single" || Prop.DataType == "Float")
                     {
-                        float MyValue = (float)Prop.Values[i];
+                        float MyValue = Prop.Values[i];
                         MyXferChartSeries.Points.AddXY(MyTimeOfDay, MyValue);
                     }
                     else if (Prop.DataType == "Int32")
@@ -2199,7 +2199,7 @@ namespace Talvevan
             // REAL members take two registers. Every other type is narrowed to one 16-bit register
             // and loses its fraction, so 12.7 is written as 12.
             if (OnLine.MemberData.DataType == "REAL")
-                WriteFloat(ModbusTrans, (float)Value);
+                WriteFloat(ModbusTrans, Value);
             else
                 WriteRegister(ModbusTrans, (ushort)Value);
         }
@@ -2286,7 +2286,7 @@ namespace Talvevan
                     
                 // Only PointsList[0] is used. A point with data type 8 is shown with one decimal;
                 // any other type is shown as an unsigned integer.
-                if (Trans.PointsList[0].DataType == 8)
+                if (Trans.PointsList[0].DataType == (byte)DataRepresentation.FloatingPoint)
                     Cell.Value = Trans.PointsList[0].FloatValue.ToString("F1");
                 else
                     Cell.Value = Trans.PointsList[0].UInt32Value.ToString();

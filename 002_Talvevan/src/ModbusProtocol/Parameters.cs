@@ -181,7 +181,7 @@ namespace ModbusProtocol
             OnLineElementClass ItemBeingWritten = OnLineElements.Find(X => (X.Zone == Zone) && (X.ModbusRegister == Register));
             if (ItemBeingWritten != null)
             {
-                return (uint)ItemBeingWritten.Value.UInt32;
+                return ItemBeingWritten.Value.UInt32;
             }
             return 0;
         }
