@@ -56,39 +56,39 @@ namespace Talvevan.IxvaTix
 
                 uint innerWarningControl = DeviceRef.FindParamViaCMI(132, 83, 1).Value.UInt32;
                 uint outerWarningControl = DeviceRef.FindParamViaCMI(132, 83, 2).Value.UInt32;
-                // The status byte of each row is read into setLock and decoded by GetStatusString
+                // The status byte of each row is read into status and decoded by GetStatusString
                 // and GetStatusColor. The text and the background come from the same byte, so they
                 // always agree. The variable is reassigned at the start of each row block.
-                byte setLock = DeviceRef.FindParamViaCMI(132, 65, 1).Value.Byte;
-                Grid.Rows[ROW_INNER_OUTER_PV].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_INNER_OUTER_PV].Cells[1].Style.BackColor = GetStatusColor(setLock);
+                byte status = DeviceRef.FindParamViaCMI(132, 65, 1).Value.Byte;
+                Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
                 // All numbers are formatted with fixed-point specifiers under the current culture.
                 // With a comma decimal culture, 25.4 appears as "25,40". Any code that parses
                 // these cells back has to use the same culture.
-                Grid.Rows[ROW_INNER_OUTER_PV].Cells[2].Value = DeviceRef.FindParamViaCMI(129, 35, 1).Value.Float.ToString("F2");
-                Grid.Rows[ROW_INNER_OUTER_PV].Cells[3].Value = DeviceRef.FindParamViaCMI(129, 35, 2).Value.Float.ToString("F2");
+                Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(129, 35, 1).Value.Float.ToString("F2");
+                Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_REF_VALUE].Value = DeviceRef.FindParamViaCMI(129, 35, 2).Value.Float.ToString("F2");
                 // The difference is computed from two fresh float reads, not from the rounded
                 // strings, so rounding happens only once. For example, 25.404 minus 24.901 gives
                 // 0.503, which is shown as "0.50". The inner row subtracts outer from inner.
                 value = DeviceRef.FindParamViaCMI(129, 35, 1).Value.Float - DeviceRef.FindParamViaCMI(129, 35, 2).Value.Float;
-                Grid.Rows[ROW_INNER_OUTER_PV].Cells[5].Value = value.ToString("F2");
+                Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_DELTA].Value = value.ToString("F2");
                 // Only the PV, filament and load-voltage rows fill cells 6 and 7. Every other row
                 // writes empty strings there on each pass, so nothing stale remains in those
                 // cells.
-                Grid.Rows[ROW_INNER_OUTER_PV].Cells[6].Value = DeviceRef.FindParamViaCMI(132, 49, 1).Value.Float.ToString("F1");
-                Grid.Rows[ROW_INNER_OUTER_PV].Cells[7].Value = DeviceRef.FindParamViaCMI(132, 50, 1).Value.Float.ToString("F1");
+                Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_LEADING].Value = DeviceRef.FindParamViaCMI(132, 49, 1).Value.Float.ToString("F1");
+                Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_LAGGING].Value = DeviceRef.FindParamViaCMI(132, 50, 1).Value.Float.ToString("F1");
                 // A red fore colour marks a cell the user is editing, so its text is not
                 // overwritten here; otherwise each refresh would wipe out the pending entry. The
                 // same check guards every editable limit, delay, relax and warning cell below.
                 // Only the Value is protected. The Tag is still reassigned further down.
-                if (Grid.Rows[ROW_INNER_OUTER_PV].Cells[8].Style.ForeColor != Color.Red)
+                if (Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_MAX].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_INNER_OUTER_PV].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 24, 1).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 24, 1).Value.Float.ToString("F1");
                 }
 
-                if (Grid.Rows[ROW_INNER_OUTER_PV].Cells[9].Style.ForeColor != Color.Red)
+                if (Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_MIN].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_INNER_OUTER_PV].Cells[9].Value = DeviceRef.FindParamViaCMI(132, 25, 1).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_MIN].Value = DeviceRef.FindParamViaCMI(132, 25, 1).Value.Float.ToString("F1");
                 }
 
                 if (Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_DELAY].Style.ForeColor != Color.Red)
@@ -109,8 +109,8 @@ namespace Talvevan.IxvaTix
                 // the user's entry. Cells 8 and 9, COL_DELAY and COL_RELAX each get the same
                 // parameter whose value they display, so keep each Tag lookup identical to the one
                 // used for that cell's Value.
-                Grid.Rows[ROW_INNER_OUTER_PV].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 24, 1);
-                Grid.Rows[ROW_INNER_OUTER_PV].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 25, 1);
+                Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 24, 1);
+                Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_MIN].Tag = DeviceRef.FindParamViaCMI(132, 25, 1);
                 Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 26, 1);
                 Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_RELAX].Style.BackColor = RelaxColor;
                 Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_RELAX].Tag = DeviceRef.FindParamViaCMI(132, 18, 1);
@@ -167,25 +167,25 @@ namespace Talvevan.IxvaTix
                     }
                 }
 
-                setLock = DeviceRef.FindParamViaCMI(132, 65, 2).Value.Byte;
-                Grid.Rows[ROW_OUTER_INNER_PV].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_OUTER_INNER_PV].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                Grid.Rows[ROW_OUTER_INNER_PV].Cells[2].Value = DeviceRef.FindParamViaCMI(129, 35, 2).Value.Float.ToString("F2");
-                Grid.Rows[ROW_OUTER_INNER_PV].Cells[3].Value = DeviceRef.FindParamViaCMI(129, 35, 1).Value.Float.ToString("F2");
+                status = DeviceRef.FindParamViaCMI(132, 65, 2).Value.Byte;
+                Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(129, 35, 2).Value.Float.ToString("F2");
+                Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_REF_VALUE].Value = DeviceRef.FindParamViaCMI(129, 35, 1).Value.Float.ToString("F2");
                 // This is the mirror of the inner row: outer minus inner. The same readings that
                 // give "0.50" there give "-0.50" here, so the two rows always show opposite signs.
                 value = DeviceRef.FindParamViaCMI(129, 35, 2).Value.Float - DeviceRef.FindParamViaCMI(129, 35, 1).Value.Float;
-                Grid.Rows[ROW_OUTER_INNER_PV].Cells[5].Value = value.ToString("F2");
-                Grid.Rows[ROW_OUTER_INNER_PV].Cells[6].Value = DeviceRef.FindParamViaCMI(132, 49, 2).Value.Float.ToString("F1");
-                Grid.Rows[ROW_OUTER_INNER_PV].Cells[7].Value = DeviceRef.FindParamViaCMI(132, 50, 2).Value.Float.ToString("F1");
-                if (Grid.Rows[ROW_OUTER_INNER_PV].Cells[8].Style.ForeColor != Color.Red)
+                Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_DELTA].Value = value.ToString("F2");
+                Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_LEADING].Value = DeviceRef.FindParamViaCMI(132, 49, 2).Value.Float.ToString("F1");
+                Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_LAGGING].Value = DeviceRef.FindParamViaCMI(132, 50, 2).Value.Float.ToString("F1");
+                if (Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_MAX].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_OUTER_INNER_PV].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 24, 2).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 24, 2).Value.Float.ToString("F1");
                 }
 
-                if (Grid.Rows[ROW_OUTER_INNER_PV].Cells[9].Style.ForeColor != Color.Red)
+                if (Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_MIN].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_OUTER_INNER_PV].Cells[9].Value = DeviceRef.FindParamViaCMI(132, 25, 2).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_MIN].Value = DeviceRef.FindParamViaCMI(132, 25, 2).Value.Float.ToString("F1");
                 }
 
                 if (Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_DELAY].Style.ForeColor != Color.Red)
@@ -198,8 +198,8 @@ namespace Talvevan.IxvaTix
                     Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_RELAX].Value = DeviceRef.FindParamViaCMI(132, 79, 2).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_OUTER_INNER_PV].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 24, 2);
-                Grid.Rows[ROW_OUTER_INNER_PV].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 25, 2);
+                Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 24, 2);
+                Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_MIN].Tag = DeviceRef.FindParamViaCMI(132, 25, 2);
                 Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 26, 2);
                 Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_RELAX].Tag = DeviceRef.FindParamViaCMI(132, 79, 2);
                 Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_RELAX].Style.BackColor = RelaxColor;
@@ -247,24 +247,24 @@ namespace Talvevan.IxvaTix
                 // partner reading.
                 if (FeatureSet.Zones == 3)
                 {
-                    Grid.Rows[ROW_INNER_OUTER_PV].Cells[3].Value = string.Empty;
-                    Grid.Rows[ROW_INNER_OUTER_PV].Cells[5].Value = string.Empty;
-                    Grid.Rows[ROW_OUTER_INNER_PV].Cells[3].Value = string.Empty;
-                    Grid.Rows[ROW_OUTER_INNER_PV].Cells[5].Value = string.Empty;
-                    setLock = DeviceRef.FindParamViaCMI(132, 65, 3).Value.Byte;
-                    Grid.Rows[ROW_Z3_LT_PV].Cells[1].Value = GetStatusString(setLock);
-                    Grid.Rows[ROW_Z3_LT_PV].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                    Grid.Rows[ROW_Z3_LT_PV].Cells[2].Value = DeviceRef.FindParamViaCMI(129, 35, 3).Value.Float.ToString("F2");
-                    Grid.Rows[ROW_Z3_LT_PV].Cells[6].Value = DeviceRef.FindParamViaCMI(132, 49, 3).Value.Float.ToString("F1");
-                    Grid.Rows[ROW_Z3_LT_PV].Cells[7].Value = DeviceRef.FindParamViaCMI(132, 50, 3).Value.Float.ToString("F1");
-                    if (Grid.Rows[ROW_Z3_LT_PV].Cells[8].Style.ForeColor != Color.Red)
+                    Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_REF_VALUE].Value = string.Empty;
+                    Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_DELTA].Value = string.Empty;
+                    Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_REF_VALUE].Value = string.Empty;
+                    Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_DELTA].Value = string.Empty;
+                    status = DeviceRef.FindParamViaCMI(132, 65, 3).Value.Byte;
+                    Grid.Rows[ROW_Z3_LT_PV].Cells[COL_STATUS].Value = GetStatusString(status);
+                    Grid.Rows[ROW_Z3_LT_PV].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                    Grid.Rows[ROW_Z3_LT_PV].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(129, 35, 3).Value.Float.ToString("F2");
+                    Grid.Rows[ROW_Z3_LT_PV].Cells[COL_LEADING].Value = DeviceRef.FindParamViaCMI(132, 49, 3).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_Z3_LT_PV].Cells[COL_LAGGING].Value = DeviceRef.FindParamViaCMI(132, 50, 3).Value.Float.ToString("F1");
+                    if (Grid.Rows[ROW_Z3_LT_PV].Cells[COL_MAX].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_Z3_LT_PV].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 24, 3).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_Z3_LT_PV].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 24, 3).Value.Float.ToString("F1");
                     }
 
-                    if (Grid.Rows[ROW_Z3_LT_PV].Cells[9].Style.ForeColor != Color.Red)
+                    if (Grid.Rows[ROW_Z3_LT_PV].Cells[COL_MIN].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_Z3_LT_PV].Cells[9].Value = DeviceRef.FindParamViaCMI(132, 25, 3).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_Z3_LT_PV].Cells[COL_MIN].Value = DeviceRef.FindParamViaCMI(132, 25, 3).Value.Float.ToString("F1");
                     }
 
                     if (Grid.Rows[ROW_Z3_LT_PV].Cells[COL_DELAY].Style.ForeColor != Color.Red)
@@ -277,8 +277,8 @@ namespace Talvevan.IxvaTix
                         Grid.Rows[ROW_Z3_LT_PV].Cells[COL_RELAX].Value = DeviceRef.FindParamViaCMI(132, 79, 3).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_Z3_LT_PV].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 24, 3);
-                    Grid.Rows[ROW_Z3_LT_PV].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 25, 3);
+                    Grid.Rows[ROW_Z3_LT_PV].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 24, 3);
+                    Grid.Rows[ROW_Z3_LT_PV].Cells[COL_MIN].Tag = DeviceRef.FindParamViaCMI(132, 25, 3);
                     Grid.Rows[ROW_Z3_LT_PV].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 26, 3);
                     Grid.Rows[ROW_Z3_LT_PV].Cells[COL_RELAX].Tag = DeviceRef.FindParamViaCMI(132, 79, 3);
                     Grid.Rows[ROW_Z3_LT_PV].Cells[COL_RELAX].Style.BackColor = RelaxColor;
@@ -324,27 +324,27 @@ namespace Talvevan.IxvaTix
                 // it is not, the row keeps its previous contents, including any Tags set earlier.
                 if (DeviceRef.FindParamViaCMI(132, 147, 1).Valid)
                 {
-                    setLock = DeviceRef.FindParamViaCMI(132, 75, 1).Value.Byte;
-                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[1].Value = GetStatusString(setLock);
-                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[1].Style.BackColor = GetStatusColor(setLock);
+                    status = DeviceRef.FindParamViaCMI(132, 75, 1).Value.Byte;
+                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_STATUS].Value = GetStatusString(status);
+                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
                     // Parameter 5 also feeds cell 2 of the TC and max-temperature rows, so one
                     // reading can appear in several rows.
-                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 5, 1).Value.Float.ToString("F2");
-                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[3].Value = DeviceRef.FindParamViaCMI(132, 5, 2).Value.Float.ToString("F2");
+                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 5, 1).Value.Float.ToString("F2");
+                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_REF_VALUE].Value = DeviceRef.FindParamViaCMI(132, 5, 2).Value.Float.ToString("F2");
                     // This is the same inner-minus-outer scheme as the PV row, applied to
                     // parameter 5. For example, 101.25 minus 100.75 is shown as "0.50".
                     value = DeviceRef.FindParamViaCMI(132, 5, 1).Value.Float - DeviceRef.FindParamViaCMI(132, 5, 2).Value.Float;
-                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[5].Value = value.ToString("F2");
-                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[6].Value = DeviceRef.FindParamViaCMI(132, 147, 1).Value.Float.ToString("F1");
-                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[7].Value = DeviceRef.FindParamViaCMI(132, 148, 1).Value.Float.ToString("F1");
-                    if (Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[8].Style.ForeColor != Color.Red)
+                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_DELTA].Value = value.ToString("F2");
+                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_LEADING].Value = DeviceRef.FindParamViaCMI(132, 147, 1).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_LAGGING].Value = DeviceRef.FindParamViaCMI(132, 148, 1).Value.Float.ToString("F1");
+                    if (Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_MAX].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 144, 1).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 144, 1).Value.Float.ToString("F1");
                     }
 
-                    if (Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[9].Style.ForeColor != Color.Red)
+                    if (Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_MIN].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[9].Value = DeviceRef.FindParamViaCMI(132, 145, 1).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_MIN].Value = DeviceRef.FindParamViaCMI(132, 145, 1).Value.Float.ToString("F1");
                     }
 
                     if (Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_DELAY].Style.ForeColor != Color.Red)
@@ -360,8 +360,8 @@ namespace Talvevan.IxvaTix
                     }
 
                     Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_RELAX].Style.BackColor = RelaxColor;
-                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 144, 1);
-                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 145, 1);
+                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 144, 1);
+                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_MIN].Tag = DeviceRef.FindParamViaCMI(132, 145, 1);
                     Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 146, 1);
                     Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_RELAX].Tag = DeviceRef.FindParamViaCMI(132, 18, 1);
                     Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(MASK_FILAMENT);
@@ -404,25 +404,25 @@ namespace Talvevan.IxvaTix
 
                 if (DeviceRef.FindParamViaCMI(132, 147, 2) != null)
                 {
-                    setLock = DeviceRef.FindParamViaCMI(132, 75, 2).Value.Byte;
-                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[1].Value = GetStatusString(setLock);
-                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 5, 2).Value.Float.ToString("F2");
-                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[3].Value = DeviceRef.FindParamViaCMI(132, 5, 1).Value.Float.ToString("F2");
+                    status = DeviceRef.FindParamViaCMI(132, 75, 2).Value.Byte;
+                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_STATUS].Value = GetStatusString(status);
+                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 5, 2).Value.Float.ToString("F2");
+                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_REF_VALUE].Value = DeviceRef.FindParamViaCMI(132, 5, 1).Value.Float.ToString("F2");
                     // The outer filament difference is outer minus inner, so it is the negative of
                     // the inner row's value.
                     value = DeviceRef.FindParamViaCMI(132, 5, 2).Value.Float - DeviceRef.FindParamViaCMI(132, 5, 1).Value.Float;
-                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[5].Value = value.ToString("F2");
-                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[6].Value = DeviceRef.FindParamViaCMI(132, 147, 2).Value.Float.ToString("F1");
-                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[7].Value = DeviceRef.FindParamViaCMI(132, 148, 2).Value.Float.ToString("F1");
-                    if (Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[8].Style.ForeColor != Color.Red)
+                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_DELTA].Value = value.ToString("F2");
+                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_LEADING].Value = DeviceRef.FindParamViaCMI(132, 147, 2).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_LAGGING].Value = DeviceRef.FindParamViaCMI(132, 148, 2).Value.Float.ToString("F1");
+                    if (Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_MAX].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 144, 2).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 144, 2).Value.Float.ToString("F1");
                     }
 
-                    if (Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[9].Style.ForeColor != Color.Red)
+                    if (Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_MIN].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[9].Value = DeviceRef.FindParamViaCMI(132, 145, 2).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_MIN].Value = DeviceRef.FindParamViaCMI(132, 145, 2).Value.Float.ToString("F1");
                     }
 
                     if (Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_DELAY].Style.ForeColor != Color.Red)
@@ -436,8 +436,8 @@ namespace Talvevan.IxvaTix
                     }
 
                     Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_RELAX].Style.BackColor = RelaxColor;
-                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 144, 2);
-                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 145, 2);
+                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 144, 2);
+                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_MIN].Tag = DeviceRef.FindParamViaCMI(132, 145, 2);
                     Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 146, 2);
                     Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_RELAX].Tag = DeviceRef.FindParamViaCMI(132, 79, 2);
                     Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(MASK_FILAMENT);
@@ -482,26 +482,26 @@ namespace Talvevan.IxvaTix
                 // mode. This has to come after both filament rows have been written.
                 if (FeatureSet.Zones == 3)
                 {
-                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[3].Value = string.Empty;
-                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[5].Value = string.Empty;
-                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[3].Value = string.Empty;
-                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[5].Value = string.Empty;
-                    setLock = DeviceRef.FindParamViaCMI(132, 75, 3).Value.Byte;
-                    Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[1].Value = GetStatusString(setLock);
-                    Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[1].Style.BackColor = GetStatusColor(setLock);
+                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_REF_VALUE].Value = string.Empty;
+                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_DELTA].Value = string.Empty;
+                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_REF_VALUE].Value = string.Empty;
+                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_DELTA].Value = string.Empty;
+                    status = DeviceRef.FindParamViaCMI(132, 75, 3).Value.Byte;
+                    Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_STATUS].Value = GetStatusString(status);
+                    Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
                     // The third-zone filament row shows only its own reading in cell 2, with no
                     // partner reading and no difference.
-                    Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 5, 3).Value.Float.ToString("F2");
-                    Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[6].Value = DeviceRef.FindParamViaCMI(132, 147, 3).Value.Float.ToString("F1");
-                    Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[7].Value = DeviceRef.FindParamViaCMI(132, 148, 3).Value.Float.ToString("F1");
-                    if (Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[8].Style.ForeColor != Color.Red)
+                    Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 5, 3).Value.Float.ToString("F2");
+                    Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_LEADING].Value = DeviceRef.FindParamViaCMI(132, 147, 3).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_LAGGING].Value = DeviceRef.FindParamViaCMI(132, 148, 3).Value.Float.ToString("F1");
+                    if (Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_MAX].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 144, 3).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 144, 3).Value.Float.ToString("F1");
                     }
 
-                    if (Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[9].Style.ForeColor != Color.Red)
+                    if (Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_MIN].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[9].Value = DeviceRef.FindParamViaCMI(132, 145, 3).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_MIN].Value = DeviceRef.FindParamViaCMI(132, 145, 3).Value.Float.ToString("F1");
                     }
 
                     if (Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_DELAY].Style.ForeColor != Color.Red)
@@ -515,8 +515,8 @@ namespace Talvevan.IxvaTix
                     }
 
                     Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_RELAX].Style.BackColor = RelaxColor;
-                    Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 144, 3);
-                    Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 145, 3);
+                    Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 144, 3);
+                    Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_MIN].Tag = DeviceRef.FindParamViaCMI(132, 145, 3);
                     Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 146, 3);
                     Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_RELAX].Tag = DeviceRef.FindParamViaCMI(132, 79, 3);
                     Grid.Rows[ROW_Z3_LT_FILAMENT].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(MASK_FILAMENT);
@@ -559,22 +559,22 @@ namespace Talvevan.IxvaTix
 
                 // The TC rows read cells 2, 3 and 5 directly from separate parameters (5, 6 and
                 // 51); nothing is computed here. Cells 6 and 7 are cleared on every pass.
-                setLock = DeviceRef.FindParamViaCMI(132, 66, 1).Value.Byte;
-                Grid.Rows[ROW_INNER_TC].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_INNER_TC].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                Grid.Rows[ROW_INNER_TC].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 5, 1).Value.Float.ToString("F2");
-                Grid.Rows[ROW_INNER_TC].Cells[3].Value = DeviceRef.FindParamViaCMI(132, 6, 1).Value.Float.ToString("F2");
-                Grid.Rows[ROW_INNER_TC].Cells[5].Value = DeviceRef.FindParamViaCMI(132, 51, 1).Value.Float.ToString("F1");
-                Grid.Rows[ROW_INNER_TC].Cells[6].Value = "";
-                Grid.Rows[ROW_INNER_TC].Cells[7].Value = "";
-                if (Grid.Rows[ROW_INNER_TC].Cells[8].Style.ForeColor != Color.Red)
+                status = DeviceRef.FindParamViaCMI(132, 66, 1).Value.Byte;
+                Grid.Rows[ROW_INNER_TC].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_INNER_TC].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                Grid.Rows[ROW_INNER_TC].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 5, 1).Value.Float.ToString("F2");
+                Grid.Rows[ROW_INNER_TC].Cells[COL_REF_VALUE].Value = DeviceRef.FindParamViaCMI(132, 6, 1).Value.Float.ToString("F2");
+                Grid.Rows[ROW_INNER_TC].Cells[COL_DELTA].Value = DeviceRef.FindParamViaCMI(132, 51, 1).Value.Float.ToString("F1");
+                Grid.Rows[ROW_INNER_TC].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_INNER_TC].Cells[COL_LAGGING].Value = "";
+                if (Grid.Rows[ROW_INNER_TC].Cells[COL_MAX].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_INNER_TC].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 30, 1).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_INNER_TC].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 30, 1).Value.Float.ToString("F1");
                 }
 
-                if (Grid.Rows[ROW_INNER_TC].Cells[9].Style.ForeColor != Color.Red)
+                if (Grid.Rows[ROW_INNER_TC].Cells[COL_MIN].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_INNER_TC].Cells[9].Value = DeviceRef.FindParamViaCMI(132, 31, 1).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_INNER_TC].Cells[COL_MIN].Value = DeviceRef.FindParamViaCMI(132, 31, 1).Value.Float.ToString("F1");
                 }
 
                 if (Grid.Rows[ROW_INNER_TC].Cells[COL_DELAY].Style.ForeColor != Color.Red)
@@ -588,8 +588,8 @@ namespace Talvevan.IxvaTix
                 }
 
                 Grid.Rows[ROW_INNER_TC].Cells[COL_RELAX].Style.BackColor = RelaxColor;
-                Grid.Rows[ROW_INNER_TC].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 30, 1);
-                Grid.Rows[ROW_INNER_TC].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 31, 1);
+                Grid.Rows[ROW_INNER_TC].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 30, 1);
+                Grid.Rows[ROW_INNER_TC].Cells[COL_MIN].Tag = DeviceRef.FindParamViaCMI(132, 31, 1);
                 Grid.Rows[ROW_INNER_TC].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 32, 1);
                 Grid.Rows[ROW_INNER_TC].Cells[COL_RELAX].Tag = DeviceRef.FindParamViaCMI(132, 19, 1);
                 // The TC rows use a literal mask of 8u for status, colour and command Tag alike.
@@ -631,22 +631,22 @@ namespace Talvevan.IxvaTix
                     }
                 }
 
-                setLock = DeviceRef.FindParamViaCMI(132, 66, 2).Value.Byte;
-                Grid.Rows[ROW_OUTER_TC].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_OUTER_TC].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                Grid.Rows[ROW_OUTER_TC].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 5, 2).Value.Float.ToString("F2");
-                Grid.Rows[ROW_OUTER_TC].Cells[3].Value = DeviceRef.FindParamViaCMI(132, 6, 2).Value.Float.ToString("F2");
-                Grid.Rows[ROW_OUTER_TC].Cells[5].Value = DeviceRef.FindParamViaCMI(132, 51, 2).Value.Float.ToString("F1");
-                Grid.Rows[ROW_OUTER_TC].Cells[6].Value = "";
-                Grid.Rows[ROW_OUTER_TC].Cells[7].Value = "";
-                if (Grid.Rows[ROW_OUTER_TC].Cells[8].Style.ForeColor != Color.Red)
+                status = DeviceRef.FindParamViaCMI(132, 66, 2).Value.Byte;
+                Grid.Rows[ROW_OUTER_TC].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_OUTER_TC].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                Grid.Rows[ROW_OUTER_TC].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 5, 2).Value.Float.ToString("F2");
+                Grid.Rows[ROW_OUTER_TC].Cells[COL_REF_VALUE].Value = DeviceRef.FindParamViaCMI(132, 6, 2).Value.Float.ToString("F2");
+                Grid.Rows[ROW_OUTER_TC].Cells[COL_DELTA].Value = DeviceRef.FindParamViaCMI(132, 51, 2).Value.Float.ToString("F1");
+                Grid.Rows[ROW_OUTER_TC].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_OUTER_TC].Cells[COL_LAGGING].Value = "";
+                if (Grid.Rows[ROW_OUTER_TC].Cells[COL_MAX].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_OUTER_TC].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 30, 2).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_OUTER_TC].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 30, 2).Value.Float.ToString("F1");
                 }
 
-                if (Grid.Rows[ROW_OUTER_TC].Cells[9].Style.ForeColor != Color.Red)
+                if (Grid.Rows[ROW_OUTER_TC].Cells[COL_MIN].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_OUTER_TC].Cells[9].Value = DeviceRef.FindParamViaCMI(132, 31, 2).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_OUTER_TC].Cells[COL_MIN].Value = DeviceRef.FindParamViaCMI(132, 31, 2).Value.Float.ToString("F1");
                 }
 
                 if (Grid.Rows[ROW_OUTER_TC].Cells[COL_DELAY].Style.ForeColor != Color.Red)
@@ -664,8 +664,8 @@ namespace Talvevan.IxvaTix
                     Grid.Rows[ROW_OUTER_TC].Cells[COL_RELAX].Value = DeviceRef.FindParamViaCMI(132, 19, 2).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_OUTER_TC].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 30, 2);
-                Grid.Rows[ROW_OUTER_TC].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 31, 2);
+                Grid.Rows[ROW_OUTER_TC].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 30, 2);
+                Grid.Rows[ROW_OUTER_TC].Cells[COL_MIN].Tag = DeviceRef.FindParamViaCMI(132, 31, 2);
                 Grid.Rows[ROW_OUTER_TC].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 32, 2);
                 Grid.Rows[ROW_OUTER_TC].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(8u);
                 Grid.Rows[ROW_OUTER_TC].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(8u);
@@ -706,22 +706,22 @@ namespace Talvevan.IxvaTix
 
                 if (FeatureSet.Zones == 3)
                 {
-                    setLock = DeviceRef.FindParamViaCMI(132, 66, 3).Value.Byte;
-                    Grid.Rows[ROW_Z3_TC].Cells[1].Value = GetStatusString(setLock);
-                    Grid.Rows[ROW_Z3_TC].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                    Grid.Rows[ROW_Z3_TC].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 5, 3).Value.Float.ToString("F2");
-                    Grid.Rows[ROW_Z3_TC].Cells[3].Value = DeviceRef.FindParamViaCMI(132, 6, 3).Value.Float.ToString("F2");
-                    Grid.Rows[ROW_Z3_TC].Cells[5].Value = DeviceRef.FindParamViaCMI(132, 51, 3).Value.Float.ToString("F1");
-                    Grid.Rows[ROW_Z3_TC].Cells[6].Value = "";
-                    Grid.Rows[ROW_Z3_TC].Cells[7].Value = "";
-                    if (Grid.Rows[ROW_Z3_TC].Cells[8].Style.ForeColor != Color.Red)
+                    status = DeviceRef.FindParamViaCMI(132, 66, 3).Value.Byte;
+                    Grid.Rows[ROW_Z3_TC].Cells[COL_STATUS].Value = GetStatusString(status);
+                    Grid.Rows[ROW_Z3_TC].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                    Grid.Rows[ROW_Z3_TC].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 5, 3).Value.Float.ToString("F2");
+                    Grid.Rows[ROW_Z3_TC].Cells[COL_REF_VALUE].Value = DeviceRef.FindParamViaCMI(132, 6, 3).Value.Float.ToString("F2");
+                    Grid.Rows[ROW_Z3_TC].Cells[COL_DELTA].Value = DeviceRef.FindParamViaCMI(132, 51, 3).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_Z3_TC].Cells[COL_LEADING].Value = "";
+                    Grid.Rows[ROW_Z3_TC].Cells[COL_LAGGING].Value = "";
+                    if (Grid.Rows[ROW_Z3_TC].Cells[COL_MAX].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_Z3_TC].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 30, 3).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_Z3_TC].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 30, 3).Value.Float.ToString("F1");
                     }
 
-                    if (Grid.Rows[ROW_Z3_TC].Cells[9].Style.ForeColor != Color.Red)
+                    if (Grid.Rows[ROW_Z3_TC].Cells[COL_MIN].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_Z3_TC].Cells[9].Value = DeviceRef.FindParamViaCMI(132, 31, 3).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_Z3_TC].Cells[COL_MIN].Value = DeviceRef.FindParamViaCMI(132, 31, 3).Value.Float.ToString("F1");
                     }
 
                     if (Grid.Rows[ROW_Z3_TC].Cells[COL_DELAY].Style.ForeColor != Color.Red)
@@ -736,8 +736,8 @@ namespace Talvevan.IxvaTix
                         Grid.Rows[ROW_Z3_TC].Cells[COL_RELAX].Value = DeviceRef.FindParamViaCMI(132, 19, 3).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_Z3_TC].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 30, 3);
-                    Grid.Rows[ROW_Z3_TC].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 31, 3);
+                    Grid.Rows[ROW_Z3_TC].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 30, 3);
+                    Grid.Rows[ROW_Z3_TC].Cells[COL_MIN].Tag = DeviceRef.FindParamViaCMI(132, 31, 3);
                     Grid.Rows[ROW_Z3_TC].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 32, 3);
                     Grid.Rows[ROW_Z3_TC].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(8u);
                     Grid.Rows[ROW_Z3_TC].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(8u);
@@ -779,21 +779,21 @@ namespace Talvevan.IxvaTix
 
                 // The rate rows have a single limit in cell 8. Cell 9 and the low warning cell are
                 // always blank, and cell 3 is never written by this method.
-                setLock = DeviceRef.FindParamViaCMI(132, 68, 1).Value.Byte;
-                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 8, 1).Value.Float.ToString("F2");
-                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[5].Value = DeviceRef.FindParamViaCMI(132, 53, 1).Value.Float.ToString("F2");
-                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[6].Value = "";
-                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[7].Value = "";
-                if (Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[8].Style.ForeColor != Color.Red)
+                status = DeviceRef.FindParamViaCMI(132, 68, 1).Value.Byte;
+                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 8, 1).Value.Float.ToString("F2");
+                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_DELTA].Value = DeviceRef.FindParamViaCMI(132, 53, 1).Value.Float.ToString("F2");
+                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_LAGGING].Value = "";
+                if (Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_MAX].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 35, 1).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 35, 1).Value.Float.ToString("F1");
                 }
 
                 // No second limit exists for this row, so cell 9 is cleared on every pass instead
                 // of being guarded by the edit check.
-                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[9].Value = "";
+                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_MIN].Value = "";
                 if (Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_DELAY].Style.ForeColor != Color.Red)
                 {
                     Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 36, 1).Value.Float.ToString("F1");
@@ -805,7 +805,7 @@ namespace Talvevan.IxvaTix
                 }
 
                 Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_RELAX].Style.BackColor = RelaxColor;
-                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 35, 1);
+                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 35, 1);
                 Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 36, 1);
                 Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_RELAX].Tag = DeviceRef.FindParamViaCMI(132, 20, 1);
                 Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(4u);
@@ -834,19 +834,19 @@ namespace Talvevan.IxvaTix
                     }
                 }
 
-                setLock = DeviceRef.FindParamViaCMI(132, 68, 2).Value.Byte;
-                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 8, 2).Value.Float.ToString("F2");
-                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[5].Value = DeviceRef.FindParamViaCMI(132, 53, 2).Value.Float.ToString("F2");
-                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[6].Value = "";
-                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[7].Value = "";
-                if (Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[8].Style.ForeColor != Color.Red)
+                status = DeviceRef.FindParamViaCMI(132, 68, 2).Value.Byte;
+                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 8, 2).Value.Float.ToString("F2");
+                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_DELTA].Value = DeviceRef.FindParamViaCMI(132, 53, 2).Value.Float.ToString("F2");
+                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_LAGGING].Value = "";
+                if (Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_MAX].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 35, 2).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 35, 2).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[9].Value = "";
+                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_MIN].Value = "";
                 if (Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_DELAY].Style.ForeColor != Color.Red)
                 {
                     Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 36, 2).Value.Float.ToString("F1");
@@ -861,7 +861,7 @@ namespace Talvevan.IxvaTix
                 }
 
                 Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_RELAX].Style.BackColor = RelaxColor;
-                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 35, 2);
+                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 35, 2);
                 Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 36, 2);
                 Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(4u);
                 Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(4u);
@@ -890,20 +890,20 @@ namespace Talvevan.IxvaTix
                 {
                     // In three-zone mode cell 5 of both rate rows is blanked after they were
                     // filled. This block must stay after those rows.
-                    Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[5].Value = string.Empty;
-                    Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[5].Value = string.Empty;
-                    setLock = DeviceRef.FindParamViaCMI(132, 68, 3).Value.Byte;
-                    Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[1].Value = GetStatusString(setLock);
-                    Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                    Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 8, 3).Value.Float.ToString("F2");
-                    Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[6].Value = "";
-                    Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[7].Value = "";
-                    if (Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[8].Style.ForeColor != Color.Red)
+                    Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_DELTA].Value = string.Empty;
+                    Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_DELTA].Value = string.Empty;
+                    status = DeviceRef.FindParamViaCMI(132, 68, 3).Value.Byte;
+                    Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_STATUS].Value = GetStatusString(status);
+                    Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                    Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 8, 3).Value.Float.ToString("F2");
+                    Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_LEADING].Value = "";
+                    Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_LAGGING].Value = "";
+                    if (Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_MAX].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 35, 3).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 35, 3).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[9].Value = "";
+                    Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_MIN].Value = "";
                     if (Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_DELAY].Style.ForeColor != Color.Red)
                     {
                         Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 36, 3).Value.Float.ToString("F1");
@@ -916,7 +916,7 @@ namespace Talvevan.IxvaTix
                     }
 
                     Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_RELAX].Style.BackColor = RelaxColor;
-                    Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 35, 3);
+                    Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 35, 3);
                     Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 36, 3);
                     Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(4u);
                     Grid.Rows[ROW_Z3_FILAMENT_RATE].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(4u);
@@ -942,27 +942,27 @@ namespace Talvevan.IxvaTix
                     }
                 }
 
-                setLock = DeviceRef.FindParamViaCMI(132, 70, 1).Value.Byte;
-                Grid.Rows[ROW_TC_RATE].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_TC_RATE].Cells[1].Style.BackColor = GetStatusColor(setLock);
+                status = DeviceRef.FindParamViaCMI(132, 70, 1).Value.Byte;
+                Grid.Rows[ROW_TC_RATE].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_TC_RATE].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
                 // The TC rate rows use a single limit (43) with a delay (44). Cell 9 and the low
                 // warning cell stay blank.
-                Grid.Rows[ROW_TC_RATE].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 55, 1).Value.Float.ToString("F2");
-                Grid.Rows[ROW_TC_RATE].Cells[5].Value = DeviceRef.FindParamViaCMI(132, 53, 1).Value.Float.ToString("F2");
-                Grid.Rows[ROW_TC_RATE].Cells[6].Value = "";
-                Grid.Rows[ROW_TC_RATE].Cells[7].Value = "";
-                if (Grid.Rows[ROW_TC_RATE].Cells[8].Style.ForeColor != Color.Red)
+                Grid.Rows[ROW_TC_RATE].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 55, 1).Value.Float.ToString("F2");
+                Grid.Rows[ROW_TC_RATE].Cells[COL_DELTA].Value = DeviceRef.FindParamViaCMI(132, 53, 1).Value.Float.ToString("F2");
+                Grid.Rows[ROW_TC_RATE].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_TC_RATE].Cells[COL_LAGGING].Value = "";
+                if (Grid.Rows[ROW_TC_RATE].Cells[COL_MAX].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_TC_RATE].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 43, 1).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_TC_RATE].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 43, 1).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_TC_RATE].Cells[9].Value = "";
+                Grid.Rows[ROW_TC_RATE].Cells[COL_MIN].Value = "";
                 if (Grid.Rows[ROW_TC_RATE].Cells[COL_DELAY].Style.ForeColor != Color.Red)
                 {
                     Grid.Rows[ROW_TC_RATE].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 44, 1).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_TC_RATE].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 43, 1);
+                Grid.Rows[ROW_TC_RATE].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 43, 1);
                 Grid.Rows[ROW_TC_RATE].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 44, 1);
                 Grid.Rows[ROW_TC_RATE].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(MASK_TC_RUNAWAY);
                 Grid.Rows[ROW_TC_RATE].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(MASK_TC_RUNAWAY);
@@ -987,25 +987,25 @@ namespace Talvevan.IxvaTix
                     }
                 }
 
-                setLock = DeviceRef.FindParamViaCMI(132, 70, 2).Value.Byte;
-                Grid.Rows[ROW_TC_RATE_OUTER].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_TC_RATE_OUTER].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                Grid.Rows[ROW_TC_RATE_OUTER].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 55, 2).Value.Float.ToString("F2");
-                Grid.Rows[ROW_TC_RATE_OUTER].Cells[5].Value = DeviceRef.FindParamViaCMI(132, 53, 2).Value.Float.ToString("F2");
-                Grid.Rows[ROW_TC_RATE_OUTER].Cells[6].Value = "";
-                Grid.Rows[ROW_TC_RATE_OUTER].Cells[7].Value = "";
-                if (Grid.Rows[ROW_TC_RATE_OUTER].Cells[8].Style.ForeColor != Color.Red)
+                status = DeviceRef.FindParamViaCMI(132, 70, 2).Value.Byte;
+                Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 55, 2).Value.Float.ToString("F2");
+                Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_DELTA].Value = DeviceRef.FindParamViaCMI(132, 53, 2).Value.Float.ToString("F2");
+                Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_LAGGING].Value = "";
+                if (Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_MAX].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_TC_RATE_OUTER].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 43, 2).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 43, 2).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_TC_RATE_OUTER].Cells[9].Value = "";
+                Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_MIN].Value = "";
                 if (Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_DELAY].Style.ForeColor != Color.Red)
                 {
                     Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 44, 2).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_TC_RATE_OUTER].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 43, 2);
+                Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 43, 2);
                 Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 44, 2);
                 Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(MASK_TC_RUNAWAY);
                 Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(MASK_TC_RUNAWAY);
@@ -1034,26 +1034,26 @@ namespace Talvevan.IxvaTix
                 {
                     // As with the other groups, the two-zone cell 5 values are blanked only after
                     // both rows have been written.
-                    Grid.Rows[ROW_TC_RATE].Cells[5].Value = string.Empty;
-                    Grid.Rows[ROW_TC_RATE_OUTER].Cells[5].Value = string.Empty;
-                    setLock = DeviceRef.FindParamViaCMI(132, 70, 3).Value.Byte;
-                    Grid.Rows[ROW_Z3_TC_RATE].Cells[1].Value = GetStatusString(setLock);
-                    Grid.Rows[ROW_Z3_TC_RATE].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                    Grid.Rows[ROW_Z3_TC_RATE].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 55, 3).Value.Float.ToString("F2");
-                    Grid.Rows[ROW_Z3_TC_RATE].Cells[6].Value = "";
-                    Grid.Rows[ROW_Z3_TC_RATE].Cells[7].Value = "";
-                    if (Grid.Rows[ROW_Z3_TC_RATE].Cells[8].Style.ForeColor != Color.Red)
+                    Grid.Rows[ROW_TC_RATE].Cells[COL_DELTA].Value = string.Empty;
+                    Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_DELTA].Value = string.Empty;
+                    status = DeviceRef.FindParamViaCMI(132, 70, 3).Value.Byte;
+                    Grid.Rows[ROW_Z3_TC_RATE].Cells[COL_STATUS].Value = GetStatusString(status);
+                    Grid.Rows[ROW_Z3_TC_RATE].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                    Grid.Rows[ROW_Z3_TC_RATE].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 55, 3).Value.Float.ToString("F2");
+                    Grid.Rows[ROW_Z3_TC_RATE].Cells[COL_LEADING].Value = "";
+                    Grid.Rows[ROW_Z3_TC_RATE].Cells[COL_LAGGING].Value = "";
+                    if (Grid.Rows[ROW_Z3_TC_RATE].Cells[COL_MAX].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_Z3_TC_RATE].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 43, 3).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_Z3_TC_RATE].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 43, 3).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_Z3_TC_RATE].Cells[9].Value = "";
+                    Grid.Rows[ROW_Z3_TC_RATE].Cells[COL_MIN].Value = "";
                     if (Grid.Rows[ROW_Z3_TC_RATE].Cells[COL_DELAY].Style.ForeColor != Color.Red)
                     {
                         Grid.Rows[ROW_Z3_TC_RATE].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 44, 3).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_Z3_TC_RATE].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 43, 3);
+                    Grid.Rows[ROW_Z3_TC_RATE].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 43, 3);
                     Grid.Rows[ROW_Z3_TC_RATE].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 44, 3);
                     Grid.Rows[ROW_Z3_TC_RATE].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(MASK_TC_RUNAWAY);
                     Grid.Rows[ROW_Z3_TC_RATE].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(MASK_TC_RUNAWAY);
@@ -1079,27 +1079,27 @@ namespace Talvevan.IxvaTix
                     }
                 }
 
-                setLock = DeviceRef.FindParamViaCMI(132, 67, 1).Value.Byte;
-                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[1].Style.BackColor = GetStatusColor(setLock);
+                status = DeviceRef.FindParamViaCMI(132, 67, 1).Value.Byte;
+                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
                 // Cell 2 shows the same parameter 5 reading as the filament and TC rows. Cell 5
                 // shows parameter 52 directly, with one decimal.
-                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 5, 1).Value.Float.ToString("F2");
-                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[5].Value = DeviceRef.FindParamViaCMI(132, 52, 1).Value.Float.ToString("F1");
-                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[6].Value = "";
-                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[7].Value = "";
-                if (Grid.Rows[ROW_INNER_MAX_TEMP].Cells[8].Style.ForeColor != Color.Red)
+                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 5, 1).Value.Float.ToString("F2");
+                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_DELTA].Value = DeviceRef.FindParamViaCMI(132, 52, 1).Value.Float.ToString("F1");
+                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_LAGGING].Value = "";
+                if (Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_MAX].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_INNER_MAX_TEMP].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 33, 1).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 33, 1).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[9].Value = "";
+                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_MIN].Value = "";
                 if (Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_DELAY].Style.ForeColor != Color.Red)
                 {
                     Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 34, 1).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 33, 1);
+                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 33, 1);
                 Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 34, 1);
                 Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(2u);
                 Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(2u);
@@ -1126,25 +1126,25 @@ namespace Talvevan.IxvaTix
                     }
                 }
 
-                setLock = DeviceRef.FindParamViaCMI(132, 67, 2).Value.Byte;
-                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 5, 2).Value.Float.ToString("F2");
-                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[5].Value = DeviceRef.FindParamViaCMI(132, 52, 2).Value.Float.ToString("F1");
-                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[6].Value = "";
-                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[7].Value = "";
-                if (Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[8].Style.ForeColor != Color.Red)
+                status = DeviceRef.FindParamViaCMI(132, 67, 2).Value.Byte;
+                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 5, 2).Value.Float.ToString("F2");
+                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_DELTA].Value = DeviceRef.FindParamViaCMI(132, 52, 2).Value.Float.ToString("F1");
+                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_LAGGING].Value = "";
+                if (Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_MAX].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 33, 2).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 33, 2).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[9].Value = "";
+                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_MIN].Value = "";
                 if (Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_DELAY].Style.ForeColor != Color.Red)
                 {
                     Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 34, 2).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 33, 2);
+                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 33, 2);
                 Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 34, 2);
                 Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(2u);
                 Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(2u);
@@ -1173,26 +1173,26 @@ namespace Talvevan.IxvaTix
                 {
                     // In three-zone mode cell 5 of the inner and outer max-temperature rows is
                     // cleared. The third-zone row never writes cell 5.
-                    Grid.Rows[ROW_INNER_MAX_TEMP].Cells[5].Value = string.Empty;
-                    Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[5].Value = string.Empty;
-                    setLock = DeviceRef.FindParamViaCMI(132, 67, 3).Value.Byte;
-                    Grid.Rows[ROW_Z3_MAX_TEMP].Cells[1].Value = GetStatusString(setLock);
-                    Grid.Rows[ROW_Z3_MAX_TEMP].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                    Grid.Rows[ROW_Z3_MAX_TEMP].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 5, 3).Value.Float.ToString("F2");
-                    Grid.Rows[ROW_Z3_MAX_TEMP].Cells[6].Value = "";
-                    Grid.Rows[ROW_Z3_MAX_TEMP].Cells[7].Value = "";
-                    if (Grid.Rows[ROW_Z3_MAX_TEMP].Cells[8].Style.ForeColor != Color.Red)
+                    Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_DELTA].Value = string.Empty;
+                    Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_DELTA].Value = string.Empty;
+                    status = DeviceRef.FindParamViaCMI(132, 67, 3).Value.Byte;
+                    Grid.Rows[ROW_Z3_MAX_TEMP].Cells[COL_STATUS].Value = GetStatusString(status);
+                    Grid.Rows[ROW_Z3_MAX_TEMP].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                    Grid.Rows[ROW_Z3_MAX_TEMP].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 5, 3).Value.Float.ToString("F2");
+                    Grid.Rows[ROW_Z3_MAX_TEMP].Cells[COL_LEADING].Value = "";
+                    Grid.Rows[ROW_Z3_MAX_TEMP].Cells[COL_LAGGING].Value = "";
+                    if (Grid.Rows[ROW_Z3_MAX_TEMP].Cells[COL_MAX].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_Z3_MAX_TEMP].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 33, 3).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_Z3_MAX_TEMP].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 33, 3).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_Z3_MAX_TEMP].Cells[9].Value = "";
+                    Grid.Rows[ROW_Z3_MAX_TEMP].Cells[COL_MIN].Value = "";
                     if (Grid.Rows[ROW_Z3_MAX_TEMP].Cells[COL_DELAY].Style.ForeColor != Color.Red)
                     {
                         Grid.Rows[ROW_Z3_MAX_TEMP].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 34, 3).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_Z3_MAX_TEMP].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 33, 3);
+                    Grid.Rows[ROW_Z3_MAX_TEMP].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 33, 3);
                     Grid.Rows[ROW_Z3_MAX_TEMP].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 34, 3);
                     Grid.Rows[ROW_Z3_MAX_TEMP].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(2u);
                     Grid.Rows[ROW_Z3_MAX_TEMP].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(2u);
@@ -1218,24 +1218,24 @@ namespace Talvevan.IxvaTix
                     }
                 }
 
-                setLock = DeviceRef.FindParamViaCMI(132, 71, 1).Value.Byte;
-                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 56, 1).Value.Float.ToString("F2");
+                status = DeviceRef.FindParamViaCMI(132, 71, 1).Value.Byte;
+                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 56, 1).Value.Float.ToString("F2");
                 // Cell 5 here is the limit (45) minus the live reading (56), not a difference
                 // between zones. It stays positive while the reading is under the limit. For
                 // example, a limit of 20.0 and a reading of 17.5 give "2.5". The reading is shown
                 // with F2 but the difference with F1.
                 value = DeviceRef.FindParamViaCMI(132, 45, 1).Value.Float - DeviceRef.FindParamViaCMI(132, 56, 1).Value.Float;
-                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[5].Value = value.ToString("F1");
-                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[6].Value = "";
-                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[7].Value = "";
-                if (Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[8].Style.ForeColor != Color.Red)
+                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_DELTA].Value = value.ToString("F1");
+                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_LAGGING].Value = "";
+                if (Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_MAX].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 45, 1).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 45, 1).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[9].Value = "";
+                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_MIN].Value = "";
                 if (Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_DELAY].Style.ForeColor != Color.Red)
                 {
                     Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 46, 1).Value.Float.ToString("F1");
@@ -1243,7 +1243,7 @@ namespace Talvevan.IxvaTix
 
                 // Cell 8 shows the same limit (45) that the headroom in cell 5 is computed from,
                 // so editing cell 8 does not change cell 5 until the device reports the new limit.
-                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 45, 1);
+                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 45, 1);
                 Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 46, 1);
                 Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(MASK_OVER_CURRENT);
                 Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(MASK_OVER_CURRENT);
@@ -1268,26 +1268,26 @@ namespace Talvevan.IxvaTix
                     }
                 }
 
-                setLock = DeviceRef.FindParamViaCMI(132, 71, 2).Value.Byte;
-                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 56, 2).Value.Float.ToString("F2");
+                status = DeviceRef.FindParamViaCMI(132, 71, 2).Value.Byte;
+                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 56, 2).Value.Float.ToString("F2");
                 value = DeviceRef.FindParamViaCMI(132, 45, 2).Value.Float - DeviceRef.FindParamViaCMI(132, 56, 2).Value.Float;
-                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[5].Value = value.ToString("F1");
-                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[6].Value = "";
-                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[7].Value = "";
-                if (Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[8].Style.ForeColor != Color.Red)
+                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_DELTA].Value = value.ToString("F1");
+                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_LAGGING].Value = "";
+                if (Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_MAX].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 45, 2).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 45, 2).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[9].Value = "";
+                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_MIN].Value = "";
                 if (Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_DELAY].Style.ForeColor != Color.Red)
                 {
                     Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 46, 2).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 45, 2);
+                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 45, 2);
                 Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 46, 2);
                 Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(MASK_OVER_CURRENT);
                 Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(MASK_OVER_CURRENT);
@@ -1316,26 +1316,26 @@ namespace Talvevan.IxvaTix
                 {
                     // In three-zone mode the headroom values of the inner and outer rows are
                     // cleared. The third-zone over-current row shows no headroom.
-                    Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[5].Value = string.Empty;
-                    Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[5].Value = string.Empty;
-                    setLock = DeviceRef.FindParamViaCMI(132, 71, 3).Value.Byte;
-                    Grid.Rows[ROW_Z3_OVERCURRENT].Cells[1].Value = GetStatusString(setLock);
-                    Grid.Rows[ROW_Z3_OVERCURRENT].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                    Grid.Rows[ROW_Z3_OVERCURRENT].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 56, 3).Value.Float.ToString("F2");
-                    Grid.Rows[ROW_Z3_OVERCURRENT].Cells[6].Value = "";
-                    Grid.Rows[ROW_Z3_OVERCURRENT].Cells[7].Value = "";
-                    if (Grid.Rows[ROW_Z3_OVERCURRENT].Cells[8].Style.ForeColor != Color.Red)
+                    Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_DELTA].Value = string.Empty;
+                    Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_DELTA].Value = string.Empty;
+                    status = DeviceRef.FindParamViaCMI(132, 71, 3).Value.Byte;
+                    Grid.Rows[ROW_Z3_OVERCURRENT].Cells[COL_STATUS].Value = GetStatusString(status);
+                    Grid.Rows[ROW_Z3_OVERCURRENT].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                    Grid.Rows[ROW_Z3_OVERCURRENT].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 56, 3).Value.Float.ToString("F2");
+                    Grid.Rows[ROW_Z3_OVERCURRENT].Cells[COL_LEADING].Value = "";
+                    Grid.Rows[ROW_Z3_OVERCURRENT].Cells[COL_LAGGING].Value = "";
+                    if (Grid.Rows[ROW_Z3_OVERCURRENT].Cells[COL_MAX].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_Z3_OVERCURRENT].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 45, 3).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_Z3_OVERCURRENT].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 45, 3).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_Z3_OVERCURRENT].Cells[9].Value = "";
+                    Grid.Rows[ROW_Z3_OVERCURRENT].Cells[COL_MIN].Value = "";
                     if (Grid.Rows[ROW_Z3_OVERCURRENT].Cells[COL_DELAY].Style.ForeColor != Color.Red)
                     {
                         Grid.Rows[ROW_Z3_OVERCURRENT].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 46, 3).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_Z3_OVERCURRENT].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 45, 3);
+                    Grid.Rows[ROW_Z3_OVERCURRENT].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 45, 3);
                     Grid.Rows[ROW_Z3_OVERCURRENT].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 46, 3);
                     Grid.Rows[ROW_Z3_OVERCURRENT].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(MASK_OVER_CURRENT);
                     Grid.Rows[ROW_Z3_OVERCURRENT].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(MASK_OVER_CURRENT);
@@ -1365,26 +1365,26 @@ namespace Talvevan.IxvaTix
                 // it returns null, both rows keep their previous contents.
                 if (DeviceRef.FindParamViaCMI(132, 74, 1) != null)
                 {
-                    setLock = DeviceRef.FindParamViaCMI(132, 74, 1).Value.Byte;
-                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[1].Value = GetStatusString(setLock);
-                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 60, 1).Value.Float.ToString("F1");
-                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[3].Value = DeviceRef.FindParamViaCMI(132, 59, 1).Value.Float.ToString("F1");
+                    status = DeviceRef.FindParamViaCMI(132, 74, 1).Value.Byte;
+                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_STATUS].Value = GetStatusString(status);
+                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 60, 1).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_REF_VALUE].Value = DeviceRef.FindParamViaCMI(132, 59, 1).Value.Float.ToString("F1");
                     // Cell 5 is parameter 59 minus parameter 60, and cell 3 shows 59 while cell 2
                     // shows 60. For example, 230.0 and 228.5 give "1.5". Unlike the temperature
                     // pair rows, this difference is not blanked in three-zone mode.
                     value = DeviceRef.FindParamViaCMI(132, 59, 1).Value.Float - DeviceRef.FindParamViaCMI(132, 60, 1).Value.Float;
-                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[5].Value = value.ToString("F1");
-                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[6].Value = "";
-                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[7].Value = "";
-                    if (Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[8].Style.ForeColor != Color.Red)
+                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_DELTA].Value = value.ToString("F1");
+                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_LEADING].Value = "";
+                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_LAGGING].Value = "";
+                    if (Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_MAX].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 80, 1).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 80, 1).Value.Float.ToString("F1");
                     }
 
-                    if (Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[9].Style.ForeColor != Color.Red)
+                    if (Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_MIN].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[9].Value = DeviceRef.FindParamViaCMI(132, 81, 1).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_MIN].Value = DeviceRef.FindParamViaCMI(132, 81, 1).Value.Float.ToString("F1");
                     }
 
                     if (Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_DELAY].Style.ForeColor != Color.Red)
@@ -1392,8 +1392,8 @@ namespace Talvevan.IxvaTix
                         Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 82, 1).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 80, 1);
-                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 81, 1);
+                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 80, 1);
+                    Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_MIN].Tag = DeviceRef.FindParamViaCMI(132, 81, 1);
                     Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 82, 1);
                     Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(MASK_LOAD_VOLTAGE);
                     Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(MASK_LOAD_VOLTAGE);
@@ -1435,23 +1435,23 @@ namespace Talvevan.IxvaTix
 
                 if (DeviceRef.FindParamViaCMI(132, 74, 1) != null)
                 {
-                    setLock = DeviceRef.FindParamViaCMI(132, 74, 2).Value.Byte;
-                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[1].Value = GetStatusString(setLock);
-                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 60, 2).Value.Float.ToString("F1");
-                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[3].Value = DeviceRef.FindParamViaCMI(132, 59, 2).Value.Float.ToString("F1");
+                    status = DeviceRef.FindParamViaCMI(132, 74, 2).Value.Byte;
+                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_STATUS].Value = GetStatusString(status);
+                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 60, 2).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_REF_VALUE].Value = DeviceRef.FindParamViaCMI(132, 59, 2).Value.Float.ToString("F1");
                     value = DeviceRef.FindParamViaCMI(132, 59, 2).Value.Float - DeviceRef.FindParamViaCMI(132, 60, 2).Value.Float;
-                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[5].Value = value.ToString("F1");
-                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[6].Value = "";
-                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[7].Value = "";
-                    if (Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[8].Style.ForeColor != Color.Red)
+                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_DELTA].Value = value.ToString("F1");
+                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_LEADING].Value = "";
+                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_LAGGING].Value = "";
+                    if (Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_MAX].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 80, 2).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 80, 2).Value.Float.ToString("F1");
                     }
 
-                    if (Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[9].Style.ForeColor != Color.Red)
+                    if (Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_MIN].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[9].Value = DeviceRef.FindParamViaCMI(132, 81, 2).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_MIN].Value = DeviceRef.FindParamViaCMI(132, 81, 2).Value.Float.ToString("F1");
                     }
 
                     if (Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_DELAY].Style.ForeColor != Color.Red)
@@ -1459,8 +1459,8 @@ namespace Talvevan.IxvaTix
                         Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 82, 2).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 80, 2);
-                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 81, 2);
+                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 80, 2);
+                    Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_MIN].Tag = DeviceRef.FindParamViaCMI(132, 81, 2);
                     Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 82, 2);
                     Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(MASK_LOAD_VOLTAGE);
                     Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(MASK_LOAD_VOLTAGE);
@@ -1505,25 +1505,25 @@ namespace Talvevan.IxvaTix
                 // minus 60.
                 if (FeatureSet.Zones == 3)
                 {
-                    setLock = DeviceRef.FindParamViaCMI(132, 74, 3).Value.Byte;
-                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[1].Value = GetStatusString(setLock);
-                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 60, 3).Value.Float.ToString("F1");
-                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[3].Value = DeviceRef.FindParamViaCMI(132, 59, 3).Value.Float.ToString("F1");
+                    status = DeviceRef.FindParamViaCMI(132, 74, 3).Value.Byte;
+                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_STATUS].Value = GetStatusString(status);
+                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 60, 3).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_REF_VALUE].Value = DeviceRef.FindParamViaCMI(132, 59, 3).Value.Float.ToString("F1");
                     // Computed the same way as the inner row. For example, 231.0 and 229.0 give
                     // "2.0".
                     value = DeviceRef.FindParamViaCMI(132, 59, 3).Value.Float - DeviceRef.FindParamViaCMI(132, 60, 3).Value.Float;
-                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[5].Value = value.ToString("F1");
-                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[6].Value = "";
-                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[7].Value = "";
-                    if (Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[8].Style.ForeColor != Color.Red)
+                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_DELTA].Value = value.ToString("F1");
+                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_LEADING].Value = "";
+                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_LAGGING].Value = "";
+                    if (Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_MAX].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 80, 3).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 80, 3).Value.Float.ToString("F1");
                     }
 
-                    if (Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[9].Style.ForeColor != Color.Red)
+                    if (Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_MIN].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[9].Value = DeviceRef.FindParamViaCMI(132, 81, 3).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_MIN].Value = DeviceRef.FindParamViaCMI(132, 81, 3).Value.Float.ToString("F1");
                     }
 
                     if (Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_DELAY].Style.ForeColor != Color.Red)
@@ -1531,8 +1531,8 @@ namespace Talvevan.IxvaTix
                         Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 82, 3).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 80, 3);
-                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 81, 3);
+                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 80, 3);
+                    Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_MIN].Tag = DeviceRef.FindParamViaCMI(132, 81, 3);
                     Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 82, 3);
                     Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(MASK_LOAD_VOLTAGE);
                     Grid.Rows[ROW_Z3_LOAD_VOLTAGE].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(MASK_LOAD_VOLTAGE);
@@ -1576,24 +1576,24 @@ namespace Talvevan.IxvaTix
 
                 // The heat-sink rows have only an upper limit and no delay. Cell 9 and COL_DELAY
                 // are blanked on every pass, and only cell 8 receives a Tag.
-                setLock = DeviceRef.FindParamViaCMI(132, 69, 1).Value.Byte;
-                Grid.Rows[ROW_HEATSINK_TEMP].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_HEATSINK_TEMP].Cells[1].Style.BackColor = GetStatusColor(setLock);
+                status = DeviceRef.FindParamViaCMI(132, 69, 1).Value.Byte;
+                Grid.Rows[ROW_HEATSINK_TEMP].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_HEATSINK_TEMP].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
                 // The heat-sink reading is shown with one decimal, while the zone temperature rows
                 // use two.
-                Grid.Rows[ROW_HEATSINK_TEMP].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 7, 1).Value.Float.ToString("F1");
-                Grid.Rows[ROW_HEATSINK_TEMP].Cells[6].Value = "";
-                Grid.Rows[ROW_HEATSINK_TEMP].Cells[7].Value = "";
-                if (Grid.Rows[ROW_HEATSINK_TEMP].Cells[8].Style.ForeColor != Color.Red)
+                Grid.Rows[ROW_HEATSINK_TEMP].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 7, 1).Value.Float.ToString("F1");
+                Grid.Rows[ROW_HEATSINK_TEMP].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_HEATSINK_TEMP].Cells[COL_LAGGING].Value = "";
+                if (Grid.Rows[ROW_HEATSINK_TEMP].Cells[COL_MAX].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_HEATSINK_TEMP].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 39, 1).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_HEATSINK_TEMP].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 39, 1).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_HEATSINK_TEMP].Cells[9].Value = "";
+                Grid.Rows[ROW_HEATSINK_TEMP].Cells[COL_MIN].Value = "";
                 // There is no delay parameter for this row, so the delay cell is cleared
                 // unconditionally and never tagged.
                 Grid.Rows[ROW_HEATSINK_TEMP].Cells[COL_DELAY].Value = "";
-                Grid.Rows[ROW_HEATSINK_TEMP].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 39, 1);
+                Grid.Rows[ROW_HEATSINK_TEMP].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 39, 1);
                 Grid.Rows[ROW_HEATSINK_TEMP].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(1u);
                 Grid.Rows[ROW_HEATSINK_TEMP].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(1u);
                 Grid.Rows[ROW_HEATSINK_TEMP].Cells[COL_OVERRIDE_COMMAND].Tag = 1u;
@@ -1617,20 +1617,20 @@ namespace Talvevan.IxvaTix
                     }
                 }
 
-                setLock = DeviceRef.FindParamViaCMI(132, 69, 2).Value.Byte;
-                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 7, 2).Value.Float.ToString("F1");
-                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[6].Value = "";
-                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[7].Value = "";
-                if (Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[8].Style.ForeColor != Color.Red)
+                status = DeviceRef.FindParamViaCMI(132, 69, 2).Value.Byte;
+                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 7, 2).Value.Float.ToString("F1");
+                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[COL_LAGGING].Value = "";
+                if (Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[COL_MAX].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 39, 2).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 39, 2).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[9].Value = "";
+                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[COL_MIN].Value = "";
                 Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[COL_DELAY].Value = "";
-                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 39, 2);
+                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 39, 2);
                 Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(1u);
                 Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(1u);
                 Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[COL_OVERRIDE_COMMAND].Tag = 1u;
@@ -1658,20 +1658,20 @@ namespace Talvevan.IxvaTix
                 {
                     // This block mirrors the heat-sink rows for the third zone and uses the same
                     // override mask of 1u.
-                    setLock = DeviceRef.FindParamViaCMI(132, 69, 3).Value.Byte;
-                    Grid.Rows[ROW_Z3_TSINK].Cells[1].Value = GetStatusString(setLock);
-                    Grid.Rows[ROW_Z3_TSINK].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                    Grid.Rows[ROW_Z3_TSINK].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 7, 3).Value.Float.ToString("F1");
-                    Grid.Rows[ROW_Z3_TSINK].Cells[6].Value = "";
-                    Grid.Rows[ROW_Z3_TSINK].Cells[7].Value = "";
-                    if (Grid.Rows[ROW_Z3_TSINK].Cells[8].Style.ForeColor != Color.Red)
+                    status = DeviceRef.FindParamViaCMI(132, 69, 3).Value.Byte;
+                    Grid.Rows[ROW_Z3_TSINK].Cells[COL_STATUS].Value = GetStatusString(status);
+                    Grid.Rows[ROW_Z3_TSINK].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                    Grid.Rows[ROW_Z3_TSINK].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 7, 3).Value.Float.ToString("F1");
+                    Grid.Rows[ROW_Z3_TSINK].Cells[COL_LEADING].Value = "";
+                    Grid.Rows[ROW_Z3_TSINK].Cells[COL_LAGGING].Value = "";
+                    if (Grid.Rows[ROW_Z3_TSINK].Cells[COL_MAX].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_Z3_TSINK].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 39, 3).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_Z3_TSINK].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 39, 3).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_Z3_TSINK].Cells[9].Value = "";
+                    Grid.Rows[ROW_Z3_TSINK].Cells[COL_MIN].Value = "";
                     Grid.Rows[ROW_Z3_TSINK].Cells[COL_DELAY].Value = "";
-                    Grid.Rows[ROW_Z3_TSINK].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 39, 3);
+                    Grid.Rows[ROW_Z3_TSINK].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 39, 3);
                     Grid.Rows[ROW_Z3_TSINK].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(1u);
                     Grid.Rows[ROW_Z3_TSINK].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(1u);
                     Grid.Rows[ROW_Z3_TSINK].Cells[COL_OVERRIDE_COMMAND].Tag = 1u;
@@ -1698,18 +1698,18 @@ namespace Talvevan.IxvaTix
 
                 // Line-voltage readings and limits are shown with no decimals (F0), so 229.6
                 // appears as "230". The delay is still shown with one decimal.
-                setLock = DeviceRef.FindParamViaCMI(132, 72, 1).Value.Byte;
-                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 57, 1).Value.Float.ToString("F0");
-                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[6].Value = "";
-                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[7].Value = "";
-                if (Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[8].Style.ForeColor != Color.Red)
+                status = DeviceRef.FindParamViaCMI(132, 72, 1).Value.Byte;
+                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 57, 1).Value.Float.ToString("F0");
+                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_LAGGING].Value = "";
+                if (Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_MAX].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 62, 1).Value.Float.ToString("F0");
+                    Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 62, 1).Value.Float.ToString("F0");
                 }
 
-                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[9].Value = "";
+                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_MIN].Value = "";
                 if (Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_DELAY].Style.ForeColor != Color.Red)
                 {
                     // The delay value is formatted differently from the limit on this row: one
@@ -1717,7 +1717,7 @@ namespace Talvevan.IxvaTix
                     Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 63, 1).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 62, 1);
+                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 62, 1);
                 Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 63, 1);
                 Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(MASK_LINE_VOLTAGE);
                 Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(MASK_LINE_VOLTAGE);
@@ -1760,24 +1760,24 @@ namespace Talvevan.IxvaTix
                     }
                 }
 
-                setLock = DeviceRef.FindParamViaCMI(132, 72, 2).Value.Byte;
-                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 57, 2).Value.Float.ToString("F0");
-                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[6].Value = "";
-                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[7].Value = "";
-                if (Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[8].Style.ForeColor != Color.Red)
+                status = DeviceRef.FindParamViaCMI(132, 72, 2).Value.Byte;
+                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 57, 2).Value.Float.ToString("F0");
+                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_LAGGING].Value = "";
+                if (Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_MAX].Style.ForeColor != Color.Red)
                 {
-                    Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 62, 2).Value.Float.ToString("F0");
+                    Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 62, 2).Value.Float.ToString("F0");
                 }
 
-                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[9].Value = "";
+                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_MIN].Value = "";
                 if (Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_DELAY].Style.ForeColor != Color.Red)
                 {
                     Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 63, 2).Value.Float.ToString("F1");
                 }
 
-                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 62, 2);
+                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 62, 2);
                 Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 63, 2);
                 Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(MASK_LINE_VOLTAGE);
                 Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(MASK_LINE_VOLTAGE);
@@ -1818,24 +1818,24 @@ namespace Talvevan.IxvaTix
 
                 if (FeatureSet.Zones == 3)
                 {
-                    setLock = DeviceRef.FindParamViaCMI(132, 72, 3).Value.Byte;
-                    Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[1].Value = GetStatusString(setLock);
-                    Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                    Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[2].Value = DeviceRef.FindParamViaCMI(132, 57, 3).Value.Float.ToString("F0");
-                    Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[6].Value = "";
-                    Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[7].Value = "";
-                    if (Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[8].Style.ForeColor != Color.Red)
+                    status = DeviceRef.FindParamViaCMI(132, 72, 3).Value.Byte;
+                    Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_STATUS].Value = GetStatusString(status);
+                    Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                    Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(132, 57, 3).Value.Float.ToString("F0");
+                    Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_LEADING].Value = "";
+                    Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_LAGGING].Value = "";
+                    if (Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_MAX].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 62, 3).Value.Float.ToString("F0");
+                        Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 62, 3).Value.Float.ToString("F0");
                     }
 
-                    Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[9].Value = "";
+                    Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_MIN].Value = "";
                     if (Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_DELAY].Style.ForeColor != Color.Red)
                     {
                         Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_DELAY].Value = DeviceRef.FindParamViaCMI(132, 63, 3).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 62, 3);
+                    Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 62, 3);
                     Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_DELAY].Tag = DeviceRef.FindParamViaCMI(132, 63, 3);
                     Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_OVERRIDE_STATE].Value = GetOverrideStatus(MASK_LINE_VOLTAGE);
                     Grid.Rows[ROW_Z3_LINE_VOLTAGE].Cells[COL_OVERRIDE_STATE].Style.BackColor = GetOverrideColor(MASK_LINE_VOLTAGE);
@@ -1875,41 +1875,41 @@ namespace Talvevan.IxvaTix
                     }
                 }
 
-                setLock = DeviceRef.FindParamViaCMI(132, 73, 1).Value.Byte;
-                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[1].Style.BackColor = GetStatusColor(setLock);
+                status = DeviceRef.FindParamViaCMI(132, 73, 1).Value.Byte;
+                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
                 // The hardware over-current rows show only the status byte. Every other value cell
                 // is blanked on each refresh, and no Tag or override mask is set for them.
-                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[2].Value = "";
-                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[6].Value = "";
-                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[7].Value = "";
-                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[8].Value = "";
-                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[9].Value = "";
+                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[COL_VALUE].Value = "";
+                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[COL_LAGGING].Value = "";
+                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[COL_MAX].Value = "";
+                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[COL_MIN].Value = "";
                 Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[COL_DELAY].Value = "";
-                // The outer hardware over-current status reuses setLock, and it is read
+                // The outer hardware over-current status reuses status, and it is read
                 // immediately after the inner row is finished.
-                setLock = DeviceRef.FindParamViaCMI(132, 73, 2).Value.Byte;
+                status = DeviceRef.FindParamViaCMI(132, 73, 2).Value.Byte;
 
-                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[1].Value = GetStatusString(setLock);
-                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[2].Value = "";
-                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[6].Value = "";
-                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[7].Value = "";
-                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[8].Value = "";
-                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[9].Value = "";
+                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[COL_STATUS].Value = GetStatusString(status);
+                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[COL_VALUE].Value = "";
+                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[COL_LAGGING].Value = "";
+                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[COL_MAX].Value = "";
+                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[COL_MIN].Value = "";
                 Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[COL_DELAY].Value = "";
                 if (FeatureSet.Zones == 3)
                 {
                     // This third-zone row is written only in three-zone mode. In two-zone mode the
                     // cells keep whatever they held before.
-                    setLock = DeviceRef.FindParamViaCMI(132, 73, 3).Value.Byte;
-                    Grid.Rows[ROW_Z3_HWOC].Cells[1].Value = GetStatusString(setLock);
-                    Grid.Rows[ROW_Z3_HWOC].Cells[1].Style.BackColor = GetStatusColor(setLock);
-                    Grid.Rows[ROW_Z3_HWOC].Cells[2].Value = "";
-                    Grid.Rows[ROW_Z3_HWOC].Cells[6].Value = "";
-                    Grid.Rows[ROW_Z3_HWOC].Cells[7].Value = "";
-                    Grid.Rows[ROW_Z3_HWOC].Cells[8].Value = "";
-                    Grid.Rows[ROW_Z3_HWOC].Cells[9].Value = "";
+                    status = DeviceRef.FindParamViaCMI(132, 73, 3).Value.Byte;
+                    Grid.Rows[ROW_Z3_HWOC].Cells[COL_STATUS].Value = GetStatusString(status);
+                    Grid.Rows[ROW_Z3_HWOC].Cells[COL_STATUS].Style.BackColor = GetStatusColor(status);
+                    Grid.Rows[ROW_Z3_HWOC].Cells[COL_VALUE].Value = "";
+                    Grid.Rows[ROW_Z3_HWOC].Cells[COL_LEADING].Value = "";
+                    Grid.Rows[ROW_Z3_HWOC].Cells[COL_LAGGING].Value = "";
+                    Grid.Rows[ROW_Z3_HWOC].Cells[COL_MAX].Value = "";
+                    Grid.Rows[ROW_Z3_HWOC].Cells[COL_MIN].Value = "";
                     Grid.Rows[ROW_Z3_HWOC].Cells[COL_DELAY].Value = "";
                 }
 
@@ -1922,64 +1922,64 @@ namespace Talvevan.IxvaTix
                 {
                     // This "None" / "FAULT" text is fixed in this method and does not depend on
                     // which bit is set. The per-bit detail appears only in cell 2.
-                    Grid.Rows[ROW_FAULT_BITS].Cells[1].Value = "None";
-                    Grid.Rows[ROW_FAULT_BITS].Cells[1].Style.BackColor = Color.White;
+                    Grid.Rows[ROW_FAULT_BITS].Cells[COL_STATUS].Value = "None";
+                    Grid.Rows[ROW_FAULT_BITS].Cells[COL_STATUS].Style.BackColor = Color.White;
                 }
                 else
                 {
-                    Grid.Rows[ROW_FAULT_BITS].Cells[1].Value = "FAULT";
-                    Grid.Rows[ROW_FAULT_BITS].Cells[1].Style.BackColor = Color.LightSalmon;
+                    Grid.Rows[ROW_FAULT_BITS].Cells[COL_STATUS].Value = "FAULT";
+                    Grid.Rows[ROW_FAULT_BITS].Cells[COL_STATUS].Style.BackColor = Color.LightSalmon;
                 }
 
                 // Cells 6 to COL_DELAY of the bit rows never hold values, so they are cleared on
                 // every pass.
-                Grid.Rows[ROW_FAULT_BITS].Cells[6].Value = "";
-                Grid.Rows[ROW_FAULT_BITS].Cells[7].Value = "";
-                Grid.Rows[ROW_FAULT_BITS].Cells[8].Value = "";
-                Grid.Rows[ROW_FAULT_BITS].Cells[9].Value = "";
+                Grid.Rows[ROW_FAULT_BITS].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_FAULT_BITS].Cells[COL_LAGGING].Value = "";
+                Grid.Rows[ROW_FAULT_BITS].Cells[COL_MAX].Value = "";
+                Grid.Rows[ROW_FAULT_BITS].Cells[COL_MIN].Value = "";
                 Grid.Rows[ROW_FAULT_BITS].Cells[COL_DELAY].Value = "";
-                UpdateFaultBits(Grid.Rows[ROW_FAULT_BITS].Cells[2], FaultBits);
+                UpdateFaultBits(Grid.Rows[ROW_FAULT_BITS].Cells[COL_VALUE], FaultBits);
                 // The warning words are 32 bits wide. Zero shows "None" and any set bit shows
                 // "WARN" on light yellow. UpdateWarningBits decodes each word into cell 2 of its
                 // own row: inner, outer, and the third zone only in three-zone mode.
                 InnerWarningBits = DeviceRef.FindParamViaCMI(132, 83, 1).Value.UInt32;
                 if (InnerWarningBits == 0)
                 {
-                    Grid.Rows[ROW_WARNING_BITS].Cells[1].Value = "None";
-                    Grid.Rows[ROW_WARNING_BITS].Cells[1].Style.BackColor = Color.White;
+                    Grid.Rows[ROW_WARNING_BITS].Cells[COL_STATUS].Value = "None";
+                    Grid.Rows[ROW_WARNING_BITS].Cells[COL_STATUS].Style.BackColor = Color.White;
                 }
                 else
                 {
-                    Grid.Rows[ROW_WARNING_BITS].Cells[1].Value = "WARN";
-                    Grid.Rows[ROW_WARNING_BITS].Cells[1].Style.BackColor = Color.LightYellow;
+                    Grid.Rows[ROW_WARNING_BITS].Cells[COL_STATUS].Value = "WARN";
+                    Grid.Rows[ROW_WARNING_BITS].Cells[COL_STATUS].Style.BackColor = Color.LightYellow;
                 }
 
-                Grid.Rows[ROW_WARNING_BITS].Cells[6].Value = "";
-                Grid.Rows[ROW_WARNING_BITS].Cells[7].Value = "";
-                Grid.Rows[ROW_WARNING_BITS].Cells[8].Value = "";
-                Grid.Rows[ROW_WARNING_BITS].Cells[9].Value = "";
+                Grid.Rows[ROW_WARNING_BITS].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_WARNING_BITS].Cells[COL_LAGGING].Value = "";
+                Grid.Rows[ROW_WARNING_BITS].Cells[COL_MAX].Value = "";
+                Grid.Rows[ROW_WARNING_BITS].Cells[COL_MIN].Value = "";
                 Grid.Rows[ROW_WARNING_BITS].Cells[COL_DELAY].Value = "";
-                UpdateWarningBits(Grid.Rows[ROW_WARNING_BITS].Cells[2], InnerWarningBits);
+                UpdateWarningBits(Grid.Rows[ROW_WARNING_BITS].Cells[COL_VALUE], InnerWarningBits);
                 // The outer warning word is read separately from the inner one and decoded into
                 // its own row with the same rules.
                 OuterWarningBits = DeviceRef.FindParamViaCMI(132, 83, 2).Value.UInt32;
                 if (OuterWarningBits == 0)
                 {
-                    Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[1].Value = "None";
-                    Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[1].Style.BackColor = Color.White;
+                    Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[COL_STATUS].Value = "None";
+                    Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[COL_STATUS].Style.BackColor = Color.White;
                 }
                 else
                 {
-                    Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[1].Value = "WARN";
-                    Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[1].Style.BackColor = Color.LightYellow;
+                    Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[COL_STATUS].Value = "WARN";
+                    Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[COL_STATUS].Style.BackColor = Color.LightYellow;
                 }
 
-                Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[6].Value = "";
-                Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[7].Value = "";
-                Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[8].Value = "";
-                Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[9].Value = "";
+                Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[COL_LEADING].Value = "";
+                Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[COL_LAGGING].Value = "";
+                Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[COL_MAX].Value = "";
+                Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[COL_MIN].Value = "";
                 Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[COL_DELAY].Value = "";
-                UpdateWarningBits(Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[2], OuterWarningBits);
+                UpdateWarningBits(Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[COL_VALUE], OuterWarningBits);
                 if (FeatureSet.Zones == 3)
                 {
                     // The third-zone warning word is read only in three-zone mode, so the
@@ -1987,21 +1987,21 @@ namespace Talvevan.IxvaTix
                     Z3WarningBits = DeviceRef.FindParamViaCMI(132, 83, 3).Value.UInt32;
                     if (Z3WarningBits == 0)
                     {
-                        Grid.Rows[ROW_Z3_WARNING_BITS].Cells[1].Value = "None";
-                        Grid.Rows[ROW_Z3_WARNING_BITS].Cells[1].Style.BackColor = Color.White;
+                        Grid.Rows[ROW_Z3_WARNING_BITS].Cells[COL_STATUS].Value = "None";
+                        Grid.Rows[ROW_Z3_WARNING_BITS].Cells[COL_STATUS].Style.BackColor = Color.White;
                     }
                     else
                     {
-                        Grid.Rows[ROW_Z3_WARNING_BITS].Cells[1].Value = "WARN";
-                        Grid.Rows[ROW_Z3_WARNING_BITS].Cells[1].Style.BackColor = Color.LightYellow;
+                        Grid.Rows[ROW_Z3_WARNING_BITS].Cells[COL_STATUS].Value = "WARN";
+                        Grid.Rows[ROW_Z3_WARNING_BITS].Cells[COL_STATUS].Style.BackColor = Color.LightYellow;
                     }
 
-                    Grid.Rows[ROW_Z3_WARNING_BITS].Cells[6].Value = "";
-                    Grid.Rows[ROW_Z3_WARNING_BITS].Cells[7].Value = "";
-                    Grid.Rows[ROW_Z3_WARNING_BITS].Cells[8].Value = "";
-                    Grid.Rows[ROW_Z3_WARNING_BITS].Cells[9].Value = "";
+                    Grid.Rows[ROW_Z3_WARNING_BITS].Cells[COL_LEADING].Value = "";
+                    Grid.Rows[ROW_Z3_WARNING_BITS].Cells[COL_LAGGING].Value = "";
+                    Grid.Rows[ROW_Z3_WARNING_BITS].Cells[COL_MAX].Value = "";
+                    Grid.Rows[ROW_Z3_WARNING_BITS].Cells[COL_MIN].Value = "";
                     Grid.Rows[ROW_Z3_WARNING_BITS].Cells[COL_DELAY].Value = "";
-                    UpdateWarningBits(Grid.Rows[ROW_Z3_WARNING_BITS].Cells[2], Z3WarningBits);
+                    UpdateWarningBits(Grid.Rows[ROW_Z3_WARNING_BITS].Cells[COL_VALUE], Z3WarningBits);
                 }
 
                 // The relaxation level is shown as a plain integer and is always read-only. Its
@@ -2009,12 +2009,12 @@ namespace Talvevan.IxvaTix
                 // number and the colour always come from one value.
                 if (DeviceRef.FindParamViaCMI(129, 118, 1).Valid)
                 {
-                    Grid.Rows[ROW_RELAXATION_LEVEL].Cells[2].ReadOnly = true;
+                    Grid.Rows[ROW_RELAXATION_LEVEL].Cells[COL_VALUE].ReadOnly = true;
                     // The level is a byte shown with ToString(), so it appears as a whole number
                     // such as "2", with no decimals.
-                    Grid.Rows[ROW_RELAXATION_LEVEL].Cells[2].Value = DeviceRef.FindParamViaCMI(129, 118, 1).Value.Byte.ToString();
+                    Grid.Rows[ROW_RELAXATION_LEVEL].Cells[COL_VALUE].Value = DeviceRef.FindParamViaCMI(129, 118, 1).Value.Byte.ToString();
 
-                    Grid.Rows[ROW_RELAXATION_LEVEL].Cells[2].Tag = DeviceRef.FindParamViaCMI(129, 118, 1);
+                    Grid.Rows[ROW_RELAXATION_LEVEL].Cells[COL_VALUE].Tag = DeviceRef.FindParamViaCMI(129, 118, 1);
                 }
 
                 // These three relaxation settings each live in a single cell of their own row: the
@@ -2023,37 +2023,37 @@ namespace Talvevan.IxvaTix
                 // is editing it.
                 if (DeviceRef.FindParamViaCMI(132, 160, 1).Valid)
                 {
-                    if (Grid.Rows[ROW_AMOUNT_AT_LEVEL_2].Cells[8].Style.ForeColor != Color.Red)
+                    if (Grid.Rows[ROW_AMOUNT_AT_LEVEL_2].Cells[COL_MAX].Style.ForeColor != Color.Red)
                     {
                         // The edit check applies here as well. A red cell keeps the user's entry,
                         // while its Tag below is refreshed regardless.
-                        Grid.Rows[ROW_AMOUNT_AT_LEVEL_2].Cells[8].Value = DeviceRef.FindParamViaCMI(132, 160, 1).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_AMOUNT_AT_LEVEL_2].Cells[COL_MAX].Value = DeviceRef.FindParamViaCMI(132, 160, 1).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_AMOUNT_AT_LEVEL_2].Cells[8].Tag = DeviceRef.FindParamViaCMI(132, 160, 1);
+                    Grid.Rows[ROW_AMOUNT_AT_LEVEL_2].Cells[COL_MAX].Tag = DeviceRef.FindParamViaCMI(132, 160, 1);
                 }
 
                 if (DeviceRef.FindParamViaCMI(132, 162, 1).Valid)
                 {
                     // The wattage threshold is shown in cell 9 of its row, not cell 8.
-                    if (Grid.Rows[ROW_RELAX_BELOW_WATTAGE].Cells[9].Style.ForeColor != Color.Red)
+                    if (Grid.Rows[ROW_RELAX_BELOW_WATTAGE].Cells[COL_MIN].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_RELAX_BELOW_WATTAGE].Cells[9].Value = DeviceRef.FindParamViaCMI(132, 162, 1).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_RELAX_BELOW_WATTAGE].Cells[COL_MIN].Value = DeviceRef.FindParamViaCMI(132, 162, 1).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_RELAX_BELOW_WATTAGE].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 162, 1);
+                    Grid.Rows[ROW_RELAX_BELOW_WATTAGE].Cells[COL_MIN].Tag = DeviceRef.FindParamViaCMI(132, 162, 1);
                 }
 
                 if (DeviceRef.FindParamViaCMI(132, 161, 1).Valid)
                 {
                     // The temperature threshold also sits in cell 9 and follows the same Valid and
                     // red-colour rules.
-                    if (Grid.Rows[ROW_RELAX_BELOW_TEMPERATURE].Cells[9].Style.ForeColor != Color.Red)
+                    if (Grid.Rows[ROW_RELAX_BELOW_TEMPERATURE].Cells[COL_MIN].Style.ForeColor != Color.Red)
                     {
-                        Grid.Rows[ROW_RELAX_BELOW_TEMPERATURE].Cells[9].Value = DeviceRef.FindParamViaCMI(132, 161, 1).Value.Float.ToString("F1");
+                        Grid.Rows[ROW_RELAX_BELOW_TEMPERATURE].Cells[COL_MIN].Value = DeviceRef.FindParamViaCMI(132, 161, 1).Value.Float.ToString("F1");
                     }
 
-                    Grid.Rows[ROW_RELAX_BELOW_TEMPERATURE].Cells[9].Tag = DeviceRef.FindParamViaCMI(132, 161, 1);
+                    Grid.Rows[ROW_RELAX_BELOW_TEMPERATURE].Cells[COL_MIN].Tag = DeviceRef.FindParamViaCMI(132, 161, 1);
                 }
             }
             catch

@@ -90,8 +90,8 @@ namespace Talvevan.IxvaTix
             // constant. The adds must stay in this order.
             ROW_INNER_OUTER_PV = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Inner to Outer PV";
-            row.Cells[4].Value = "Δ⁰C";
+            row.Cells[COL_NAME].Value = "Inner to Outer PV";
+            row.Cells[COL_UNITS].Value = "Δ⁰C";
             // Each limit row gets a combo box in the override column. Grid_CellEditEnd ignores
             // combo cells, so choosing an override does not mark the cell red.
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
@@ -99,8 +99,8 @@ namespace Talvevan.IxvaTix
             ROW_INDEX = Grid.Rows.Add();
             ROW_OUTER_INNER_PV = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Outer to Inner PV";
-            row.Cells[4].Value = "Δ⁰C";
+            row.Cells[COL_NAME].Value = "Outer to Inner PV";
+            row.Cells[COL_UNITS].Value = "Δ⁰C";
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
 
             // ---------------- ZONE 3 CHECKS (3-Zone Products Only) ----------------
@@ -109,18 +109,18 @@ namespace Talvevan.IxvaTix
                 // On three-zone devices the rows named inner and outer are relabelled for zones 1
                 // and 2, and a third row is appended. The field names keep the two-zone wording.
                 // This must follow the two adds above, since it reads the indexes they stored.
-                Grid.Rows[ROW_INNER_OUTER_PV].Cells[0].Value = $"{NAME_Z1} to LT PV";
-                Grid.Rows[ROW_INNER_OUTER_PV].Cells[0].ToolTipText = $"Zone-Zone: {NAME_Z1} to Leading, Trailing PV";
+                Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_NAME].Value = $"{NAME_Z1} to LT PV";
+                Grid.Rows[ROW_INNER_OUTER_PV].Cells[COL_NAME].ToolTipText = $"Zone-Zone: {NAME_Z1} to Leading, Trailing PV";
 
-                Grid.Rows[ROW_OUTER_INNER_PV].Cells[0].Value = $"{NAME_Z2} to LT PV";
-                Grid.Rows[ROW_OUTER_INNER_PV].Cells[0].ToolTipText = $"Zone-Zone: {NAME_Z2} to Leading, Trailing PV";
+                Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_NAME].Value = $"{NAME_Z2} to LT PV";
+                Grid.Rows[ROW_OUTER_INNER_PV].Cells[COL_NAME].ToolTipText = $"Zone-Zone: {NAME_Z2} to Leading, Trailing PV";
 
                 ROW_INDEX = Grid.Rows.Add();
                 ROW_Z3_LT_PV = ROW_INDEX;
                 row = Grid.Rows[ROW_INDEX];
-                row.Cells[0].Value = $"{NAME_Z3} to LT PV";
-                row.Cells[0].ToolTipText = $"Zone-Zone: {NAME_Z3} to Leading, Trailing PV";
-                row.Cells[4].Value = "Δ⁰C";
+                row.Cells[COL_NAME].Value = $"{NAME_Z3} to LT PV";
+                row.Cells[COL_NAME].ToolTipText = $"Zone-Zone: {NAME_Z3} to Leading, Trailing PV";
+                row.Cells[COL_UNITS].Value = "Δ⁰C";
                 row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
                 // The divider on the last row of each zone group separates the groups visually.
                 // Only three-zone layouts get it.
@@ -136,31 +136,31 @@ namespace Talvevan.IxvaTix
                 ROW_INDEX = Grid.Rows.Add();
                 ROW_INNER_OUTER_FILAMENT = ROW_INDEX;
                 row = Grid.Rows[ROW_INDEX];
-                row.Cells[0].Value = "Inner to Outer Filament";
-                row.Cells[4].Value = "Δ⁰C";
+                row.Cells[COL_NAME].Value = "Inner to Outer Filament";
+                row.Cells[COL_UNITS].Value = "Δ⁰C";
                 row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
 
                 ROW_INDEX = Grid.Rows.Add();
                 ROW_OUTER_INNER_FILAMENT = ROW_INDEX;
                 row = Grid.Rows[ROW_INDEX];
-                row.Cells[0].Value = "Outer to Inner Filament";
-                row.Cells[4].Value = "Δ⁰C";
+                row.Cells[COL_NAME].Value = "Outer to Inner Filament";
+                row.Cells[COL_UNITS].Value = "Δ⁰C";
                 row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
                 // ---------------- ZONE 3 CHECKS ----------------
                 if (FeatureSet.Zones == 3)
                 {
-                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[0].Value = $"{NAME_Z1} to LT Filament";
-                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[0].ToolTipText = $"Filament-Filament: {NAME_Z1} to Leading, Trailing Filament";
+                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_NAME].Value = $"{NAME_Z1} to LT Filament";
+                    Grid.Rows[ROW_INNER_OUTER_FILAMENT].Cells[COL_NAME].ToolTipText = $"Filament-Filament: {NAME_Z1} to Leading, Trailing Filament";
 
-                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[0].Value = $"{NAME_Z2} to LT Filament";
-                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[0].ToolTipText = $"Filament-Filament: {NAME_Z2} to Leading, Trailing Filament";
+                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_NAME].Value = $"{NAME_Z2} to LT Filament";
+                    Grid.Rows[ROW_OUTER_INNER_FILAMENT].Cells[COL_NAME].ToolTipText = $"Filament-Filament: {NAME_Z2} to Leading, Trailing Filament";
 
                     ROW_INDEX = Grid.Rows.Add();
                     ROW_Z3_LT_FILAMENT = ROW_INDEX;
                     row = Grid.Rows[ROW_INDEX];
-                    row.Cells[0].Value = $"{NAME_Z3} to LT Filament";
-                    row.Cells[0].ToolTipText = $"Filament-Filament: {NAME_Z3} to Leading, Trailing Filament";
-                    row.Cells[4].Value = "Δ⁰C";
+                    row.Cells[COL_NAME].Value = $"{NAME_Z3} to LT Filament";
+                    row.Cells[COL_NAME].ToolTipText = $"Filament-Filament: {NAME_Z3} to Leading, Trailing Filament";
+                    row.Cells[COL_UNITS].Value = "Δ⁰C";
                     row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
                     row.DividerHeight = ROW_DIVIDER_HEIGHT;
                 }
@@ -168,31 +168,31 @@ namespace Talvevan.IxvaTix
             ROW_INDEX = Grid.Rows.Add();
             ROW_INNER_TC = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Inner Filament to TC";
-            row.Cells[4].Value = "Δ⁰C";
+            row.Cells[COL_NAME].Value = "Inner Filament to TC";
+            row.Cells[COL_UNITS].Value = "Δ⁰C";
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
 
             ROW_INDEX = Grid.Rows.Add();
             ROW_OUTER_TC = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Outer Filament to TC";
-            row.Cells[4].Value = "Δ⁰C";
+            row.Cells[COL_NAME].Value = "Outer Filament to TC";
+            row.Cells[COL_UNITS].Value = "Δ⁰C";
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
             // ---------------- ZONE 3 CHECKS ----------------
             if (FeatureSet.Zones == 3)
             {
-                Grid.Rows[ROW_INNER_TC].Cells[0].Value = $"{NAME_Z1} Filament to TC";
-                Grid.Rows[ROW_INNER_TC].Cells[0].ToolTipText = $"Filament-TC: {NAME_Z1} Filament to TC";
+                Grid.Rows[ROW_INNER_TC].Cells[COL_NAME].Value = $"{NAME_Z1} Filament to TC";
+                Grid.Rows[ROW_INNER_TC].Cells[COL_NAME].ToolTipText = $"Filament-TC: {NAME_Z1} Filament to TC";
 
-                Grid.Rows[ROW_OUTER_TC].Cells[0].Value = $"{NAME_Z2} Filament to TC";
-                Grid.Rows[ROW_OUTER_TC].Cells[0].ToolTipText = $"Filament-TC: {NAME_Z2} Filament to TC";
+                Grid.Rows[ROW_OUTER_TC].Cells[COL_NAME].Value = $"{NAME_Z2} Filament to TC";
+                Grid.Rows[ROW_OUTER_TC].Cells[COL_NAME].ToolTipText = $"Filament-TC: {NAME_Z2} Filament to TC";
 
                 ROW_INDEX = Grid.Rows.Add();
                 ROW_Z3_TC = ROW_INDEX;
                 row = Grid.Rows[ROW_INDEX];
-                row.Cells[0].Value = $"{NAME_Z3} Filament to TC";
-                row.Cells[0].ToolTipText = $"Filament-TC: {NAME_Z3} Filament to TC";
-                row.Cells[4].Value = "Δ⁰C";
+                row.Cells[COL_NAME].Value = $"{NAME_Z3} Filament to TC";
+                row.Cells[COL_NAME].ToolTipText = $"Filament-TC: {NAME_Z3} Filament to TC";
+                row.Cells[COL_UNITS].Value = "Δ⁰C";
                 row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
                 row.DividerHeight = ROW_DIVIDER_HEIGHT;
             }
@@ -200,30 +200,30 @@ namespace Talvevan.IxvaTix
             ROW_INDEX = Grid.Rows.Add();
             ROW_INNER_FILAMENT_RATE = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Inner FIlament Rate";
-            row.Cells[4].Value = "⁰C/min";
+            row.Cells[COL_NAME].Value = "Inner FIlament Rate";
+            row.Cells[COL_UNITS].Value = "⁰C/min";
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
 
             ROW_INDEX = Grid.Rows.Add();
             ROW_OUTER_FILAMENT_RATE = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Outer Filament Rate";
-            row.Cells[4].Value = "⁰C/min";
+            row.Cells[COL_NAME].Value = "Outer Filament Rate";
+            row.Cells[COL_UNITS].Value = "⁰C/min";
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
             if (FeatureSet.Zones == 3)
             {
-                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[0].Value = $"{NAME_Z1} Filament Rate";
-                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[0].ToolTipText = $"Filament Rate: {NAME_Z1}";
+                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_NAME].Value = $"{NAME_Z1} Filament Rate";
+                Grid.Rows[ROW_INNER_FILAMENT_RATE].Cells[COL_NAME].ToolTipText = $"Filament Rate: {NAME_Z1}";
 
-                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[0].Value = $"{NAME_Z2} Filament Rate";
-                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[0].ToolTipText = $"Filament Rate: {NAME_Z2}";
+                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_NAME].Value = $"{NAME_Z2} Filament Rate";
+                Grid.Rows[ROW_OUTER_FILAMENT_RATE].Cells[COL_NAME].ToolTipText = $"Filament Rate: {NAME_Z2}";
 
                 ROW_INDEX = Grid.Rows.Add();
                 ROW_Z3_FILAMENT_RATE = ROW_INDEX;
                 row = Grid.Rows[ROW_INDEX];
-                row.Cells[0].Value = $"{NAME_Z3} Filament Rate";
-                row.Cells[0].ToolTipText = $"Filament Rate: {NAME_Z3}";
-                row.Cells[4].Value = "⁰C/min";
+                row.Cells[COL_NAME].Value = $"{NAME_Z3} Filament Rate";
+                row.Cells[COL_NAME].ToolTipText = $"Filament Rate: {NAME_Z3}";
+                row.Cells[COL_UNITS].Value = "⁰C/min";
                 row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
                 row.DividerHeight = ROW_DIVIDER_HEIGHT;
             }
@@ -231,30 +231,30 @@ namespace Talvevan.IxvaTix
             ROW_INDEX = Grid.Rows.Add();
             ROW_TC_RATE = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "TC Rate Inner";
-            row.Cells[4].Value = "⁰C/min";
+            row.Cells[COL_NAME].Value = "TC Rate Inner";
+            row.Cells[COL_UNITS].Value = "⁰C/min";
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
 
             ROW_INDEX = Grid.Rows.Add();
             ROW_TC_RATE_OUTER = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "TC Rate Outer";
-            row.Cells[4].Value = "⁰C/min";
+            row.Cells[COL_NAME].Value = "TC Rate Outer";
+            row.Cells[COL_UNITS].Value = "⁰C/min";
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
             if (FeatureSet.Zones == 3)
             {
-                Grid.Rows[ROW_TC_RATE].Cells[0].Value = $"{NAME_Z1} TC Rate";
-                Grid.Rows[ROW_TC_RATE].Cells[0].ToolTipText = $"TC Rate: {NAME_Z1}";
+                Grid.Rows[ROW_TC_RATE].Cells[COL_NAME].Value = $"{NAME_Z1} TC Rate";
+                Grid.Rows[ROW_TC_RATE].Cells[COL_NAME].ToolTipText = $"TC Rate: {NAME_Z1}";
 
-                Grid.Rows[ROW_TC_RATE_OUTER].Cells[0].Value = $"{NAME_Z2} TC Rate";
-                Grid.Rows[ROW_TC_RATE_OUTER].Cells[0].ToolTipText = $"TC Rate: {NAME_Z2}";
+                Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_NAME].Value = $"{NAME_Z2} TC Rate";
+                Grid.Rows[ROW_TC_RATE_OUTER].Cells[COL_NAME].ToolTipText = $"TC Rate: {NAME_Z2}";
 
                 ROW_INDEX = Grid.Rows.Add();
                 ROW_Z3_TC_RATE = ROW_INDEX;
                 row = Grid.Rows[ROW_INDEX];
-                row.Cells[0].Value = $"{NAME_Z3} TC Rate";
-                row.Cells[0].ToolTipText = $"TC Rate: {NAME_Z3}";
-                row.Cells[4].Value = "⁰C/min";
+                row.Cells[COL_NAME].Value = $"{NAME_Z3} TC Rate";
+                row.Cells[COL_NAME].ToolTipText = $"TC Rate: {NAME_Z3}";
+                row.Cells[COL_UNITS].Value = "⁰C/min";
                 row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
                 row.DividerHeight = ROW_DIVIDER_HEIGHT;
             }
@@ -262,30 +262,30 @@ namespace Talvevan.IxvaTix
             ROW_INDEX = Grid.Rows.Add();
             ROW_INNER_OVER_CURRENT = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Inner Over-Current";
-            row.Cells[4].Value = "A";
+            row.Cells[COL_NAME].Value = "Inner Over-Current";
+            row.Cells[COL_UNITS].Value = "A";
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
 
             ROW_INDEX = Grid.Rows.Add();
             ROW_OUTER_OVER_CURRENT = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Outer Over-Current";
-            row.Cells[4].Value = "A";
+            row.Cells[COL_NAME].Value = "Outer Over-Current";
+            row.Cells[COL_UNITS].Value = "A";
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
             if (FeatureSet.Zones == 3)
             {
-                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[0].Value = $"{NAME_Z1} Overcurrent";
-                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[0].ToolTipText = $"Overcurrent: {NAME_Z1}";
+                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_NAME].Value = $"{NAME_Z1} Overcurrent";
+                Grid.Rows[ROW_INNER_OVER_CURRENT].Cells[COL_NAME].ToolTipText = $"Overcurrent: {NAME_Z1}";
 
-                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[0].Value = $"{NAME_Z2} Overcurrent";
-                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[0].ToolTipText = $"Overcurrent: {NAME_Z2}";
+                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_NAME].Value = $"{NAME_Z2} Overcurrent";
+                Grid.Rows[ROW_OUTER_OVER_CURRENT].Cells[COL_NAME].ToolTipText = $"Overcurrent: {NAME_Z2}";
 
                 ROW_INDEX = Grid.Rows.Add();
                 ROW_Z3_OVERCURRENT = ROW_INDEX;
                 row = Grid.Rows[ROW_INDEX];
-                row.Cells[0].Value = $"{NAME_Z3} Overcurrent";
-                row.Cells[0].ToolTipText = $"Overcurrent: {NAME_Z3}";
-                row.Cells[4].Value = "A";
+                row.Cells[COL_NAME].Value = $"{NAME_Z3} Overcurrent";
+                row.Cells[COL_NAME].ToolTipText = $"Overcurrent: {NAME_Z3}";
+                row.Cells[COL_UNITS].Value = "A";
                 row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
                 row.DividerHeight = ROW_DIVIDER_HEIGHT;
             }
@@ -293,30 +293,30 @@ namespace Talvevan.IxvaTix
             ROW_INDEX = Grid.Rows.Add();
             ROW_INNER_MAX_TEMP = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Inner Max Temp";
-            row.Cells[4].Value = "⁰C";
+            row.Cells[COL_NAME].Value = "Inner Max Temp";
+            row.Cells[COL_UNITS].Value = "⁰C";
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
 
             ROW_INDEX = Grid.Rows.Add();
             ROW_OUTER_MAX_TEMP = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Outer Max Temp";
-            row.Cells[4].Value = "⁰C";
+            row.Cells[COL_NAME].Value = "Outer Max Temp";
+            row.Cells[COL_UNITS].Value = "⁰C";
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
             if (FeatureSet.Zones == 3)
             {
-                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[0].Value = $"{NAME_Z1} Max Temp";
-                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[0].ToolTipText = $"Max Temp: {NAME_Z1}";
+                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_NAME].Value = $"{NAME_Z1} Max Temp";
+                Grid.Rows[ROW_INNER_MAX_TEMP].Cells[COL_NAME].ToolTipText = $"Max Temp: {NAME_Z1}";
 
-                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[0].Value = $"{NAME_Z2} Max Temp";
-                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[0].ToolTipText = $"Max Temp: {NAME_Z2}";
+                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_NAME].Value = $"{NAME_Z2} Max Temp";
+                Grid.Rows[ROW_OUTER_MAX_TEMP].Cells[COL_NAME].ToolTipText = $"Max Temp: {NAME_Z2}";
 
                 ROW_INDEX = Grid.Rows.Add();
                 ROW_Z3_MAX_TEMP = ROW_INDEX;
                 row = Grid.Rows[ROW_INDEX];
-                row.Cells[0].Value = $"{NAME_Z3} Max Temp";
-                row.Cells[0].ToolTipText = $"Max Temp: {NAME_Z3}";
-                row.Cells[4].Value = "⁰C";
+                row.Cells[COL_NAME].Value = $"{NAME_Z3} Max Temp";
+                row.Cells[COL_NAME].ToolTipText = $"Max Temp: {NAME_Z3}";
+                row.Cells[COL_UNITS].Value = "⁰C";
                 row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
                 row.DividerHeight = ROW_DIVIDER_HEIGHT;
             }
@@ -324,30 +324,30 @@ namespace Talvevan.IxvaTix
             ROW_INDEX = Grid.Rows.Add();
             ROW_INNER_LOAD_VOLTAGE = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Inner Load Voltage";
-            row.Cells[4].Value = "ΔV";
+            row.Cells[COL_NAME].Value = "Inner Load Voltage";
+            row.Cells[COL_UNITS].Value = "ΔV";
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
 
             ROW_INDEX = Grid.Rows.Add();
             ROW_OUTER_LOAD_VOLTAGE = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Outer Load Voltage";
-            row.Cells[4].Value = "ΔV";
+            row.Cells[COL_NAME].Value = "Outer Load Voltage";
+            row.Cells[COL_UNITS].Value = "ΔV";
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
             if (FeatureSet.Zones == 3)
             {
-                Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[0].Value = $"{NAME_Z1} Load Voltage";
-                Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[0].ToolTipText = $"Load Voltage: {NAME_Z1}";
+                Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_NAME].Value = $"{NAME_Z1} Load Voltage";
+                Grid.Rows[ROW_INNER_LOAD_VOLTAGE].Cells[COL_NAME].ToolTipText = $"Load Voltage: {NAME_Z1}";
 
-                Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[0].Value = $"{NAME_Z2} Load Voltage";
-                Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[0].ToolTipText = $"Load Voltage: {NAME_Z2}";
+                Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_NAME].Value = $"{NAME_Z2} Load Voltage";
+                Grid.Rows[ROW_OUTER_LOAD_VOLTAGE].Cells[COL_NAME].ToolTipText = $"Load Voltage: {NAME_Z2}";
 
                 ROW_INDEX = Grid.Rows.Add();
                 ROW_Z3_LOAD_VOLTAGE = ROW_INDEX;
                 row = Grid.Rows[ROW_INDEX];
-                row.Cells[0].Value = $"{NAME_Z3} Load Voltage";
-                row.Cells[0].ToolTipText = $"Load Voltage: {NAME_Z3}";
-                row.Cells[4].Value = "ΔV";
+                row.Cells[COL_NAME].Value = $"{NAME_Z3} Load Voltage";
+                row.Cells[COL_NAME].ToolTipText = $"Load Voltage: {NAME_Z3}";
+                row.Cells[COL_UNITS].Value = "ΔV";
                 row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
                 row.DividerHeight = ROW_DIVIDER_HEIGHT;
             }
@@ -355,30 +355,30 @@ namespace Talvevan.IxvaTix
             ROW_INDEX = Grid.Rows.Add();
             ROW_HEATSINK_TEMP = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "HeatSink Inner Temp";
-            row.Cells[4].Value = "⁰C";
+            row.Cells[COL_NAME].Value = "HeatSink Inner Temp";
+            row.Cells[COL_UNITS].Value = "⁰C";
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
 
             ROW_INDEX = Grid.Rows.Add();
             ROW_HEATSINK_OUTER_TEMP = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "HeatSink Outer Temp";
-            row.Cells[4].Value = "⁰C";
+            row.Cells[COL_NAME].Value = "HeatSink Outer Temp";
+            row.Cells[COL_UNITS].Value = "⁰C";
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
             if (FeatureSet.Zones == 3)
             {
-                Grid.Rows[ROW_HEATSINK_TEMP].Cells[0].Value = $"{NAME_Z1} Heat Sink Temp";
-                Grid.Rows[ROW_HEATSINK_TEMP].Cells[0].ToolTipText = $"Heat Sink Temperature: {NAME_Z1}";
+                Grid.Rows[ROW_HEATSINK_TEMP].Cells[COL_NAME].Value = $"{NAME_Z1} Heat Sink Temp";
+                Grid.Rows[ROW_HEATSINK_TEMP].Cells[COL_NAME].ToolTipText = $"Heat Sink Temperature: {NAME_Z1}";
 
-                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[0].Value = $"{NAME_Z2} Heat Sink Temp";
-                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[0].ToolTipText = $"Heat Sink Temperature: {NAME_Z2}";
+                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[COL_NAME].Value = $"{NAME_Z2} Heat Sink Temp";
+                Grid.Rows[ROW_HEATSINK_OUTER_TEMP].Cells[COL_NAME].ToolTipText = $"Heat Sink Temperature: {NAME_Z2}";
 
                 ROW_INDEX = Grid.Rows.Add();
                 ROW_Z3_TSINK = ROW_INDEX;
                 row = Grid.Rows[ROW_INDEX];
-                row.Cells[0].Value = $"{NAME_Z3} Heat Sink Temp";
-                row.Cells[0].ToolTipText = $"Heat Sink Temperature: {NAME_Z3}";
-                row.Cells[4].Value = "⁰C";
+                row.Cells[COL_NAME].Value = $"{NAME_Z3} Heat Sink Temp";
+                row.Cells[COL_NAME].ToolTipText = $"Heat Sink Temperature: {NAME_Z3}";
+                row.Cells[COL_UNITS].Value = "⁰C";
                 row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
                 row.DividerHeight = ROW_DIVIDER_HEIGHT;
             }
@@ -386,30 +386,30 @@ namespace Talvevan.IxvaTix
             ROW_INDEX = Grid.Rows.Add();
             ROW_INNER_LINE_VOLTAGE = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Inner Line Voltage";
-            row.Cells[4].Value = "V";
+            row.Cells[COL_NAME].Value = "Inner Line Voltage";
+            row.Cells[COL_UNITS].Value = "V";
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
 
             ROW_INDEX = Grid.Rows.Add();
             ROW_OUTER_LINE_VOLTAGE = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Outer Line Voltage";
-            row.Cells[4].Value = "V";
+            row.Cells[COL_NAME].Value = "Outer Line Voltage";
+            row.Cells[COL_UNITS].Value = "V";
             row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
             if (FeatureSet.Zones == 3)
             {
-                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[0].Value = $"{NAME_Z1} Line Voltage";
-                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[0].ToolTipText = $"Line Voltage: {NAME_Z1}";
+                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_NAME].Value = $"{NAME_Z1} Line Voltage";
+                Grid.Rows[ROW_INNER_LINE_VOLTAGE].Cells[COL_NAME].ToolTipText = $"Line Voltage: {NAME_Z1}";
 
-                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[0].Value = $"{NAME_Z2} Line Voltage";
-                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[0].ToolTipText = $"Line Voltage: {NAME_Z2}";
+                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_NAME].Value = $"{NAME_Z2} Line Voltage";
+                Grid.Rows[ROW_OUTER_LINE_VOLTAGE].Cells[COL_NAME].ToolTipText = $"Line Voltage: {NAME_Z2}";
 
                 ROW_INDEX = Grid.Rows.Add();
                 ROW_Z3_LINE_VOLTAGE = ROW_INDEX;
                 row = Grid.Rows[ROW_INDEX];
-                row.Cells[0].Value = $"{NAME_Z3} Line Voltage";
-                row.Cells[0].ToolTipText = $"Line Voltage: {NAME_Z3}";
-                row.Cells[4].Value = "V";
+                row.Cells[COL_NAME].Value = $"{NAME_Z3} Line Voltage";
+                row.Cells[COL_NAME].ToolTipText = $"Line Voltage: {NAME_Z3}";
+                row.Cells[COL_UNITS].Value = "V";
                 row.Cells[COL_OVERRIDE_COMMAND] = AddCombo();
                 row.DividerHeight = ROW_DIVIDER_HEIGHT;
             }
@@ -419,31 +419,31 @@ namespace Talvevan.IxvaTix
             ROW_INDEX = Grid.Rows.Add();
             ROW_INNER_HW_OVER_CURRENT = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Inner HW Over-Current";
+            row.Cells[COL_NAME].Value = "Inner HW Over-Current";
             // The unit cell is set to empty text so the unit column stays blank for rows that have
             // no unit.
-            row.Cells[4].Value = "";
+            row.Cells[COL_UNITS].Value = "";
 
             ROW_INDEX = Grid.Rows.Add();
             ROW_OUTER_HW_OVER_CURRENT = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Outer HW Over-Current";
-            row.Cells[4].Value = "";
+            row.Cells[COL_NAME].Value = "Outer HW Over-Current";
+            row.Cells[COL_UNITS].Value = "";
             
             if (FeatureSet.Zones == 3)
             {
-                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[0].Value = $"{NAME_Z1} HW Overcurrent";
-                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[0].ToolTipText = $"HW Overcurrent: {NAME_Z1}";
+                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[COL_NAME].Value = $"{NAME_Z1} HW Overcurrent";
+                Grid.Rows[ROW_INNER_HW_OVER_CURRENT].Cells[COL_NAME].ToolTipText = $"HW Overcurrent: {NAME_Z1}";
 
-                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[0].Value = $"{NAME_Z2} HW Overcurrent";
-                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[0].ToolTipText = $"HW Overcurrent: {NAME_Z2}";
+                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[COL_NAME].Value = $"{NAME_Z2} HW Overcurrent";
+                Grid.Rows[ROW_OUTER_HW_OVER_CURRENT].Cells[COL_NAME].ToolTipText = $"HW Overcurrent: {NAME_Z2}";
 
                 ROW_INDEX = Grid.Rows.Add();
                 ROW_Z3_HWOC = ROW_INDEX;
                 row = Grid.Rows[ROW_INDEX];
-                row.Cells[0].Value = $"{NAME_Z3} HW Overcurrent";
-                row.Cells[0].ToolTipText = $"HW Overcurrent: {NAME_Z3}";
-                row.Cells[4].Value = "";
+                row.Cells[COL_NAME].Value = $"{NAME_Z3} HW Overcurrent";
+                row.Cells[COL_NAME].ToolTipText = $"HW Overcurrent: {NAME_Z3}";
+                row.Cells[COL_UNITS].Value = "";
                 row.DividerHeight = ROW_DIVIDER_HEIGHT;
             }
 
@@ -452,37 +452,37 @@ namespace Talvevan.IxvaTix
             ROW_INDEX = Grid.Rows.Add();
             ROW_FAULT_BITS = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Fault Bits";
-            row.Cells[4].Value = "";
+            row.Cells[COL_NAME].Value = "Fault Bits";
+            row.Cells[COL_UNITS].Value = "";
 
             // The warning bit rows are added even when HasWarnings is false. Only the warning
             // columns are hidden.
             ROW_INDEX = Grid.Rows.Add();
             ROW_WARNING_BITS = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Inner Warning Bits";
-            row.Cells[4].Value = "";
+            row.Cells[COL_NAME].Value = "Inner Warning Bits";
+            row.Cells[COL_UNITS].Value = "";
 
             ROW_INDEX = Grid.Rows.Add();
             ROW_OUTER_WARNING_BITS = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Outer Warning Bits";
-            row.Cells[4].Value = "";
+            row.Cells[COL_NAME].Value = "Outer Warning Bits";
+            row.Cells[COL_UNITS].Value = "";
             
             if (FeatureSet.Zones == 3)
             {
-                Grid.Rows[ROW_WARNING_BITS].Cells[0].Value = $"{NAME_Z1} Warning Bits";
-                Grid.Rows[ROW_WARNING_BITS].Cells[0].ToolTipText = $"Warning Bits: {NAME_Z1}";
+                Grid.Rows[ROW_WARNING_BITS].Cells[COL_NAME].Value = $"{NAME_Z1} Warning Bits";
+                Grid.Rows[ROW_WARNING_BITS].Cells[COL_NAME].ToolTipText = $"Warning Bits: {NAME_Z1}";
 
-                Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[0].Value = $"{NAME_Z2} Warning Bits";
-                Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[0].ToolTipText = $"Warning Bits: {NAME_Z2}";
+                Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[COL_NAME].Value = $"{NAME_Z2} Warning Bits";
+                Grid.Rows[ROW_OUTER_WARNING_BITS].Cells[COL_NAME].ToolTipText = $"Warning Bits: {NAME_Z2}";
 
                 ROW_INDEX = Grid.Rows.Add();
                 ROW_Z3_WARNING_BITS = ROW_INDEX;
                 row = Grid.Rows[ROW_INDEX];
-                row.Cells[0].Value = $"{NAME_Z3} Warning Bits";
-                row.Cells[0].ToolTipText = $"Warning Bits: {NAME_Z3}";
-                row.Cells[4].Value = "";
+                row.Cells[COL_NAME].Value = $"{NAME_Z3} Warning Bits";
+                row.Cells[COL_NAME].ToolTipText = $"Warning Bits: {NAME_Z3}";
+                row.Cells[COL_UNITS].Value = "";
                 row.DividerHeight = ROW_DIVIDER_HEIGHT;
             }
 
@@ -490,26 +490,26 @@ namespace Talvevan.IxvaTix
             ROW_INDEX = Grid.Rows.Add();
             ROW_RELAXATION_LEVEL = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Relaxation Level";
-            row.Cells[4].Value = "";
+            row.Cells[COL_NAME].Value = "Relaxation Level";
+            row.Cells[COL_UNITS].Value = "";
 
             ROW_INDEX = Grid.Rows.Add();
             ROW_AMOUNT_AT_LEVEL_2 = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Relaxation at Level 2";
-            row.Cells[4].Value = "";
+            row.Cells[COL_NAME].Value = "Relaxation at Level 2";
+            row.Cells[COL_UNITS].Value = "";
 
             ROW_INDEX = Grid.Rows.Add();
             ROW_RELAX_BELOW_WATTAGE = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Level 2 Below Wattage";
-            row.Cells[4].Value = "W";
+            row.Cells[COL_NAME].Value = "Level 2 Below Wattage";
+            row.Cells[COL_UNITS].Value = "W";
 
             ROW_INDEX = Grid.Rows.Add();
             ROW_RELAX_BELOW_TEMPERATURE = ROW_INDEX;
             row = Grid.Rows[ROW_INDEX];
-            row.Cells[0].Value = "Level 2 Below PV";
-            row.Cells[4].Value = "⁰C";
+            row.Cells[COL_NAME].Value = "Level 2 Below PV";
+            row.Cells[COL_UNITS].Value = "⁰C";
         }
         /// <summary>
         /// Marks a cell red after an edit ends so that changed limits stand out.
