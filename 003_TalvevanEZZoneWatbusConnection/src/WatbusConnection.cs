@@ -2455,47 +2455,47 @@
                     }
                     if (packetLength < 2)
                     {
-                        CallbackStatusInfo argumentException = new CallbackStatusInfo();
-                        argumentException.Status = CallbackStatus.CompletedException;
-                        argumentException.Message = "Incorrect packet size was received in ReceivedPacket, got:" + packetLength + ", need at least a size of 2.";
+                        CallbackStatusInfo errorStatus = new CallbackStatusInfo();
+                        errorStatus.Status = CallbackStatus.CompletedException;
+                        errorStatus.Message = "Incorrect packet size was received in ReceivedPacket, got:" + packetLength + ", need at least a size of 2.";
 
                         switch (originalRequest.ResponseHandler)
                         {
                             case DeviceResetCallback callback:
-                                callback(0, argumentException);
+                                callback(0, errorStatus);
                                 return;
                             case DeviceClassesResponse callback:
-                                callback(null, argumentException);
+                                callback(null, errorStatus);
                                 return;
                             case ClassInstanceResponse callback:
-                                callback(0, null, argumentException);
+                                callback(0, null, errorStatus);
                                 return;
                             case ClassMembersResponse callback:
-                                callback(0, null, argumentException);
+                                callback(0, null, errorStatus);
                                 return;
                             case ClassNameResponse callback:
-                                callback(0, 0, argumentException);
+                                callback(0, 0, errorStatus);
                                 return;
                             case GetAllAttributesResponse callback:
-                                callback(null, argumentException);
+                                callback(null, errorStatus);
                                 return;
                             case GetSetValueResponse callback:
-                                callback(null, argumentException);
+                                callback(null, errorStatus);
                                 return;
                             case GetMultipleAttributesResponse callback:
-                                callback(null, argumentException);
+                                callback(null, errorStatus);
                                 return;
                             case UiPageInfoResponse callback:
-                                callback(0, null, argumentException);
+                                callback(0, null, errorStatus);
                                 return;
                             case UiMenuInfoResponse callback:
-                                callback(0, 0, null, argumentException);
+                                callback(0, 0, null, errorStatus);
                                 return;
                             case MenuElementsResponse callback:
-                                callback(0, 0, 0, null, argumentException);
+                                callback(0, 0, 0, null, errorStatus);
                                 return;
                             case ConsumerDataResponse callback:
-                                callback(0, 0, null, argumentException);
+                                callback(0, 0, null, errorStatus);
                                 return;
 
                             default:
@@ -3271,15 +3271,15 @@
                             (cINDEX_OF_ADU_FC10_FILE_NAME + packet[cINDEX_OF_ADU_FC10_FILE_NAME_LENGTH] - 1 <= packetLength))
                         {
                             callbackStatus.Status = CallbackStatus.CompletedSuccessfully;
-                            FileInstance = packet[3];
-                            BankID = packet[4];
-                            Array.Copy(packet, 5, temp, 0, temp.Length);
+                            FileInstance = packet[cINDEX_OF_ADU_FC10_FILE_INSTANCE];
+                            BankID = packet[cINDEX_OF_ADU_FC10_BANK_ID];
+                            Array.Copy(packet, cINDEX_OF_ADU_FC10_FILE_OFFSET, temp, 0, temp.Length);
                             if (BitConverter.IsLittleEndian)
                             {
                                 Array.Reverse(temp);
                             }
                             UiFileOffset = BitConverter.ToUInt16(temp, 0);
-                            Array.Copy(packet, 7, temp, 0, temp.Length);
+                            Array.Copy(packet, cINDEX_OF_ADU_FC10_FILE_LENGTH, temp, 0, temp.Length);
                             if (BitConverter.IsLittleEndian)
                             {
                                 Array.Reverse(temp);
@@ -3313,10 +3313,10 @@
                     callbackStatus.Message = "Time out";
                 }
 
-                WriteFileResponse getMemberAttributeResponse = (WriteFileResponse)originalRequest.ResponseHandler;
+                WriteFileResponse writeFileResponse = (WriteFileResponse)originalRequest.ResponseHandler;
                 try
                 {
-                    getMemberAttributeResponse(FileInstance, BankID, UiFileOffset, UiFileLength, FileName, callbackStatus);
+                    writeFileResponse(FileInstance, BankID, UiFileOffset, UiFileLength, FileName, callbackStatus);
                 }
                 catch
                 {
