@@ -258,14 +258,14 @@ namespace Talvevan.Mapping
 
         void ChangeMappingHandler(RmzMappingForm EditForm)
         {
-            byte Instance, Bus, Zone, NumberWrong;
+            byte Instance, Bus, Zone, NewInstance;
             try
             {
                 // The bus combo text starts with the bus number, as BusToString writes it; "2
                 // Legacy Watbus" gives 2.
                 Bus = System.Convert.ToByte(EditForm.comboBoxBus.Text.Split(' ')[0]);
                 Zone = System.Convert.ToByte(EditForm.textBoxZone.Text);
-                NumberWrong = System.Convert.ToByte(EditForm.textBoxInstance.Text);
+                NewInstance = System.Convert.ToByte(EditForm.textBoxInstance.Text);
             }
             catch (System.Exception) { return; }
             // The instance written to is the slot number in the row caption, not the instance held
@@ -286,7 +286,7 @@ namespace Talvevan.Mapping
             WA.Instance = Instance;
             WA.Representation = DataRepresentation.Unsigned8Bit;
             WA.MemberId = 0x1a;
-            WA.ValueAsLong = NumberWrong;
+            WA.ValueAsLong = NewInstance;
 
             WARs.Add(WA);
             WA = new WatbusAttributes();

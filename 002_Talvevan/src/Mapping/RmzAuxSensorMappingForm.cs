@@ -49,10 +49,10 @@ namespace Talvevan.Mapping
             // 12.
             foreach (Node CurrentNode in NodeList)
             {
-                string TextBox1Entry = CurrentNode[0].ToString(); //slot
-                string Selection1 = TextBox1Entry.Split(' ')[1];
-                int Selection = Convert.ToInt16(Selection1);
-                SlotsList.Add(Selection);
+                string NodeText = CurrentNode[0].ToString(); //slot
+                string SlotText = NodeText.Split(' ')[1];
+                int Slot = Convert.ToInt16(SlotText);
+                SlotsList.Add(Slot);
 
             }
 
