@@ -747,7 +747,7 @@ internal partial class Module1 {
         System.Text.Encoding ansi = System.Text.Encoding.GetEncoding(1252);
         System.Text.Encoding latin1 = System.Text.Encoding.GetEncoding("ISO-8859-1");
         byte[] ansiBytes = ansi.GetBytes(val);
-        byte[] latin1Bytes = System.Text.Encoding.Convert(System.Text.Encoding.UTF8, latin1, ansiBytes);
+        byte[] latin1Bytes = System.Text.Encoding.Convert(ansi, latin1, ansiBytes);
         // The converted text is cut at the first NUL before it is returned.
         return TrimAtNull(self, latin1.GetString(latin1Bytes));
     }
