@@ -85,10 +85,10 @@ namespace EcMasterDotNet
 				return DN_NotifyType.EInfo;
 			}
 
-			// The mask 0x11110000 picks only the bits that separate the notification groups, so
-			// codes within one group map to the same type; e.g. 0x20005 & 0x11110000 is 0x20000, a
+			// The mask 0xFFFF0000 picks only the bits that separate the notification groups, so
+			// codes within one group map to the same type; e.g. 0x20005 & 0xFFFF0000 is 0x20000, a
 			// mailbox notification.
-			switch(dwCode & 0x11110000u)
+			switch(dwCode & 0xFFFF0000u)
 			{
 				case 0x0:
 				case 0x100000:
