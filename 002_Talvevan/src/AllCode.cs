@@ -40,7 +40,7 @@ namespace Talvevan
         /// </summary>
         public void HandleTransaction(Transaction Trans)
         {
-            WatloweCatMasterClass.eCatMasterRC Rc;
+            WatloweCatMasterClass.eCatMasterRC Rc = WatloweCatMasterClass.eCatMasterRC.EC_NOERROR;
             EtherCATDeviceInfoClass EcatDevInfo;
             Byte[] BufferArray = new Byte[400];
 
@@ -60,7 +60,7 @@ namespace Talvevan
                         ParseClassResponse(BufferArray, Trans);
                     }
 
-                    Rc = EcatMaster.ReadSingle(EcatDevInfo, 0x2000, 0x15, ref BufferArray);
+                    EcatMaster.ReadSingle(EcatDevInfo, 0x2000, 0x15, ref BufferArray);
                     break;
 
                 case "ReadSingle":
@@ -132,7 +132,10 @@ namespace Talvevan
                     Trans.ListOfIntegers = Trans.Device.WatbusDictionary.GetClassDetails(Trans.Class).Members.ConvertAll(M => (int)M.MemberId);
                     break;
             }
-            Trans.State = "Success";
+            if (Rc == WatloweCatMasterClass.eCatMasterRC.EC_NOERROR)
+                Trans.State = "Success";
+            else
+                Trans.State = "Exception";
             RxQueue.Enqueue(Trans);
 
         }
@@ -436,13 +439,16 @@ namespace Talvevan.Comms
                     }
                 }
             }
+            catch (Exception)
+            {
+            }
             finally
             {
                 // Runs on normal exit and on exceptions. The unsubscribe frame is sent before the
                 // client is closed.
                 if (UdpWatbusClient1 != null)
                 {
-                    UdpWatbusClient1.Send(Unsubscribe, Unsubscribe.Length);
+                    SendUnsubscribe(UdpWatbusClient1);
                     Thread.Sleep(50);
                     UdpWatbusClient1.Close();
                 }
@@ -503,11 +509,14 @@ namespace Talvevan.Comms
                     }
                 }
             }
+            catch (Exception)
+            {
+            }
             finally
             {
                 if (UdpWatbusClient2 != null)
                 {
-                    UdpWatbusClient2.Send(Unsubscribe, Unsubscribe.Length);
+                    SendUnsubscribe(UdpWatbusClient2);
                     Thread.Sleep(50);
                     UdpWatbusClient2.Close();
                 }
@@ -565,11 +574,14 @@ namespace Talvevan.Comms
                     }
                 }
             }
+            catch (Exception)
+            {
+            }
             finally
             {
                 if (UdpWatbusClient3 != null)
                 {
-                    UdpWatbusClient3.Send(Unsubscribe, Unsubscribe.Length);
+                    SendUnsubscribe(UdpWatbusClient3);
                     Thread.Sleep(50);
                     UdpWatbusClient3.Close();
                 }
@@ -627,11 +639,14 @@ namespace Talvevan.Comms
                     }
                 }
             }
+            catch (Exception)
+            {
+            }
             finally
             {
                 if (UdpWatbusClient4 != null)
                 {
-                    UdpWatbusClient4.Send(Unsubscribe, Unsubscribe.Length);
+                    SendUnsubscribe(UdpWatbusClient4);
                     Thread.Sleep(50);
                     UdpWatbusClient4.Close();
                 }
@@ -739,10 +754,10 @@ namespace Talvevan.Comms
 
                         case 0x09:  //CMI_STRING_T
                             int nCharsString = RxData[RxIndex++];
-                            // BitConverter.ToString gives hex pairs joined by dashes, so bytes
-                            // 0x41 0x42 become "41-42". A length byte larger than what remains
-                            // throws and ends parsing.
-                            Point.StringValue = BitConverter.ToString(RxData, RxIndex, nCharsString);
+                            // The bytes are decoded as ASCII characters, so bytes 0x41 0x42
+                            // become "AB". A length byte larger than what remains throws and
+                            // ends parsing.
+                            Point.StringValue = Encoding.ASCII.GetString(RxData, RxIndex, nCharsString);
                             RxIndex += nCharsString;
                             break;
 
@@ -825,11 +840,33 @@ namespace Talvevan.Comms
         //##################################################################################
         public void CloseSocket()
         {
-            // Only raises the flag. Each worker leaves its loop after its next datagram, then
-            // unsubscribes and closes its socket.
+            // Raises the flag, then unsubscribes and closes each socket, which also ends a
+            // receive that is still waiting for a datagram.
             ClosePort = true;
+            StopClient(UdpWatbusClient1);
+            StopClient(UdpWatbusClient2);
+            StopClient(UdpWatbusClient3);
+            StopClient(UdpWatbusClient4);
             Thread.Sleep(50);
 
+        }
+
+        private void StopClient(UdpClient Client)
+        {
+            if (Client == null) return;
+            SendUnsubscribe(Client);
+            Client.Close();
+        }
+
+        private void SendUnsubscribe(UdpClient Client)
+        {
+            try
+            {
+                Client.Send(Unsubscribe, Unsubscribe.Length);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         //##################################################################################
