@@ -702,14 +702,14 @@ namespace Talvevan
 
                     Member = SelectedDevice.FindParamViaCMI(ParsedClass, ParsedMember, Instance);
                     // Rows get here only once all three ids parse. Class 0 frees the slot and a
-                    // found parameter updates the entry. With neither, the entry keeps its old ids
-                    // but the row is still coloured as vetted below.
+                    // found parameter updates the entry. With neither, the class cell is marked as
+                    // a fault and the row is not vetted.
                     if (ParsedClass == 0)
                     {
                         Entry.SetAsUnsued();
                         MyRow.Cells[this.NAME_INDEX].Value = Entry.Description;
                     }
-                    else if (Member != null)
+                    else if (Member.Valid)
                     {
                         Entry.Description = Protocol.ClassToString(Member.ClassId) + " : " + Member.Name;
                         Entry.Class = ParsedClass;
@@ -720,6 +720,11 @@ namespace Talvevan
                     }
 
 
+                    else
+                    {
+                        MyRow.Cells[this.CLASS_INDEX].Style.BackColor = this.dFAULT_COLOR;
+                        continue;
+                    }
                     //color vetted entries accordingly
                     MyRow.Cells[CLASS_INDEX].Style.BackColor = dVETTED_COLOR;
                     MyRow.Cells[MEMBER_INDEX].Style.BackColor = dVETTED_COLOR;
