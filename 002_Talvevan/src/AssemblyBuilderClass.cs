@@ -291,8 +291,30 @@ namespace Talvevan
                         MyTransaction.UWordValue = WideEnumValue;
                         ValueSet = true;
                         break;
-                    default:
+                    case "UByte":
+                    case "Byte":
+                    case "UWord":
+                    case "Word":
+                    case "ULong":
+                    case "Long":
+                    case "Enum":
+                        Int64 IntValue;
+                        // Every integral field gets the number, as DeviceClass.WriteSingle does; the
+                        // engine sends the one the type names.
+                        if (!Int64.TryParse(MyAssembyClass.MyRow.Cells[WRITE_VALUE_INDEX].Value.ToString(), out IntValue))
+                            {
+                            MyAssembyClass.MyRow.Cells[WRITE_VALUE_INDEX].Style.BackColor = Color.Red;
+                            continue;
+                            }
+                        MyTransaction.ByteValue = (Byte)IntValue;
+                        MyTransaction.UWordValue = (UInt16)IntValue;
+                        MyTransaction.LongValue = (Int32)IntValue;
+                        MyTransaction.ULongValue = (UInt32)IntValue;
+                        ValueSet = true;
                         break;
+                    default:
+                        MyAssembyClass.MyRow.Cells[WRITE_VALUE_INDEX].Style.BackColor = Color.Red;
+                        continue;
                     }
                 if (ValueSet)
                     {
@@ -607,13 +629,18 @@ namespace Talvevan
                         MyLine.SetAsUnsued();
                         Row.Cells[NAME_INDEX].Value = MyLine.Description;
                         }
-                    else if (MyParam != null)
+                    else if (MyParam.Valid)
                         {
                         MyLine.Description = Protocol.ClassToString(MyParam.ClassId) + " : " + MyParam.Name;
                         MyLine.Class = ClassValue;
                         MyLine.Member = MemberValue;
                         MyLine.Instance = Instance;
                         Row.Cells[NAME_INDEX].Value = MyLine.Description;
+                        }
+                    else
+                        {
+                        Row.Cells[CLASS_INDEX].Style.BackColor = dFAULT_COLOR;
+                        continue;
                         }
 
                     // Cyan lets WriteToDevice turn the row green when it is sent.
