@@ -1975,7 +1975,7 @@ namespace Talvevan
 
             // Process any leftovers
             if (RequestList.Count > 0)
-                ReadRandom(RequestList, AttrSelector, ReadRandomValueResponse);
+                ReadRandom(RequestList, AttrSelector, ReadRandomValueResponse, UserHandler);
         }
 
         public void ReadListOfMembers(List<MemberDataClass> List)
@@ -2197,6 +2197,7 @@ namespace Talvevan
             DeviceClass ThisDev = Trans.Device;
             // The model number is stored on the device the transaction names, taken from the first
             // returned point.
+            if (ThisDev == null || Trans.PointsList == null || Trans.PointsList.Count == 0) return;
             ThisDev.DeviceInfo.ModelNumber = Trans.PointsList[0].StringValue;
         }
         public void SetModelNumber(string ModelNumber)
@@ -2206,7 +2207,7 @@ namespace Talvevan
             // Enable edit
             Transaction Trans = new Transaction();
             Trans.Command = "WriteSingle";
-            Trans.Address = 11;
+            Trans.Address = DeviceInfo.Zone;
             Trans.Class = 1;
             Trans.Member = 15;
             Trans.Instance = 1;
@@ -2223,7 +2224,7 @@ namespace Talvevan
             // Write model
             Trans = new Transaction();
             Trans.Command = "WriteSingle";
-            Trans.Address = 11;
+            Trans.Address = DeviceInfo.Zone;
             Trans.Class = 1;
             Trans.Member = 9;
             Trans.Instance = 1;
@@ -2240,7 +2241,7 @@ namespace Talvevan
             // Disable Edit
             Trans = new Transaction();
             Trans.Command = "WriteSingle";
-            Trans.Address = 11;
+            Trans.Address = DeviceInfo.Zone;
             Trans.Class = 1;
             Trans.Member = 15;
             Trans.Instance = 1;
@@ -2261,7 +2262,7 @@ namespace Talvevan
 
             Transaction Trans = new Transaction();
             Trans.Command = "WriteSingle";
-            Trans.Address = 11;
+            Trans.Address = DeviceInfo.Zone;
             Trans.Class = 1;
             Trans.Member = 13;
             Trans.Instance = 1;
@@ -2282,7 +2283,7 @@ namespace Talvevan
 
             Transaction Trans = new Transaction();
             Trans.Command = "WriteSingle";
-            Trans.Address = 11;
+            Trans.Address = DeviceInfo.Zone;
             Trans.Class = 1;
             Trans.Member = 50;
             Trans.Instance = 1;
