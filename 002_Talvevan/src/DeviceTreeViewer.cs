@@ -99,7 +99,10 @@ namespace Talvevan
             AddWatbusNodes();
             AddEthernetNodes();
             AddUsbNodes();
+            MyTreeView.MouseDown -= new System.Windows.Forms.MouseEventHandler(this.MyTreeView_MouseDown);
             MyTreeView.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MyTreeView_MouseDown);
+            // UseSerialTiming is set after construction, so the longer interval is applied here.
+            if (UseSerialTiming && NotificationTimer.Enabled && NotificationTimer.Interval != 20000) NotificationTimer.Interval = 20000;
             // Added last so the joining message sits at the bottom. After the timer fires once it
             // is never added again.
             if (NotificationTimer.Enabled) AddNotification();
