@@ -189,18 +189,23 @@ namespace Talvevan
             // is off.
             WatbusConnection.SerialTimeoutMs = (int)PortSettings.SerialTimeout;
 
+            WatbusConnection.LocationDiscoveryComplete -= WatbusConnection_LocationDiscoveryComplete;
             WatbusConnection.LocationDiscoveryComplete += WatbusConnection_LocationDiscoveryComplete;
+            RootEthernetDevices.Clear();
+            SlaveEthernetDevices.Clear();
+            RootUsbDevices.Clear();
+            SlaveUsbDevices.Clear();
+            SerialDevices.Clear();
 
             List<WatbusLocation> ActualLocations = new List<WatbusLocation>();
 
-            // Names match by case-sensitive substring. With the names COM1 then COM10, COM1
-            // already picks up COM10, so the second name is skipped and no location is added
-            // twice.
+            // Names match by case-sensitive substring. Each matching location is added only
+            // once, whatever the order of the names.
             foreach (string Name in PortSettings.ListOfLocations)
             {
-                if (ActualLocations.Find(x => x.Description.Contains(Name)) == null)
+                if (Locations.Exists(x => x.Description.Contains(Name) && !ActualLocations.Contains(x)))
                 {
-                    ActualLocations.AddRange(Locations.FindAll(x => x.Description.Contains(Name)));
+                    ActualLocations.AddRange(Locations.FindAll(x => x.Description.Contains(Name) && !ActualLocations.Contains(x)));
                 }
                 else
                 {
@@ -423,10 +428,11 @@ namespace Talvevan
             {
                 foreach (DeviceClass D in DevicesRef)
                 {
-                    // The post-increment is compared with 20, so the loop stops at the 22nd device
-                    // and at most 21 devices are visited per tick.
-                    if (Pass++ > MaxPerPass)
+                    // Only devices still Discovering are counted, so at most 21 of them are handled
+                    // per tick; stopping early counts as a request so the next tick goes on.
+                    if (D.DiscoveryState == "Discovering" && Pass++ > MaxPerPass)
                     {
+                        Sent++;
                         break;
                     }
 
