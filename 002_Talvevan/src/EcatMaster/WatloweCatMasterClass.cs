@@ -381,7 +381,10 @@ namespace EcatMaster
 
         public void Dispose()
         {
-            m_oJobTask.Abort();
+            Running = false;
+            if (m_oJobTask != null)
+                m_oJobTask.Abort();
+            m_oEcMasterDotNet.DeinitMaster();
         }
 
         /// <summary>
@@ -654,7 +657,7 @@ namespace EcatMaster
             MasterRC = eCatSetSDO(SdoParams);
             if (MasterRC != eCatMasterRC.EC_NOERROR)    // error?
             {
-                MasterRC = eCatGetSDO(SdoParams);
+                MasterRC = eCatSetSDO(SdoParams);
                 if (MasterRC != eCatMasterRC.EC_NOERROR)        // still error?
                 {
                     return MasterRC;    // pointless trying to refresh slave state, esi.. not our problem anymore
@@ -680,10 +683,10 @@ namespace EcatMaster
             {
                 EtherCATDeviceInfoClass DeviceInfo = new EtherCATDeviceInfoClass();
 
-                DeviceInfo.AutoIncAddress = (ushort)0;
+                DeviceInfo.AutoIncAddress = (ushort)(0 - k);
                 DeviceInfo.SlaveId = m_oEcMasterDotNet.GetSlaveIdAtPosition(DeviceInfo.AutoIncAddress);
 
-                m_oEcMasterDotNet.GetSlaveFixedAddr((ushort)0, out DeviceInfo.FixedAddress);
+                m_oEcMasterDotNet.GetSlaveFixedAddr((ushort)DeviceInfo.SlaveId, out DeviceInfo.FixedAddress);
 
                 // CoE mailbox transfers need at least PREOP, so the master is raised to it before
                 // the SDO reads below unless it is already in PREOP or OP.
@@ -923,7 +926,7 @@ namespace EcatMaster
             MasterRC = eCatSetSDO(SdoParams);
             if (MasterRC != eCatMasterRC.EC_NOERROR)    // error?
             {
-                MasterRC = eCatGetSDO(SdoParams);
+                MasterRC = eCatSetSDO(SdoParams);
                 if (MasterRC != eCatMasterRC.EC_NOERROR)        // still error?
                 {
                     return MasterRC;    // pointless trying to refresh slave state, esi.. not our problem anymore
