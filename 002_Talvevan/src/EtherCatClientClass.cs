@@ -32,6 +32,7 @@ namespace Talvevan
             EcatMaster.EtherCATDeviceInfoClass EcDeviceInfo;
 
             byte[] Buffer = new byte[400];
+            bool Ok = false;
 
             if (Trans.EcatDevice == null) return;
             EcDeviceInfo = Trans.EcatDevice;
@@ -44,7 +45,8 @@ namespace Talvevan
             {
                 case "ReadClass":
                     RetVal = EcatMaster.ReadCompleteObject(EcDeviceInfo, Trans.CoeIndex, ref Buffer);
-                    if (RetVal == global::EcatMaster.WatloweCatMasterClass.eCatMasterRC.EC_NOERROR)
+                    Ok = RetVal == global::EcatMaster.WatloweCatMasterClass.eCatMasterRC.EC_NOERROR;
+                    if (Ok)
                     {
                         ParseClassResponse(Buffer, Trans);
                     }
@@ -54,7 +56,8 @@ namespace Talvevan
 
                 case "ReadSingle":
                     RetVal = EcatMaster.ReadSingle(EcDeviceInfo, Trans.CoeIndex, Trans.Member, ref Buffer);
-                    if (RetVal == global::EcatMaster.WatloweCatMasterClass.eCatMasterRC.EC_NOERROR)
+                    Ok = RetVal == global::EcatMaster.WatloweCatMasterClass.eCatMasterRC.EC_NOERROR;
+                    if (Ok)
                     {
                         ParseSingleResponse(Buffer, Trans);
                     }
@@ -62,15 +65,17 @@ namespace Talvevan
 
                 case "WriteClass":
                     RetVal = EcatMaster.WriteCompleteObject(EcDeviceInfo, Trans.CoeIndex, Buffer);
+                    Ok = RetVal == global::EcatMaster.WatloweCatMasterClass.eCatMasterRC.EC_NOERROR;
                     break;
 
                 case "WriteSingle":
                     BuildWriteSingle(ref Buffer, Trans);
                     RetVal = EcatMaster.WriteSingle(EcDeviceInfo, Trans.CoeIndex, Trans.Member, Buffer);
+                    Ok = RetVal == global::EcatMaster.WatloweCatMasterClass.eCatMasterRC.EC_NOERROR;
                     break;
             }
 
-            Trans.State = "Success";
+            Trans.State = Ok ? "Success" : "Failed";
             RxQueue.Enqueue(Trans);
         }
 
