@@ -152,7 +152,10 @@ namespace Talvevan.FlashLoader
                 // RecordCount and DataCount are static totals reported by LoadComplete, so they
                 // are reset before each parse.
                 AbstractSRecord.ResetCount();
+                DeviceInformation = null;
                 LoadRecords(ref Head, ref Tail);
+                if (DeviceInformation == null)
+                    throw new Exception("The selected file has no device information!");
 
                 CallbackWriteLine("File Information:");
                 CallbackWriteLine(String.Format("  Default Model Number: {0}", DeviceInformation.DefaultModelNumber));
@@ -770,7 +773,8 @@ namespace Talvevan.FlashLoader
             // The reply is only logged. Pass or fail is decided by the WaitForBootloader call that
             // follows.
             BootloaderStatusResponse Response = (BootloaderStatusResponse)SendFrame(Request);
-            Debug.WriteLine(Response.Status);
+            if (Response != null)
+                Debug.WriteLine(Response.Status);
         }
 
         //
