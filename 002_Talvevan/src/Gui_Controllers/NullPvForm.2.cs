@@ -100,7 +100,8 @@ namespace Talvevan.Gui_Controllers
         {
             Dev = Owner;
             DetermineInputClassMembers();
-            BuildGrid();
+            if (SensorClass != null)
+                BuildGrid();
         }
 
         /// <summary>
@@ -261,6 +262,8 @@ namespace Talvevan.Gui_Controllers
 
         private void buttonDoNull_Click(object sender, EventArgs e)
         {
+            if (SensorClass == null)
+                return;
             //Find the reference value
             float ReferenceValue;
 
@@ -294,6 +297,8 @@ namespace Talvevan.Gui_Controllers
 
         private void buttonClearOffsets_Click(object sender, EventArgs e)
         {
+            if (SensorClass == null)
+                return;
             foreach (ClassDataClass d in SensorClass.ClassData)
             {
                 MemberDataClass MUserOffset = d.FindMember(UserOffsetMemberId);
