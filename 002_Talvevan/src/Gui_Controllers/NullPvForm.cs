@@ -73,7 +73,7 @@ namespace Talvevan.Gui_Controllers
             Dev = Owner;
             // This must run before BuildGrid, which reads SensorClass and the member ids set here.
             DetermineInputClassMembers();
-            BuildGrid();
+            if (SensorClass != null) BuildGrid();
         }
 
 
@@ -197,6 +197,7 @@ namespace Talvevan.Gui_Controllers
         private void buttonDoNull_Click(object sender, EventArgs e)
         {
             Single RefVal;
+            if (SensorClass == null) return;
             // When the parse fails, TryParse leaves RefVal at 0. The box is reset to show that
             // value, and every input is nulled to zero.
             if (!Single.TryParse(textBoxReferenceValue.Text, out RefVal)) textBoxReferenceValue.Text = "0.0";
@@ -219,6 +220,7 @@ namespace Talvevan.Gui_Controllers
 
         private void buttonClearOffsets_Click(object sender, EventArgs e)
         {
+            if (SensorClass == null) return;
             foreach (ClassDataClass CData in SensorClass.ClassData)
             {
                 MemberDataClass MemberOffset = CData.FindMember(UserOffsetMemberId);
