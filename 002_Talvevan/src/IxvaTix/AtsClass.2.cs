@@ -70,7 +70,7 @@ namespace Talvevan.IxvaTix
             // Rows are added up to the needed count before any row is indexed. Rows are never
             // removed, so extra rows from an earlier layout remain.
             if (FeatureSet.SpiMetrics)
-                while (Grid.Rows.Count < 24)
+                while (Grid.Rows.Count < 25)
                     Grid.Rows.Add();
             else
                 while (Grid.Rows.Count < 18)
@@ -294,7 +294,7 @@ namespace Talvevan.IxvaTix
         private void Grid_Click(object sender, EventArgs e)
         {
             // This uses only the first selected cell, whichever column the click landed in.
-            if (Grid.SelectedCells[0].Value != null)
+            if (Grid.SelectedCells.Count > 0 && Grid.SelectedCells[0].Value != null)
             {
                 string CellValue = Grid.SelectedCells[0].Value.ToString();
                 // A cell triggers a reset only when its value is exactly the text "Click". Any
