@@ -517,7 +517,7 @@ namespace Talvevan.IxvaTix
 
             // A reset is queued only when the first selected cell's text is exactly "Click". The
             // comparison is case-sensitive.
-            if (Grid.SelectedCells[0].Value != null)
+            if (Grid.SelectedCells.Count > 0 && Grid.SelectedCells[0].Value != null)
             {
                 string sCellStr = Grid.SelectedCells[0].Value.ToString();
 
