@@ -97,6 +97,7 @@ namespace Talvevan.IxvaTix
                     sensor.X = float.Parse(vals[6]);
                     sensor.Y = float.Parse(vals[7]);
                 }
+                file.Close();
             }
             else
                 MakeNewSensorFile();
