@@ -94,7 +94,7 @@ namespace Talvevan.IxvaTix
 
 		public void DoPollAllPrints()
 		{
-			for (byte i = 1; i <= NumberOfPrints * 2; i++)
+			for (byte i = 1; i <= NumberOfPrints; i++)
 				DoPollPrint(i);
 		}
 			/// <summary>
