@@ -123,10 +123,13 @@ namespace Talvevan.IxvaTix
         }
 
         /// <summary>
-        /// Start logging with the assumption of a single zone controller
+        /// Start logging for a single zone controller. Rows always use the two-zone layout, so
+        /// the two-zone header is written.
         /// </summary>
         public void StartLoggingOneZone()
         {
+            StartLogging2Zone();
+            return;
 
             // Any exception leaves the timer off and no new header written.
             try
@@ -356,7 +359,7 @@ namespace Talvevan.IxvaTix
                         sensor.Source = Source.Value.EnumValue;
                         sensor.SourceText = SourceToString(sensor.Source);
 
-                        if (sensor.Source != 61 && sensor.Source != 0)
+                        if (sensor.Source != 61)
                             linein += sensor.Name + ",";
                     }
                 }
