@@ -679,8 +679,8 @@ namespace Talvevan.IxvaTix
                         if( FeatureSet.ForASM)
                         {
                             // Reverses the percent shown by RefreshGrid: entering 10 with a 240 V
-                            // inner max writes 24 V. Only member 73 is converted.
-                            if (ClassId == 73 )     // Minimum Output Low Temp
+                            // inner max writes 24 V. Members 73 and 83 are converted.
+                            if (ClassId == 73 || ClassId == 83)     // Minimum Output Low Temp / High Temp
                             {
                               float V = NewValue * Device.FindParamViaCMI( 129, 71, 1 ).Value.Float / 100;
                               NewValue = V;
@@ -715,7 +715,7 @@ namespace Talvevan.IxvaTix
                         //
                         if (FeatureSet.ForASM)
                         {
-                            if (ClassId == 73 )     // Minimum Output Low Temp
+                            if (ClassId == 73 || ClassId == 83)     // Minimum Output Low Temp / High Temp
                             {
                               // If the outer max voltage is not valid, 0 is written for the outer
                               // zone.
