@@ -186,10 +186,10 @@ namespace Talvevan.IxvaTix
                         Grid.Columns[Col.Zone6].Visible = true;
                     }
 
-                    // Sixteen fixed rows plus nine optional ones fill exactly 25 rows when every
+                    // Seventeen fixed rows plus nine optional ones fill exactly 26 rows when every
                     // optional member is valid. A further row would index past the end and end the
                     // refresh in the catch.
-                    while (Grid.Rows.Count < 25)
+                    while (Grid.Rows.Count < 26)
                         Grid.Rows.Add();
 
                     // Subscribed inside the one-time block so that a refresh does not add the
@@ -216,7 +216,7 @@ namespace Talvevan.IxvaTix
 
 				Grid.Rows[RowIndex].Cells[Col.Outer].Tag = Device.FindParamViaCMI(classConst.Power_Control, 70, 2);
 
-                if (FeatureSet.Zones == 3)
+                if (FeatureSet.Zones == 3 || FeatureSet.Zones == 6)
                 {
 					Grid.Rows[RowIndex].Cells[Col.Zone3].Tag = Device.FindParamViaCMI(classConst.Power_Control, 70, 3);
 				}
@@ -235,7 +235,8 @@ namespace Talvevan.IxvaTix
 
                 if (FeatureSet.Zones == 6)
                 {
-                    Grid.Rows[RowIndex].Cells[Col.Zone3].Value = Device.FindParamViaCMI(classConst.Power_Control, 70, 3).Value.EnumString;
+                    if (Grid.Rows[RowIndex].Cells[Col.Zone3].Style.ForeColor != Color.Red)
+                        Grid.Rows[RowIndex].Cells[Col.Zone3].Value = Device.FindParamViaCMI(classConst.Power_Control, 70, 3).Value.EnumString;
                     Grid.Rows[RowIndex].Cells[Col.Zone4].Value = Device.FindParamViaCMI(classConst.Power_Control, 70, 4).Value.EnumString;
                     Grid.Rows[RowIndex].Cells[Col.Zone5].Value = Device.FindParamViaCMI(classConst.Power_Control, 70, 5).Value.EnumString;
                     Grid.Rows[RowIndex].Cells[Col.Zone6].Value = Device.FindParamViaCMI(classConst.Power_Control, 70, 6).Value.EnumString;
@@ -435,6 +436,7 @@ namespace Talvevan.IxvaTix
                 Grid.Rows[RowIndex].Tag = READ_ONLY;
                 UpdateDataRow(RowIndex, classConst.Power_Control, 28, "F2", "R");
                 Grid.Rows[RowIndex].ReadOnly = true;
+                RowIndex++;
 
 
                 Grid.Rows[RowIndex].Cells[Col.Item].Value = "Output Level";
