@@ -172,14 +172,14 @@ namespace Talvevan.IxvaTix
             tempRow.Cells[0].Value = "Exit Condition 1";
 
             // ROW_EXIT_2_REL_VALUE is used for its value 11, which bounds the list at condition
-            // codes 0 to 10. Code 11 is not offered.
+            // codes 0 to 11.
             for (int columnIndex = 3; columnIndex <= ROW_TI_ACTION; columnIndex += 2)
             {
                 ColumnCombo = new DataGridViewComboBoxCell();
 
 
-                // From None up to and including All Above
-                for (comboIndex = 0; comboIndex < ROW_EXIT_2_REL_VALUE; comboIndex++)
+                // From None up to and including All Below
+                for (comboIndex = 0; comboIndex <= ROW_EXIT_2_REL_VALUE; comboIndex++)
                     ColumnCombo.Items.Add(ExitConditionAsString(comboIndex));
 
                 ColumnCombo.FlatStyle = FlatStyle.Flat;
@@ -206,12 +206,12 @@ namespace Talvevan.IxvaTix
             tempRow.DefaultCellStyle.ForeColor = paramColor;
             tempRow.Cells[0].Value = "Exit Condition 2";
 
-            // Same list as exit 1: condition codes 0 to 10.
+            // Same list as exit 1: condition codes 0 to 11.
             for (int columnIndex = 3; columnIndex <= ROW_TI_ACTION; columnIndex += 2)
             {
                 ColumnCombo = new DataGridViewComboBoxCell();
 
-                for (comboIndex = 0; comboIndex < ROW_EXIT_2_REL_VALUE; comboIndex++)
+                for (comboIndex = 0; comboIndex <= ROW_EXIT_2_REL_VALUE; comboIndex++)
                     ColumnCombo.Items.Add(ExitConditionAsString(comboIndex));
 
                 ColumnCombo.FlatStyle = FlatStyle.Flat;
@@ -453,6 +453,10 @@ namespace Talvevan.IxvaTix
                     // print, not only the edited row.
                     if (grab_edit)
                         continue;
+
+                    // Each layout below sets the rows it locks, so every row starts editable.
+                    for (int p = 1; p < Grid.Rows.Count; p++)
+                        Grid.Rows[p].Cells[column].ReadOnly = false;
 
                     // Dispatches on the device type text. "Remote%", "Ro Probe" and "??? n" leave
                     // the column as it was.
