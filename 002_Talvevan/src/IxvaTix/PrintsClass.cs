@@ -465,7 +465,11 @@ namespace Talvevan.IxvaTix
             continue; // do not overwrite changed information
             }
 
-          // Types with no case here, "Remote%" and any "??? n" text, leave the column's rows as
+          // Each layout below sets the rows it locks, so every row starts editable.
+          for (int i = 1; i < Grid.Rows.Count; i++)
+            Grid.Rows[i].Cells[Col].ReadOnly = false;
+
+          // Types with no case here, "Remote%" and any "??? n" text, leave the column's values as
           // they were.
           switch (PrintTypeAsString (PrintType))
             {
@@ -499,7 +503,7 @@ namespace Talvevan.IxvaTix
               RefreshPrintGridRecovery (Inst, Col);
               break;
             case "Drop":
-              RefreshPrintGridRecovery (Inst, Col);
+              RefreshPrintGridDrop (Inst, Col);
               break;
             case "Shutdown":
               RefreshPrintGridShutdown (Inst, Col);
