@@ -124,10 +124,10 @@ namespace Talvevan.IxvaTix
 		/// <returns></returns>
 		public Color FaultTextColor()
 		{
-			// This uses the same zero test as FaultBitsDecoded, so any set bit turns the text red,
+			// This uses the same zero test as FaultBitsDecoded, so any set bit turns the text white,
 			// named or not.
 			if (StatusBits == 0) return (Color.Black);
-			return (Color.Red);
+			return (Color.White);
 		}
 		//----------------------------------------------------------------
 		/// <summary>
