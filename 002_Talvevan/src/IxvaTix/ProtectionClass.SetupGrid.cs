@@ -45,6 +45,9 @@ namespace Talvevan.IxvaTix
                 inputFieldContainer.ColumnStyles[0].Width = 1160;
             }
 
+            foreach (DataGridViewColumn column in Grid.Columns)
+                column.SortMode = DataGridViewColumnSortMode.NotSortable;
+
             if (FeatureSet.Zones == 3)
             {
                 Grid.Columns[0].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
@@ -68,7 +71,7 @@ namespace Talvevan.IxvaTix
                         col.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
                     // Sorting would reorder rows, and every ROW_* field holds the position its row
                     // got when it was added. A sorted grid would leave those fields pointing at
-                    // the wrong rows. Sorting is turned off here only for three-zone devices.
+                    // the wrong rows. Sorting is turned off for every device before this block.
                     col.SortMode = DataGridViewColumnSortMode.NotSortable;
                 }
             }
