@@ -599,10 +599,10 @@ namespace Talvevan.IxvaTix
 
             DataGridViewRow R = Grid.Rows[Cell.RowIndex];
             float TechniqueTc = DeviceRef.FindParamViaCMI(133, 54, (byte)Instance).Value.Float;
-            float WaferTc = DeviceRef.FindParamViaCMI(133, 39, (byte)Instance).Value.Float;
+            float WaferTc = DeviceRef.FindParamViaCMI(129, 67, (byte)Instance).Value.Float;
 
             // Offset = wafer TC minus heater filament temperature, the same as the pedestal null
-            // but against 133/39.
+            // but against 129/67.
             float NewOffset = WaferTc - TechniqueTc;
             R.Cells[2].Value = TechniqueTc;
             R.Cells[1].Tag = "Edited";
