@@ -542,7 +542,7 @@ namespace Talvevan.IxvaTix
       int rowId = selectedCell.RowIndex;
       DataGridViewRow row = Grid.Rows[selectedCell.RowIndex];
       var HtTemp = DeviceRef.FindParamViaCMI(133, 54, Instance).Value.Float;
-      var LoadTemp = DeviceRef.FindParamViaCMI(133, 39, Instance).Value.Float;
+      var LoadTemp = DeviceRef.FindParamViaCMI(129, 67, Instance).Value.Float;
       var CalSp = LoadTemp - HtTemp;
 
       row.Cells[2].Value = HtTemp;
