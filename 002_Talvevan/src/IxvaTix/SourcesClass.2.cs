@@ -397,8 +397,8 @@ namespace Talvevan.IxvaTix
 
             // The label chosen here is also the key WriteGrid switches on. Only "Wafer TC Sensor"
             // and "Wafer TC (Metrology Group Avg)" have a case there, so a row labelled "Wafer TC:
-            // <name>" is not written. Source 240 with instance 0 is shown as the metrology group
-            // average.
+            // <name>" is written as "Wafer TC Sensor". Source 240 with instance 0 is shown as the
+            // metrology group average.
             if (Source == 240 && TalvevanSourceInstance == 0)
                 row.Cells[SourceCol.Item].Value = "Wafer TC (Metrology Group Avg)";
             else if (SensorName != null)
@@ -891,7 +891,7 @@ namespace Talvevan.IxvaTix
 
                 // Zone 1
                 // Control Sensor
-                switch (Row.Cells[SourceCol.Item].Value.ToString())
+                switch (Row.Cells[SourceCol.Item].Value.ToString().StartsWith("Wafer TC: ") ? "Wafer TC Sensor" : Row.Cells[SourceCol.Item].Value.ToString())
                 {
                     case "Control Sensor":
                         // NewSelectionToken is 0 until a choice is read, so the write is gated on
@@ -1074,7 +1074,7 @@ namespace Talvevan.IxvaTix
 
         #region ReadSingleSensor
         /// <summary>
-        /// Only points of class 4 or 25 with member 22 update SensorValue; all other points are
+        /// Only points of class 4, 25 or 26 with member 22 update SensorValue; all other points are
         /// ignored.
         /// </summary>
         private void ReadSingleSensor(Transaction Trans)
@@ -1099,7 +1099,7 @@ namespace Talvevan.IxvaTix
                     }
 
                 }
-                if (cmipoint.Class == 25)
+                if (cmipoint.Class == 25 || cmipoint.Class == 26)
                 {
                     switch (cmipoint.Member)
                     {
