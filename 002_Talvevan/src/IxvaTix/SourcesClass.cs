@@ -817,7 +817,7 @@ namespace Talvevan.IxvaTix
                     if (Instance != READ_ONLY) LoggingSensor[LoggingSensorNumber].Instance = Instance;
 
                 }
-                else switch (r.Cells[SourceCol.Item].Value.ToString())
+                else switch (r.Cells[SourceCol.Item].Value.ToString().StartsWith("Wafer TC: ") ? "Wafer TC Sensor" : r.Cells[SourceCol.Item].Value.ToString())
                     {
                         // Member numbers match those read in AddHeaterToGrid for the same row,
                         // e.g. pedestal source 1, zone 3 and instance 2.
