@@ -268,19 +268,19 @@ namespace Talvevan.IxvaTix
 
                 if ((String)row.Cells[0].Tag == "Edited")
                 {
-                    if (Single.TryParse(row.Cells[1].Value.ToString(), out Value))
+                    if (Single.TryParse(Convert.ToString(row.Cells[1].Value), out Value) && row.Cells[1].Tag is MemberDataClass)
                     {
                         TempMember = (MemberDataClass)row.Cells[1].Tag;
                         TempMember.Value.Float = Value;
                         DeviceRef.WriteSingle(TempMember, new Callback(WriteRateResponse));
                     }
-                    if (Single.TryParse(row.Cells[2].Value.ToString(), out Value))
+                    if (Single.TryParse(Convert.ToString(row.Cells[2].Value), out Value) && row.Cells[2].Tag is MemberDataClass)
                     {
                         TempMember = (MemberDataClass)row.Cells[2].Tag;
                         TempMember.Value.Float = Value;
                         DeviceRef.WriteSingle(TempMember, new Callback(WriteRateResponse));
                     }
-                    if (Single.TryParse(row.Cells[3].Value.ToString(), out Value))
+                    if (Single.TryParse(Convert.ToString(row.Cells[3].Value), out Value) && row.Cells[3].Tag is MemberDataClass)
                     {
                         TempMember = (MemberDataClass)row.Cells[3].Tag;
                         TempMember.Value.Float = Value;
