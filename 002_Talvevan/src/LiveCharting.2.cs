@@ -234,6 +234,7 @@ namespace Talvevan
 			ToolStripMenuItem s = new ToolStripMenuItem();
 			s.Text = "New Name";
 
+			if (TreeGrid.NodesSelection.Count == 0) return;
 			ChartItemClass chartItem = TreeGrid.NodesSelection[0].Tag as ChartItemClass;
 			if (chartItem == null) return;
 
@@ -312,6 +313,7 @@ namespace Talvevan
 
 		public void OpenEditor()
 		{
+			if (TreeGrid.NodesSelection.Count == 0) return;
 			ChartItemClass chartItem = TreeGrid.NodesSelection[0].Tag as ChartItemClass;
 			if (chartItem == null) return;
 
