@@ -562,8 +562,8 @@ namespace Talvevan.Mapping
 		
 		private void ChangeEverythingHandler(RmzMappingForm EditForm)
 		{
-			ChangeMappingHandler(EditForm);
 			ChangeSettingsHandler(EditForm);
+			ChangeMappingHandler(EditForm);
 		}
 		
 		/// <summary>
