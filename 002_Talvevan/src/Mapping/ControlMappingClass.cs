@@ -564,8 +564,12 @@ namespace Talvevan.Mapping
 
 		private void ChangeEverythingHandler(RmzMappingForm EditForm)
 		{
+			var CurrentNode = EditForm.SelectedNode;
 			ChangeMappingHandler(EditForm);     //do this first since the mapping will dictate what AI we are changing settings on.
+			var NextNode = EditForm.SelectedNode;
+			EditForm.SelectedNode = CurrentNode;
 			ChangeSettingsHandler(EditForm);
+			EditForm.SelectedNode = NextNode;
 		}
 
 		//-----------
