@@ -251,10 +251,9 @@ namespace Talvevan.Mapping
             foreach (ClassDataClass Class7000 in All7000Classes)
             {
                 ushort Input = Class7000.FindMember(20).Value.UInt16;
-	            // Reads the decimal digits of Input as a base-2 number and pads to four places, so
-	            // 101 shows as "0005"; any digit other than 0 or 1 throws, and the caller's catch
-	            // leaves the rest of the grid unrefreshed for this tick.
-	            node7000[OUTPUT_COL] = Convert.ToUInt16(Input.ToString(), 2).ToString("0000");
+	            // Shows Input as a base-2 number padded to four places, so
+	            // 5 shows as "0101".
+	            node7000[OUTPUT_COL] = Convert.ToString(Input, 2).PadLeft(4, '0');
                 
                 node7000 = node7000.NextSibling;
             }
