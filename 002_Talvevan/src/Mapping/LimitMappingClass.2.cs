@@ -426,7 +426,8 @@ namespace Talvevan.Mapping
 					else
 						SlotNode[CONFIG_LEVEL_COL] = "";
 
-					SlotNode[OUT_NR_COL]				= Class.FindMember(49).Value.String;
+					var outMember = Class.FindMember(49);
+					SlotNode[OUT_NR_COL]				= outMember != null ? outMember.Value.String : "";
 
 					SlotNode = SlotNode.NextSibling;
 				}
