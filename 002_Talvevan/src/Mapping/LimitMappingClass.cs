@@ -449,7 +449,8 @@ namespace Talvevan.Mapping
                     else
                         SlotNode[CONFIG_LEVEL_COL] = "";
 
-                    SlotNode[OUT_NR_COL] = C.FindMember(0x31).Value.String;
+                    MemberDataClass Member49 = C.FindMember(0x31);
+                    SlotNode[OUT_NR_COL] = Member49 != null ? Member49.Value.String : "";
 
                     SlotNode = SlotNode.NextSibling;
                 }
@@ -533,7 +534,11 @@ namespace Talvevan.Mapping
                 Zone = Convert.ToByte(EditForm.textBoxZone.Text);
                 Loopback = Convert.ToByte(EditForm.textBoxInstance.Text);
             }
-            catch (Exception) { return; }
+            catch (Exception)
+            {
+                MessageBox.Show("The mapping was not saved. Bus, zone and instance must be whole numbers from 0 to 255.", "Save Mapping", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
 
 
             // This is parsed outside the try, so a failure here is not caught in this method.
@@ -596,7 +601,10 @@ namespace Talvevan.Mapping
                     WriteToSlot(SlotInstance, EditForm);
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("The settings were not saved to all selected slots: " + ex.Message, "Save Settings", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
 
         }
 
