@@ -638,6 +638,7 @@ namespace Talvevan.Mapping
                 item.InstanceId = classData.Instance;
                 ClassesToRead.Add(item);
             }
+            RmzDevice.ReadRandom( ClassesToRead, AttribList, PollComplete ) ;
 
             ClassesToRead = new List<Cmi>();
             foreach (ClassDataClass classData in All4000Classes)
