@@ -646,13 +646,13 @@ namespace Talvevan.Mapping
 
 
         /// <summary>
-        /// Reads class 194 members 24, 59 and 53 for every slot.
+        /// Reads class 194 members 24, 59, 53 and 43 for every slot.
         /// </summary>
         private void Refresh4000_Part2()
         {
             if (RmzDevice == null) return;
 
-            #region 4000 Part 2 - Attribute 24, 59, 53
+            #region 4000 Part 2 - Attribute 24, 59, 53, 43
             
             // Now all the others
             List<AttributeId> attList = new List<AttributeId>();
@@ -686,6 +686,19 @@ namespace Talvevan.Mapping
 
             RmzDevice.ReadRandom(cmiList, attList, PollComplete);
 
+            // Atribute 43
+            cmiList = new List<Cmi>();
+            foreach (ClassDataClass cdc in All4000Classes)
+            {
+                Cmi cmi = new Cmi();
+                cmi.ClassId = 194;
+                cmi.MemberId = 43;
+                cmi.InstanceId = cdc.Instance;
+                cmiList.Add(cmi);
+            }
+
+            RmzDevice.ReadRandom(cmiList, attList, PollComplete);
+
             // Atribute 53
             cmiList = new List<Cmi>();
             foreach (ClassDataClass cdc in All4000Classes)
@@ -703,14 +716,14 @@ namespace Talvevan.Mapping
         }
 
         /// <summary>
-        /// Reads class 224 members 17, 3, 21, 19 and 25. Instance ids come from the 4000 list, so
+        /// Reads class 224 members 17, 3, 21, 19, 23 and 25. Instance ids come from the 4000 list, so
         /// every group asks for the same set of slots.
         /// </summary>
         private void Refresh6000()
         {
             if (RmzDevice == null) return;
 
-            #region 6000 - Attribute 17, 3, 21, 19, 25
+            #region 6000 - Attribute 17, 3, 21, 19, 23, 25
             // 6000 Attribute 17
             List<AttributeId> attList = new List<AttributeId>();
             attList.Add(AttributeId.CurrentValue);
@@ -760,6 +773,18 @@ namespace Talvevan.Mapping
                 Cmi cmi = new Cmi();
                 cmi.ClassId = 224;
                 cmi.MemberId = 19;
+                cmi.InstanceId = cdc.Instance;
+                cmiList.Add(cmi);
+            }
+            RmzDevice.ReadRandom(cmiList, attList, PollComplete);
+
+            // Attribute 23
+            cmiList = new List<Cmi>();
+            foreach (ClassDataClass cdc in All4000Classes)
+            {
+                Cmi cmi = new Cmi();
+                cmi.ClassId = 224;
+                cmi.MemberId = 23;
                 cmi.InstanceId = cdc.Instance;
                 cmiList.Add(cmi);
             }
