@@ -178,7 +178,7 @@ namespace Talvevan.Mapping
             string option = e.ClickedItem.Text;
             switch(option)
             {
-                // Every selected node is passed on; UnenrollOutput expects each one to be an
+                // Every selected node is passed on; UnenrollOutput skips any that is not an
                 // output row whose Tag is a MemberDataClass.
                 case "Unenroll Output from RMZ": UnenrollOutput(BrowserGrid.NodesSelection); break;
             }
@@ -450,6 +450,8 @@ namespace Talvevan.Mapping
                 Talvevan.EZZone.Watbus.WatbusAttributes Attrib;
                 List<Talvevan.EZZone.Watbus.WatbusAttributes> AttribCollection = new List<Talvevan.EZZone.Watbus.WatbusAttributes>();
                 MemberDataClass CmiMember = Item.Tag as MemberDataClass;
+                if (CmiMember == null)
+                    continue;
                 // Writes go to the device that owns the output, not to RmzDevice, so slot entries
                 // on RmzDevice are not changed by this method.
                 DeviceClass TargetDevice = CmiMember.Device;
