@@ -181,7 +181,7 @@ namespace Talvevan.Mapping
             Node TreeViewNode = TreeView.FocusedNode;
             // Device and class rows have a non-null Tag that is not a member, so the cast below
             // yields null and nothing changes.
-            if (TreeViewNode.Tag == null)
+            if (TreeViewNode == null || TreeViewNode.Tag == null)
             {
                 //do nothing
             }
