@@ -464,8 +464,10 @@ namespace Talvevan.Mapping
                             instanceNode[2] = ErrorToString(m.ParentClassInstance.FindMember(WatbusDefs.cmAnalogInput.errorCode).Value.Byte);
                             instanceNode[3] = m.ParentClassInstance.FindMember(WatbusDefs.cmAnalogInput.sensor).Value.EnumString;
                             instanceNode[4] = m.ParentClassInstance.FindMember(WatbusDefs.cmAnalogInput.scaletype).Value.EnumString;
-                            instanceNode[5] = m.ParentClassInstance.FindMember(WatbusDefs.cmAnalogInput.scalemax).Value.Float.ToString("F2");
-                            instanceNode[6] = m.ParentClassInstance.FindMember(WatbusDefs.cmAnalogInput.scalemin).Value.Float.ToString("F2");
+                            if (m.ParentClassInstance.FindMember(WatbusDefs.cmAnalogInput.scalemax) != null)
+                                instanceNode[5] = m.ParentClassInstance.FindMember(WatbusDefs.cmAnalogInput.scalemax).Value.Float.ToString("F2");
+                            if (m.ParentClassInstance.FindMember(WatbusDefs.cmAnalogInput.scalemin) != null)
+                                instanceNode[6] = m.ParentClassInstance.FindMember(WatbusDefs.cmAnalogInput.scalemin).Value.Float.ToString("F2");
                         }
                         else if (m.ClassId == WatbusDefs.cmDigitalInput.classId)
                         {
