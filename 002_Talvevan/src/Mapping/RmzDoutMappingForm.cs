@@ -186,7 +186,7 @@ namespace Talvevan.Mapping
             TreeListView SelectedView = sender as TreeListView;
             Node SelectedNode = SelectedView.FocusedNode;
 
-            if (SelectedNode.Tag == null)
+            if (SelectedNode == null || SelectedNode.Tag == null)
                 return;//exit if no data.
 
             // Only member rows fill the mapping fields. Device and class rows carry other tag
