@@ -446,6 +446,8 @@ namespace Talvevan.Mapping
                 List<WatbusAttributes> Attribs = new List<WatbusAttributes>();
 
                 MemberDataClass member = node.Tag as MemberDataClass;
+                if (member == null)
+                    continue;
 
                 DeviceClass device = member.Device;
 
