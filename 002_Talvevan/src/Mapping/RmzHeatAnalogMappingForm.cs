@@ -172,8 +172,8 @@ namespace Talvevan.Mapping
             string option = e.ClickedItem.Text;
             switch (option)
             {
-                // UnenrollOutput expects every selected node to be an output row tagged with a
-                // MemberDataClass.
+                // UnenrollOutput acts only on selected output rows tagged with a MemberDataClass
+                // and skips other rows.
                 case "Unenroll Output from RMZ": UnenrollOutput(BrowserGrid.NodesSelection); break;
             }
         }
@@ -408,6 +408,8 @@ namespace Talvevan.Mapping
                 WatbusAttributes Attrib;
                 List<WatbusAttributes> AttribCollection = new List<WatbusAttributes>();
                 MemberDataClass CmiMember = Item.Tag as MemberDataClass;
+                if (CmiMember == null)
+                    continue;
                 DeviceClass TargetDevice = CmiMember.Device;
                 
                 //Mapping
