@@ -74,7 +74,15 @@ namespace ModbusProtocol
             {
                 if (ModbusSocket.Connected)
                 {
-                    DoModbusTransactions();
+                    try
+                    {
+                        DoModbusTransactions();
+                    }
+                    catch (System.IO.IOException)
+                    {
+                        // The request already taken off TxQueue is reported through the timeout path.
+                        ModbusState = MODBUS_STATE_TIMEOUT;
+                    }
                 }
                 else
                 {
@@ -90,6 +98,11 @@ namespace ModbusProtocol
                             // half a second per try rather than a full TCP connect timeout.
                             if (reply.Status == IPStatus.Success)
                             {
+                                ModbusSocket.Close();
+                                ModbusSocket = new TcpClient();
+                                ModbusSocket.ReceiveBufferSize = 2048;
+                                ModbusSocket.SendBufferSize = 2048;
+                                ModbusSocket.SendTimeout = 100;
                                 ModbusSocket.Connect(SlaveIPAddress, 502);
                             }
                         }
@@ -201,7 +214,10 @@ namespace ModbusProtocol
                     {
                         CurrentTrans.State = "Timeout";
                         CurrentTrans.Description += " " + CurrentTrans.State;
-                        RxQueue.Enqueue(CurrentTrans);
+                        lock (RxQueue)
+                        {
+                            RxQueue.Enqueue(CurrentTrans);
+                        }
                     }
                     ModbusState = MODBUS_STATE_READY_TO_SEND;
                     break;
