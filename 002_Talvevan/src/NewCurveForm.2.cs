@@ -201,12 +201,14 @@ namespace Talvevan
             Table[3].PPM = Device.FindParamViaCMI(130, 30, Channel).Value.Float;
         }
         /// <summary>
-        /// Returns false without writing when the text does not parse. The write is not awaited,
-        /// and its result callback does nothing.
+        /// Returns false without writing when there is no device or the text does not parse. The
+        /// write is not awaited, and its result callback does nothing.
         /// </summary>
         private bool WriteElement(string Cell, byte MemberId)
         {
             float Val;
+            if (Device == null)
+                return false;
             MemberDataClass Memb = Device.FindParamViaCMI(130, MemberId, Channel);
             if (float.TryParse(Cell, out Val))
             {
@@ -254,6 +256,7 @@ namespace Talvevan
         private void buttonPpmEdits_Click(object sender, EventArgs e)
         {
             DataGridView g = dataGridViewPreview;
+            if (g.Rows.Count < TableEntries) return;
             // TryParse always assigns its out argument, so a cell that fails to parse sets this
             // row's PPM to 0. The row is not recalculated, but BuildGrid then shows the 0.
             if (float.TryParse(g.Rows[1].Cells[5].Value.ToString(), out Table[1].PPM))
@@ -279,6 +282,7 @@ namespace Talvevan
         private void buttonRoEdits_Click(object sender, EventArgs e)
         {
             DataGridView g = dataGridViewPreview;
+            if (g.Rows.Count < TableEntries) return;
             // The new Ro is taken from row 0's Resistance cell, because the Ro column is
             // read-only. Each row keeps its PPM, so R and R/Ro shift with the new Ro.
             if (float.TryParse(g.Rows[0].Cells[3].Value.ToString(), out Table[0].R))
@@ -300,6 +304,7 @@ namespace Talvevan
         private void buttonREdits_Click(object sender, EventArgs e)
         {
             DataGridView g = dataGridViewPreview;
+            if (g.Rows.Count < TableEntries) return;
             if (float.TryParse(g.Rows[1].Cells[3].Value.ToString(), out Table[1].R))
             {
                 Table[1].PPM = CalculateFromR(Table[1].R, Table[0].Ro, Table[0].Filament, Table[1].Filament);
@@ -322,6 +327,7 @@ namespace Talvevan
         private void buttonT_Edits_Click(object sender, EventArgs e)
         {
             DataGridView g = dataGridViewPreview;
+            if (g.Rows.Count < TableEntries) return;
             // On a failed parse Table[0].Filament is already 0 and the grid is not rebuilt, so it
             // still shows the old value.
             if (!float.TryParse(g.Rows[0].Cells[1].Value.ToString(), out Table[0].Filament))
@@ -356,6 +362,7 @@ namespace Talvevan
         private void buttonR_Ro_Edits_Click(object sender, EventArgs e)
         {
             DataGridView g = dataGridViewPreview;
+            if (g.Rows.Count < TableEntries) return;
             if (float.TryParse(g.Rows[1].Cells[2].Value.ToString(), out Table[1].R_Ro))
             {
                 Table[1].R = Table[1].R_Ro * Table[1].Ro;
