@@ -289,7 +289,7 @@ namespace Talvevan
 		private void button2_Click(object sender, EventArgs e)
 		{
 			/// Check that the DevClass is ready
-			if (Device == null) return;
+			if (Device == null || R2T == null) return;
 
 			/// Read All RtoT Members in One Call
             Device.ReadClassOptimally(0x82, 0, Channel, new Callback(ResponseHandler));
@@ -348,7 +348,7 @@ namespace Talvevan
 
         private void buttonWriteTableToDevice_Click(object sender, System.EventArgs e)
 		{
-			if (Device == null) return;
+			if (Device == null || R2T == null) return;
 
 			///Add Parameters to the WriteList
             List<MemberDataClass> WriteList = new List<MemberDataClass>();
@@ -563,7 +563,7 @@ namespace Talvevan
         private int GetRecordCount()
         {
             int ReturnValue;
-            if (R2T.HasExtR2T())
+            if (R2T != null && R2T.HasExtR2T())
                 ReturnValue = R2T.R_Ro_Table.Count;
             else
                 ReturnValue = MinRecordCount;
