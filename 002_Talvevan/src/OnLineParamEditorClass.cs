@@ -245,7 +245,12 @@ namespace Talvevan
                     {
                         D = (DeviceClass)Row.Tag;
                         P = (ParameterClass)Row.Cells[0].Tag;
-                        P.WriteValue.Float = float.Parse(Row.Cells[3].Value.ToString());
+                        if (P.DataType == "REAL")
+                            P.WriteValue.Float = float.Parse(Row.Cells[3].Value.ToString());
+                        else if (P.DataType == "UDINT")
+                            P.WriteValue.UInt32 = (UInt32)double.Parse(Row.Cells[3].Value.ToString());
+                        else
+                            P.WriteValue.UInt16 = (UInt16)double.Parse(Row.Cells[3].Value.ToString());
                         WriteParam(D, P);
                         Row.Cells[3].Value = "";
                         ReadParam(D, P);
@@ -290,7 +295,7 @@ namespace Talvevan
             DeviceClass Device = Devices[0];
                 foreach (ParameterSetClass ps in ParameterSets)
                 {
-                
+                    if (!DeviceType.StartsWith(ps.ProductType)) continue;
                     BuildTreeView(Device);
                 }
          }
@@ -618,7 +623,7 @@ namespace Talvevan
 
             foreach(ParameterClass  Param in TheSet.Parameters)
             {
-                if (Param.Class != LastClassNumber)
+                if (ClassNode == null || Param.Class != LastClassNumber)
                 {
                     ClassNode = new TreeNode();
                     // Shows the CoE index in hex when it is nonzero or the device is EtherCAT. For
