@@ -101,15 +101,17 @@ namespace Talvevan
 
         private void Grid_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
-            // Every column from COL_VALUE onward must hold a number. Loop and Item are not
-            // checked.
-            if (e.ColumnIndex < COL_VALUE) return;
+            // Only the New Value column must hold a number, except for STRING parameters.
+            // Other columns are not checked.
+            if (e.ColumnIndex != COL_NEW_VALUE) return;
 
             float val;
 
             DataGridViewRow row = Grid.Rows[e.RowIndex];
 
             if (row.IsNewRow) return;
+
+            if (((ParameterClass)row.Tag).DataType == "STRING") return;
 
             if (e.FormattedValue.ToString() == "")  return;
 
@@ -144,13 +146,13 @@ namespace Talvevan
 
             foreach (DataGridViewRow row in Grid.Rows)
             {
-                // float.Parse runs for every row before the type switch, so even a STRING entry
-                // has to parse as a number. Parsing follows the current culture's decimal
+                // float.TryParse runs for every row before the type switch, so a STRING entry
+                // need not parse as a number. Parsing follows the current culture's decimal
                 // separator.
                 if (row.Cells[COL_NEW_VALUE].Value.ToString() != "")
                 {
                     param = (ParameterClass)row.Tag;
-                    val = float.Parse(row.Cells[COL_NEW_VALUE].Value.ToString());
+                    float.TryParse(row.Cells[COL_NEW_VALUE].Value.ToString(), out val);
 
 					float valAsFloat;
 					switch (param.DataType)
