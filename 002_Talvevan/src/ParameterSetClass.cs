@@ -87,7 +87,7 @@ namespace Talvevan
                 UInt16 parameterSubIndex;
                 byte classIndex;
                 byte memberIndex;
-                float tempFloat;
+                double tempFloat;
 
                 line = file.ReadLine();
                 parts = line.Split(',').ToList();
@@ -176,7 +176,7 @@ namespace Talvevan
                 param.DataType = parts[CsvDataType].ToUpper();
                 // CoeIndexDistance is read as decimal here, while the template column is read as
                 // hex.
-                param.CoeDistance = Convert.ToByte(parts[CsvCoeIndexDistance], 10);
+                param.CoeDistance = Convert.ToUInt16(parts[CsvCoeIndexDistance], 10);
                 param.CoeIndex = Convert.ToUInt16(parts[CsvCoeIndex], 16);
                 param.CoeSubIndex = Convert.ToByte(parts[CsvCoeSubIndex], 16);
                 param.MaxInstance = Convert.ToByte(parts[CsvMaxInstance], 10);
@@ -232,17 +232,17 @@ namespace Talvevan
                         }
                         else
                         {
-                            // Integer types are parsed through float, so "12.0" is accepted and
+                            // Integer types are parsed through double, so "12.0" is accepted and
                             // fractions are truncated: "3.7" stores 3.
-                            tempFloat = Convert.ToSingle(parts[CsvValue]);
+                            tempFloat = Convert.ToDouble(parts[CsvValue]);
                         }
                         if (ReferenceLoad)
                         {
-                            param.ReferenceValue.UInt32 = (UInt32)tempFloat;
+                            param.ReferenceValue.UInt32 = (UInt32)(Int64)tempFloat;
                         }
                         else
                         {
-                            param.Value.UInt32 = (UInt32)tempFloat;
+                            param.Value.UInt32 = (UInt32)(Int64)tempFloat;
                         }
                         break;
                     default:
