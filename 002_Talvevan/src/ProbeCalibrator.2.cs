@@ -211,7 +211,7 @@ namespace Talvevan
                 switch(Point.Member)
                 {
                     case 6:
-                        LatestDecayTime[4-Trans.Instance] = Point.FloatValue;
+                        LatestDecayTime[Trans.Instance - 1] = Point.FloatValue;
                         break;
                     case 1:
                         // An Instance outside 1 to 4 throws here.
@@ -417,20 +417,22 @@ namespace Talvevan
            
             foreach (DataGridView Grid in MyCalTableGrids)
             {
+                int DataRowCount = (Grid.NewRowIndex >= 0) ? Grid.Rows.Count - 1 : Grid.Rows.Count;
                 foreach (DataGridViewRow Row in Grid.Rows)
                 {
+                    if (Row.IsNewRow) continue;
                     byte MemberToWrite = (byte)(Row.Index + 1); // members are 1 based.
 
                     // A cell that does not parse is skipped, and that member keeps its value on
-                    // the device. A cell whose Value is null throws from ToString.
-                    if (Single.TryParse(Row.Cells[TEMPERATURE_COLUMN].Value.ToString(), out TempValue))
+                    // the device. A cell whose Value is null is skipped the same way.
+                    if (Single.TryParse(Convert.ToString(Row.Cells[TEMPERATURE_COLUMN].Value), out TempValue))
                     {
                         WriteCalTableEntry(Instance, MemberToWrite, TempValue);
                     }
 
-                    if (Single.TryParse(Row.Cells[TIME_COLUMN].Value.ToString(), out TimeValue))
+                    if (Single.TryParse(Convert.ToString(Row.Cells[TIME_COLUMN].Value), out TimeValue))
                     {
-                        WriteCalTableEntry(Instance, (byte)(MemberToWrite + Grid.Rows.Count), TimeValue);
+                        WriteCalTableEntry(Instance, (byte)(MemberToWrite + DataRowCount), TimeValue);
                     }
                 }
                 Instance++;
