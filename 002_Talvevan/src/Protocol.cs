@@ -649,7 +649,7 @@ namespace Talvevan {
 				Units = 42,
 				DisplayProcessValue = 43,
 				LocationX = 44,
-				LocationY = 13;
+				LocationY = 45;
 		}
 		public class PvMathMembers {
 			/// <summary>
