@@ -1002,7 +1002,7 @@ namespace Talvevan
                 // Rows are created once, on the first refresh of each grid. Each row gets 4 series
                 // (6 in a three-zone build) and a zero value per series; later refreshes only
                 // rewrite these rows.
-                while (MyLiveGrid.Rows.Count < 21)
+                while (MyLiveGrid.Rows.Count < 22)
                 {
                     MyRow = new RowPropertiesClass();
                     int NewRow = MyLiveGrid.Rows.Add();
@@ -1017,8 +1017,8 @@ namespace Talvevan
                         MyLiveSeries = new Series();
                         MyLiveSeries.ChartType = SeriesChartType.FastLine;
                         MyLiveSeries.Enabled = false;
-                        // The series of both grids all live on MyLiveChart: 21 rows × 4 series × 2
-                        // grids = 168, or 252 in a three-zone build.
+                        // The series of both grids all live on MyLiveChart: 22 rows × 4 series × 2
+                        // grids = 176, or 264 in a three-zone build.
                         MyLiveChart.Series.Add(MyLiveSeries);
                         MyRow.Series.Add(MyLiveSeries);
                         MyRow.Values.Add(0f);
