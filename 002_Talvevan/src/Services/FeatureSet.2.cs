@@ -121,7 +121,15 @@ namespace Talvevan.Services
             }
             if (File.Exists("ExtraFeatures.eff"))
             {
-                StreamReader file = new StreamReader("Features.eff");
+                if (Items == null)
+                    Items = new List<string>();
+                StreamReader file = new StreamReader("ExtraFeatures.eff");
+                while (!file.EndOfStream)
+                {
+                    Items.Add(file.ReadLine());
+                }
+
+                file.Close();
             }
         }
     }
