@@ -160,7 +160,8 @@ namespace Talvevan.Services
 
             if (File.Exists("ExtraFeatures.eff"))
             {
-                ReadFile = new StreamReader("Features.eff");
+                ReadFile = new StreamReader("ExtraFeatures.eff");
+                ReadFile.Close();
             }
         
         }
