@@ -108,6 +108,7 @@ namespace Talvevan.Services {
         void MyTreeView_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e) {
             // Nodes without a Tag give null and are ignored. A Tag of any other type makes the
             // cast throw.
+            if (e.Node.Tag == null) return;
             SelectedDevice = (DeviceClass)e.Node.Tag;
 
             if (SelectedDevice != null) {
@@ -165,23 +166,29 @@ namespace Talvevan.Services {
             // Only the first two lines are read. The header fields sit at fixed character offsets
             // in the second line.
             Reader = new StreamReader(FileName);
-            string Line1 = Reader.ReadLine();
-            string Line2 = Reader.ReadLine();
+            try {
+                string Line1 = Reader.ReadLine();
+                string Line2 = Reader.ReadLine();
 
-            // Two hex digits give one byte, e.g. "1A" gives 26.
-            FileHardwareId = Byte.Parse(Line2.Substring(24, 2), System.Globalization.NumberStyles.HexNumber);
-            // Three bytes at offsets 26, 28 and 30 form the version, e.g. "010203" gives "1.2.3".
-            FileVersion = Byte.Parse(Line2.Substring(26, 2), System.Globalization.NumberStyles.HexNumber) + "." +
-                          Byte.Parse(Line2.Substring(28, 2), System.Globalization.NumberStyles.HexNumber) + "." +
-                          Byte.Parse(Line2.Substring(30, 2), System.Globalization.NumberStyles.HexNumber);
+                // Two hex digits give one byte, e.g. "1A" gives 26.
+                FileHardwareId = Byte.Parse(Line2.Substring(24, 2), System.Globalization.NumberStyles.HexNumber);
+                // Three bytes at offsets 26, 28 and 30 form the version, e.g. "010203" gives "1.2.3".
+                FileVersion = Byte.Parse(Line2.Substring(26, 2), System.Globalization.NumberStyles.HexNumber) + "." +
+                              Byte.Parse(Line2.Substring(28, 2), System.Globalization.NumberStyles.HexNumber) + "." +
+                              Byte.Parse(Line2.Substring(30, 2), System.Globalization.NumberStyles.HexNumber);
 
-            int NameLength = Byte.Parse(Line2.Substring(36, 2), System.Globalization.NumberStyles.HexNumber);
-            // Takes NameLength*2-2 hex digits, so NameLength 5 gives 8 digits, which decode to 4
-            // characters. The line must be at least 36+NameLength*2 characters long, or Substring
-            // throws.
-            Model = ConvertHex(Line2.Substring(38, (NameLength * 2) - 2));                      
-            
-            Reader.Close();
+                int NameLength = Byte.Parse(Line2.Substring(36, 2), System.Globalization.NumberStyles.HexNumber);
+                // Takes NameLength*2-2 hex digits, so NameLength 5 gives 8 digits, which decode to 4
+                // characters. The line must be at least 36+NameLength*2 characters long, or Substring
+                // throws.
+                Model = ConvertHex(Line2.Substring(38, (NameLength * 2) - 2));
+            } catch (Exception ex) {
+                FileHardwareId = 0;
+                ListBoxStatus.Items.Add("Invalid File");
+                Console.WriteLine(ex.Message);
+            } finally {
+                Reader.Close();
+            }
             CheckCompatibility();
 
             RefreshLabels();
