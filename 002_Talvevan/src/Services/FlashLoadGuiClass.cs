@@ -117,6 +117,11 @@ namespace Talvevan.Services
                 CheckCompatibility();
                 RefreshLabels();
             }
+            else
+            {
+                DeviceHardwareId = 0;
+                CheckCompatibility();
+            }
         }
 
         /// <summary>
