@@ -231,9 +231,15 @@ namespace Talvevan
 
             WatbusConnection.SerialTimeoutMs = (int)PortSettings.SerialTimeout;
 
-            // The event is static, and each call adds another handler. A second call makes the
-            // completion work run twice per discovery.
+            // The event is static, so any handler from an earlier call is removed first and the
+            // completion work runs once per discovery.
+            WatbusConnection.LocationDiscoveryComplete -= WatbusConnection_LocationDiscoveryComplete;
             WatbusConnection.LocationDiscoveryComplete += WatbusConnection_LocationDiscoveryComplete;
+            RootEthernetDevices.Clear();
+            SlaveEthernetDevices.Clear();
+            RootUsbDevices.Clear();
+            SlaveUsbDevices.Clear();
+            SerialDevices.Clear();
 
             if (Locations != null)
             {
@@ -467,10 +473,9 @@ namespace Talvevan
             {
                 foreach (DeviceClass Device in DevicesRef)
                 {
-                    // The counter counts devices, not requests. It is tested before it is
-                    // incremented, so devices 0 to 20 are visited (21 per call), and every call
-                    // starts again from the head of the list.
-                    if (TotalRequestsSent++ > MaxRequests)
+                    // The counter counts devices marked in this call. Once more than MaxRequests
+                    // are marked the pass stops, and a later call reaches the devices beyond them.
+                    if (TotalRequestsSent > MaxRequests)
                     {
                         break;
                     }
@@ -499,11 +504,12 @@ namespace Talvevan
                         {
                             Device.DiscoveryState = "EndSend";
                             Device.MarkEndOfDiscovery();
+                            TotalRequestsSent++;
                         }
                     }
                 }
             }
-            return MembersRequested;
+            return MembersRequested + TotalRequestsSent;
         }//GetMemberDetails
 
         /// <summary>
