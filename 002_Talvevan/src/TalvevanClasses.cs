@@ -134,8 +134,8 @@ namespace Talvevan
                 return null;
 
             // A conversion that fails is dropped silently. WatbusDataType and DataType are already
-            // updated, but the value keeps what it held before. A negative number for type 4 or 6
-            // fails this way too.
+            // updated, but the value keeps what it held before. A negative number for type 2, 4 or 6
+            // is stored by its bits, as in LoadViaCmiPoint.
             try
             {
                 WatbusDataType = WatbusDictionaryRef.GetMemberWatbusDataType( Class, Member);
@@ -149,13 +149,13 @@ namespace Talvevan
                 switch ( WatbusDataType)
                 {
                     case 1:     this.Byte     = Convert.ToByte ( Value);       break;
-                    case 2:     Byte     = Convert.ToByte ( Value);       break;
+                    case 2:     Byte     = Value.Trim().StartsWith("-") ? (Byte)Convert.ToSByte(Value) : Convert.ToByte ( Value);       break;
 
                     case 3:     UInt16   = Convert.ToUInt16(Value);     break;
-                    case 4:     UInt16   = Convert.ToUInt16(Value); break;
+                    case 4:     UInt16   = Value.Trim().StartsWith("-") ? (UInt16)Convert.ToInt16(Value) : Convert.ToUInt16(Value); break;
 
                     case 5:     UInt32   = Convert.ToUInt32(Value);     break;
-                    case 6:     UInt32   = Convert.ToUInt32(Value);   break;
+                    case 6:     UInt32   = Value.Trim().StartsWith("-") ? (UInt32)Convert.ToInt32(Value) : Convert.ToUInt32(Value);   break;
 
                     case 9:     this.String  = Value;      break;
 
