@@ -23,7 +23,7 @@ namespace Talvevan
         /// </summary>
         public TemplateViewerClass()
         {
-
+            CurrentDirRootName = "Templates";
         }
 
         public void PopulateTreeView()
