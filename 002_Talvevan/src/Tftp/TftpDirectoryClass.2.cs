@@ -55,6 +55,8 @@ namespace Talvevan.Tftp
         public DeviceTreeViewer DevicesTree;
         private Timer UpdateTimer;
         private String IpAddress;
+        // the device whose directory is being read
+        private DeviceClass ReadDevice;
         /// <summary>
         /// The timer runs from construction onward and polls the read status every 500 ms on the UI
         /// thread.
@@ -100,28 +102,38 @@ namespace Talvevan.Tftp
                 case "Reading":
                     return;
                 case "Error":
+                    // The two message lines appear as root nodes of the tree.
+                    if (DirTree != null)
+                    {
+                        DirTree.Nodes.Add("Error");
+                        DirTree.Nodes.Add("No directory Found");
+                    }
                     DirectoryReadStatus = "Idle";
                     return;
-                // ParseDirectory finds the local file through the device that is selected now. The
-                // selection must still be the device that was read.
+                // ParseDirectory finds the local file through the device that GetDirectory stored
+                // when the read began.
                 case "Complete":
-                    ParseDirectory();
-                    // BuildDirectoryGrid makes sure DirTree exists before DisplayDirectory and the
-                    // expand loop use it.
-                    BuildDirectoryGrid();
-                    // Now show the results in the directory tree
-                    DisplayDirectory(DirTree);
-                    foreach (CommonTools.Node Node in DirTree.Nodes)
+                    try
                     {
-                        Node.ExpandAll();
+                        ParseDirectory();
+                        // BuildDirectoryGrid makes sure DirTree exists before DisplayDirectory and the
+                        // expand loop use it.
+                        BuildDirectoryGrid();
+                        // Now show the results in the directory tree
+                        DisplayDirectory(DirTree);
+                        foreach (CommonTools.Node Node in DirTree.Nodes)
+                        {
+                            Node.ExpandAll();
+                        }
                     }
-                     
+                    finally
+                    {
+                        DirectoryReadStatus = "Idle";
+                    }
                     break;
                 default:
                     return;
             }
-            // Only the Complete branch reaches this line; every other case returns.
-            DirectoryReadStatus = "Idle";
         }
         /// <summary>
         /// Displays the contents of the RmaFileDirectory in the nested treelist control
@@ -157,6 +169,7 @@ namespace Talvevan.Tftp
             // alone.
             if (DirectoryReadStatus != "Idle") return;
             DirectoryReadStatus = "Starting";
+            ReadDevice = Device;
             
             if (DirTree != null) DirTree.Nodes.Clear();
             // This is a path on the device, not on the PC.
@@ -319,11 +332,11 @@ namespace Talvevan.Tftp
         {
             // Returning here happens before the Clear below, so RmaFileDirectory keeps its
             // previous contents.
-            if (DevicesTree.MyTreeView.SelectedNode.Tag == null)
+            if (ReadDevice == null)
             {
                 return;  // leave if the device is not set
             }
-            DeviceClass Device = (DeviceClass)DevicesTree.MyTreeView.SelectedNode.Tag;
+            DeviceClass Device = ReadDevice;
 
             // first read the Directory file
             FileStream OurFileStream = new FileStream(Path.GetDirectoryName(Application.ExecutablePath) + "\\WorkingFiles\\" + Device.DeviceInfo.SerialNumber + "_" + Device.DeviceInfo.Location + "\\Directory.csv", FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
@@ -571,12 +584,6 @@ namespace Talvevan.Tftp
             // Cancelling sends the device error code 1 with the text "Not Found".
             TftpErrorPacket errorpacket = new TftpErrorPacket(1, "Not Found");
             transfer.Cancel(errorpacket);
-            // Goes straight to Idle, so a new read can start at once.
-            DirectoryReadStatus = "Idle";
-            // The two message lines appear as root nodes of the tree.
-            DirTree.Nodes.Add("Error");
-            DirTree.Nodes.Add("No directory Found");
-
             // Failures while closing the file are ignored.
             try
             {
@@ -586,6 +593,8 @@ namespace Talvevan.Tftp
             {
 
             }
+            // The timer tick shows the message on the UI thread and returns the status to Idle.
+            DirectoryReadStatus = "Error";
         }
         private void Directory_OnFinished(ITftpTransfer transfer)
         {
