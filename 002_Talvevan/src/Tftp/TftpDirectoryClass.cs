@@ -83,11 +83,17 @@ namespace Talvevan.Tftp
                 // Status goes back to Idle last, so GetDirectory accepts a new read only after the
                 // display is done.
                 case "Complete":
-                    ParseDirectory();
-                    BuildDirectoryGrid();
-                    DisplayDirectory(DirTree);
-                    foreach (Node n in DirTree.Nodes) n.ExpandAll();
-                    DirectoryReadStatus = "Idle";
+                    try
+                    {
+                        ParseDirectory();
+                        BuildDirectoryGrid();
+                        DisplayDirectory(DirTree);
+                        foreach (Node n in DirTree.Nodes) n.ExpandAll();
+                    }
+                    finally
+                    {
+                        DirectoryReadStatus = "Idle";
+                    }
                     break;
             }
         }
