@@ -225,7 +225,7 @@ namespace Talvevan
                     {
                         // Any PriorityWrite above zero selects the priority queue, which the
                         // worker serves before the normal queue in each pass.
-                        if (Trans.PriorityWrite > 0) WatbusPriorityRequestQueue.Enqueue(Trans);
+                        if (Trans.PriorityWrite > 0) { lock (WatbusPriorityRequestQueue) { WatbusPriorityRequestQueue.Enqueue(Trans); } }
                         else WatbusRequestQueue.Enqueue(Trans);
                     }
                 }
