@@ -211,7 +211,7 @@ namespace Talvevan
                 else
                 {
                         // Any PriorityWrite above zero selects the priority queue.
-                        if (Trans.PriorityWrite > 0) WatbusPriorityRequestQueue.Enqueue(Trans); 
+                        if (Trans.PriorityWrite > 0) { lock (WatbusPriorityRequestQueue) { WatbusPriorityRequestQueue.Enqueue(Trans); } }
                         else WatbusRequestQueue.Enqueue(Trans);
                 }
 
