@@ -190,11 +190,14 @@ namespace Talvevan
 
         private void ReadResponse(Transaction Trans)
         {
-            // This early return skips the progress step and the pending count, so this transaction
-            // does not count toward UploadComplete.
+            // This early return still takes the progress step and the pending count, so this
+            // transaction counts toward UploadComplete.
             if (Trans.PointsList == null)
             {
                 Console.Items.Add("UploadService: Null PointsList");
+                UploadProgressBarValue++;
+                if ((PendingReadResponses > 0) && (--PendingReadResponses == 0))
+                    UploadComplete = true;
                 return;
             }
 
@@ -548,12 +551,12 @@ namespace Talvevan
             // The parameter is found by class, member and instance. A response with no match
             // counts as a write fault.
             Param = Dev.FindParamViaCMI(Trans.Class, Trans.Member, Trans.Instance);
-            if (Param == null)
+            if ((Param == null) || (Trans.State != "Success"))
                 WriteFaults++;
             else
                 Param.Written = "Yes";
 
-            // A response counts toward completion and marks Written whatever its State is.
+            // A response counts toward completion whatever its State is.
             if (Trans.State != "Success")
             { }
 
@@ -631,10 +634,15 @@ namespace Talvevan
 
         private void VerifyResponse(Transaction Trans)
         {
-            // A null PointsList returns before the pending count drops, so VerifyComplete is not
-            // set by that transaction.
+            // A null PointsList still drops the pending count, so that transaction counts toward
+            // VerifyComplete.
             if (Trans.PointsList == null)
+            {
+                UploadProgressBarValue++;
+                if ((PendingVerifyResponses > 0) && (--PendingVerifyResponses == 0))
+                    VerifyComplete = true;
                 return;
+            }
 
             ParameterClass Param;
             DeviceClass Dev = DownloadDevice;
