@@ -57,6 +57,8 @@ namespace Talvevan
 
         bool m_Running;
         WatbusClientClass m_Client;
+        readonly object m_SentLock = new object();
+        int m_LastUniqueId;
 
         public WatbusPollingEngine()
         {
@@ -177,7 +179,8 @@ namespace Talvevan
                             else
                             {
                                 NoRoomMetric++;
-                                SentQueueList[k].Clear();
+                                lock (m_SentLock)
+                                    SentQueueList[k].Clear();
                                 System.Threading.Thread.Sleep(20);
                             }
 
@@ -259,21 +262,29 @@ namespace Talvevan
             Rinfo.ModelNumber = T.WatbusDevice.partNumber;
             Rinfo.DeviceLocation = T.WatbusDevice.busLocation;
             Rinfo.DeviceZone = T.WatbusDevice.zone;
-            // Casting Ticks to int keeps only the low 32 bits, so the id can be negative. For
-            // example, 0x1_0000_0005 ticks gives 5.
-            Rinfo.UniqueId = (int)DateTime.Now.Ticks;
+            // Each new queue takes the next number, so no two queues share an id.
+            Rinfo.UniqueId = ++m_LastUniqueId;
 
             if (SentQueueInfoList == null)
             {
                 SentQueueInfoList = new List<RequestInfo>();
             }
 
-            SentQueueInfoList.Add(Rinfo);
-
             Queue<Transaction> Q = new Queue<Transaction>();
-            SentQueueList.Add(Q);
+            lock (m_SentLock)
+            {
+                SentQueueInfoList.Add(Rinfo);
+                SentQueueList.Add(Q);
+            }
 
             return Rinfo.UniqueId;
+        }
+
+
+        void RemoveSent(int k, Transaction T)
+        {
+            lock (m_SentLock)
+                SentQueueList[k] = new Queue<Transaction>(SentQueueList[k].Where(x => !ReferenceEquals(x, T)));
         }
 
 
@@ -281,7 +292,7 @@ namespace Talvevan
         /// Records the request in its device's sent queue and then issues the matching asynchronous
         /// bus call. The enqueue must come before the call, because each reply callback takes its
         /// request from that queue and drops the reply when the queue is empty. Exceptions from the
-        /// call are swallowed and the request stays queued.
+        /// call are swallowed and the request is taken back out of its queue.
         /// </summary>
         void SendRequest(Transaction T)
         {
@@ -295,7 +306,8 @@ namespace Talvevan
                 {
                     if (RI.DeviceLocation == T.WatbusDevice.busLocation && RI.DeviceName == T.WatbusDevice.name && RI.DeviceZone == T.WatbusDevice.zone)
                     {
-                        SentQueueList[k].Enqueue(T);
+                        lock (m_SentLock)
+                            SentQueueList[k].Enqueue(T);
                         FoundMatch = true;
                         T.UniqueId = RI.UniqueId;
                         break;
@@ -308,7 +320,8 @@ namespace Talvevan
             {
                 T.UniqueId = this.CreateNewSentQueue(T);
                 k = SentQueueList.Count - 1;
-                SentQueueList[k].Enqueue(T);
+                lock (m_SentLock)
+                    SentQueueList[k].Enqueue(T);
             }
 
             // Spaces consecutive bus calls at least 2 ms apart.
@@ -421,7 +434,7 @@ namespace Talvevan
 
                         // The value field depends on the type name. 8-bit types and Enum send
                         // ByteValue, 16-bit unsigned and wide enums send UWordValue, and 32-bit
-                        // unsigned types send ULongValue. Word, INT and Long send LongValue.
+                        // unsigned types send ULongValue. Word, INT, DINT and Long send LongValue.
                         // Float, String and CMI use their own SetValue overloads without DR, and
                         // any other name sends nothing.
                         switch (T.DataType)
@@ -430,6 +443,7 @@ namespace Talvevan
                             case "Byte":
                             case "USINT":
                             case "SINT":
+                            case "_Byte":
                             case "Enum":
                                 CurrentConnection.SetValue(CurrentDevice.deviceType, CurrentDevice.zone, T.Class, T.Instance, T.Member, DR, (long)T.ByteValue, eTemperatureUnits.eFahrenheit, SetValueResponse, T.UniqueId);
                                 break;
@@ -449,6 +463,7 @@ namespace Talvevan
 
                             case "Word":
                             case "INT":
+                            case "DINT":
                             case "Long":
                                 CurrentConnection.SetValue(CurrentDevice.deviceType, CurrentDevice.zone, T.Class, T.Instance, T.Member, DR, (long)T.LongValue, eTemperatureUnits.eFahrenheit, SetValueResponse, T.UniqueId);
                                 break;
@@ -468,17 +483,24 @@ namespace Talvevan
                                 break;
 
                             case "???":
-                                break;
-
                             default:
+                                RemoveSent(k, T);
                                 break;
                         }
 
                         break;
+
+                    default:
+                        RemoveSent(k, T);
+                        break;
                 };
             }
             catch (Exception)
-            { }
+            {
+                RemoveSent(k, T);
+                T.State = "Exception";
+                BadResponses++;
+            }
         }
 
         void ClassInstanceResponse(int classId, List<int> instanceList, CallbackStatusInfo statusInfo)
@@ -489,13 +511,16 @@ namespace Talvevan
             // request, and the oldest pending request is taken. Per device, replies are therefore
             // assumed to come back in the order the requests were sent. A UniqueId with no queue
             // (999) or an empty queue drops the reply without touching any counter.
-            int Queue = FindExistingSentQueue(statusInfo.UniqueId);
+            lock (m_SentLock)
+            {
+                int Queue = FindExistingSentQueue(statusInfo.UniqueId);
 
-            if (Queue == 999 || SentQueueList[Queue].Count < 1)
-                return;
+                if (Queue == 999 || SentQueueList[Queue].Count < 1)
+                    return;
 
-            // Find the correct request in the sent queue list and remove it
-            Tx = SentQueueList[Queue].Dequeue();
+                // Find the correct request in the sent queue list and remove it
+                Tx = SentQueueList[Queue].Dequeue();
+            }
             Responses++;
 
             // On failure the request is consumed and counted in BadResponses but never reaches
@@ -525,12 +550,15 @@ namespace Talvevan
         {
             // Find the request in the Sent queue
             Transaction Tx;
-            int Queue = FindExistingSentQueue(statusInfo.UniqueId);
+            lock (m_SentLock)
+            {
+                int Queue = FindExistingSentQueue(statusInfo.UniqueId);
 
-            if (Queue == 999 || SentQueueList[Queue].Count < 1)
-                return;
-            
-            Tx = SentQueueList[Queue].Dequeue();
+                if (Queue == 999 || SentQueueList[Queue].Count < 1)
+                    return;
+
+                Tx = SentQueueList[Queue].Dequeue();
+            }
 
             if (statusInfo.Status != CallbackStatus.Success)
             {
@@ -568,12 +596,15 @@ namespace Talvevan
         {
             // Find the request in the Sent queue
             Transaction Tx;
-            int Queue = FindExistingSentQueue(statusInfo.UniqueId);
+            lock (m_SentLock)
+            {
+                int Queue = FindExistingSentQueue(statusInfo.UniqueId);
 
-            if (Queue == 999 || SentQueueList[Queue].Count < 1)
-                return;
-                        
-            Tx = SentQueueList[Queue].Dequeue();
+                if (Queue == 999 || SentQueueList[Queue].Count < 1)
+                    return;
+
+                Tx = SentQueueList[Queue].Dequeue();
+            }
 
             // Counted for every matched class-read reply, successful or not.
             Metrics_ClassReadResponses++;
@@ -616,12 +647,15 @@ namespace Talvevan
         {
             // Find the request in the Sent queue
             Transaction Tx;
-            int Queue = FindExistingSentQueue(statusInfo.UniqueId);
+            lock (m_SentLock)
+            {
+                int Queue = FindExistingSentQueue(statusInfo.UniqueId);
 
-            if (Queue == 999 || SentQueueList[Queue].Count < 1)
-                return;
-            
-            Tx = SentQueueList[Queue].Dequeue();
+                if (Queue == 999 || SentQueueList[Queue].Count < 1)
+                    return;
+
+                Tx = SentQueueList[Queue].Dequeue();
+            }
 
             if (Tx == null)
                 { Metrics_BadClassReadResponses++; return; }
@@ -708,12 +742,15 @@ namespace Talvevan
             // Find the request in the Sent queue
             Transaction Tx;
 
-            int Queue = FindExistingSentQueue(statusInfo.UniqueId);
+            lock (m_SentLock)
+            {
+                int Queue = FindExistingSentQueue(statusInfo.UniqueId);
 
-            if (Queue == 999 || SentQueueList[Queue].Count < 1)
-                return;
+                if (Queue == 999 || SentQueueList[Queue].Count < 1)
+                    return;
 
-            Tx = SentQueueList[Queue].Dequeue();
+                Tx = SentQueueList[Queue].Dequeue();
+            }
 
             // Unlike the read callbacks, a failed write is still forwarded, marked "Exception", so
             // the caller learns of the failure.
@@ -741,12 +778,15 @@ namespace Talvevan
         {
             // Find the request in the Sent queue
             Transaction Tx;
-            int Queue = FindExistingSentQueue(statusInfo.UniqueId);
+            lock (m_SentLock)
+            {
+                int Queue = FindExistingSentQueue(statusInfo.UniqueId);
 
-            if (Queue == 999 || SentQueueList[Queue].Count < 1)
-                return;
+                if (Queue == 999 || SentQueueList[Queue].Count < 1)
+                    return;
 
-            Tx = SentQueueList[Queue].Dequeue();
+                Tx = SentQueueList[Queue].Dequeue();
+            }
 
             // As with multi-writes, a failed write is forwarded with State "Exception".
             if (statusInfo.Status != CallbackStatus.Success)
@@ -830,12 +870,15 @@ namespace Talvevan
         {
             // Find the request in the Sent queue
             Transaction Tx;
-            int Queue = FindExistingSentQueue(statusInfo.UniqueId);
+            lock (m_SentLock)
+            {
+                int Queue = FindExistingSentQueue(statusInfo.UniqueId);
 
-            if (Queue == 999 || SentQueueList[Queue].Count < 1)
-                return;
+                if (Queue == 999 || SentQueueList[Queue].Count < 1)
+                    return;
 
-            Tx = SentQueueList[Queue].Dequeue();
+                Tx = SentQueueList[Queue].Dequeue();
+            }
 
             if (Tx == null)
                 return;
@@ -863,12 +906,15 @@ namespace Talvevan
         {
             // Find the request in the Sent queue
             Transaction Tx;
-            int Queue = FindExistingSentQueue(statusInfo.UniqueId);
+            lock (m_SentLock)
+            {
+                int Queue = FindExistingSentQueue(statusInfo.UniqueId);
 
-            if (Queue == 999 || SentQueueList[Queue].Count < 1)
-                return;
+                if (Queue == 999 || SentQueueList[Queue].Count < 1)
+                    return;
 
-            Tx = SentQueueList[Queue].Dequeue();
+                Tx = SentQueueList[Queue].Dequeue();
+            }
 
             if (Tx == null)
                 return;
@@ -894,12 +940,15 @@ namespace Talvevan
         {
             // Find the request in the Sent queue
             Transaction Tx;
-            int Queue = FindExistingSentQueue(statusInfo.UniqueId);
+            lock (m_SentLock)
+            {
+                int Queue = FindExistingSentQueue(statusInfo.UniqueId);
 
-            if (Queue == 999 || SentQueueList[Queue].Count < 1)
-                return;
+                if (Queue == 999 || SentQueueList[Queue].Count < 1)
+                    return;
 
-            Tx = SentQueueList[Queue].Dequeue();
+                Tx = SentQueueList[Queue].Dequeue();
+            }
 
             if (Tx == null)
                 return;
@@ -941,12 +990,15 @@ namespace Talvevan
         {
             // Find the request in the Sent queue
             Transaction Tx;
-            int Queue = FindExistingSentQueue(statusInfo.UniqueId);
+            lock (m_SentLock)
+            {
+                int Queue = FindExistingSentQueue(statusInfo.UniqueId);
 
-            if (Queue == 999 || SentQueueList[Queue].Count < 1)
-                return;
+                if (Queue == 999 || SentQueueList[Queue].Count < 1)
+                    return;
 
-            Tx = SentQueueList[Queue].Dequeue();
+                Tx = SentQueueList[Queue].Dequeue();
+            }
 
             if (Tx == null)
                 return;
@@ -982,15 +1034,24 @@ namespace Talvevan
             // Find the request in the Sent queue
             Transaction Tx;
 
-            int Queue = FindExistingSentQueue(statusInfo.UniqueId);
+            lock (m_SentLock)
+            {
+                int Queue = FindExistingSentQueue(statusInfo.UniqueId);
 
-            if (Queue == 999 || SentQueueList[Queue].Count < 1)
-                return;
+                if (Queue == 999 || SentQueueList[Queue].Count < 1)
+                    return;
 
-            Tx = SentQueueList[Queue].Dequeue();
+                Tx = SentQueueList[Queue].Dequeue();
+            }
 
             if (Attribute != AttributeId.Enum)
                 return;
+
+            if (statusInfo.Status != CallbackStatus.Success)
+            {
+                BadResponses++;
+                return;
+            }
 
             if (Tx.Device != null)
             {
