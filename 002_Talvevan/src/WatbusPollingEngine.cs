@@ -33,6 +33,11 @@ namespace Talvevan
         /// </summary>
         private const int cSENT_QUEUE_MAX = 800;
 
+        /// <summary>
+        /// Held while the sent queues are added, filled, emptied or read from the reply callbacks.
+        /// </summary>
+        private readonly object sentQueueLock = new object();
+
         #region Metrics
         public int SentMetric;
         public int NoRoomMetric;
@@ -156,7 +161,10 @@ namespace Talvevan
                             // On the normal queue a full device queue is also emptied. Every
                             // outstanding request for that device is discarded and never returned
                             // on RxQueue.
-                            SentQueueList[SentQueueIndex].Clear();
+                            lock (sentQueueLock)
+                            {
+                                SentQueueList[SentQueueIndex].Clear();
+                            }
                             Thread.Sleep(20);
                         }
                         if (tx.Device != null)
@@ -254,14 +262,32 @@ namespace Talvevan
             {
                 newRequestInfo.UniqueId++;
             }
-            SentQueueInfoList.Add(newRequestInfo);
+            lock (sentQueueLock)
+            {
+                SentQueueInfoList.Add(newRequestInfo);
 
-            Queue<Transaction> newQueue = new Queue<Transaction>();
+                Queue<Transaction> newQueue = new Queue<Transaction>();
 
-            SentQueueList.Add(newQueue);
+                SentQueueList.Add(newQueue);
+            }
 
             return newRequestInfo.UniqueId;
         } // CreateNewSentQueue() ...
+
+        /// <summary>
+        /// Takes the oldest transaction from the queue whose UniqueId matches, or returns null when
+        /// there is no such queue or it is empty.
+        /// </summary>
+        private Transaction TakeSent(int uniqueId)
+        {
+            lock (sentQueueLock)
+            {
+                int SentQueueIndex = FindExistingSentQueue(uniqueId);
+                if ((SentQueueIndex != 999) && (SentQueueList[SentQueueIndex].Count >= 1))
+                    return SentQueueList[SentQueueIndex].Dequeue();
+                return null;
+            }
+        }
 
 
         /// <summary>
@@ -284,7 +310,10 @@ namespace Talvevan
                     {
                         if ((ri.DeviceLocation == T.WatbusDevice.busLocation) && (ri.DeviceName == T.WatbusDevice.name) && (ri.DeviceZone == T.WatbusDevice.zone))
                         {
-                            SentQueueList[SentQueueIndex].Enqueue(T);
+                            lock (sentQueueLock)
+                            {
+                                SentQueueList[SentQueueIndex].Enqueue(T);
+                            }
                             existingFound = true;
                             // Every request to one device carries that device's id, which is what
                             // the library hands back to the callbacks.
@@ -299,15 +328,18 @@ namespace Talvevan
             {
                 T.UniqueId = CreateNewSentQueue(T);
                 SentQueueIndex = SentQueueList.Count - 1;
-                SentQueueList[SentQueueIndex].Enqueue(T);
+                lock (sentQueueLock)
+                {
+                    SentQueueList[SentQueueIndex].Enqueue(T);
+                }
             }
 
             // Pauses 2 ms after queuing each request, which keeps this thread under 500 sends per
             // second.
             Thread.Sleep(2);
 
-            // State stays "Sent" until a callback replaces it with "Success", "Exception" or
-            // "Misaligned".
+            // State stays "Sent" until a callback, or a failed send below, replaces it with
+            // "Success", "Exception" or "Misaligned".
             T.State = "Sent";
             
 
@@ -446,8 +478,8 @@ namespace Talvevan
                             case "???":
                                 break;
                             default:
-                                // The exception is caught by the empty catch below. Nothing is
-                                // sent, and T stays in its sent queue with State "Sent".
+                                // The exception is caught by the catch below. Nothing is sent,
+                                // and T is taken out of its sent queue with State "Exception".
                                 throw new NotImplementedException(string.Format("Data type {0} not implemented", T.DataType));
                         }
                         break;
@@ -455,6 +487,20 @@ namespace Talvevan
             }
             catch
             {
+                // The request was not sent, so T is taken back out of its sent queue and the
+                // order of the remaining transactions is kept.
+                T.State = "Exception";
+                lock (sentQueueLock)
+                {
+                    Queue<Transaction> sentQueue = SentQueueList[SentQueueIndex];
+                    int count = sentQueue.Count;
+                    for (int i = 0; i < count; i++)
+                    {
+                        Transaction queued = sentQueue.Dequeue();
+                        if (queued != T)
+                            sentQueue.Enqueue(queued);
+                    }
+                }
             } // ... try catch
 
         } // SendRequest() ...
@@ -475,10 +521,9 @@ namespace Talvevan
         private void ClassInstanceResponse(int classId, List<int> instanceList, CallbackStatusInfo statusInfo)
         {
             // If no queue has this id, or that queue is empty, the reply is ignored.
-            int SentQueueIndex = FindExistingSentQueue (statusInfo.UniqueId);
-            if ( (SentQueueIndex != 999) && (SentQueueList[SentQueueIndex].Count >= 1))
+            Transaction T = TakeSent(statusInfo.UniqueId);
+            if (T != null)
             {
-                Transaction T = SentQueueList[SentQueueIndex].Dequeue();
 
                 Responses++;
                 switch (statusInfo.Status)
@@ -508,10 +553,9 @@ namespace Talvevan
 
         private void GetValueResponse(WatbusAttributes memberAttributes, CallbackStatusInfo statusInfo)
         {
-            int SentQueueIndex = FindExistingSentQueue(statusInfo.UniqueId);
-            if ((SentQueueIndex != 999) && (SentQueueList[SentQueueIndex].Count >= 1))
+            Transaction T = TakeSent(statusInfo.UniqueId);
+            if (T != null)
             {
-                Transaction T = SentQueueList[SentQueueIndex].Dequeue();
 
                 switch (statusInfo.Status)
                 {
@@ -551,10 +595,9 @@ namespace Talvevan
         // GetClass based on a class, instance, all members of that instance
         private void GetClassResponse(DeviceType deviceType, int zone, Dictionary<int, WatbusAttributes> memberCollection, CallbackStatusInfo statusInfo)
         {
-            int SentQueueIndex = FindExistingSentQueue(statusInfo.UniqueId);
-            if ((SentQueueIndex != 999) && (SentQueueList[SentQueueIndex].Count >= 1))
+            Transaction T = TakeSent(statusInfo.UniqueId);
+            if (T != null)
             {
-                Transaction T = SentQueueList[SentQueueIndex].Dequeue();
                 Metrics_ClassReadResponses++;
                 switch (statusInfo.Status)
                 {
@@ -597,10 +640,9 @@ namespace Talvevan
 
         private void GetMultipleResponse(List<WatbusAttributes> memberAttributes, CallbackStatusInfo statusInfo)
         {
-            int SentQueueIndex = FindExistingSentQueue(statusInfo.UniqueId);
-            if ((SentQueueIndex != 999) && (SentQueueList[SentQueueIndex].Count >= 1))
+            Transaction T = TakeSent(statusInfo.UniqueId);
+            if (T != null)
             {
-                Transaction T = SentQueueList[SentQueueIndex].Dequeue();
                 if (T == null)
                 {
                     Metrics_BadClassReadResponses++;
@@ -707,10 +749,9 @@ namespace Talvevan
 
         private void WriteMultipleResponse(List<Cmi> ListOfErrors, CallbackStatusInfo statusInfo)
         {
-            int SentQueueIndex = FindExistingSentQueue(statusInfo.UniqueId);
-            if ((SentQueueIndex != 999) && (SentQueueList[SentQueueIndex].Count >= 1))
+            Transaction T = TakeSent(statusInfo.UniqueId);
+            if (T != null)
             {
-                Transaction T = SentQueueList[SentQueueIndex].Dequeue();
 
                 switch (statusInfo.Status)
                 {
@@ -742,10 +783,9 @@ namespace Talvevan
 
         private void SetValueResponse(WatbusAttributes memberAttributes, CallbackStatusInfo statusInfo)
         {
-            int SentQueueIndex = FindExistingSentQueue(statusInfo.UniqueId);
-            if ((SentQueueIndex != 999) && (SentQueueList[SentQueueIndex].Count >= 1))
+            Transaction T = TakeSent(statusInfo.UniqueId);
+            if (T != null)
             {
-                Transaction T = SentQueueList[SentQueueIndex].Dequeue();
 
                 switch (statusInfo.Status)
                 {
@@ -841,10 +881,9 @@ namespace Talvevan
 
         private void GetClassListResponse(List<int> classList, CallbackStatusInfo statusInfo)
 		{
-            int SentQueueIndex = FindExistingSentQueue(statusInfo.UniqueId);
-            if ((SentQueueIndex != 999) && (SentQueueList[SentQueueIndex].Count >= 1))
+            Transaction T = TakeSent(statusInfo.UniqueId);
+            if (T != null)
             {
-                Transaction T = SentQueueList[SentQueueIndex].Dequeue();
 
                 if (T == null)
                 {
@@ -877,10 +916,9 @@ namespace Talvevan
 
         private void GetFunctionsListResponse(List<int> functionList, CallbackStatusInfo statusInfo)
         {
-            int SentQueueIndex = FindExistingSentQueue(statusInfo.UniqueId);
-            if ((SentQueueIndex != 999) && (SentQueueList[SentQueueIndex].Count >= 1))
+            Transaction T = TakeSent(statusInfo.UniqueId);
+            if (T != null)
             {
-                Transaction T = SentQueueList[SentQueueIndex].Dequeue();
 
                 if (T == null)
                 {
@@ -909,10 +947,9 @@ namespace Talvevan
 
         private void GetClassInstanceResponse(int classId, List<int> InstanceList, CallbackStatusInfo statusInfo)
         {
-            int SentQueueIndex = FindExistingSentQueue(statusInfo.UniqueId);
-            if ((SentQueueIndex != 999) && (SentQueueList[SentQueueIndex].Count >= 1))
+            Transaction T = TakeSent(statusInfo.UniqueId);
+            if (T != null)
             {
-                Transaction T = SentQueueList[SentQueueIndex].Dequeue();
 
                 if (T == null)
                 {
@@ -960,10 +997,9 @@ namespace Talvevan
 
         private void GetMemberListResponse(int classId, List<int> MemberList, CallbackStatusInfo statusInfo)
         {
-            int SentQueueIndex = FindExistingSentQueue(statusInfo.UniqueId);
-            if ((SentQueueIndex != 999) && (SentQueueList[SentQueueIndex].Count >= 1))
+            Transaction T = TakeSent(statusInfo.UniqueId);
+            if (T != null)
             {
-                Transaction T = SentQueueList[SentQueueIndex].Dequeue();
 
                 if (T == null)
                 {
@@ -1004,10 +1040,15 @@ namespace Talvevan
 
         private void GetEnumListResponse(AttributeId Attribute, WatbusAttributes Value, CallbackStatusInfo statusInfo)
         {
-            int SentQueueIndex = FindExistingSentQueue(statusInfo.UniqueId);
-            if ((SentQueueIndex != 999) && (SentQueueList[SentQueueIndex].Count >= 1))
+            Transaction T = TakeSent(statusInfo.UniqueId);
+            if (T != null)
             {
-                Transaction T = SentQueueList[SentQueueIndex].Dequeue();
+                if (statusInfo.Status != CallbackStatus.CompletedSuccessfully)
+                {
+                    Metrics_BadClassReadResponses++;
+                    BadResponses++;
+                    return;
+                }
 
                 // A reply for any other attribute consumes the transaction without returning it.
                 if (Attribute != AttributeId.EnumerationList)
