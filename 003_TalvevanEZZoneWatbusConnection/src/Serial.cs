@@ -564,8 +564,14 @@ namespace Talvevan.EZZone.Watbus.Connection
                 //We timed out.
                 receivePacketInfo.frameType = WatbusLinkFrameType.ReplyTimeout;
                 // On a timeout the frame that was sent is copied back, so the handler receives the
-                // original request together with ReplyTimeout. This reads PacketLastSent, so a
-                // timeout is expected only while a request is outstanding.
+                // original request together with ReplyTimeout. A timeout with no request
+                // outstanding is dropped and its pool entry returned.
+                if (PacketLastSent == null)
+                {
+                    receivePool.Free(receivePacketInfo);
+                    delaySendingNextPacket = false;
+                    return;
+                }
                 size = PacketLastSent.aduFrameSize;
                 Marshal.Copy(PacketLastSent.aduFrame, receivePacketInfo.packet, 0, size);
             }
@@ -683,8 +689,6 @@ namespace Talvevan.EZZone.Watbus.Connection
                             rcvPkt.sourceAddress = (byte) flushAddress;
                             rcvPkt.packetLength = 0;
                             rcvPkt.packetId = flushPacket.packetId;
-                            byte[] rcvBuffer = new byte[0];
-                            rcvPkt.packet = rcvBuffer;
                             rcvPkt.frameType = WatbusLinkFrameType.ReplyTimeout;
                             bool responseQueueLock = false;
                             try
@@ -925,7 +929,7 @@ namespace Talvevan.EZZone.Watbus.Connection
             portScanTime = 10000;
             availableDevices = new List<WatbusLocation>();
             
-            if ((File.Exists("SerialLink64.dll")) || (File.Exists("SerialLink.dll")))
+            if (File.Exists(IntPtr.Size == 8 ? "SerialLink64.dll" : "SerialLink.dll"))
             {
                 portFinderThread = new Thread(new ThreadStart(PortFinderThread));
                 portFinderThread.Name = "PortFinderThread";
@@ -1131,7 +1135,7 @@ namespace Talvevan.EZZone.Watbus.Connection
             // The ranges are 0 to 3, 4 to 11, 12 to 15, and 16 and up. For example, address 12
             // gives zone 1 and address 20 gives zone 5.
             if (address <= 3)
-                zone = address;
+                zone = address + 1;
             else if (address <= 11)
                 zone = address - 3;
             else if (address <= 15)
