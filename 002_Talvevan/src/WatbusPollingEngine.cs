@@ -476,13 +476,14 @@ namespace Talvevan
                                 break;
 
                             case "???":
-                                break;
                             default:
                                 // The exception is caught by the catch below. Nothing is sent,
                                 // and T is taken out of its sent queue with State "Exception".
                                 throw new NotImplementedException(string.Format("Data type {0} not implemented", T.DataType));
                         }
                         break;
+                    default:
+                        throw new NotImplementedException(string.Format("Command {0} not implemented", T.Command));
                 }
             }
             catch
