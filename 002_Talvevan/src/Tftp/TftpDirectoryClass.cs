@@ -33,6 +33,8 @@ namespace Talvevan.Tftp
 
         Timer UpdateTimer;
         string IpAddress;
+        // the device whose directory is being read
+        DeviceClass ReadDevice;
 
         public TftpDirectoryClass()
         {
@@ -76,6 +78,12 @@ namespace Talvevan.Tftp
                     break;
 
                 case "Error":
+                    // The two message lines appear as root nodes of the tree.
+                    if (DirTree != null)
+                    {
+                        DirTree.Nodes.Add("Error");
+                        DirTree.Nodes.Add("No directory Found");
+                    }
                     DirectoryReadStatus = "Idle";
                     break;
 
@@ -134,6 +142,7 @@ namespace Talvevan.Tftp
             if (DirectoryReadStatus != "Idle") return;
 
             DirectoryReadStatus = "Starting";
+            ReadDevice = TargetDevice;
             if (DirTree != null) DirTree.Nodes.Clear();
 
 
@@ -284,8 +293,8 @@ namespace Talvevan.Tftp
         /// </summary>
         private void ParseDirectory()
         {
-            if (DevicesTree.MyTreeView.SelectedNode.Tag == null) return;
-            DeviceClass TargetDevice = (DeviceClass)DevicesTree.MyTreeView.SelectedNode.Tag;
+            if (ReadDevice == null) return;
+            DeviceClass TargetDevice = ReadDevice;
 
             var fileStream = new FileStream(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "WorkingFiles", TargetDevice.DeviceInfo.SerialNumber + "_" + TargetDevice.DeviceInfo.Location, "Directory.csv"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
@@ -513,22 +522,20 @@ namespace Talvevan.Tftp
         }
 
         /// <summary>
-        /// On any transfer error the transfer is cancelled, status returns to Idle, and the tree
-        /// shows two error lines. Errors from closing the writer are ignored.
+        /// On any transfer error the transfer is cancelled and the status set to Error; the next
+        /// timer tick shows two error lines in the tree and returns the status to Idle. Errors from
+        /// closing the writer are ignored.
         /// </summary>
         void Directory_OnError(global::Tftp.Net.ITftpTransfer transfer, global::Tftp.Net.TftpTransferError error)
         {
             TftpErrorPacket packet = new TftpErrorPacket(1, "Not Found");
             transfer.Cancel(packet);
-            DirectoryReadStatus = "Idle";
-            DirTree.Nodes.Add( "Error");
-            DirTree.Nodes.Add("No directory Found");
-
             try
             {
                 if (Writer != null) Writer.Close();
             }
             catch { }
+            DirectoryReadStatus = "Error";
         }
 
         /// <summary>
