@@ -23,7 +23,7 @@ namespace Talvevan
         /// </summary>
         public FileViewerClass()
         {
-
+            CurrentDirRootName = "ConfigFiles";
         }
 
         public void PopulateTreeView()

@@ -24,6 +24,7 @@ namespace Talvevan
         /// </summary>
         public FileViewerClass()
         {
+            CurrentDirRootName = "ConfigFiles";
         }
         public void PopulateTreeView()
         {
