@@ -87,12 +87,12 @@ namespace Talvevan.EZZone.Watbus.Connection
 
 			// Presence is checked relative to the current working directory, so USB and serial
 			// support depend on where the process starts.
-			if ((File.Exists("UsbLink64.dll")) || (File.Exists("UsbLink.dll")))
+			if (File.Exists(IntPtr.Size == 8 ? "UsbLink64.dll" : "UsbLink.dll"))
 			{
 				usbExists = true;
 				Connection.Usb.AvailableLocationsChanged += new EventHandler(AvailableLocations_CollectionChanged);
 			}
-			if ((File.Exists("SerialLink64.dll")) || (File.Exists("SerialLink.dll")))
+			if (File.Exists(IntPtr.Size == 8 ? "SerialLink64.dll" : "SerialLink.dll"))
 			{
 				serialExists = true;
 				Connection.Serial.AvailableLocationsChanged += new EventHandler(AvailableLocations_CollectionChanged);
