@@ -369,7 +369,9 @@ namespace EcatMaster
 
         public void Dispose()
         {
-            m_oJobTask.Abort();
+            Running = false;
+            if (m_oJobTask != null)
+                m_oJobTask.Abort();
         }
 
        /// <summary>
