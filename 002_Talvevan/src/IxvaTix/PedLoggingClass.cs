@@ -94,8 +94,13 @@ namespace Talvevan.IxvaTix
             DelayTimer.Enabled = false;
         }
 
+        /// <summary>
+        /// Rows always use the two-zone layout, so the two-zone header is written.
+        /// </summary>
         public void StartLoggingOneZone()
         {
+            StartLogging2Zone();
+            return;
             try
             {
                 if (!System.IO.Directory.Exists(FilePath))
@@ -307,7 +312,7 @@ namespace Talvevan.IxvaTix
                         // reuses it, which keeps the row's sensor cells in step with this header.
                         sensor.Source = md.Value.EnumValue;
                         sensor.SourceText = SourceToString(sensor.Source);
-                        if (sensor.Source != (ushort)ZoneError.NotPresent && sensor.Source != 0) HeaderStr = HeaderStr + sensor.Name + ",";
+                        if (sensor.Source != (ushort)ZoneError.NotPresent) HeaderStr = HeaderStr + sensor.Name + ",";
                     }
                 }
                 // HasPMP must already be set. DelayTimer_Tick sets it before calling this method,
