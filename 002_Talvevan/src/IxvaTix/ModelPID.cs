@@ -125,9 +125,9 @@ namespace Talvevan.IxvaTix
     //------------------------------
     public void DoPollAllPrints()
       {
-      // The loop reads print numbers 1 to 16 inclusive, one-based, issuing one read per print on
-      // every call.
-      for (byte PrintNumber = 1; PrintNumber <= 16; PrintNumber++)
+      // The loop reads print numbers 1 to 8 inclusive, one-based, this PID's block of 8, issuing
+      // one read per print on every call.
+      for (byte PrintNumber = 1; PrintNumber <= 8; PrintNumber++)
         {
         DoPollPrint(PrintNumber);
         }
