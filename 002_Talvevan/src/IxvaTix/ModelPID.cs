@@ -455,15 +455,15 @@ namespace Talvevan.IxvaTix
       }
 
     //-------------------------------------------------
-    // Does this fault bit need red or black text.
+    // Does this fault bit need white or black text.
     //-------------------------------------------------
     public System.Drawing.Color FaultTextColor()
       {
       // The colour depends only on whether any bit is set, including bits that FaultBitsDecoded
-      // does not name, so the text can be red while the decoded string is empty.
+      // does not name, so the text can be white while the decoded string is empty.
       if (StatusBits == 0) return System.Drawing.Color.Black;
 
-      return System.Drawing.Color.Red;
+      return System.Drawing.Color.White;
       }
 
     public System.Drawing.Color FaultBackgroundColor()
