@@ -2839,6 +2839,7 @@ namespace Talvevan
 
             DeviceClass Device = Trans.Device;
 
+            if (Device == null || Trans.PointsList == null || Trans.PointsList.Count == 0) return;
             Device.DeviceInfo.ModelNumber = Trans.PointsList[0].StringValue;
         }
 
