@@ -293,9 +293,9 @@ namespace Talvevan
                 Trans.Instance = Instance;
                 Trans.DataType = Entry.DataType; //use the same data type as the response packet
                 UserConvertBool = false;
-                // Only Float, REAL and WideEnum are converted. These must match the strings
-                // Protocol.DataTypeToString stores in Entry.DataType. Any other type queues the
-                // transaction with no typed value set and leaves the cell text as it is.
+                // Float, REAL, WideEnum and the integral types are converted. These must match the
+                // strings Protocol.DataTypeToString stores in Entry.DataType. Any other type queues
+                // the transaction with no typed value set and leaves the cell text as it is.
                 switch (Trans.DataType)
                 {
 
@@ -321,6 +321,30 @@ namespace Talvevan
                         if (ushort.TryParse(Entry.MyRow.Cells[WRITE_VALUE_INDEX].Value.ToString(), out v2))
                         {
                             Trans.UWordValue = v2;
+                            UserConvertBool = true;
+                            break;
+                        }
+                        else
+                        {
+                            Entry.MyRow.Cells[WRITE_VALUE_INDEX].Style.BackColor = Color.Red;
+                            continue;
+                        }
+                    case "UByte":
+                    case "Byte":
+                    case "UWord":
+                    case "Word":
+                    case "ULong":
+                    case "Long":
+                    case "Enum":
+                        long v3;
+                        if (long.TryParse(Entry.MyRow.Cells[WRITE_VALUE_INDEX].Value.ToString(), out v3))
+                        {
+                            // Every integral field gets the number, as DeviceClass.WriteSingle does;
+                            // the engine sends the one the type names.
+                            Trans.ByteValue = (byte)v3;
+                            Trans.UWordValue = (ushort)v3;
+                            Trans.LongValue = (int)v3;
+                            Trans.ULongValue = (uint)v3;
                             UserConvertBool = true;
                             break;
                         }
