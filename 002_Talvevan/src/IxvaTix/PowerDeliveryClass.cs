@@ -186,6 +186,11 @@ namespace Talvevan.IxvaTix
                         Grid.Columns[Col.Zone6].Visible = true;
                     }
 
+                    // Rows are addressed by position on every refresh, so no zone count may sort
+                    // them.
+                    foreach (DataGridViewColumn col in Grid.Columns)
+                        col.SortMode = DataGridViewColumnSortMode.NotSortable;
+
                     // Seventeen fixed rows plus nine optional ones fill exactly 26 rows when every
                     // optional member is valid. A further row would index past the end and end the
                     // refresh in the catch.
