@@ -953,7 +953,7 @@ namespace Talvevan.IxvaTix
         }
 
         /// <summary>
-        /// Tag must be the boxed int set by ReadOneSensor. Only class 4 and class 25 points with
+        /// Tag must be the boxed int set by ReadOneSensor. Only class 4, 25 and 26 points with
         /// member 22 update SensorValue; other points leave it as it was.
         /// </summary>
         private void ReadSingleSensor(Transaction Trans)
@@ -970,7 +970,7 @@ namespace Talvevan.IxvaTix
                         case 22: LoggingSensor[i].SensorValue = p.FloatValue; break; // Monitor Input Value
                     }
                 }
-                if (p.Class == 25)
+                if (p.Class == 25 || p.Class == 26)
                 {
                     switch (p.Member)
                     {
