@@ -676,13 +676,13 @@ namespace Talvevan.Mapping
         }
 
         /// <summary>
-        /// Saves the mapping first and then the settings, and closes the form only after both calls
-        /// return.
+        /// Saves the settings first and then the mapping, since the mapping save moves SelectedNode
+        /// on to the next slot; closes the form only after both calls return.
         /// </summary>
         void RmzSensorMappingForm_SaveEverything_Click(object sender, EventArgs e)
         {
-            buttonSaveMapping_Click(sender, e);
             buttonSaveSettings_Click(sender, e);
+            buttonSaveMapping_Click(sender, e);
             this.Close();
         }
     }
