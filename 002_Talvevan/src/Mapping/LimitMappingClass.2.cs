@@ -504,8 +504,8 @@ namespace Talvevan.Mapping
 			byte	Slot;
 			byte	NewBus, NewZone, NewInstance;
 			// All three values are parsed before anything is written. A non-numeric or over-255
-			// entry returns without sending, so a mapping is never partly written. Bus text "3
-			// Modbus" gives 3.
+			// entry is reported and returns without sending, so a mapping is never partly written.
+			// Bus text "3 Modbus" gives 3.
 			try
 			{
 				NewBus		 = Convert.ToByte(EditForm.comboBoxBus.Text.Split(' ')[0]);
@@ -514,6 +514,7 @@ namespace Talvevan.Mapping
 			}
 			catch(System.Exception)
 			{
+				MessageBox.Show("The mapping was not saved. Bus, zone and instance must be whole numbers from 0 to 255.", "Save Mapping", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
 			// The slot comes from the node the form was opened on, not from whatever row has focus
@@ -558,15 +559,16 @@ namespace Talvevan.Mapping
 			try
 			{
 				// Every selected row receives the same form values. An exception on one row stops
-				// the rest of the rows.
+				// the rest of the rows, and the user is told.
 				foreach(Node Node in TreeGrid.NodesSelection)
 				{
 					byte	Instance = Convert.ToByte(Node[0].ToString().Split(' ')[1]);
 					WriteToSlot(Instance, EditForm);
 				}
 			}
-			catch(System.Exception)
+			catch(System.Exception ex)
 			{
+				MessageBox.Show("The settings were not saved to all selected slots: " + ex.Message, "Save Settings", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 
