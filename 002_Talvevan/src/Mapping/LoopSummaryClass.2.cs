@@ -574,8 +574,8 @@ namespace Talvevan.Mapping
             {
                 Cmi item = new Cmi();
                 item.ClassId = 0xc2;
-                // Members 0x18, 0x3b and 0x35 are the ones RefreshGrid tests for the heat %AOut,
-                // aux sensor and aux Din columns.
+                // Members 0x18, 0x3b, 0x2b and 0x35 are the ones RefreshGrid tests for the heat
+                // %AOut, aux sensor, aux AOut and aux Din columns.
                 item.MemberId = 0x18;
                 item.InstanceId = classData.Instance;
                 ClassesToRead.Add(item);
@@ -588,6 +588,16 @@ namespace Talvevan.Mapping
                 Cmi item = new Cmi();
                 item.ClassId = 0xc2;
                 item.MemberId = 0x3b;
+                item.InstanceId = classData.Instance;
+                ClassesToRead.Add(item);
+            }
+            RmzDevice.ReadRandom( ClassesToRead, AttribList, PollComplete ) ;
+            ClassesToRead = new List<Cmi>();
+            foreach (ClassDataClass classData in All4000Classes)
+            {
+                Cmi item = new Cmi();
+                item.ClassId = 0xc2;
+                item.MemberId = 0x2b;
                 item.InstanceId = classData.Instance;
                 ClassesToRead.Add(item);
             }
@@ -620,7 +630,7 @@ namespace Talvevan.Mapping
                 Cmi cmi = new Cmi() ;
 
                 // Member 0x11 (17) feeds the control input reading, 0x15 (21) the CT, 0x13 (19)
-                // the heat outputs and 0x19 the aux Din bits.
+                // the heat outputs, 0x17 (23) the aux AOut and 0x19 the aux Din bits.
                 cmi.ClassId = 0xe0 ;
                 cmi.MemberId = 0x0011 ;
                 cmi.InstanceId = ClassData.Instance ;
@@ -657,6 +667,17 @@ namespace Talvevan.Mapping
                 Cmi item = new Cmi();
                 item.ClassId = 0xe0;
                 item.MemberId = 0x13;
+                item.InstanceId = classData.Instance;
+                ClassesToRead.Add(item);
+            }
+            RmzDevice.ReadRandom( ClassesToRead, AttribList, PollComplete ) ;
+
+            ClassesToRead = new List<Cmi>();
+            foreach (ClassDataClass classData in All4000Classes)
+            {
+                Cmi item = new Cmi();
+                item.ClassId = 0xe0;
+                item.MemberId = 0x17;
                 item.InstanceId = classData.Instance;
                 ClassesToRead.Add(item);
             }
