@@ -193,7 +193,7 @@ namespace Talvevan.Mapping
             //Check For Top Level
 
             Node focusedNode = TreeView.FocusedNode;
-            if (focusedNode.Tag == null)
+            if (focusedNode == null || focusedNode.Tag == null)
                 return;
 
             // Device and class rows carry a DeviceClass or ClassInfoClass tag, so this cast turns

@@ -180,7 +180,7 @@ namespace Talvevan.Mapping
             TreeListView Browser = sender as TreeListView;
             Node N = Browser.FocusedNode;
 
-            if (N.Tag == null)
+            if (N == null || N.Tag == null)
                 return;
 
             MemberDataClass MData = N.Tag as MemberDataClass;

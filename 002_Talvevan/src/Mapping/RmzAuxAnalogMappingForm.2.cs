@@ -206,7 +206,7 @@ namespace Talvevan.Mapping
             Node node = tView.FocusedNode;
             // Device and class rows carry other Tag types, so the cast below gives null and they
             // are ignored.
-            if (node.Tag != null)
+            if (node != null && node.Tag != null)
             {
                 MemberDataClass Member = node.Tag as MemberDataClass;
 

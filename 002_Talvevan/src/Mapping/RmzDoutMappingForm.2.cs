@@ -181,7 +181,7 @@ namespace Talvevan.Mapping
         {
             TreeListView tree = sender as TreeListView;
             Node focusedNode = tree.FocusedNode;
-            if (focusedNode.Tag == null)
+            if (focusedNode == null || focusedNode.Tag == null)
                 return;
             MemberDataClass md = focusedNode.Tag as MemberDataClass;
             if (md == null)

@@ -197,7 +197,7 @@ namespace Talvevan.Mapping
 
             // Device and class rows carry other tag types and are ignored, so only a point row
             // fills the mapping fields.
-            if (node.Tag == null)
+            if (node == null || node.Tag == null)
                 return;
 
             MemberDataClass md = node.Tag as MemberDataClass;

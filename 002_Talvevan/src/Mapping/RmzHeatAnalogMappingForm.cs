@@ -187,7 +187,7 @@ namespace Talvevan.Mapping
             //Check For Top Level
 
             Node focusedNode = TreeView.FocusedNode;
-            if (focusedNode.Tag == null)
+            if (focusedNode == null || focusedNode.Tag == null)
                 return;
 
             // Device and class rows carry other tag types, so this cast ignores them and only

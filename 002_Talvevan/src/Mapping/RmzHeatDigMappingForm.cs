@@ -190,9 +190,8 @@ namespace Talvevan.Mapping
             BrowserView = sender as TreeListView;
             Node SelectedNode;
             SelectedNode = BrowserView.FocusedNode;
-            // FocusedNode must not be null. Device and class rows fail the MemberDataClass cast
-            // and return.
-            if (SelectedNode.Tag == null) return;
+            // Device and class rows fail the MemberDataClass cast and return.
+            if (SelectedNode == null || SelectedNode.Tag == null) return;
             MemberDataClass CurrentMember = SelectedNode.Tag as MemberDataClass;
             if (CurrentMember == null) return;
       
@@ -365,8 +364,7 @@ namespace Talvevan.Mapping
         }
         /// <summary>
         /// Each selected node gets one WriteRandom holding three writes in this order: member 5 =
-        /// 62 (U16), member 12 = 0 (U8), member 6 = 1 (U8). Every selected node must be a point
-        /// row. A device or class row makes AppliedParameter null, and the next line throws.
+        /// 62 (U16), member 12 = 0 (U8), member 6 = 1 (U8). Device and class rows are skipped.
         /// </summary>
         private void UnenrollOutput(NodesSelection Nodes)
         {
@@ -376,6 +374,8 @@ namespace Talvevan.Mapping
                 //Get information from the node
                 List<WatbusAttributes> WriteInformation = new List<WatbusAttributes>();
                 MemberDataClass AppliedParameter = SelectedNode.Tag as MemberDataClass;
+                if (AppliedParameter == null)
+                    continue;
                 DeviceClass AppliedDevice = AppliedParameter.Device;
 
                 //Unlock Network

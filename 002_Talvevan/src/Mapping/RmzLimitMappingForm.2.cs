@@ -226,7 +226,7 @@ namespace Talvevan.Mapping
 			// What device is in focus?
 			Node DevNode = tree.FocusedNode;
 			// Device and class rows fail the cast below and leave without changing any field.
-			if (DevNode.Tag == null) return;
+			if (DevNode == null || DevNode.Tag == null) return;
 
 			MemberDataClass member = DevNode.Tag as MemberDataClass;
 			if (member == null) return;

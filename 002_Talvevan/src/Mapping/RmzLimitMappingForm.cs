@@ -228,10 +228,10 @@ namespace Talvevan.Mapping
             TreeListView BrowserView;
             BrowserView = sender as TreeListView;
             Node SelectedNode;
-            // FocusedNode must not be null. Device and class rows carry tags that are not
-            // MemberDataClass, so the as-cast yields null and the handler returns.
+            // Device and class rows carry tags that are not MemberDataClass, so the as-cast
+            // yields null and the handler returns.
             SelectedNode = BrowserView.FocusedNode;
-            if (SelectedNode.Tag == null) return;
+            if (SelectedNode == null || SelectedNode.Tag == null) return;
             MemberDataClass CurrentMember = SelectedNode.Tag as MemberDataClass;
             if (CurrentMember == null) return;
 

@@ -322,7 +322,7 @@ namespace Talvevan.Mapping
             Node ni = ci.FocusedNode;
 
             // Check to see if the node is a well formed member data class
-            if (ni.Tag == null) return;
+            if (ni == null || ni.Tag == null) return;
             // Device rows carry a DeviceClass and class rows carry a ClassInfoClass, so
             // double-clicking them returns here without touching the fields.
             MemberDataClass md = ni.Tag as MemberDataClass;
