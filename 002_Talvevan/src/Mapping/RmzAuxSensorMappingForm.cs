@@ -376,13 +376,15 @@ namespace Talvevan.Mapping
                         }
                         else if (member.ClassId == 0x0037) //AI Sensor
                         {
-                            // Class 0x0037 reads 0x0006, 0x000B and 0x000A without a null check,
-                            // so its instances must carry all three.
+                            // Class 0x0037 reads 0x0006 without a null check, so its instances
+                            // must carry it; the scale cells are written only when polled.
                             nodePointType[2] = ErrorToString(member.ParentClassInstance.FindMember(0x0002).Value.Byte);
                             nodePointType[3] = member.ParentClassInstance.FindMember(0x0005).Value.EnumString;
                             nodePointType[4] = member.ParentClassInstance.FindMember(0x0006).Value.EnumString;
-                            nodePointType[5] = member.ParentClassInstance.FindMember(0x000B).Value.Float.ToString("F2");
-                            nodePointType[6] = member.ParentClassInstance.FindMember(0x000A).Value.Float.ToString("F2");
+                            if (member.ParentClassInstance.FindMember(0x000B) != null)
+                                nodePointType[5] = member.ParentClassInstance.FindMember(0x000B).Value.Float.ToString("F2");
+                            if (member.ParentClassInstance.FindMember(0x000A) != null)
+                                nodePointType[6] = member.ParentClassInstance.FindMember(0x000A).Value.Float.ToString("F2");
                         }
                         else if (member.ClassId == 0x0039) //AI thermocouple
                         {
