@@ -86,7 +86,13 @@ namespace ModbusProtocol
                             PingReply PingResult = PingRequest.Send(SlaveIPAddress, 500);
                             if (PingResult.Status == IPStatus.Success)
                             {
-                                // Connect to slave
+                                // Connect to slave. A client that was connected once cannot connect
+                                // again, so a fresh one is made.
+                                ModbusSocket.Close();
+                                ModbusSocket = new TcpClient();
+                                ModbusSocket.ReceiveBufferSize = 2048;
+                                ModbusSocket.SendBufferSize = 2048;
+                                ModbusSocket.SendTimeout = 100;
                                 ModbusSocket.Connect(SlaveIPAddress, 502);
                             }
                         }
