@@ -206,27 +206,37 @@ namespace Talvevan.Services
                 Reader = new StreamReader(FileName);
                 String Line;
 
-                // Skip the header line
-                Line = Reader.ReadLine();
+                try
+                {
+                    // Skip the header line
+                    Line = Reader.ReadLine();
 
-                // Next line is the model, first line of data
-                Line = Reader.ReadLine();
-                if (Line == null) return;
+                    // Next line is the model, first line of data
+                    Line = Reader.ReadLine();
 
-                 // On the second line, hex characters 24-25 hold the hardware ID and 26-31 hold
-                 // three version bytes. For example 01 0A 03 gives "1.10.3".
-                 FileHardwareId = Byte.Parse(Line.Substring(24, 2), System.Globalization.NumberStyles.HexNumber);
-                FileVersion = Byte.Parse(Line.Substring(26, 2), System.Globalization.NumberStyles.HexNumber).ToString() + "." +
-                            Byte.Parse(Line.Substring(28, 2), System.Globalization.NumberStyles.HexNumber).ToString() + "." +
-                            Byte.Parse(Line.Substring(30, 2), System.Globalization.NumberStyles.HexNumber).ToString();
+                     // On the second line, hex characters 24-25 hold the hardware ID and 26-31 hold
+                     // three version bytes. For example 01 0A 03 gives "1.10.3".
+                     FileHardwareId = Byte.Parse(Line.Substring(24, 2), System.Globalization.NumberStyles.HexNumber);
+                    FileVersion = Byte.Parse(Line.Substring(26, 2), System.Globalization.NumberStyles.HexNumber).ToString() + "." +
+                                Byte.Parse(Line.Substring(28, 2), System.Globalization.NumberStyles.HexNumber).ToString() + "." +
+                                Byte.Parse(Line.Substring(30, 2), System.Globalization.NumberStyles.HexNumber).ToString();
 
 
-                Int32 NameLength = Byte.Parse(Line.Substring(36, 2), System.Globalization.NumberStyles.HexNumber);
+                    Int32 NameLength = Byte.Parse(Line.Substring(36, 2), System.Globalization.NumberStyles.HexNumber);
 
-                // Reads NameLength minus one characters, at two hex digits each, from column 38.
-                // For example length 5 takes 8 hex digits and gives 4 characters.
-                Model = ConvertHex(Line.Substring(38, NameLength * 2 - 2));
-                Reader.Close();
+                    // Reads NameLength minus one characters, at two hex digits each, from column 38.
+                    // For example length 5 takes 8 hex digits and gives 4 characters.
+                    Model = ConvertHex(Line.Substring(38, NameLength * 2 - 2));
+                }
+                catch (Exception)
+                {
+                    FileHardwareId = 0;
+                    ListBoxStatus.Items.Add("Invalid File");
+                }
+                finally
+                {
+                    Reader.Close();
+                }
                 CheckCompatibility();
                 RefreshLabels();
             }
