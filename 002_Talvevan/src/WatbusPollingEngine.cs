@@ -644,11 +644,6 @@ namespace Talvevan
             Transaction T = TakeSent(statusInfo.UniqueId);
             if (T != null)
             {
-                if (T == null)
-                {
-                    Metrics_BadClassReadResponses++;
-                    return;
-                }
                 Metrics_ClassReadResponses++;
                 switch (statusInfo.Status)
                 {
@@ -885,12 +880,6 @@ namespace Talvevan
             Transaction T = TakeSent(statusInfo.UniqueId);
             if (T != null)
             {
-
-                if (T == null)
-                {
-                    return;
-                }
-
                 switch (statusInfo.Status)
                 {
                     case CallbackStatus.CompletedSuccessfully:
@@ -920,12 +909,6 @@ namespace Talvevan
             Transaction T = TakeSent(statusInfo.UniqueId);
             if (T != null)
             {
-
-                if (T == null)
-                {
-                    return;
-                }
-
                 switch (statusInfo.Status)
                 {
                     case CallbackStatus.CompletedSuccessfully:
@@ -951,12 +934,6 @@ namespace Talvevan
             Transaction T = TakeSent(statusInfo.UniqueId);
             if (T != null)
             {
-
-                if (T == null)
-                {
-                    return;
-                }
-
                 // A reply for another class marks the transaction "Misaligned" and drops it. It
                 // has already been dequeued, so it is not returned.
                 if (classId != T.Class)
@@ -1001,12 +978,6 @@ namespace Talvevan
             Transaction T = TakeSent(statusInfo.UniqueId);
             if (T != null)
             {
-
-                if (T == null)
-                {
-                    return;
-                }
-
                 if (classId != T.Class)
                 {
                     T.State = "Misaligned";
