@@ -557,8 +557,6 @@ namespace Talvevan
                 Param.Written = "Yes";
 
             // A response counts toward completion whatever its State is.
-            if (Trans.State != "Success")
-            { }
 
             DownloadProgressBarValue++;
 
