@@ -246,6 +246,29 @@ namespace Talvevan.Tests
                 DashboardCoreTests.PumpUntil(() => (string)AssemblyRow(form, "dataGridViewAssemblyWrite", 1).Cells["columnAssemblyWriteValue"].Value == "64.5");
                 Assert.Equal(64.5f, DeviceParameterTests.SimValue(0x81, 0x2D, 2));
                 Assert.Equal("64.5", AssemblyRow(form, "dataGridViewAssemblyWrite", 1).Cells["columnAssemblyWriteValue"].Value);
+
+                // an enum slot's typed number is what reaches the device
+                row = AssemblyRow(form, "dataGridViewAssemblyWrite", 2);
+                row.Cells["columnAssemblyWriteClass"].Value = "129";
+                row.Cells["columnAssemblyWriteMember"].Value = "36";
+                row.Cells["columnAssemblyWriteInstance"].Value = "2";
+                Press(form, "buttonAssemblyWriteAccept");
+                Press(form, "buttonAssemblyWriteSetup");
+                Press(form, "buttonAssemblyReadAll");
+                DashboardCoreTests.PumpUntil(() => (string)AssemblyRow(form, "dataGridViewAssemblyWrite", 2).Cells["columnAssemblyWriteDataType"].Value == "Enum");
+                int other = (int)DeviceParameterTests.SimValue(0x81, 0x24, 2) == 62 ? 63 : 62;
+                AssemblyRow(form, "dataGridViewAssemblyWrite", 2).Cells["columnAssemblyWriteWriteValue"].Value = other.ToString();
+                Press(form, "buttonAssemblyWriteValues");
+                DashboardCoreTests.PumpUntil(() => (int)DeviceParameterTests.SimValue(0x81, 0x24, 2) == other);
+                Assert.Equal(other, DeviceParameterTests.SimValue(0x81, 0x24, 2));
+
+                // a member the device does not have is refused, not shown as accepted
+                row = AssemblyRow(form, "dataGridViewAssemblyWrite", 3);
+                row.Cells["columnAssemblyWriteClass"].Value = "129";
+                row.Cells["columnAssemblyWriteMember"].Value = "250";
+                row.Cells["columnAssemblyWriteInstance"].Value = "1";
+                Press(form, "buttonAssemblyWriteAccept");
+                Assert.Equal(System.Drawing.Color.Red, AssemblyRow(form, "dataGridViewAssemblyWrite", 3).Cells["columnAssemblyWriteClass"].Style.BackColor);
             });
         }
 

@@ -130,6 +130,18 @@ namespace Talvevan.Tests
         }
 
         [Fact]
+        public void DiscoveryAsksForTheDetailsOfEveryDevicePastTheTwentyFirst()
+        {
+            DiscoveryServiceClass discovery = new DiscoveryServiceClass();
+            discovery.DevicesRef = Enumerable.Range(0, 25).Select(i => new DeviceClass { DiscoveryState = "Discovering", ClassesKnown = true }).ToList();
+            MethodInfo pass = typeof(DiscoveryServiceClass).GetMethod("GetMemberDetails", BindingFlags.Instance | BindingFlags.NonPublic);
+            // a pass that stops at the limit counts as sent, so the next tick goes on
+            Assert.NotEqual(0, (int)pass.Invoke(discovery, null));
+            pass.Invoke(discovery, null);
+            Assert.All(discovery.DevicesRef, d => Assert.Equal("Complete", d.DiscoveryState));
+        }
+
+        [Fact]
         public void APortWithNoControllerFindsNothing()
         {
             Environment.SetEnvironmentVariable("DEVICESIM_PORT", "44899");
@@ -179,6 +191,10 @@ namespace Talvevan.Tests
                 // model number falls back to "---"
                 EtherCATDeviceInfoClass nobody = new EtherCATDeviceInfoClass { FixedAddress = 999 };
                 Assert.Equal("---", slaves[0].EtherCATDevice.MyEtherCatMaster.GetModelNumber(nobody));
+                // a write that no slave takes comes back failed
+                EtherCatClientClass client = new EtherCatClientClass { EcatMaster = slaves[0].EtherCATDevice.MyEtherCatMaster };
+                client.HandleTransaction(new Transaction { Command = "WriteSingle", EcatDevice = nobody, CoeIndex = 0x2000, Member = 0x2D, DataType = "Float" });
+                Assert.Equal("Exception", client.GetNextResponse().State);
             });
         }
     }

@@ -230,6 +230,13 @@ namespace Talvevan.Tests
                 Assert.Equal(63, mode.Value.EnumValue);
                 Assert.Equal("Auto", mode.Value.EnumString);
                 Assert.Equal(8, mode.TreeNode.ImageId);   // pending: the tab is offline
+
+                // a device without input classes opens an empty Null PV form whose buttons do nothing
+                file.TreeGrid.FocusedNode = file.FindParamViaCMI(0x81, 0x23, 1).TreeNode;
+                GridMenu(file, "Null PV");
+                ((Button)typeof(NullPvForm).GetField("buttonDoNull", Hidden).GetValue(file.NullForm)).PerformClick();
+                ((Button)typeof(NullPvForm).GetField("buttonClearOffsets", Hidden).GetValue(file.NullForm)).PerformClick();
+                file.NullForm.Close();
             }
             finally
             {

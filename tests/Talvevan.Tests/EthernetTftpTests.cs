@@ -173,6 +173,8 @@ namespace Talvevan.Tests
                 }
                 devices.SelectedNode = null;
                 devices.SelectedNode = node;
+                // the listing shown is the read device's, even when the selection is cleared during the read
+                devices.SelectedNode = null;
                 DashboardCoreTests.PumpUntil(() => Texts(dir.Nodes).Count == 7);
                 Assert.Equal(new[] { "ram:||", "Logs||", "|Events.txt|117", "|Old.txt|120", "|Temperature.csv|2592", "Config||", "|Network.txt|53" }, Texts(dir.Nodes));
                 Assert.Equal("ram:\\Logs\\Temperature.csv", dir.Nodes[0].Nodes[0].Nodes[2].Tag);

@@ -153,10 +153,21 @@ namespace Talvevan.Tests
                 Assert.EndsWith("Incompatible File", Find<Label>(form, "labelFlashFile").Text);
                 Find<Button>(form, "buttonFlashload").PerformClick();
                 Assert.Equal("File incompatible with Device", status.Items.Cast<string>().Last());
+                // a file that ends after its header line is invalid
+                string headerOnly = Path.GetFullPath("header-only.s19");
+                File.WriteAllText(headerOnly, "S00600004844521B\n");
+                examine.Invoke(form.FlashLoad, new object[] { headerOnly });
+                Assert.Equal("Invalid File", status.Items.Cast<string>().Last());
+                File.Delete(headerOnly);
 
                 Find<TextBox>(form, "textBoxFlashFile").Text = good;
                 examine.Invoke(form.FlashLoad, new object[] { good });
                 Assert.Contains("Revision:   6.1.2", Find<Label>(form, "labelFlashFile").Text);
+                // a click on a row without a device leaves none to flash
+                typeof(TreeView).GetMethod("OnNodeMouseClick", Hidden).Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(node.Parent, MouseButtons.Left, 1, 0, 0) });
+                Find<Button>(form, "buttonFlashload").PerformClick();
+                Assert.Equal("No Device Selected", status.Items.Cast<string>().Last());
+                typeof(TreeView).GetMethod("OnNodeMouseClick", Hidden).Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0) });
                 Find<Button>(form, "buttonFlashload").PerformClick();
                 DashboardCoreTests.PumpUntil(() => status.Items.Contains("Program Complete") || status.Items.Contains("Programming FAILED"));
                 List<string> lines = status.Items.Cast<string>().Select(l => l.Trim()).ToList();

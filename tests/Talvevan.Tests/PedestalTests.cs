@@ -156,6 +156,12 @@ namespace Talvevan.Tests
                 Click(form, "buttonPedReadRtoT1");
                 PumpUntil(() => zone1.Table[5].Offset == 7f && zone1.R_Ro_Table[2].R == 16.5f);
                 Assert.Equal(7f, zone1.Table[5].Offset);
+
+                // the wafer TC null takes the wafer TC sensor's reading as the row's TC
+                PumpUntil(() => ped.Device.FindParamViaCMI(129, 67, 1).Valid);
+                zone1.Grid.CurrentCell = zone1.Grid.Rows[3].Cells[4];
+                zone1.Grid.ContextMenuStrip.Items[1].PerformClick();
+                Assert.Equal(248.5f, zone1.Table[3].Tc);
             });
         }
 
@@ -167,6 +173,8 @@ namespace Talvevan.Tests
                 DataGridView power = ped.PowerDelivery.Grid;
                 PumpUntil(() => Cell(power, "Max Load Voltage", Col.Inner) == "208.0" && Cell(power, "Heater Voltage", Col.Outer) == "118.5");
                 Assert.Equal("208.0", Cell(power, "Max Load Voltage", Col.Inner));
+                // Model Request keeps its own row, below Output Level's
+                Assert.Equal("45.00", Cell(power, "Model Request", Col.Inner));
                 DataGridViewCell limit = Row(power, "Max Load Voltage").Cells[Col.Outer];
                 limit.Value = "200";
                 limit.Style.ForeColor = System.Drawing.Color.Red;
@@ -202,6 +210,8 @@ namespace Talvevan.Tests
             {
                 string folder = Path.GetFullPath("PedDataLogs");
                 if (Directory.Exists(folder)) Directory.Delete(folder, true);
+                // the file starts once the sources of the two metrology groups are read
+                PumpUntil(() => ped.Metrology.Groups.Take(2).All(g => ped.Device.FindParamViaCMI(134, g.Sensor.Last().SourceMemberId, g.Instance).Value.EnumValue == (ushort)ZoneError.NotPresent));
                 Click(form, "buttonPedStartLogging");
                 Func<string[]> lines = () => Directory.Exists(folder) ? Directory.GetFiles(folder, "*.csv").SelectMany(f =>
                 {
@@ -213,6 +223,8 @@ namespace Talvevan.Tests
                 string[] all = lines();
                 Assert.True(all.Length >= 3);
                 Assert.Contains("249.8", all.Last());
+                // every row cell sits under a heading
+                Assert.Equal(all[0].Split(',').Length, all.Last().Split(',').Length);
             });
         }
 
@@ -236,6 +248,9 @@ namespace Talvevan.Tests
                 PumpUntil(() => Cell(ats, "Line Voltage", 1) == "208.0" && Cell(ats, "TC Sensor Temp.", 2) == "239.7");
                 Assert.Equal("41.5", Cell(ats, "HeatSink Temp", 1));
                 Assert.Equal("735.0", Cell(ats, "Wattage", 2));
+                // a click that leaves no cell selected does nothing
+                ats.ClearSelection();
+                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(ats, new object[] { EventArgs.Empty });
 
                 // the gains of class 211 are read per zone and written from the zone's New column
                 ShowPage(form, "Calibration");
@@ -292,6 +307,8 @@ namespace Talvevan.Tests
                 DataGridView grid = ped.Protection.Grid;
                 PumpUntil(() => Cell(grid, "Inner to Outer PV", 5) == "10.20");
                 Assert.Equal("OK", Cell(grid, "Inner to Outer PV", 1));
+                // rows are addressed by position, so a header click may not reorder them
+                Assert.All(grid.Columns.Cast<DataGridViewColumn>(), c => Assert.Equal(DataGridViewColumnSortMode.NotSortable, c.SortMode));
                 // an ended edit marks the cell red; Write sends the red cells to their members
                 DataGridViewCell max = Row(grid, "Inner to Outer PV").Cells[8];
                 max.Value = "15";

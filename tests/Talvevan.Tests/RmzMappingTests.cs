@@ -124,10 +124,22 @@ namespace Talvevan.Tests
                 Node row = form.RmzLoopMapping.TreeGrid.Nodes[2];
                 DashboardCoreTests.PumpUntil(() => "200".Equals(row[3]));
                 Assert.Equal(new object[] { "1 Backplane", "200", "1" }, new[] { row[2], row[3], row[4] });
+                // Save Everything puts the settings on the slot shown, before the mapping moves on
+                edit.buttonSaveEverything.PerformClick();
+                DashboardCoreTests.PumpUntil(() => Entry(rmz, Slot(0x8000, 4), 17) == 2 || Entry(rmz, Slot(0x8000, 5), 17) == 2);
+                Assert.Equal(new[] { 2, 0 }, new[] { Entry(rmz, Slot(0x8000, 4), 17), Entry(rmz, Slot(0x8000, 5), 17) });
 
                 Find<TabControl>(form, "tabControlRmzMapping").SelectedTab = Find<TabPage>(form, "tabPageLoopSummary");
                 DashboardCoreTests.PumpUntil(() => "75.50".Equals(summary[1]));
                 Assert.Equal(new object[] { "75.50", "0 None" }, new[] { summary[1], summary[2] });
+                // the control input's error comes from the slot's status
+                rmz.EtherCATDevice.MyEtherCatMaster.eCatSetSDO(new WatloweCatMasterClass.tSdoParams
+                {
+                    SlaveAddress = rmz.EtherCATDevice.FixedAddress, ObjIndex = Slot(0x6000, 3), ObjSubIndex = 3,
+                    SdoData = BitConverter.GetBytes(1), SdoDataLength = 4, SdoTimeoutMs = 80
+                });
+                DashboardCoreTests.PumpUntil(() => "1 Open".Equals(summary[2]));
+                Assert.Equal("1 Open", summary[2]);
             });
         }
 
@@ -184,6 +196,14 @@ namespace Talvevan.Tests
             {
                 RmzDoutMappingForm edit = OpenFromSummary<RmzDoutMappingForm>(form, 10, 2, "tabPageDout");
                 SaveMapping(edit, rmz, 2, 0x38, 1, 2);
+                // slot 1's output states 2 show as the bits 0010
+                rmz.EtherCATDevice.MyEtherCatMaster.eCatSetSDO(new WatloweCatMasterClass.tSdoParams
+                {
+                    SlaveAddress = rmz.EtherCATDevice.FixedAddress, ObjIndex = Slot(0x7000, 1), ObjSubIndex = 0x14,
+                    SdoData = BitConverter.GetBytes(2), SdoDataLength = 4, SdoTimeoutMs = 80
+                });
+                DashboardCoreTests.PumpUntil(() => "0010".Equals(form.RmzDoutMapping.TreeGrid.Nodes[0][5]));
+                Assert.Equal("0010", form.RmzDoutMapping.TreeGrid.Nodes[0][5]);
             });
         }
 
@@ -222,6 +242,9 @@ namespace Talvevan.Tests
                 form.RmzAlarm2Mapping.StartAtSlot = 5;
                 DashboardCoreTests.PumpUntil(() => Application.OpenForms.OfType<RmzAlarm2MappingForm>().Any());
                 RmzAlarm2MappingForm two = Application.OpenForms.OfType<RmzAlarm2MappingForm>().Single();
+                // a double-click with no row focused does nothing
+                two.BrowserGrid.FocusedNode = null;
+                typeof(Control).GetMethod("OnDoubleClick", Hidden).Invoke(two.BrowserGrid, new object[] { EventArgs.Empty });
                 two.textBoxCycleTime.Text = "2.5";
                 two.buttonSaveSettings.PerformClick();
                 DashboardCoreTests.PumpUntil(() => CycleTime(rmz, 5) == 2.5f);

@@ -275,6 +275,33 @@ namespace Talvevan.Tests
         }
 
         [Fact]
+        public void ThePollingEnginePairsEachReplyWithItsRequestAfterAWriteItCannotSend()
+        {
+            With(InterfaceType.Serial, wc =>
+            {
+                Talvevan.WatbusClientClass client = new Talvevan.WatbusClientClass();
+                Talvevan.WatbusPollingEngine engine = new Talvevan.WatbusPollingEngine { Client = client };
+                try
+                {
+                    WatbusEventArgs device = new WatbusEventArgs { deviceType = Controller, zone = 1, name = "C", busLocation = "L" };
+                    // a slot of a type the assembly builder names "???" is queued, but cannot be sent
+                    Talvevan.Transaction unsent = new Talvevan.Transaction { Command = "WriteSingle", DataType = "???", Class = 0x81, Instance = 1, Member = 0x2D, WatbusDevice = device, Connection = wc };
+                    Talvevan.Transaction read = new Talvevan.Transaction { Command = "ReadSingle", Class = 0x83, Instance = 1, Member = 5, WatbusDevice = device, Connection = wc };
+                    client.TxQueue.Enqueue(unsent);
+                    client.TxQueue.Enqueue(read);
+                    Talvevan.Transaction reply = null;
+                    for (int i = 0; i < 200 && !client.RxQueue.TryDequeue(out reply); i++)
+                        Thread.Sleep(50);
+                    Assert.Same(read, reply);
+                }
+                finally
+                {
+                    engine.Terminate();
+                }
+            });
+        }
+
+        [Fact]
         public void ExceptionRepliesAndSilentControllersEndTheCall()
         {
             With(InterfaceType.Serial, wc =>
