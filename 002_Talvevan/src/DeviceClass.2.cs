@@ -565,7 +565,7 @@ namespace Talvevan
                         MemberData.Device = this;
                         MemberData.Value.WatbusDictionaryRef = WatbusDictionary;
                         
-                        ParseFileLine(MemberData, Line, Header);
+                        if (ParseFileLine(MemberData, Line, Header) == null) continue;
                         MemberDetailsClass MM = WatbusDictionary.GetMemberDetails(MemberData.ClassId, MemberData.MemberId);
                         if(MM != null)
                             MemberData.DisplayLevel = MM.DisplayLevel;
@@ -910,7 +910,7 @@ namespace Talvevan
                 }
 
                 TreeGrid.Nodes[0].Expand();
-                TreeGrid.Nodes[0].Nodes[0].Expand();
+                if (TreeGrid.Nodes[0].Nodes.Count > 0) TreeGrid.Nodes[0].Nodes[0].Expand();
             }
 
             return TreeGrid;

@@ -681,8 +681,8 @@ namespace Talvevan
                         MemberData.Value.WatbusDictionaryRef = WatbusDictionary;
 
                         // ParseFileLine fills MemberData in place. Column order in the file does
-                        // not matter, only the heading names.
-                        ParseFileLine(MemberData, File_Lne, Line);
+                        // not matter, only the heading names. A short or bad line adds no member.
+                        if (ParseFileLine(MemberData, File_Lne, Line) == null) continue;
                         
                         MemberDetailsClass MDC = WatbusDictionary.GetMemberDetails(MemberData.ClassId, MemberData.MemberId);
 
@@ -1083,7 +1083,7 @@ namespace Talvevan
                 }
                 // Expands only the first class and its first child; the rest start collapsed.
                 TreeGrid.Nodes[0].Expand();
-                TreeGrid.Nodes[0].Nodes[0].Expand();
+                if (TreeGrid.Nodes[0].Nodes.Count > 0) TreeGrid.Nodes[0].Nodes[0].Expand();
             }
 
             return TreeGrid;
@@ -2511,7 +2511,7 @@ namespace Talvevan
                     ReadRandom(Cmis, AttributesToRequest, new Callback(ReadRandomValueResponse), UserHandler);
                     Count = 0;
                     AttributesToRequest = new List<AttributeId>();
-                    AttributesToRequest.Add(AttributeId.Value);
+                    AttributesToRequest.Add(RequestedAttribute);
                     Cmis = new List<Cmi>();
                 }
             }

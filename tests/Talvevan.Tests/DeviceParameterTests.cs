@@ -254,8 +254,11 @@ namespace Talvevan.Tests
                 DeviceClass first = new DeviceClass("OffLine");
                 first.LoadFromFile("rules.csv", path, new TabControl());
                 first.WriteToFile(again);
+                // a short row and an empty line add no member
+                File.AppendAllText(again, Environment.NewLine + "Short,1" + Environment.NewLine);
                 DeviceClass second = new DeviceClass("OffLine");
                 second.LoadFromFile("again.csv", again, new TabControl());
+                Assert.Equal(6, second.ClassesInfo.SelectMany(c => c.ClassData).SelectMany(d => d.MemberData).Count());
 
                 List<MemberDataClass> members = first.ClassesInfo.SelectMany(c => c.ClassData).SelectMany(d => d.MemberData).ToList();
                 Assert.Equal(6, members.Count);
@@ -269,6 +272,14 @@ namespace Talvevan.Tests
                     Assert.Equal(m.Value.EnumString, loaded.Value.EnumString);
                 }
                 Assert.Equal("Auto", second.FindParamViaCMI(0x81, 0x24, 1).Value.EnumList[63]);
+
+                // a first class whose only member is above the display level shows no parameter,
+                // and the classes after it are still grouped by parameter
+                File.WriteAllLines(again, new[] { Header, "Restore Defaults,0,,129,Loop,255,1,USINT,RW,0x2000,0xFF,False,", File.ReadAllLines(path)[7] });
+                DeviceClass hidden = new DeviceClass("OffLine");
+                hidden.LoadFromFile("hidden.csv", again, new TabControl());
+                hidden.ChangeGroupBy("Parameter: All Instances");
+                Assert.Equal(new[] { "", "Calibration Offset" }, hidden.TreeGrid.Nodes.Select(n => n.Nodes.Count > 0 ? (string)n.Nodes[0][0] : ""));
             }
             finally
             {
