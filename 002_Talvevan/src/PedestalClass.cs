@@ -1141,7 +1141,7 @@ namespace Talvevan
                     if (ThisZone.MemberData == null) { continue; }          // Not there. Found out the hard way that is happens.
 
                 }                
-                ThisZone.MemberData = Device.FindParamViaCMI(Class, Member, ThisZone.ZoneNumber);      // Port 2 will change at times during startup;
+                ThisZone.MemberData = Device.FindParamViaCMI(Class, Member, ThisZone.MemberData.Instance);      // Port 2 will change at times during startup; an add-on's fixed instance stays.
                 
                 ThisZone.Name = ParamName;                                  // The parameter names.
                 ThisZone.NameWithInstance = ParamName + ThisZone.ZoneNumber.ToString();
@@ -1367,8 +1367,9 @@ namespace Talvevan
         /// Each FeatureSet.PgAdd entry is a line of tokens separated by ';' or spaces: C=class,
         /// M=member, I=instance or I=Zone, and an optional token containing "F" used as the number
         /// format. Missing tokens default to class 0, member 0 and instance 1. I=Zone fills every
-        /// zone column from the same class and member; a fixed instance fills only the first zone
-        /// entry. A member that is not valid takes no row, so later add-ons move up.
+        /// zone column from the same class and member; a fixed instance goes in the first zone
+        /// entry, and the other zones show their own instances. A member that is not valid takes
+        /// no row, so later add-ons move up.
         /// </summary>
         private void AppendAddOns(ref int RowIndex)
         {

@@ -91,6 +91,17 @@ namespace Talvevan.Tests
                 DataGridView live = ped.MyLiveGrid;
                 PumpUntil(() => Cell(live, "Control PV", ColDef.InnerZone) == "249.800" && Cell(live, "Control PV", ColDef.OuterZone) == "239.600");
                 Assert.Equal("Running", Cell(live, "State", ColDef.InnerZone));
+                // an add-on of a fixed instance shows that instance in the first zone
+                Talvevan.Services.FeatureSet.PgAdd.Add("PgAdd;C=129;M=35;I=2;F3");
+                try
+                {
+                    PumpUntil(() => Cell(live, "Process Value", ColDef.InnerZone) == "239.600");
+                    Assert.Equal("239.600", Cell(live, "Process Value", ColDef.InnerZone));
+                }
+                finally
+                {
+                    Talvevan.Services.FeatureSet.PgAdd.Remove("PgAdd;C=129;M=35;I=2;F3");
+                }
                 Assert.Equal("Pedestal TC", Cell(live, "Control via", ColDef.OuterZone));
                 Assert.Equal("10.00", Cell(live, "Rate SP", ColDef.InnerZone));
                 // the All Zones page lists each pedestal controller's first zone
@@ -282,6 +293,16 @@ namespace Talvevan.Tests
                 Assert.Equal(1f, (float)Sim(0x83, 6, 1));
                 Assert.Equal(1f, (float)Sim(0x83, 5, 2));
                 PumpUntil(() => scaling.Rows[2].Cells[1].Value.ToString() == "2.5");
+                // the untouched cell of an edited row keeps what its rounded display hides
+                scaling.Rows[3].Cells[0].Tag = "Edited";
+                scaling.Rows[3].Cells[1].Value = "2.34";
+                Click(form, "buttonPedWriteScaling");
+                PumpUntil(() => (float)Sim(0x83, 7, 1) == 2.34f && scaling.Rows[3].Cells[1].Value.ToString() == "2.3");
+                scaling.Rows[3].Cells[0].Tag = "Edited";
+                scaling.Rows[3].Cells[2].Value = "0.5";
+                Click(form, "buttonPedWriteScaling");
+                PumpUntil(() => (float)Sim(0x83, 8, 1) == 0.5f);
+                Assert.Equal(2.34f, (float)Sim(0x83, 7, 1));
 
                 // a new control sensor of heater 2 goes to its model instance as a token
                 ShowPage(form, "Sources");

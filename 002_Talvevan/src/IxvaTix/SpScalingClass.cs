@@ -131,9 +131,8 @@ namespace Talvevan.IxvaTix
             if (!Grid.Rows[RowIndex].Cells[1].IsInEditMode && (String)Grid.Rows[RowIndex].Cells[0].Tag != "Edited")
             {
                 TempMember = DeviceRef.FindParamViaCMI(Class, MemberCol1, EditTable);
-                // WriteGrid parses the cell text, not the member. An edited row therefore writes
-                // back the rounded display of an untouched cell: 0.12345 shows as 0.123 and is
-                // written as 0.123.
+                // WriteGrid parses the cell text, not the member. A cell whose text is still this
+                // rounded display is not written, so 0.12345 shown as 0.1 keeps its precision.
                 Grid.Rows[RowIndex].Cells[1].Value = TempMember.Value.Float.ToString("F1");
                 Grid.Rows[RowIndex].Cells[1].Tag = TempMember;
             }
@@ -212,8 +211,8 @@ namespace Talvevan.IxvaTix
 
         /// <summary>
         /// Each cell Tag must hold the member set by DisplayRatioRow. A cell whose text does not
-        /// parse is skipped, but the row is still unflagged, so the next refresh shows the device
-        /// value.
+        /// parse, or still shows the member's value as displayed, is skipped, but the row is still
+        /// unflagged, so the next refresh shows the device value.
         /// </summary>
         public void WriteGrid()
         {
@@ -227,7 +226,7 @@ namespace Talvevan.IxvaTix
 
                 if ((String)row.Cells[0].Tag == "Edited")
                 {
-                    if (Single.TryParse(row.Cells[1].Value.ToString(), out Value))
+                    if (Single.TryParse(row.Cells[1].Value.ToString(), out Value) && row.Cells[1].Value.ToString() != ((MemberDataClass)row.Cells[1].Tag).Value.Float.ToString("F1"))
                     {
                         TempMember = (MemberDataClass)row.Cells[1].Tag;
                         // The new value is stored on the tagged member itself before the write is
@@ -235,7 +234,7 @@ namespace Talvevan.IxvaTix
                         TempMember.Value.Float = Value;
                         DeviceRef.WriteSingle(TempMember, new Callback(WriteSpScalingResponse));
                     }
-                    if (Single.TryParse(row.Cells[2].Value.ToString(), out Value))
+                    if (Single.TryParse(row.Cells[2].Value.ToString(), out Value) && row.Cells[2].Value.ToString() != ((MemberDataClass)row.Cells[2].Tag).Value.Float.ToString("F3"))
                     {
                         TempMember = (MemberDataClass)row.Cells[2].Tag;
                         TempMember.Value.Float = Value;
@@ -268,19 +267,19 @@ namespace Talvevan.IxvaTix
 
                 if ((String)row.Cells[0].Tag == "Edited")
                 {
-                    if (Single.TryParse(Convert.ToString(row.Cells[1].Value), out Value) && row.Cells[1].Tag is MemberDataClass)
+                    if (Single.TryParse(Convert.ToString(row.Cells[1].Value), out Value) && row.Cells[1].Tag is MemberDataClass && Convert.ToString(row.Cells[1].Value) != ((MemberDataClass)row.Cells[1].Tag).Value.Float.ToString("F1"))
                     {
                         TempMember = (MemberDataClass)row.Cells[1].Tag;
                         TempMember.Value.Float = Value;
                         DeviceRef.WriteSingle(TempMember, new Callback(WriteRateResponse));
                     }
-                    if (Single.TryParse(Convert.ToString(row.Cells[2].Value), out Value) && row.Cells[2].Tag is MemberDataClass)
+                    if (Single.TryParse(Convert.ToString(row.Cells[2].Value), out Value) && row.Cells[2].Tag is MemberDataClass && Convert.ToString(row.Cells[2].Value) != ((MemberDataClass)row.Cells[2].Tag).Value.Float.ToString("F2"))
                     {
                         TempMember = (MemberDataClass)row.Cells[2].Tag;
                         TempMember.Value.Float = Value;
                         DeviceRef.WriteSingle(TempMember, new Callback(WriteRateResponse));
                     }
-                    if (Single.TryParse(Convert.ToString(row.Cells[3].Value), out Value) && row.Cells[3].Tag is MemberDataClass)
+                    if (Single.TryParse(Convert.ToString(row.Cells[3].Value), out Value) && row.Cells[3].Tag is MemberDataClass && Convert.ToString(row.Cells[3].Value) != ((MemberDataClass)row.Cells[3].Tag).Value.Float.ToString("F2"))
                     {
                         TempMember = (MemberDataClass)row.Cells[3].Tag;
                         TempMember.Value.Float = Value;
