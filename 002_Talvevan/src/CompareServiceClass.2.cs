@@ -143,7 +143,7 @@ namespace Talvevan {
                         if (!CompareReadOnlys && m.Access == "R") continue;
 
                         o = Dev2.FindParamViaCMI(m.ClassId, m.MemberId, m.Instance);
-                        if (o == null) {
+                        if (!o.Valid) {
                             DeltaList.Add(m);
                         }
                         else if (m.Value.CompareTo(o.Value) != 0) {
@@ -184,7 +184,7 @@ namespace Talvevan {
                 b = Dev2.FindParamViaCMI(p.ClassId, p.MemberId, p.Instance);
                 // Cell 8 shows "Missing" when Dev2 has no parameter with that class, member and
                 // instance.
-                if (b == null) Grid.Rows[Row].Cells[8].Value = "Missing";
+                if (!b.Valid) Grid.Rows[Row].Cells[8].Value = "Missing";
                 else Grid.Rows[Row].Cells[8].Value = b.Value.String;                
 
             }
@@ -232,8 +232,8 @@ namespace Talvevan {
             strTemp += "<th>ClassName</th>";
             strTemp += "<th>Member</th>";
             strTemp += "<th>Instance</th>";
-            strTemp += "<th>Reference Value</th>";
             strTemp += "<th>New Value</th>";
+            strTemp += "<th>Reference Value</th>";
             strTemp += "</tr>";
             strTemp += "</font>";
             Stream.WriteLine(strTemp);
@@ -302,7 +302,7 @@ namespace Talvevan {
                 strLine = Param.Name + ","; 
                 // Value holds the new file's value, or "Missing". All other columns describe the
                 // reference member.
-                strLine = strLine + (TempMember == null ? "Missing" : TempMember.Value.String) + ",";
+                strLine = strLine + (!TempMember.Valid ? "Missing" : TempMember.Value.String) + ",";
                 strLine = strLine + Param.Value.EnumString + ",";
                 strLine = strLine + "0x" + Param.ClassId.ToString("X2") + ",";
                 strLine = strLine + Param.ClassName + ",";
