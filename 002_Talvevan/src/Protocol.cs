@@ -21,7 +21,7 @@ namespace Talvevan {
 			TestResponse = 4,
 			DataExpectingReply = 5,
 			DataNotExpectingReply = 6,
-			ReplyPostponed = 6;
+			ReplyPostponed = 7;
 		}
 		/// <summary>
 		/// ADU types start at 1, and no constant is defined for 0.
