@@ -72,7 +72,10 @@ namespace Talvevan
                     break;
 
                 case "WriteClass":
-                    Rc = EcatMaster.WriteCompleteObject(EcatDevInfo, Trans.CoeIndex, BufferArray);
+                    // A WriteClass transaction carries one member's value, as UploadServiceClass
+                    // builds it, so that entry is written and the object's others stay.
+                    BuildWriteSingle(ref BufferArray, Trans);
+                    Rc = EcatMaster.WriteSingle(EcatDevInfo, Trans.CoeIndex, Trans.Member, BufferArray);
                     break;
 
                 case "WriteSingle":

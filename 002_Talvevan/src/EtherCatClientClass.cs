@@ -64,7 +64,10 @@ namespace Talvevan
                     break;
 
                 case "WriteClass":
-                    RetVal = EcatMaster.WriteCompleteObject(EcDeviceInfo, Trans.CoeIndex, Buffer);
+                    // A WriteClass transaction carries one member's value, as UploadServiceClass
+                    // builds it, so that entry is written and the object's others stay.
+                    BuildWriteSingle(ref Buffer, Trans);
+                    RetVal = EcatMaster.WriteSingle(EcDeviceInfo, Trans.CoeIndex, Trans.Member, Buffer);
                     Ok = RetVal == global::EcatMaster.WatloweCatMasterClass.eCatMasterRC.EC_NOERROR;
                     break;
 
