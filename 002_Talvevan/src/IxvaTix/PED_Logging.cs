@@ -392,13 +392,14 @@ namespace Talvevan.IxvaTix
 
         public void StopLogging()
         {
-            // The timer stops first, so no later tick uses the closed writer. The writer is kept
-            // and is replaced by the next start.
+            // The timer stops first, so no later tick uses the closed writer. The writer is let
+            // go, so a second stop does nothing, and the next start opens a new one.
             LoggingTimer.Enabled = false;
             if (Writer != null)
             {
                 Writer.Flush();
                 Writer.Close();
+                Writer = null;
             }
         }
 
