@@ -268,7 +268,7 @@ namespace ModbusProtocol
         {
             if (Trans == null)
                 return;
-            WriteQueue.Enqueue(Trans);
+            lock (WriteQueue) WriteQueue.Enqueue(Trans);
         }
         // *****************************************
         public bool AnyWritesPending()
@@ -283,7 +283,8 @@ namespace ModbusProtocol
             if (WriteQueue.Count < 1)
                 return;
             // Only one write is sent per pass, which interleaves writes with polls.
-            ModbusTransaction Trans = WriteQueue.Dequeue();
+            ModbusTransaction Trans;
+            lock (WriteQueue) Trans = WriteQueue.Dequeue();
             ModbusSocket.PostTransBlocking(Trans);
         }
     }
