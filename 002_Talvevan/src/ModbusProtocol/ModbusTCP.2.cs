@@ -201,9 +201,9 @@ namespace ModbusProtocol
                         }
                     }
 
-                    // Check for incomplete message and Timeout
+                    // Check for incomplete message and Timeout, unless the reply came in above
                     t = DateTime.Now - LastCharTime;
-                    if (t.TotalMilliseconds > TimeoutMilliseconds)
+                    if (ModbusState == MODBUS_STATE_WAIT_FOR_RESPONSE && t.TotalMilliseconds > TimeoutMilliseconds)
                     {
                         ModbusState = MODBUS_STATE_TIMEOUT;
                     }

@@ -190,9 +190,9 @@ namespace ModbusProtocol
 
                     }
 
-                    // handle any timeouts
+                    // handle any timeouts, unless the reply came in above
                     TransactionElapsedTime = DateTime.Now - LastCharTime;
-                    if (TransactionElapsedTime.Milliseconds > TimeoutMilliseconds)
+                    if (ModbusState == MODBUS_STATE_WAIT_FOR_RESPONSE && TransactionElapsedTime.Milliseconds > TimeoutMilliseconds)
                     {
                         ModbusState = MODBUS_STATE_TIMEOUT;
                     }
