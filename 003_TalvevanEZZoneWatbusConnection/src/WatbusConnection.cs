@@ -2417,8 +2417,8 @@
                         responseDataTemp = new ResponseData(function, subFunction, callbackFunction, UniqueId);
                         pendingResponses.Add(packetNumber, responseDataTemp);
                     }
+                    return packetNumber;
                 }
-                return packetNumber;
             }
 
             #endregion Registration for Callbacks
