@@ -973,14 +973,15 @@ namespace Talvevan
             }
             else if (e.ClickedItem.Text == "Write Highlighted to All Selected")
             {
-                // The focused node is the source and must hold a member. Each selected node gets a
-                // copy of its value and is written straight away.
+                // The focused node is the source and must hold a member. Each selected node that
+                // holds one gets a copy of its value and is written straight away.
                 Node SourceNode = TreeGrid.FocusedNode;
                 MemberDataClass SourceMem = SourceNode.Tag as MemberDataClass;
 
                 foreach (Node Target in TreeGrid.NodesSelection)
                 {
                     MemberDataClass Mem = Target.Tag as MemberDataClass;
+                    if (Mem == null) continue;
                     SourceMem.Value.CopyTo(Mem.Value);
                     WriteSingle(Mem, EditWriteResponse);
                 }
@@ -996,6 +997,7 @@ namespace Talvevan
                 foreach (Node Target in TreeGrid.NodesSelection)
                 {
                     MemberDataClass Mem = Target.Tag as MemberDataClass;
+                    if (Mem == null) continue;
                     SourceMem.Value.CopyTo(Mem.Value);
                     Target.ImageId = EDIT_IMAGE;
                 }

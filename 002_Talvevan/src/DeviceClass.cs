@@ -1198,6 +1198,7 @@ namespace Talvevan
                 foreach (Node N in TreeGrid.NodesSelection)
                 {
                     MemberDataClass MemberTo = N.Tag as MemberDataClass;                   
+                    if (MemberTo == null) continue;
 
                     // The focused node is usually part of the selection too, so its value is
                     // copied onto itself and written again.
@@ -1220,6 +1221,7 @@ namespace Talvevan
                 foreach (Node N in TreeGrid.NodesSelection)
                 {
                     MemberDataClass MemberTo = N.Tag as MemberDataClass;
+                    if (MemberTo == null) continue;
 
                     MemberFrom.Value.CopyTo(MemberTo.Value);
                     // Marks the row so "Write Any Pending" will send it later.

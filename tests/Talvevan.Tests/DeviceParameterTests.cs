@@ -382,15 +382,22 @@ namespace Talvevan.Tests
                 Assert.Equal(expected, (float)SimValue(4, 12, 2), 3);
                 device.NullForm.Close();
 
-                // copy the focused value to the selected rows, then write what is pending
+                // copy the focused value to the selected rows, then write what is pending; the
+                // selected group row above them holds no member and is passed by
                 Find<ComboBox>(form, "comboBoxGroupBy").SelectedItem = "Parameter: All Instances";
                 device.TreeGrid.FocusedNode = device.FindParamViaCMI(0x81, 0x2D, 1).TreeNode;
+                device.TreeGrid.NodesSelection.Add(device.FindParamViaCMI(0x81, 0x2D, 2).TreeNode.Parent);
                 device.TreeGrid.NodesSelection.Add(device.FindParamViaCMI(0x81, 0x2D, 2).TreeNode);
                 GridMenu(device, "Copy Highlighted to All Selected");
                 Assert.Equal(8, device.FindParamViaCMI(0x81, 0x2D, 2).TreeNode.ImageId);
                 GridMenu(device, "Write Any Pending");
                 PumpUntil(() => (float)SimValue(0x81, 0x2D, 2) == 81.5f);
                 Assert.Equal(81.5f, SimValue(0x81, 0x2D, 2));
+
+                device.FindParamViaCMI(0x81, 0x2D, 1).Value.Float = 90f;
+                GridMenu(device, "Write Highlighted to All Selected");
+                PumpUntil(() => (float)SimValue(0x81, 0x2D, 2) == 90f);
+                Assert.Equal(90f, SimValue(0x81, 0x2D, 2));
             });
         }
 
