@@ -137,6 +137,33 @@ namespace Talvevan.Tests
                 polling.Terminate();
             }
         }
+
+        [Fact]
+        public void AModbusExceptionReplyIsNoReadAndAClosedPortOpensAgain()
+        {
+            ModbusTCP modbus = new ModbusTCP();
+            try
+            {
+                modbus.OpenPort("127.0.0.1");
+                WaitFor(() => modbus.IsPortOpen());
+                modbus.ClosePort();
+                Assert.False(modbus.IsPortOpen());
+                modbus.OpenPort("127.0.0.1");
+                WaitFor(() => modbus.IsPortOpen());
+
+                // no member is mapped at register 9000, so the device answers with exception 2
+                modbus.PostTransBlocking(new ModbusTransaction { Address = 1, StartRegister = 9000, NumberOfRegisters = 2, Type = "Read" });
+                Assert.Equal("Exception", modbus.PullResponse().State);
+                modbus.PostTransBlocking(new ModbusTransaction { Address = 1, StartRegister = 100, NumberOfRegisters = 2, Type = "Read" });
+                ModbusTransaction read = modbus.PullResponse();
+                Assert.Equal("ReadOk", read.State);
+                Assert.Equal(2, read.ReadData.Count);
+            }
+            finally
+            {
+                modbus.Running = false;
+            }
+        }
     
         [Fact]
         public void TheQuadPageShowsTheControllersAndWritesALiveGridAndACalValueOverWatbus()

@@ -224,7 +224,7 @@ namespace ModbusProtocol
                         CurrentTrans.State = "Timeout";
                         CurrentTrans.Description += " " + CurrentTrans.State;
 
-                        RxQueue.Enqueue(CurrentTrans);
+                        lock (RxQueue) RxQueue.Enqueue(CurrentTrans);
                     }
                     ModbusState = MODBUS_STATE_READY_TO_SEND;
                     break;
@@ -304,7 +304,7 @@ namespace ModbusProtocol
                             CurrentTrans.Description += " " + CurrentTrans.State;
 
                             LastCharTime = DateTime.Now;
-                            RxQueue.Enqueue(CurrentTrans);
+                            lock (RxQueue) RxQueue.Enqueue(CurrentTrans);
 
                             Completed = true;
                         }
@@ -343,9 +343,14 @@ namespace ModbusProtocol
             }
         }
 
+        /// <summary>
+        /// The comms thread idles until OpenPort arms it again, then connects a fresh client.
+        /// </summary>
         public override void ClosePort()
         {
+            ModbusState = MODBUS_STATE_NONE;
             ModbusSocket.Close();
+            ModbusSocket = new TcpClient();
         }
 
         public Boolean IsPortOpen()
@@ -607,12 +612,18 @@ namespace ModbusProtocol
 
         private void SocketSend(byte[] Buffer)
         {
-            // When the socket is down nothing is sent and no error is raised; the transaction then
-            // times out.
+            // When the socket is down, or drops during the write, nothing is sent and no error is
+            // raised; the transaction then times out.
             if (ModbusSocket.Connected == true)
             {
-                var stream = ModbusSocket.GetStream();
-                stream.Write(Buffer, 0, Buffer.Length);
+                try
+                {
+                    var stream = ModbusSocket.GetStream();
+                    stream.Write(Buffer, 0, Buffer.Length);
+                }
+                catch (Exception)
+                {
+                }
             }
         }
 
@@ -658,8 +669,9 @@ namespace ModbusProtocol
                     CurrentTrans.RxBinary.AddRange(Buffer);
                     break;
             }
-            // State becomes "ReadOk" for every function code, listed or not, writes included.
-            CurrentTrans.State = "ReadOk";
+            // State becomes "ReadOk" for every function code, listed or not, writes included, and
+            // "Exception" for an exception reply, whose function code has its top bit set.
+            CurrentTrans.State = ((byte)ReceivedModbusCode & 0x80) == 0 ? "ReadOk" : "Exception";
             RxBuffer.Clear();
         }
     }

@@ -273,7 +273,7 @@ namespace ModbusProtocol
                             CurrentTrans.State = "Timeout";
                             CurrentTrans.Description += " " + CurrentTrans.State;
                             LastCharTime = DateTime.Now;
-                            RxQueue.Enqueue(CurrentTrans);
+                            lock (RxQueue) RxQueue.Enqueue(CurrentTrans);
                             Complete = true;
                         }
                         else
@@ -313,9 +313,14 @@ namespace ModbusProtocol
         }
 
 
+        /// <summary>
+        /// The comms thread idles until OpenPort arms it again, then connects a fresh client.
+        /// </summary>
         public override void ClosePort()
         {
+            ModbusState = MODBUS_STATE_NONE;
             ModbusSocket.Close();
+            ModbusSocket = new TcpClient();
         }
 
         public bool IsPortOpen()
@@ -579,12 +584,18 @@ namespace ModbusProtocol
 
         private void SocketSend(byte[] Buffer)
         {
-            // When not connected the frame is dropped without an error, and the caller still waits
-            // for a reply until the timeout.
+            // When not connected, or the connection drops during the write, the frame is dropped
+            // without an error, and the caller still waits for a reply until the timeout.
             if (ModbusSocket.Connected)
             {
-                NetworkStream stream = ModbusSocket.GetStream();
-                stream.Write(Buffer, 0, Buffer.Length);
+                try
+                {
+                    NetworkStream stream = ModbusSocket.GetStream();
+                    stream.Write(Buffer, 0, Buffer.Length);
+                }
+                catch (Exception)
+                {
+                }
             }
         }
 
@@ -633,9 +644,9 @@ namespace ModbusProtocol
                     CurrentTrans.RxBinary.AddRange(Buffer);
                     break;
             }
-            // Set for every reply that reaches this point, exception responses included; their
-            // function code matches no case above.
-            CurrentTrans.State = "ReadOk";
+            // Set for every reply that reaches this point; an exception response, whose function
+            // code has its top bit set and matches no case above, gets "Exception".
+            CurrentTrans.State = ((byte)FunctionCode & 0x80) == 0 ? "ReadOk" : "Exception";
 
             RxBuffer.Clear();
         }

@@ -5,7 +5,7 @@ namespace ModbusProtocol
 {
     /// <summary>
     /// One request and its result. DoSend picks the frame from Type ("Read", "Write" or a cTYPE_
-    /// constant), and State ends as "ReadOk" or "Timeout".
+    /// constant), and State ends as "ReadOk", "Exception" or "Timeout".
     /// </summary>
     public class ModbusTransaction
     {
