@@ -122,9 +122,10 @@
                 foreach (int key in busPopulation.Keys)
                 {
                     DeviceData pop = busPopulation[key];
-                    sListOfDevices.Add(pop.DeviceParameters.zone, pop.DeviceParameters);
+                    if ((pop.DeviceParameters.deviceType == Type) && (pop.DeviceParameters.zone >= ZoneIdBegin) && (pop.DeviceParameters.zone <= ZoneIdEnd))
+                        sListOfDevices.Add(pop.DeviceParameters.zone, pop.DeviceParameters);
                 }
-                SemDiscovery = new Semaphore(busPopulation.Count, _DiscoverCount);
+                SemDiscovery = new Semaphore(sListOfDevices.Count, _DiscoverCount);
                 DeviceJoinedBus = new WatbusEventHandler(LabVIEWConnection_DeviceJoinedBus);
                 DeviceLeftBus = new WatbusEventHandler(LabVIEWConnection_DeviceLeftBus);
                 DeviceNotOnBus = new WatbusEventHandler(LabVIEWConnection_DeviceNotOnBus);
@@ -633,7 +634,8 @@
             /// <summary>
             /// Filters the devices discovered in separate locations.
             /// A gateway device is kept only in the location that connects to it, and a device
-            /// discovered in more than one location is kept only in the location of the most preferred gateway.
+            /// discovered in more than one location is kept only in the location of the most preferred gateway,
+            /// or in all of them when none of them has a gateway.
             /// </summary>
             private static void FilterDevices()
             {
@@ -718,6 +720,10 @@
                             }
                         }
                     }
+                }
+                if (GatewayDevice == null)
+                {
+                    return;
                 }
                 foreach (WatbusConnection IterateConnection in ListOfConnections)
                 {
@@ -992,7 +998,7 @@
                     }
                     catch (System.Exception ex)
                     {
-                        throw new System.ApplicationException("Attempted to close connection in WatbusConnection deconstructor", ex);
+                        DebugException(ex);
                     }
                     finally
                     {
@@ -3457,7 +3463,7 @@
                             if ((Location.Interface == InterfaceType.Ethernet) && (classList.Contains(cWATBUS_CID_ENT) == true))
                             {
                                 busPopulation[DeviceHash(Type, ZoneId)].DiscoverState = DeviceData.eDiscoverState.eDISCOVER_STATE_ENT_INSTANCES;
-                                DiscoverInstances(Type, ZoneId, cWATBUS_CID_ENT, Discover_ClassInstanceResponse, ZoneId);
+                                DiscoverInstances(Type, ZoneId, cWATBUS_CID_ENT, Discover_ClassInstanceResponse, DeviceHash(Type, ZoneId));
                                 return;
                             }
                             busPopulation[DeviceHash(Type, ZoneId)].DeviceParameters.IsRoot = false;
@@ -3488,8 +3494,9 @@
             }
             private void Discover_ClassInstanceResponse(int classId, List<int> instanceList, CallbackStatusInfo statusInfo)
             {
-                DeviceType Type = DeviceType.Controller;
-                int ZoneId = statusInfo.UniqueId;
+                // UniqueId is the device's DeviceHash
+                DeviceType Type = (DeviceType)(statusInfo.UniqueId / 256 - 1);
+                int ZoneId = statusInfo.UniqueId % 256;
                 List<Cmi> Members;
                 List<AttributeId> Attributes;
 
@@ -3510,7 +3517,7 @@
                             {
                                 Members.Add(new Cmi(cWATBUS_CID_ENT, cWATBUS_MID_ENT_ACTUAL_IP_ADDRESS_STRING, instance));
                             }
-                            GetRandomAttributes(Type, ZoneId, Members, Attributes, eTemperatureUnits.eTEMPERATURE_UNITS_FAHRENHEIT, Discover_GetMultipleAttributesResponse, ZoneId);
+                            GetRandomAttributes(Type, ZoneId, Members, Attributes, eTemperatureUnits.eTEMPERATURE_UNITS_FAHRENHEIT, Discover_GetMultipleAttributesResponse, statusInfo.UniqueId);
                         }
                         else
                         {
@@ -3542,8 +3549,9 @@
             }
             private void Discover_GetMultipleAttributesResponse(List<WatbusAttributes> memberAttributes, CallbackStatusInfo statusInfo)
             {
-                DeviceType Type = DeviceType.Controller;
-                int ZoneId = statusInfo.UniqueId;
+                // UniqueId is the device's DeviceHash
+                DeviceType Type = (DeviceType)(statusInfo.UniqueId / 256 - 1);
+                int ZoneId = statusInfo.UniqueId % 256;
 
                 bool lockTaken = false;
 

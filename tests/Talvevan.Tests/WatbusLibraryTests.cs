@@ -170,6 +170,8 @@ namespace Talvevan.Tests
                 ILabVIEW lv = wc;
                 Dictionary<int, WatbusEventArgs> devices = lv.sDiscoverDevices(Controller, 1, 2);
                 Assert.Equal(1234567, Assert.Single(devices).Value.serialNumber);
+                // a later call lists only the devices in the zones it asks for
+                Assert.Empty(lv.sDiscoverDevices(Controller, 2, 3));
 
                 lv.sSetValue(Controller, 1, 0x81, 2, 0x2D, 81.5f, Celsius);
                 Assert.Equal(81.5f, lv.sGetValue(Controller, 1, 0x81, 2, 0x2D, Celsius, eReadType.eREAD_TYPE_VALUE_ONLY).ValueAsFloat);

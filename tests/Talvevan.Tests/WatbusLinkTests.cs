@@ -194,6 +194,22 @@ namespace Talvevan.Tests
             Assert.Equal(InterfaceType.Serial, kept.Location.Interface);
             Assert.Equal(1234567, Assert.Single(kept.ListOfDevices).serialNumber);
             Close(kept);
+
+            // the controller answers on both locations, and neither has a gateway to prefer
+            WatbusLocation ethernet = WatbusFactory.AvailableLocations(InterfaceType.Ethernet).First(l => l.Location == "127.0.0.1");
+            found = Call<List<IWatbusData>>(done =>
+            {
+                WatbusConnection.LocationDiscoveryEventHandler handler = null;
+                handler = list => { WatbusConnection.LocationDiscoveryComplete -= handler; done(list); };
+                WatbusConnection.LocationDiscoveryComplete += handler;
+                WatbusConnection.DiscoverLocations(new List<WatbusLocation> { serial, ethernet });
+            });
+            Assert.Equal(2, found.Count);
+            foreach (WatbusConnection both in found.ToList())
+            {
+                Assert.Equal(1234567, Assert.Single(both.ListOfDevices).serialNumber);
+                Close(both);
+            }
         }
 
         [Fact]
