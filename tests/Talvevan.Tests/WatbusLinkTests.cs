@@ -183,13 +183,14 @@ namespace Talvevan.Tests
             WaitForSerialLocation();
             WatbusLocation serial = WatbusFactory.AvailableLocations(InterfaceType.Serial).First();
             WatbusLocation nobody = new WatbusLocation(InterfaceType.Ethernet, "127.0.0.2", "no device", "127.0.0.2", "");
-            List<IWatbusData> found = Call<List<IWatbusData>>(done =>
+            Func<List<WatbusLocation>, List<IWatbusData>> discover = locations => Call<List<IWatbusData>>(done =>
             {
                 WatbusConnection.LocationDiscoveryEventHandler handler = null;
                 handler = list => { WatbusConnection.LocationDiscoveryComplete -= handler; done(list); };
                 WatbusConnection.LocationDiscoveryComplete += handler;
-                WatbusConnection.DiscoverLocations(new List<WatbusLocation> { serial, nobody });
+                WatbusConnection.DiscoverLocations(locations);
             });
+            List<IWatbusData> found = discover(new List<WatbusLocation> { serial, nobody });
             WatbusConnection kept = (WatbusConnection)Assert.Single(found);
             Assert.Equal(InterfaceType.Serial, kept.Location.Interface);
             Assert.Equal(1234567, Assert.Single(kept.ListOfDevices).serialNumber);
@@ -197,13 +198,7 @@ namespace Talvevan.Tests
 
             // the controller answers on both locations, and neither has a gateway to prefer
             WatbusLocation ethernet = WatbusFactory.AvailableLocations(InterfaceType.Ethernet).First(l => l.Location == "127.0.0.1");
-            found = Call<List<IWatbusData>>(done =>
-            {
-                WatbusConnection.LocationDiscoveryEventHandler handler = null;
-                handler = list => { WatbusConnection.LocationDiscoveryComplete -= handler; done(list); };
-                WatbusConnection.LocationDiscoveryComplete += handler;
-                WatbusConnection.DiscoverLocations(new List<WatbusLocation> { serial, ethernet });
-            });
+            found = discover(new List<WatbusLocation> { serial, ethernet });
             Assert.Equal(2, found.Count);
             foreach (WatbusConnection both in found.ToList())
             {
