@@ -75,6 +75,7 @@ namespace Talvevan.Tests
             using (Form1 form = new Form1())
             {
                 form.SetupPage.PortSettings.UseSerial = false;
+                form.SetupPage.PortSettings.UseEthernet = false;
                 form.Show();
                 try
                 {
