@@ -44,8 +44,7 @@ namespace Talvevan
                 CurrentDate = DateTime.Now;
                 // Example: Tuesday March 5 at 14:07 gives DataLogs/Tuesday-3-5_14_7.csv. There is
                 // no year and no padding, and a second start within the same minute overwrites
-                // that file. If DataLogs does not exist, the writer throws and the catch leaves
-                // logging off.
+                // that file.
                 LoggingFileName = @"DataLogs/" +
                                     DateTime.Now.DayOfWeek + "-" +
                                     DateTime.Now.Month + "-" + 
@@ -59,6 +58,7 @@ namespace Talvevan
                     Headers = Headers + "," + Item.MemberData.Name + " " + Item.MemberData.Instance;
                 }
 
+                Directory.CreateDirectory("DataLogs/");
                 Writer = new StreamWriter(LoggingFileName);
                 Writer.WriteLine(Headers);
 

@@ -89,6 +89,7 @@ namespace Talvevan.Services {
 
 
         public void ParseContents() { 
+            ParsedContents.Clear();
 
             foreach (string s in RawCsvContents) { 
                 ParseLineToTokens(s);            
