@@ -10,4 +10,8 @@ export TMPDIR="$(mktemp -d)"
 trap 'rm -rf "$TMPDIR"' EXIT
 RUNNER="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 cd tests/Talvevan.Tests/bin/Debug/net48
-timeout 1200 xvfb-run -a -s "-screen 0 1280x800x24" mono "$RUNNER" Talvevan.Tests.dll -noshadow -parallel none -appdomains denied
+# Mono can crash in libgdiplus as it frees fonts at exit, after the results are written, and then
+# hang until the timeout: the results file, not the runner's exit code, says whether the tests passed
+RESULTS="$TMPDIR/results.xml"
+timeout 1200 xvfb-run -a -s "-screen 0 1280x800x24" mono "$RUNNER" Talvevan.Tests.dll -noshadow -parallel none -appdomains denied -xml "$RESULTS" || true
+grep -q '<assembly .* failed="0" .*errors="0"' "$RESULTS"
