@@ -177,13 +177,20 @@ namespace Talvevan.Tests
                 Assert.NotEqual("---", slaves[0].DeviceInfo.ModelNumber);
 
                 TreeView tree = form.TreeViewer.MyTreeView;
-                PumpUntil(() => TreeTexts(tree.Nodes).Any(t => t.Contains("EtherCAT State")));
-                TreeNode state = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).SelectMany(n => n.Nodes.Cast<TreeNode>())
-                    .First(n => n.Text.Contains("EtherCAT State"));
-                state.EnsureVisible();
-                Application.DoEvents();
                 MethodInfo onMouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
-                onMouseDown.Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Right, 1, state.Bounds.X + 2, state.Bounds.Y + 2, 0) });
+                TreeNode state = null;
+                // the tree is rebuilt as discovery completes, and a click on a node it dropped sets
+                // nothing: the state node of the tree as it stands is clicked until the master is in OP
+                PumpUntil(() =>
+                {
+                    state = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).SelectMany(n => n.Nodes.Cast<TreeNode>())
+                        .FirstOrDefault(n => n.Text.Contains("EtherCAT State"));
+                    if (state == null) return false;
+                    state.EnsureVisible();
+                    Application.DoEvents();
+                    onMouseDown.Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Right, 1, state.Bounds.X + 2, state.Bounds.Y + 2, 0) });
+                    return slaves[0].EtherCATDevice.MyEtherCatMaster.eCatGetState() == WatloweCatMasterClass.eMASTER_STATE.OP;
+                });
                 Assert.EndsWith("OP", state.Text);
                 Assert.Equal(WatloweCatMasterClass.eMASTER_STATE.OP, slaves[0].EtherCATDevice.MyEtherCatMaster.eCatGetState());
 
