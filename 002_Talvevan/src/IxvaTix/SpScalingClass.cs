@@ -210,6 +210,14 @@ namespace Talvevan.IxvaTix
         }
 
         /// <summary>
+        /// True while the cell still shows its tagged member's value as the grid rounded it.
+        /// </summary>
+        private static bool ShowsMember(DataGridViewCell Cell, String Format)
+        {
+            return Convert.ToString(Cell.Value) == ((MemberDataClass)Cell.Tag).Value.Float.ToString(Format);
+        }
+
+        /// <summary>
         /// Each cell Tag must hold the member set by DisplayRatioRow. A cell whose text does not
         /// parse, or still shows the member's value as displayed, is skipped, but the row is still
         /// unflagged, so the next refresh shows the device value.
@@ -226,7 +234,7 @@ namespace Talvevan.IxvaTix
 
                 if ((String)row.Cells[0].Tag == "Edited")
                 {
-                    if (Single.TryParse(row.Cells[1].Value.ToString(), out Value) && row.Cells[1].Value.ToString() != ((MemberDataClass)row.Cells[1].Tag).Value.Float.ToString("F1"))
+                    if (Single.TryParse(row.Cells[1].Value.ToString(), out Value) && !ShowsMember(row.Cells[1], "F1"))
                     {
                         TempMember = (MemberDataClass)row.Cells[1].Tag;
                         // The new value is stored on the tagged member itself before the write is
@@ -234,7 +242,7 @@ namespace Talvevan.IxvaTix
                         TempMember.Value.Float = Value;
                         DeviceRef.WriteSingle(TempMember, new Callback(WriteSpScalingResponse));
                     }
-                    if (Single.TryParse(row.Cells[2].Value.ToString(), out Value) && row.Cells[2].Value.ToString() != ((MemberDataClass)row.Cells[2].Tag).Value.Float.ToString("F3"))
+                    if (Single.TryParse(row.Cells[2].Value.ToString(), out Value) && !ShowsMember(row.Cells[2], "F3"))
                     {
                         TempMember = (MemberDataClass)row.Cells[2].Tag;
                         TempMember.Value.Float = Value;
@@ -267,19 +275,19 @@ namespace Talvevan.IxvaTix
 
                 if ((String)row.Cells[0].Tag == "Edited")
                 {
-                    if (Single.TryParse(Convert.ToString(row.Cells[1].Value), out Value) && row.Cells[1].Tag is MemberDataClass && Convert.ToString(row.Cells[1].Value) != ((MemberDataClass)row.Cells[1].Tag).Value.Float.ToString("F1"))
+                    if (Single.TryParse(Convert.ToString(row.Cells[1].Value), out Value) && row.Cells[1].Tag is MemberDataClass && !ShowsMember(row.Cells[1], "F1"))
                     {
                         TempMember = (MemberDataClass)row.Cells[1].Tag;
                         TempMember.Value.Float = Value;
                         DeviceRef.WriteSingle(TempMember, new Callback(WriteRateResponse));
                     }
-                    if (Single.TryParse(Convert.ToString(row.Cells[2].Value), out Value) && row.Cells[2].Tag is MemberDataClass && Convert.ToString(row.Cells[2].Value) != ((MemberDataClass)row.Cells[2].Tag).Value.Float.ToString("F2"))
+                    if (Single.TryParse(Convert.ToString(row.Cells[2].Value), out Value) && row.Cells[2].Tag is MemberDataClass && !ShowsMember(row.Cells[2], "F2"))
                     {
                         TempMember = (MemberDataClass)row.Cells[2].Tag;
                         TempMember.Value.Float = Value;
                         DeviceRef.WriteSingle(TempMember, new Callback(WriteRateResponse));
                     }
-                    if (Single.TryParse(Convert.ToString(row.Cells[3].Value), out Value) && row.Cells[3].Tag is MemberDataClass && Convert.ToString(row.Cells[3].Value) != ((MemberDataClass)row.Cells[3].Tag).Value.Float.ToString("F2"))
+                    if (Single.TryParse(Convert.ToString(row.Cells[3].Value), out Value) && row.Cells[3].Tag is MemberDataClass && !ShowsMember(row.Cells[3], "F2"))
                     {
                         TempMember = (MemberDataClass)row.Cells[3].Tag;
                         TempMember.Value.Float = Value;
